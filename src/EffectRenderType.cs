@@ -1,0 +1,14 @@
+public enum EffectRenderType {
+	/// <summary>
+	/// The values run 0 to 8 in declaration order, so Bone is the default.
+	/// </summary>
+	Bone,
+	Position,
+	TargetBody,
+	Projectile,
+	EnemyScreen,
+	AllyScreen,
+	TargetRoot,
+	CenterScreen,
+	TargetWeapon
+}

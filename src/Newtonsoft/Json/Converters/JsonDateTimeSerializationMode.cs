@@ -1,0 +1,13 @@
+namespace Newtonsoft.Json.Converters
+{
+    public enum JsonDateTimeSerializationMode
+    {
+        /// <summary>
+        /// Local is 0 and thus the default.
+        /// </summary>
+        Local,
+        Utc,
+        Unspecified,
+        RoundtripKind,
+    }
+}

@@ -1,0 +1,10 @@
+namespace Newtonsoft.Json.ObservableSupport
+{
+    public interface INotifyPropertyChanging
+    {
+        /// <summary>
+        /// Raised before a property changes, unlike a changed notification.
+        /// </summary>
+        event PropertyChangingEventHandler PropertyChanging;
+    }
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+/// <summary>
+/// Enemy is 1, Ally 2 and Self 3, and the default is _None.
+/// </summary>
+public enum eSkillTargetType
+{
+    _None = 0,
+    Enemy,      // 적.
+    Ally,       // 아군.
+    Self,       // 본인.
+
+    _End
+}

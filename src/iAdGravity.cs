@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// TOP is 0, so a default value means TOP.
+/// </summary>
+public enum iAdGravity
+{
+	TOP,
+	BOTTOM
+}
