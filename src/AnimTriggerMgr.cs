@@ -173,7 +173,7 @@ public class AnimTriggerMgr
     }
 
     // 마지막으로 타격을 준 캐릭터의 정보를 static으로 세팅. 이는 타격이펙트 처리에 사용된다.
-    public static void SetLastAttackerInfo(int iWeaponType, int iElementType, bool isSkillAttack)
+    public static void SetLastAttackerInfo(int iWeaponType, int iElementType, bool isSkillAttack = false)
     {
         SetLastAttackerInfo(iWeaponType, iElementType, isSkillAttack, 0, null);
     }

@@ -1946,7 +1946,7 @@ public class BattleNetWork : MonoBehaviour
 				int item_letter_relic_cnt = 0;
 				if (resSuperBossBattleResult.reward_item.Count > 0)
 				{
-					foreach (Item item2 in resSuperBossBattleResult.reward_item)
+					foreach (dralelor.Item item2 in resSuperBossBattleResult.reward_item)
 					{
 						if (item2 != null)
 						{
@@ -2538,7 +2538,7 @@ public class BattleNetWork : MonoBehaviour
 			}
 		}
 		gain_item_mgr.iPostHeroCount = res.post_hero_count;
-		foreach (Item item4 in res.reward_item)
+		foreach (dralelor.Item item4 in res.reward_item)
 		{
 			P3Item p3Item = new P3Item();
 			p3Item.Set(item4);

@@ -1019,7 +1019,7 @@ public class BlockInterface : MonoBehaviour {
 			else
 			{
 				TimeTextMgr.eMessageType msg_type = TimeTextMgr.eMessageType.eCannotMove;
-				P3GlobalBattleDatas._puzzlelogic.system_text_mgr.AddSystemMessage(msg_type, string.Empty);						
+				P3GlobalBattleDatas._puzzlelogic.system_text_mgr.AddSystemMessage(msg_type, string.Empty, 0);						
 			}
 		}
 		else if(tileinfo.ItemLayer_2 == BlockState.TREE)
@@ -1151,7 +1151,7 @@ public class BlockInterface : MonoBehaviour {
 				if(P3GlobalBattleDatas._puzzlelogic.IsMoveAblePath(blockindex) == false)
 				{
 					TimeTextMgr.eMessageType msg_type = TimeTextMgr.eMessageType.eCannotMove;
-					P3GlobalBattleDatas._puzzlelogic.system_text_mgr.AddSystemMessage(msg_type, string.Empty);
+					P3GlobalBattleDatas._puzzlelogic.system_text_mgr.AddSystemMessage(msg_type, string.Empty, 0);
 				}
 
 

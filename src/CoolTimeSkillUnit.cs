@@ -152,7 +152,7 @@ public class CoolTimeSkillUnit : SkillUnit
 												// the resist value and clamped to 1..2, e.g. 4 turns
 												// minus 1 gives 2, and 1 minus 1 is raised back to
 												// 1.
-												CodeStage.AntiCheat.ObscuredTypes.ObscuredInt _turn = skill_info.SkillInfo.iSkillEffectTurn - NewBattleManager.Instance.BossMob_mez_resist;
+												CodeStage.AntiCheat.ObscuredTypes.ObscuredInt _turn = (int)skill_info.SkillInfo.iSkillEffectTurn - NewBattleManager.Instance.BossMob_mez_resist;
 												_turn = Mathf.Clamp( _turn, 1, 2 );
 												skill_info.SetSkillTurn( _turn );
 											}
@@ -267,7 +267,7 @@ public class CoolTimeSkillUnit : SkillUnit
 											BattleMonster _monster = (BattleMonster)target;
 											if( true == _monster.is_leader || _monster.IsBossType() || _monster.isGiantBoss )
 											{
-												CodeStage.AntiCheat.ObscuredTypes.ObscuredInt _turn = skill_info.SkillInfo.iSkillEffectTurn - NewBattleManager.Instance.BossMob_mez_resist;
+												CodeStage.AntiCheat.ObscuredTypes.ObscuredInt _turn = (int)skill_info.SkillInfo.iSkillEffectTurn - NewBattleManager.Instance.BossMob_mez_resist;
 												_turn = Mathf.Clamp( _turn, 1, 2 );
 												skill_info.SetSkillTurn( _turn );
 											}

@@ -10,5 +10,7 @@ public enum EffectRenderType {
 	AllyScreen,
 	TargetRoot,
 	CenterScreen,
-	TargetWeapon
+	TargetWeapon,
+	// an effect on the given transform at its fighter's battle scale (0.7 without one)
+	Map
 }

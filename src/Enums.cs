@@ -18,6 +18,16 @@ public enum BlockState
     TREE,
     DARK,
     NONE,
+    // used by the puzzle's tile checks; after NONE so the values above stay as they were
+    DOOR,
+    BOX,
+    DUST,
+    DUST_RAND,
+    HIDE,
+    BLOCKHIDE,
+    SHADOW,
+    LIGHT,
+    LASTMONSTER,
 }
 
 public enum AnimationTime
@@ -75,14 +85,6 @@ public enum AniType
     eMax,
 }
 
-
-public enum CalleeType
-{
-    Effect,
-    Func,
-    Sound,
-	Skill_bg_color,
-}
 
 public enum ExplorationBuffType
 {

@@ -735,7 +735,7 @@ public class NewBattleBase : MonoBehaviour
     /// BADSKILL_COPY items to the end queue, and everything else to the other queue. While the
     /// no-death test flag is on, DEATH items are dropped entirely.
     /// </summary>
-    public void AddSkillAction(eBattleActionType Type, object actionItem, bool IsChanceItem)
+    public void AddSkillAction(eBattleActionType Type, object actionItem, bool IsChanceItem = false)
     {
         if (!(bool)P3GlobalDatas.IsNoDeadForTest || Type != eBattleActionType.DEATH)
         {
@@ -1427,7 +1427,7 @@ public class NewBattleBase : MonoBehaviour
             return false;
         }
 
-        if (this.tiSkill[this.iUsedSkillIndex].effect1_type == eSkillEffectType.MASS_TAUNT)
+        if ((eSkillEffectType)(int)this.tiSkill[this.iUsedSkillIndex].effect1_type == eSkillEffectType.MASS_TAUNT)
         {
             return true;
         }
@@ -3132,8 +3132,8 @@ public class NewBattleBase : MonoBehaviour
     {
         if (this.tiSkill[1] != null)
         {
-            if (this.tiSkill[1].effect1_type == eSkillEffectType.CLEANSE_ALL ||
-                this.tiSkill[1].effect1_type == eSkillEffectType.CLEANSE)
+            if ((eSkillEffectType)(int)this.tiSkill[1].effect1_type == eSkillEffectType.CLEANSE_ALL ||
+                (eSkillEffectType)(int)this.tiSkill[1].effect1_type == eSkillEffectType.CLEANSE)
             {
                 return true;
             }
@@ -3141,8 +3141,8 @@ public class NewBattleBase : MonoBehaviour
 
         if (this.tiSkill[2] != null)
         {
-            if (this.tiSkill[2].effect1_type == eSkillEffectType.CLEANSE_ALL ||
-                this.tiSkill[2].effect1_type == eSkillEffectType.CLEANSE)
+            if ((eSkillEffectType)(int)this.tiSkill[2].effect1_type == eSkillEffectType.CLEANSE_ALL ||
+                (eSkillEffectType)(int)this.tiSkill[2].effect1_type == eSkillEffectType.CLEANSE)
             {
                 return true;
             }
@@ -3155,8 +3155,8 @@ public class NewBattleBase : MonoBehaviour
     {
         if (this.tiSkill[1] != null)
         {
-            if (this.tiSkill[1].effect1_type == eSkillEffectType.HEAL ||
-                this.tiSkill[1].effect1_type == eSkillEffectType.HEAL_INSTANT)
+            if ((eSkillEffectType)(int)this.tiSkill[1].effect1_type == eSkillEffectType.HEAL ||
+                (eSkillEffectType)(int)this.tiSkill[1].effect1_type == eSkillEffectType.HEAL_INSTANT)
             {
                 return true;
             }
@@ -3164,8 +3164,8 @@ public class NewBattleBase : MonoBehaviour
 
         if (this.tiSkill[2] != null)
         {
-            if (this.tiSkill[2].effect1_type == eSkillEffectType.HEAL ||
-                this.tiSkill[2].effect1_type == eSkillEffectType.HEAL_INSTANT)
+            if ((eSkillEffectType)(int)this.tiSkill[2].effect1_type == eSkillEffectType.HEAL ||
+                (eSkillEffectType)(int)this.tiSkill[2].effect1_type == eSkillEffectType.HEAL_INSTANT)
             {
                 return true;
             }
@@ -3178,8 +3178,8 @@ public class NewBattleBase : MonoBehaviour
     {
         if (this.tiSkill[1] != null)
         {
-            if (this.tiSkill[1].effect1_type == eSkillEffectType.HEAL ||
-                this.tiSkill[1].effect1_type == eSkillEffectType.HEAL_INSTANT)
+            if ((eSkillEffectType)(int)this.tiSkill[1].effect1_type == eSkillEffectType.HEAL ||
+                (eSkillEffectType)(int)this.tiSkill[1].effect1_type == eSkillEffectType.HEAL_INSTANT)
             {
                 return true;
             }
@@ -3210,7 +3210,7 @@ public class NewBattleBase : MonoBehaviour
 
     public bool IsSkillScopeSingle(int skillindex)
     {
-        if (this.tiSkill[skillindex] != null && this.tiSkill[skillindex].scope == eSkillScopeType.Single)
+        if (this.tiSkill[skillindex] != null && (eSkillScopeType)(int)this.tiSkill[skillindex].scope == eSkillScopeType.Single)
         {
             return true;
         }
@@ -3307,8 +3307,8 @@ public class NewBattleBase : MonoBehaviour
     {
         if (this.tiSkill[2] != null)
         {
-            if (this.tiSkill[2].effect1_type == eSkillEffectType.HEAL ||
-                this.tiSkill[2].effect1_type == eSkillEffectType.HEAL_INSTANT)
+            if ((eSkillEffectType)(int)this.tiSkill[2].effect1_type == eSkillEffectType.HEAL ||
+                (eSkillEffectType)(int)this.tiSkill[2].effect1_type == eSkillEffectType.HEAL_INSTANT)
             {
                 return true;
             }
@@ -3321,8 +3321,8 @@ public class NewBattleBase : MonoBehaviour
     {
         if (this.tiSkill[1] != null)
         {
-            if (this.tiSkill[1].effect1_type == eSkillEffectType.HEAL ||
-                this.tiSkill[1].effect1_type == eSkillEffectType.HEAL_INSTANT)
+            if ((eSkillEffectType)(int)this.tiSkill[1].effect1_type == eSkillEffectType.HEAL ||
+                (eSkillEffectType)(int)this.tiSkill[1].effect1_type == eSkillEffectType.HEAL_INSTANT)
             {
                 return 1;
             }
@@ -3330,8 +3330,8 @@ public class NewBattleBase : MonoBehaviour
 
         if (this.tiSkill[2] != null)
         {
-            if (this.tiSkill[2].effect1_type == eSkillEffectType.HEAL ||
-                this.tiSkill[2].effect1_type == eSkillEffectType.HEAL_INSTANT)
+            if ((eSkillEffectType)(int)this.tiSkill[2].effect1_type == eSkillEffectType.HEAL ||
+                (eSkillEffectType)(int)this.tiSkill[2].effect1_type == eSkillEffectType.HEAL_INSTANT)
             {
                 return 2;
             }
@@ -3396,7 +3396,7 @@ public class NewBattleBase : MonoBehaviour
     /// Battle, attack, skill and hit clips use the flip-1 turn, and all other clips use flip1. A
     /// flip only plays when the clip exists and the body is facing the other way.
     /// </summary>
-    public void Flip(string aniName, int count)
+    public void Flip(string aniName, int count = 1)
     {
         if (aniName.Contains("battle") || aniName.Contains("attack") || aniName.Contains("skill") ||
             aniName.Contains("hit"))
@@ -3572,6 +3572,11 @@ public class NewBattleBase : MonoBehaviour
     public CodeStage.AntiCheat.ObscuredTypes.ObscuredInt GetTotalCombatStats(int iStatIndex)
     {
         return this._P3Base.GetCurrentTotalCombatStat((eCombatStatType)iStatIndex);
+    }
+
+    public CodeStage.AntiCheat.ObscuredTypes.ObscuredInt GetTotalCombatStats(eCombatStatType StatType)
+    {
+        return this.GetTotalCombatStats((int)StatType);
     }
 
     public CodeStage.AntiCheat.ObscuredTypes.ObscuredInt GetCombatStats(int iStatIndex)

@@ -17,7 +17,7 @@ public partial class NewBattleManager : MonoBehaviour
     {
       if (this.m_arryEnemys[i] != null)
       {
-        NewBattleManager.SingleAction singleAction = new NewBattleManager.SingleAction();
+        SingleAction singleAction = new SingleAction();
         singleAction.InitSingAction(this.m_arryEnemys[i]);
         ActionController.MakeAction(eBattleActionType.HP_ON_ACTION, singleAction);
       }
@@ -43,7 +43,7 @@ public partial class NewBattleManager : MonoBehaviour
       // This is read before anything is queued, so followers start from where the leader is placed
       // now, not from EnemyPos[1].
       localPosition = this.m_arryEnemys[1].transform.localPosition; ;
-      NewBattleManager.SingleAction singleAction = new NewBattleManager.SingleAction();
+      SingleAction singleAction = new SingleAction();
       singleAction.InitSingAction(this.m_arryEnemys[1]);
       // The leader intro is queued even when the leader is already dead. The dead-leader branch
       // below then removes it right after that.
@@ -77,7 +77,7 @@ public partial class NewBattleManager : MonoBehaviour
       if (this.m_arryEnemys[i] != null)
       {
         this.m_arryEnemys[i].transform.localPosition = localPosition;
-        NewBattleManager.SingleAction singleAction = new NewBattleManager.SingleAction();
+        SingleAction singleAction = new SingleAction();
         singleAction.InitSingAction(this.m_arryEnemys[i]);
         ActionController.MakeAction(eBattleActionType.MONSTER_SCALE, singleAction);
         // Each follower waits 0.2 s after scaling and before moving. The followers are queued one

@@ -6,7 +6,7 @@ using UIDefine;
 /// Holds the battle's tuning constants and the hero and enemy lists, and builds the per-mode status
 /// packets sent through BattleNetWork.
 /// </summary>
-public class NewBattleManager : MonoBehaviour
+public partial class NewBattleManager : MonoBehaviour
 {
     #region Declaration
 
@@ -38,80 +38,10 @@ public class NewBattleManager : MonoBehaviour
 
     #region Member Field
 
-    /// <summary>
-    /// m_CharsList holds every hero in the battle, dead or alive, and every status report iterates
-    /// it. m_CharsLiveList is used only for the formation check.
-    /// </summary>
-    [SerializeField] private List<NewBattleBase> m_CharsList;
-    [SerializeField] public List<NewBattleBase> m_EnemyList;
-    [SerializeField] public List<NewBattleBase> m_CharsLiveList;
-
-    public UIAttackSpeed                attack_speed = null;
-
-    // 콘트롤러
-    public NewBattleActionManager _ActionController;
-
-    // 서버에서 가져온 상수들...(GetConstantInfo 패킷)
-
-    private CodeStage.AntiCheat.ObscuredTypes.ObscuredInt damage_basic;           // 기본 피해방어량
-    private CodeStage.AntiCheat.ObscuredTypes.ObscuredInt damage_random;          // 피해량 변화 값
-    private CodeStage.AntiCheat.ObscuredTypes.ObscuredInt damage_level_rate;      // 레벨차이 공,방 변화율
-    private CodeStage.AntiCheat.ObscuredTypes.ObscuredInt damage_rank1;           // 던전 공,방 등급 보할 1등급
-    private CodeStage.AntiCheat.ObscuredTypes.ObscuredInt damage_rank2;           // 던전 공,방 등급 보할 2등급
-    private CodeStage.AntiCheat.ObscuredTypes.ObscuredInt damage_rank3;           // 던전 공,방 등급 보할 3등급
-    private CodeStage.AntiCheat.ObscuredTypes.ObscuredInt damage_rank4;           // 던전 공,방 등급 보할 4등급
-    private CodeStage.AntiCheat.ObscuredTypes.ObscuredInt damage_rank5;           // 던전 공,방 등급 보할 5등급
-    /// <summary>
-    /// The table value is in seconds, for example 0.5 keeps the global cooldown running for half a
-    /// second.
-    /// </summary>
-    private CodeStage.AntiCheat.ObscuredTypes.ObscuredFloat global_cool_time;      // 글로벌 쿨타임 (0.5초면 0.5초 동안 글로벌 돌고 있음)
-    private CodeStage.AntiCheat.ObscuredTypes.ObscuredFloat tl_stats_rate;           // 금수저 배율
-    private CodeStage.AntiCheat.ObscuredTypes.ObscuredFloat hp_recovery_block;       // 블록 hp 회복 비율
-    private CodeStage.AntiCheat.ObscuredTypes.ObscuredFloat hp_recovery_element;     // element hp 회복 비율
-    private CodeStage.AntiCheat.ObscuredTypes.ObscuredFloat hp_recovery_potion;      // 물약 hp 회복 비율
-    private CodeStage.AntiCheat.ObscuredTypes.ObscuredInt bossmob_mez_resist;     // BossMob 저항 계산비율 추가 조건
-    private CodeStage.AntiCheat.ObscuredTypes.ObscuredInt formation_cooltime;				//진형 이동 후 쿨타임
-    private CodeStage.AntiCheat.ObscuredTypes.ObscuredFloat terms_hp_recovery_skill;      // hp 회복 스킬 발동 조건
-    private CodeStage.AntiCheat.ObscuredTypes.ObscuredInt formation_front_rate;           // 진형 앞줄 비율
-    private CodeStage.AntiCheat.ObscuredTypes.ObscuredFloat pvp_element_rate;               // PVP 속성 1개 효과
-    /// <summary>
-    /// Unlike the other constants this one is not read from the table in InitConstantTable. It is
-    /// set from outside through SuperBossElementRate, because it differs for each boss.
-    /// </summary>
-    private CodeStage.AntiCheat.ObscuredTypes.ObscuredFloat superboss_element_rate;         // SUPERBOSS 속성 1개 효과(보스마다 다름)
-    private CodeStage.AntiCheat.ObscuredTypes.ObscuredFloat terms_vampiric_attack_skill;      // 기공 흡혈 스킬 발동 조건
-    private CodeStage.AntiCheat.ObscuredTypes.ObscuredInt damage_basic_grade1;
-    private CodeStage.AntiCheat.ObscuredTypes.ObscuredInt damage_basic_grade2;
-    private CodeStage.AntiCheat.ObscuredTypes.ObscuredInt damage_basic_grade3;
-    private CodeStage.AntiCheat.ObscuredTypes.ObscuredInt damage_basic_grade4;
-    private CodeStage.AntiCheat.ObscuredTypes.ObscuredInt damage_basic_grade5;
-    private CodeStage.AntiCheat.ObscuredTypes.ObscuredInt damage_basic_grade6;
-    private CodeStage.AntiCheat.ObscuredTypes.ObscuredInt limited_max_cri;          // 한계치 최대 크리티컬 확률
-    private CodeStage.AntiCheat.ObscuredTypes.ObscuredInt limited_min_cri;           // 한계치 최소 크리티컬 확률
-    private CodeStage.AntiCheat.ObscuredTypes.ObscuredInt limited_max_attack_speed;           // 한계치 최대 공격속도
-    private CodeStage.AntiCheat.ObscuredTypes.ObscuredInt limited_min_attack_speed;          // 한계치 최소 공격속도
-    private CodeStage.AntiCheat.ObscuredTypes.ObscuredInt limited_max_evade;          // 한계치 최대 회피 확률
-    private CodeStage.AntiCheat.ObscuredTypes.ObscuredInt limited_min_evade;          // 한계치 최소 회피 확률
-    private CodeStage.AntiCheat.ObscuredTypes.ObscuredInt formation_front_damage_dec;     // 진형 앞줄 피해 감소량(피해 받을때 감소량)
-    private CodeStage.AntiCheat.ObscuredTypes.ObscuredInt formation_rear_damage_add;   // 진형 뒷줄 피해 증가량(피해 받을때 증가량)
-    public PanelUIBattleRewardMgr panelRewardMgrForWave;
-    public RewardMgr rewardItemMgrForWave;
     #endregion Member Field
 
     #region Property
 
-    /// <summary>
-    /// Resolved through SingletonManagerEx, so every caller shares one manager instance instead of
-    /// holding its own reference.
-    /// </summary>
-    public static NewBattleManager Instance
-    {
-        get
-        {
-            return SingletonManagerEx<NewBattleManager>.Instance;
-        }
-    }
 
     #endregion Property
 
@@ -572,7 +502,7 @@ public class NewBattleManager : MonoBehaviour
         {
             // PlayMode.StopAll stops every other clip on the bone animation, so the death clip
             // plays alone instead of blending with an attack or idle clip still running.
-            m_EnemyList[i]._Bone.Play(m_EnemyList[i].GetAniName(NewBattleBase.AniType.eDeath), PlayMode.StopAll);
+            m_EnemyList[i]._Bone.Play(m_EnemyList[i].GetAniName(AniType.eDeath), PlayMode.StopAll);
         }
     }
 

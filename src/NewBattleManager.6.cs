@@ -777,7 +777,7 @@ public partial class NewBattleManager : MonoBehaviour {
     /// Sets up the boss in slot 1 as an enemy. Server data is used online and code and level
     /// offline. A positive hero_index means it animates as a character model.
     /// </summary>
-    public void SetLeaderDataMonsterForServer(Monster _monster, NewBattleBase Leader)
+    public void SetLeaderDataMonsterForServer(dralelor.Monster _monster, NewBattleBase Leader)
     {
         int leaderIndex = 1;
         Leader.UserType = eUserType.Enemy;

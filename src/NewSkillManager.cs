@@ -5,6 +5,23 @@ using Debug = UnityEngine.Debug;
 
 public class NewSkillManager
 {
+	// A skill's target and scope as the trigger data compares them with NewBattleBase.SkillTargetType
+	// and SkillScopeType (values of eSkillTargetType and eSkillScopeType); a projectile skill hits the
+	// whole side.
+	public enum SkillTargetType
+	{
+		None = (int)eSkillTargetType._None,
+		Enemy = (int)eSkillTargetType.Enemy,
+		Ally = (int)eSkillTargetType.Ally,
+		Self = (int)eSkillTargetType.Self,
+	}
+
+	public enum SkillScopeType
+	{
+		Single = (int)eSkillScopeType.Single,
+		Projectile = (int)eSkillScopeType.All,
+	}
+
 	private static readonly NewSkillManager instance;
 
 	public NewSkillManager() {

@@ -444,7 +444,7 @@ public class P3AniObjectMgr : MonoBehaviour
 			P3Character character = new P3Character();
 			character.SetNewInfo(iTypeIndex, false, false);
 
-			GameObject goAni = Util.AddCharacterObject(character, gameObject.transform);
+			GameObject goAni = Util.AddCharacterObject(character, gameObject.transform, true);
 			return goAni;
 		}
 
@@ -597,7 +597,7 @@ public class P3AniObjectMgr : MonoBehaviour
 			if (item.aniObjectType == eAniObjectType.Player)
 			{
 				P3Character character = (P3Character)item.dataObj;
-				newObject = Util.AddCharacterObject(character);
+				newObject = Util.AddCharacterObject(character, null, true);
 			}
 			else
 			{

@@ -370,6 +370,24 @@ public class P3EffectManager : MonoBehaviour
         return ret;
     }
 
+    // Overloads without elements: the effect is always added.
+    public void AddEffect(string effectName, float startTime, Transform transform, Vector3 plusPos, float scaleX, EffectRenderType RenderType)
+    {
+        AddEffect(effectName, startTime, transform, plusPos, scaleX, RenderType, eSkillEffectType._None, false, false);
+    }
+    public void AddEffect(string effectName, float startTime, Transform transform, Vector3 plusPos, float scaleX, EffectRenderType RenderType, bool IsKeepAlive)
+    {
+        AddEffect(effectName, startTime, transform, plusPos, scaleX, RenderType, eSkillEffectType._None, IsKeepAlive, false);
+    }
+    public void AddEffect(string effectName, float startTime, Transform transform, Vector3 plusPos, float scaleX, EffectRenderType RenderType, eSkillEffectType SkillEffectType, bool IsKeepAlive)
+    {
+        AddEffect(effectName, startTime, transform, plusPos, scaleX, RenderType, SkillEffectType, IsKeepAlive, false);
+    }
+    public void AddEffect(string effectName, float startTime, Transform transform, Vector3 plusPos, float scaleX, EffectRenderType RenderType, eSkillEffectType SkillEffectType, bool IsKeepAlive, bool IsEffectIcon)
+    {
+        _effectRenderInfos.Add(new EffectRenderInfo(effectName, startTime + Time.time, transform, plusPos, scaleX, RenderType, SkillEffectType, IsKeepAlive, IsEffectIcon, false, null));
+    }
+
     /// <summary>
     /// Every AddEffect overload converts the relative delay to absolute time, e.g. a delay of 0.5
     /// at Time.time 12 is stored as 12.5.

@@ -1,3 +1,4 @@
+#define CODE_STAGE_ANTI_CHEAT
 using UnityEngine;
 using System;
 using System.Runtime.Serialization;

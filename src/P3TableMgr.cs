@@ -200,7 +200,7 @@ public class P3TableMgr : MonoBehaviour
 	/// <summary>
 	/// Bundle Load후 Table로드
 	/// </summary>
-	public void InitTablesFromBundle(GameObject targetObject, string targetFunc)
+	public void InitTablesFromBundle(GameObject targetObject = null, string targetFunc = null)
 	{
 		if (_isLoadStart == true)
 		{
@@ -385,8 +385,8 @@ public class P3TableMgr : MonoBehaviour
 		}
 		else if (streamBin != null)
 		{
-			System.Runtime.Serialization.Formatters.Binary.BinaryFormatter s = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
-			obj = (T)s.Deserialize(streamBin);
+			// The table files are JSON text here: .NET has no BinaryFormatter to read binary ones.
+			obj = JsonConvert.DeserializeObject<T>(new StreamReader(streamBin).ReadToEnd());
 		}
 		
 		if (bSaveBin == true)

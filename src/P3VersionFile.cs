@@ -27,7 +27,7 @@ public class P3VersionFile
 	public int versionLoadFromCacheOrDownload = 1;	// 번들을 캐쉬에서 로드할지 다운받아서 로드할지를 변경할 수 있음
 	public string clientVer = "1";	// 지금 까지 빌드된 버전
 	public string patchVer = "1";		// 1로 고정하고 파일의 크기 조절로 패치 관리
-	public string baseURL = "www.gamestudio.example" + "/" + Application.platform + "/";
+	public string baseURL = "http://127.0.0.1" + "/" + Application.platform + "/";
 	public Dictionary<string, P3UpdateFileInfo> dicFileInfos = new Dictionary<string, P3UpdateFileInfo>();
 
 	/// <summary>

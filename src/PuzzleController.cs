@@ -417,14 +417,14 @@ public class PuzzleController : MonoBehaviour
 		if(!NewBattleManager.Instance.IsClickAbleState())
 		{
 			string msg = Util.PuzzleString(2);
-			_puzzlelogic.system_text_mgr.AddSystemMessage(TimeTextMgr.eMessageType.eSpecialText, msg);
+			_puzzlelogic.system_text_mgr.AddSystemMessage(TimeTextMgr.eMessageType.eSpecialText, msg, 0);
 		}
 	}
 	
 	public void NowAutoMessage()
 	{
 		string msg = Util.PuzzleString(1);
-		_puzzlelogic.system_text_mgr.AddSystemMessage(TimeTextMgr.eMessageType.eSpecialText, msg);
+		_puzzlelogic.system_text_mgr.AddSystemMessage(TimeTextMgr.eMessageType.eSpecialText, msg, 0);
 	}
 
 	public void CheckBossLock()
@@ -2666,7 +2666,7 @@ public class PuzzleController : MonoBehaviour
 		int update_block_index = -1;
 		// Each of the four neighbours that is still closed is marked LIGHT and recoloured.
 		// Neighbours off the board come back as -1 and are skipped.
-		for(int i = (int)eBlockCross.LEFT; i <= (int)eBlockCross.DOWN; i++)
+		for(int i = (int)eBlockCross.Right; i <= (int)eBlockCross.Up; i++)
 		{
 			update_block_index = MapUtil.GetNextIndex(clickindex, MapUtil.ConvertToBlockDir((eBlockCross)i));
 			if(update_block_index != -1)
@@ -2689,7 +2689,7 @@ public class PuzzleController : MonoBehaviour
 	{
 		// 클릭한 위치의 주변 타일을 얻어온다.
 		int update_block_index = -1;
-		for(int i = (int)eBlockCross.LEFT; i <= (int)eBlockCross.DOWN; i++)
+		for(int i = (int)eBlockCross.Right; i <= (int)eBlockCross.Up; i++)
 		{
 			update_block_index = MapUtil.GetNextIndex(clickindex, MapUtil.ConvertToBlockDir((eBlockCross)i));
 			if(update_block_index != -1)

@@ -450,7 +450,7 @@ public class PuzzleLogic : MonoBehaviour
 
                 // 영웅 출력
                 P3Character c = new P3Character();
-                c.NProc_SetInfo(hero);
+                c.NProc_SetInfo(hero, false);
 
                 if (c.tiCharacter.grade == 1)
                     hero1_count++;
@@ -474,7 +474,7 @@ public class PuzzleLogic : MonoBehaviour
         int hero_item5_count = 0;
         int hero_item6_count = 0;
 
-        foreach (Item item in res.reward_item)
+        foreach (dralelor.Item item in res.reward_item)
         {
             if (item == null)
                 continue;
@@ -675,7 +675,7 @@ public class PuzzleLogic : MonoBehaviour
 
 
 
-        foreach (Item item in res.reward_item)
+        foreach (dralelor.Item item in res.reward_item)
         {
             P3Item p3i = new P3Item();
             p3i.Set(item);
@@ -746,7 +746,7 @@ public class PuzzleLogic : MonoBehaviour
 
                 // 영웅 출력
                 P3Character c = new P3Character();
-                c.NProc_SetInfo(hero);
+                c.NProc_SetInfo(hero, false);
 
                 if (c.tiCharacter.grade == 1)
                     hero1_count++;
@@ -770,7 +770,7 @@ public class PuzzleLogic : MonoBehaviour
         int hero_item5_count = 0;
         int hero_item6_count = 0;
 
-        foreach (Item item in res.reward_item)
+        foreach (dralelor.Item item in res.reward_item)
         {
             P3Item p3i = new P3Item();
             p3i.Set(item);
@@ -1081,7 +1081,7 @@ public class PuzzleLogic : MonoBehaviour
         // 시나리오 시즌(던전 타입)/완료 에필로그 인덱스
         P3GlobalDatas.iScenarioEpilogueFromServer = res.now_epilogue;
 
-        foreach (Item item in res.reward_item)
+        foreach (dralelor.Item item in res.reward_item)
         {
             P3Item p3i = new P3Item();
             p3i.Set(item);

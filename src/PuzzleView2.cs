@@ -809,7 +809,7 @@ public class PuzzleView2 : MonoBehaviour
                             BlockInterface block = item._targetObject.GetComponent<BlockInterface>();
                             if(block != null)
                             {
-                                if(block.tileinfo.TileLayer_1 == Define.TILE_LAYER_1.NORMAL)
+                                if(block.tileinfo.TileLayer_1 == BlockState.NONE)
                                 {
                                     if(block.tileinfo.ItemLayer_2 == BlockState.MONSTER || block.tileinfo.ItemLayer_2 == BlockState.KEYMONSTER)
                                     {
@@ -1017,7 +1017,7 @@ public class PuzzleView2 : MonoBehaviour
     /// Steps run in the order they are added; the shorter overload leaves the target, function and
     /// Param null, which states that read Param cannot take.
     /// </summary>
-    public void AddAction(PuzzleViewItemState2 state, GameObject actionObject, string targetFunc, GameObject targetObj, Parametas param)
+    public void AddAction(PuzzleViewItemState2 state, GameObject actionObject, string targetFunc, GameObject targetObj, Parametas param = null)
     {
         PuzzleViewItem2 item = new PuzzleViewItem2();
         item.State = state;

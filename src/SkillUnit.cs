@@ -10,7 +10,7 @@ using CodeStage.AntiCheat.ObscuredTypes;
 public abstract class SkillUnit
 {
 	protected NewBattleBase _goUser = null;
-	protected sNewSkillData _SkillData = null;
+	protected sNewSkillData _SkillData;
 	protected List<NewBattleBase> _Targets = new List<NewBattleBase>();
 
 	public sNewSkillData SkillData { get {return _SkillData;} }
@@ -23,7 +23,7 @@ public abstract class SkillUnit
 	/// records the skill user's serial as the source, while the TargetSn overload lets reflected or
 	/// shield damage name the buff owner instead.
 	/// </summary>
-	public sDamage CreateDamage(float damage, sNewSkillData sData, bool IsBuff, bool attackFinished, eHitActiontype eHitType) {
+	public sDamage CreateDamage(float damage, sNewSkillData sData, bool IsBuff, bool attackFinished, eHitActiontype eHitType = eHitActiontype._None) {
         sDamage sTempDamage = new sDamage( damage, sData.skillindex, (int)sData.skillEffectType, sData.SkillUserSn, 
 		                                  sData.IsEnemy, IsBuff, attackFinished, eHitType){
 			UsingDamageTimeStamp = true, 
@@ -156,7 +156,7 @@ public abstract class SkillUnit
                 BattleMonster monster = (BattleMonster)target;
                 if (monster.is_leader || monster.IsBossType() || monster.isGiantBoss)
                 {
-                    ObscuredInt iSkillEffecrTurn = add_skill.SkillInfo.iSkillEffectTurn -
+                    ObscuredInt iSkillEffecrTurn = (int)add_skill.SkillInfo.iSkillEffectTurn -
                                                    (int)NewBattleManager.Instance.BossMob_mez_resist;
                     iSkillEffecrTurn = Mathf.Clamp(iSkillEffecrTurn, 1, 2);
                     add_skill.SetSkillTurn(iSkillEffecrTurn);

@@ -52,7 +52,7 @@ public class StateSkillUnit : SkillUnit
 					int additional_skill_ratio_cursor  = P3GlobalDatas.cServerRandomMgr.GetCurSor( ServerRandomMgr.eCursorType.double_attack );
 					int damage_probability_cursor = P3GlobalDatas.cServerRandomMgr.GetCurSor( ServerRandomMgr.eCursorType.added_skill );
 					
-					result = CalcDamage( object0, out add_dice_skill_count, out additional_dice_skill_count, out additional_skill_ratio_cursor, out damage_probability_cursor );
+					result = CalcDamage( object0, ref add_dice_skill_count, ref additional_dice_skill_count, ref additional_skill_ratio_cursor, ref damage_probability_cursor );
 
                     _goUser.preCalcDamage = result;
 

@@ -184,7 +184,7 @@ public class SystemMsgMgr : MonoBehaviour {
 	/// Runs its body only once per manager. With no parent given it attaches to an object named
 	/// "Anchor" if one exists. If no parent can be found, the manager stays where it is.
 	/// </summary>
-	public SystemMsgMgr Init(Transform parentTrans)
+	public SystemMsgMgr Init(Transform parentTrans = null)
 	{
 		if( _isInit == true )
 			return this;

@@ -7,4 +7,7 @@ public enum eBanTextType
 	/// _End is 3, the count of real ban types, so it can size an array.
 	/// </summary>
 	_End,
+
+	// No filter: every ban row applies, as for All.
+	_None = All,
 }

@@ -45,5 +45,8 @@ public enum eBattleRewardType
 	BP,
 	PT,
 
-	_End
+	_End,
+
+	// Reward kinds past _End.
+	BossAmulet,
 }

@@ -6,5 +6,9 @@ public enum eBattleTurboMode
 	/// Values are 0 and 1, not the multipliers: x2 is 1, so map it before multiplying.
 	/// </summary>
 	x1 = 0,
-	x2 = 1
+	x2 = 1,
+
+	// Other names the callers use for the same modes.
+	NORMAL = x1,
+	eX2 = x2,
 }

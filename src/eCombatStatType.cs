@@ -13,5 +13,21 @@ public enum eCombatStatType
 	Evade,			// 회피율
 	Accuracy,		// 명중률
 
-	_End
+	_End,
+
+	// Other names the callers use for the same slots; Resist is the last stat.
+	COUNT = _End,
+	_Max = _End,
+	None = _None,
+	Health = HP,
+	AP = Attack,
+	DP = Defense,
+	Defence = Defense,
+	ASPD = AttackSpeed,
+	CRI = Critical,
+	Cri = Critical,
+	CriticalRate = Critical,
+	EVD = Evade,
+	MissChance = Evade,
+	Resist = Accuracy,
 }

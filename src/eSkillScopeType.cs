@@ -8,5 +8,8 @@ public enum eSkillScopeType
     Single,         // 단일.
     All,            // 전체.
 
-    _End
+    _End,
+
+    // Other name the callers use for a single target.
+    One = Single,
 }

@@ -10,5 +10,8 @@ public enum eSkillTargetType
     Ally,       // 아군.
     Self,       // 본인.
 
-    _End
+    _End,
+
+    // Other name the callers use: the attack target is the enemy.
+    ATTACK = Enemy,
 }

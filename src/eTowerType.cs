@@ -19,5 +19,15 @@ public enum eTowerType
     EventNpcShop,            // 기사단장 알프레드 상점 이벤트 던전.
     EventNpcPresent,         // 기사단장 알프레드 선물교환 이벤트 던전.
     EventGiant,            // 진화 재료 이벤트 던전.
-    _End
+    _End,
+
+    // Other names the callers use for the same towers; from 101 on, tower types past _End.
+    ARENA = PVP,
+    SUPER_BOSS = SuperBoss,
+    ABYSS = Wave,
+    GIANTBOSS = GaintBoss,
+    DEVIL_CASTLE = Castle,
+    eTowerType_EssenceDungeon = 101,
+    eTowerType_SoulDungeon,
+    eTowerType_EquipDungeon,
 }

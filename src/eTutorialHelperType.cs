@@ -17,4 +17,7 @@ public enum eTutorialHelperType
     Surprise, // 놀람.
     Sweat, // 땀.
     Yan, // 얀. 
+
+    // Other name the callers use for no helper.
+    _None = None,
 }

@@ -11,5 +11,8 @@ public enum eUserSkillGroupType
     Defence,            // 방어.
     Util,               // 보조.
 
-    _End
+    _End,
+
+    // Other name the callers use for no group.
+    Max = _End,
 }

@@ -17,5 +17,16 @@ public enum eWeaponType
     Music,          // 음악연주
     Unique,         // 유니크 무기
 
-    _End
+    _End,
+
+    // Other names the callers use; from 101 on, weapon kinds past _End.
+    GUN = Gun,
+    MUSICAL_INSTRUMENT = Music,
+    ONE_HAND = 101,
+    TWO_HAND,
+    SWITCH_SWORD,
+    POLEARM,
+    ONE_HAND_B,
+    ONE_HAND_TRANSFER,
+    TWO_TANTO,
 }

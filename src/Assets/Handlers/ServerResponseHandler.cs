@@ -6,6 +6,7 @@ namespace Assets.Handlers
 	using ExitGames.Client.Photon;
 
 	using SmoothMoves;
+	using Debug = UnityEngine.Debug;
 	
 
 	using dralelor;

@@ -1,0 +1,9 @@
+using ProtoBuf;
+
+namespace dralelor {
+	[ProtoContract]
+	public class BattleStatusHero {
+		[ProtoMember(1)] public long sn;
+		[ProtoMember(2)] public Stat stat;
+	}
+}

@@ -1,0 +1,5 @@
+namespace dralelor {
+	public static class Constants {
+		public const int ELEMENT_COUNT = 7;
+	}
+}

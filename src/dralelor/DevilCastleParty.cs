@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+using ProtoBuf;
+
+namespace dralelor {
+	[ProtoContract]
+	public class DevilCastleParty {
+		[ProtoMember(1)] public List<HeroSimpleParty> party = new List<HeroSimpleParty>();
+		[ProtoMember(2)] public int seq;
+	}
+}

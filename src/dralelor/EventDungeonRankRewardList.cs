@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+using ProtoBuf;
+
+namespace dralelor {
+	[ProtoContract]
+	public class EventDungeonRankRewardList {
+		[ProtoMember(1)] public List<EventDungeonRankRewardInfo> list = new List<EventDungeonRankRewardInfo>();
+	}
+}

@@ -1,0 +1,9 @@
+using ProtoBuf;
+
+namespace dralelor {
+	[ProtoContract]
+	public class EventNoticeInfo {
+		[ProtoMember(1)] public string title_image;
+		[ProtoMember(2)] public int event_sn;
+	}
+}

@@ -1,0 +1,10 @@
+using ProtoBuf;
+
+namespace dralelor {
+	[ProtoContract]
+	public class Floor {
+		[ProtoMember(1)] public int floor_code;
+		[ProtoMember(2)] public bool is_all_clear_monster;
+		[ProtoMember(3)] public bool is_clear;
+	}
+}

@@ -1,0 +1,9 @@
+using ProtoBuf;
+
+namespace dralelor {
+	[ProtoContract]
+	public class HeroItem {
+		[ProtoMember(1)] public int count;
+		[ProtoMember(2)] public int hero_item_code;
+	}
+}

@@ -1,0 +1,11 @@
+using ProtoBuf;
+
+namespace dralelor {
+	[ProtoContract]
+	public class HeroLevelUpSimple {
+		[ProtoMember(1)] public object?[] exp;
+		[ProtoMember(2)] public long hero_sn;
+		[ProtoMember(3)] public bool is_first_max_level;
+		[ProtoMember(4)] public int level;
+	}
+}

@@ -1,0 +1,10 @@
+using ProtoBuf;
+
+namespace dralelor {
+	[ProtoContract]
+	public class HeroSimpleElement {
+		[ProtoMember(1)] public int element_enchant_level;
+		[ProtoMember(2)] public int hp;
+		[ProtoMember(3)] public long sn;
+	}
+}

@@ -1,0 +1,9 @@
+using ProtoBuf;
+
+namespace dralelor {
+	[ProtoContract]
+	public class HeroSimpleParty {
+		[ProtoMember(1)] public ePartyFormation ePartyFormation;
+		[ProtoMember(2)] public long sn;
+	}
+}

@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+using ProtoBuf;
+
+namespace dralelor {
+	[ProtoContract]
+	public class MaterialBox {
+		[ProtoMember(1)] public int material_index;
+		[ProtoMember(2)] public List<Reward> reward = new List<Reward>();
+	}
+}

@@ -1,0 +1,9 @@
+using ProtoBuf;
+
+namespace dralelor {
+	[ProtoContract]
+	public class OnlyJapanCommSeed {
+		[ProtoMember(1)] public string device_uuid;
+		[ProtoMember(2)] public string user_no;
+	}
+}

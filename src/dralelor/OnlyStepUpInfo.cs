@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+using ProtoBuf;
+
+namespace dralelor {
+	[ProtoContract]
+	public class OnlyStepUpInfo {
+		[ProtoMember(1)] public int current_step;
+		[ProtoMember(2)] public List<EventSummonStepUpInfo> info_list = new List<EventSummonStepUpInfo>();
+	}
+}

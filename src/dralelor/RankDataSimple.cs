@@ -1,0 +1,9 @@
+using ProtoBuf;
+
+namespace dralelor {
+	[ProtoContract]
+	public class RankDataSimple {
+		[ProtoMember(1)] public string nick;
+		[ProtoMember(2)] public int score;
+	}
+}

@@ -1,0 +1,9 @@
+using ProtoBuf;
+
+namespace dralelor {
+	[ProtoContract]
+	public class ReqAchieveReward {
+		[ProtoMember(1)] public int achieve_seq;
+		[ProtoMember(2)] public long achieve_sn;
+	}
+}

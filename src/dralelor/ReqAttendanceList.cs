@@ -1,0 +1,7 @@
+using ProtoBuf;
+
+namespace dralelor {
+	[ProtoContract]
+	public class ReqAttendanceList {
+	}
+}

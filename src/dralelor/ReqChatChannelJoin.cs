@@ -1,0 +1,9 @@
+using ProtoBuf;
+
+namespace dralelor {
+	[ProtoContract]
+	public class ReqChatChannelJoin {
+		[ProtoMember(1)] public string channel;
+		[ProtoMember(2)] public string language;
+	}
+}

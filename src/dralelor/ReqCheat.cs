@@ -1,0 +1,10 @@
+using ProtoBuf;
+
+namespace dralelor {
+	[ProtoContract]
+	public class ReqCheat {
+		[ProtoMember(1)] public bool is_add;
+		[ProtoMember(2)] public eCheat type;
+		[ProtoMember(3)] public int value;
+	}
+}

@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+using ProtoBuf;
+
+namespace dralelor {
+	[ProtoContract]
+	public class ReqHeroEvolution {
+		[ProtoMember(1)] public long hero_sn;
+		[ProtoMember(2)] public List<long> material_hero_sn = new List<long>();
+	}
+}

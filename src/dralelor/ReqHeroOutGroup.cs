@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+using ProtoBuf;
+
+namespace dralelor {
+	[ProtoContract]
+	public class ReqHeroOutGroup {
+		[ProtoMember(1)] public List<long> hero_sn = new List<long>();
+	}
+}

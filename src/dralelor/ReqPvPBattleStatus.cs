@@ -1,0 +1,12 @@
+using System.Collections.Generic;
+using ProtoBuf;
+
+namespace dralelor {
+	[ProtoContract]
+	public class ReqPvPBattleStatus {
+		[ProtoMember(1)] public bool is_final;
+		[ProtoMember(2)] public bool is_win;
+		[ProtoMember(3)] public List<BattleStatusHero> myHeros = new List<BattleStatusHero>();
+		[ProtoMember(4)] public List<BattleStatusHero> vsHeros = new List<BattleStatusHero>();
+	}
+}

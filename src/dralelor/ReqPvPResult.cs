@@ -1,0 +1,12 @@
+using ProtoBuf;
+
+namespace dralelor {
+	[ProtoContract]
+	public class ReqPvPResult {
+		[ProtoMember(1)] public bool is_win;
+		[ProtoMember(2)] public int my_hero_total_damage;
+		[ProtoMember(3)] public int my_hero_total_hp;
+		[ProtoMember(4)] public int vs_hero_total_damage;
+		[ProtoMember(5)] public int vs_hero_total_hp;
+	}
+}

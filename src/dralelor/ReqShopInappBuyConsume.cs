@@ -1,0 +1,11 @@
+using ProtoBuf;
+
+namespace dralelor {
+	[ProtoContract]
+	public class ReqShopInappBuyConsume {
+		[ProtoMember(1)] public string payload;
+		[ProtoMember(2)] public string product_id;
+		[ProtoMember(3)] public eProviderType provider_type;
+		[ProtoMember(4)] public string receipt;
+	}
+}

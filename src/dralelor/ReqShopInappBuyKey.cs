@@ -1,0 +1,9 @@
+using ProtoBuf;
+
+namespace dralelor {
+	[ProtoContract]
+	public class ReqShopInappBuyKey {
+		[ProtoMember(1)] public string product_id;
+		[ProtoMember(2)] public eProviderType provider_type;
+	}
+}

@@ -1,0 +1,10 @@
+using ProtoBuf;
+
+namespace dralelor {
+	[ProtoContract]
+	public class ReqShopSell {
+		[ProtoMember(1)] public int item_code;
+		[ProtoMember(2)] public int item_count;
+		[ProtoMember(3)] public long item_sn;
+	}
+}

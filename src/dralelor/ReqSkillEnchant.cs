@@ -1,0 +1,10 @@
+using ProtoBuf;
+
+namespace dralelor {
+	[ProtoContract]
+	public class ReqSkillEnchant {
+		[ProtoMember(1)] public long hero_sn;
+		[ProtoMember(2)] public long resource_hero_sn;
+		[ProtoMember(3)] public eSkillSlot skill_slot;
+	}
+}

@@ -1,0 +1,12 @@
+using System.Collections.Generic;
+using ProtoBuf;
+
+namespace dralelor {
+	[ProtoContract]
+	public class ReqSuperBossBattleStatus {
+		[ProtoMember(1)] public List<BattleStatusHero> heros = new List<BattleStatusHero>();
+		[ProtoMember(2)] public bool is_final;
+		[ProtoMember(3)] public bool is_win;
+		[ProtoMember(4)] public List<BattleStatusMonster> monsters = new List<BattleStatusMonster>();
+	}
+}

@@ -1,0 +1,14 @@
+using System.Collections.Generic;
+using ProtoBuf;
+
+namespace dralelor {
+	[ProtoContract]
+	public class ResAbyssDungeonBattleInfo {
+		public enum ResultCode {
+			OK = 0,
+		}
+
+		[ProtoMember(1)] public List<Monster> monster = new List<Monster>();
+		[ProtoMember(2)] public ResultCode result;
+	}
+}

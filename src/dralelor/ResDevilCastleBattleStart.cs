@@ -1,0 +1,18 @@
+using ProtoBuf;
+
+namespace dralelor {
+	[ProtoContract]
+	public class ResDevilCastleBattleStart {
+		public enum ResultCode {
+			OK = 0,
+			ERROR = 1,
+			TABLE_ERROR = 2,
+		}
+
+		[ProtoMember(1)] public int critical_start_pos;
+		[ProtoMember(2)] public int double_start_pos;
+		[ProtoMember(3)] public int evade_start_pos;
+		[ProtoMember(4)] public ResultCode result;
+		[ProtoMember(5)] public int skill_learn_start_pos;
+	}
+}

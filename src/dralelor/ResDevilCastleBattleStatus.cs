@@ -1,0 +1,14 @@
+using ProtoBuf;
+
+namespace dralelor {
+	[ProtoContract]
+	public class ResDevilCastleBattleStatus {
+		public enum ResultCode {
+			OK = 0,
+			ERROR = 1,
+			TABLE_ERROR = 2,
+		}
+
+		[ProtoMember(1)] public ResultCode result;
+	}
+}

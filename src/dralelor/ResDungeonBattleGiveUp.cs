@@ -1,0 +1,14 @@
+using ProtoBuf;
+
+namespace dralelor {
+	[ProtoContract]
+	public class ResDungeonBattleGiveUp {
+		public enum ResultCode {
+			OK = 0,
+		}
+
+		[ProtoMember(1)] public int currentGold;
+		[ProtoMember(2)] public int gainGold;
+		[ProtoMember(3)] public ResultCode result;
+	}
+}

@@ -1,0 +1,13 @@
+using ProtoBuf;
+
+namespace dralelor {
+	[ProtoContract]
+	public class ResDungeonBattleStatus {
+		public enum ResultCode {
+			OK = 0,
+		}
+
+		[ProtoMember(1)] public bool is_hack_user;
+		[ProtoMember(2)] public ResultCode result;
+	}
+}

@@ -1,0 +1,8 @@
+using ProtoBuf;
+
+namespace dralelor {
+	[ProtoContract]
+	public class ResDungeonBossFloorIn {
+		[ProtoMember(1)] public ResDungeonBossFloorIn.ResultCode result;
+	}
+}

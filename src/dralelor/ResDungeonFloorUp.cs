@@ -1,0 +1,15 @@
+using ProtoBuf;
+
+namespace dralelor {
+	[ProtoContract]
+	public class ResDungeonFloorUp {
+		public enum ResultCode {
+			OK = 0,
+		}
+
+		[ProtoMember(1)] public int current_dp;
+		[ProtoMember(2)] public int next_floor;
+		[ProtoMember(3)] public ResultCode result;
+		[ProtoMember(4)] public int type;
+	}
+}

@@ -1,0 +1,12 @@
+using ProtoBuf;
+
+namespace dralelor {
+	[ProtoContract]
+	public class ResDungeonMemberStatus {
+		public enum ResultCode {
+			TABLE_ERROR = 0,
+		}
+
+		[ProtoMember(1)] public ResultCode result;
+	}
+}

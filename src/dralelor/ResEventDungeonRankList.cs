@@ -1,0 +1,18 @@
+using System.Collections.Generic;
+using ProtoBuf;
+
+namespace dralelor {
+	[ProtoContract]
+	public class ResEventDungeonRankList {
+		public enum ResultCode {
+			SUCCESS = 0,
+			ERR_UNKNOWN = 1,
+			ERR_TABLE = 2,
+		}
+
+		[ProtoMember(1)] public List<RankDataSimple> list = new List<RankDataSimple>();
+		[ProtoMember(2)] public int my_rank;
+		[ProtoMember(3)] public int page;
+		[ProtoMember(4)] public ResultCode result;
+	}
+}

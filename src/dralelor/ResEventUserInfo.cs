@@ -1,0 +1,16 @@
+using ProtoBuf;
+
+namespace dralelor {
+	[ProtoContract]
+	public class ResEventUserInfo {
+		public enum ResultCode {
+			SUCCESS = 0,
+			ERROR_UNKNOWN = 1,
+			ERROR_TABLE_INFO = 2,
+			NO_EVENT_INFO = 3,
+		}
+
+		[ProtoMember(1)] public EventUser event_user;
+		[ProtoMember(2)] public ResultCode result;
+	}
+}

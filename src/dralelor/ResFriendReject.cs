@@ -1,0 +1,15 @@
+using ProtoBuf;
+
+namespace dralelor {
+	[ProtoContract]
+	public class ResFriendReject {
+		public enum ResultCode {
+			SUCCESS = 0,
+			ERROR = 1,
+			TBL_ERR = 2,
+		}
+
+		[ProtoMember(1)] public int friend_user_sn;
+		[ProtoMember(2)] public ResultCode result;
+	}
+}

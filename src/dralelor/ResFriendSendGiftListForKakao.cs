@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+using ProtoBuf;
+
+namespace dralelor {
+	[ProtoContract]
+	public class ResFriendSendGiftListForKakao {
+		[ProtoMember(1)] public List<FriendInfoForKakao> list = new List<FriendInfoForKakao>();
+	}
+}

@@ -1,0 +1,17 @@
+using ProtoBuf;
+
+namespace dralelor {
+	[ProtoContract]
+	public class ResGiantBossBattleStart {
+		public enum ResultCode {
+			OK = 0,
+		}
+
+		[ProtoMember(1)] public int critical_start_pos;
+		[ProtoMember(2)] public int double_start_pos;
+		[ProtoMember(3)] public int evade_start_pos;
+		[ProtoMember(4)] public int phase;
+		[ProtoMember(5)] public ResultCode result;
+		[ProtoMember(6)] public int skill_learn_start_pos;
+	}
+}

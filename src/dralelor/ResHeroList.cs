@@ -1,0 +1,15 @@
+using System.Collections.Generic;
+using ProtoBuf;
+
+namespace dralelor {
+	[ProtoContract]
+	public class ResHeroList {
+		public enum ResultCode {
+			SUCCESS = 0,
+		}
+
+		[ProtoMember(1)] public List<Hero> hero = new List<Hero>();
+		[ProtoMember(2)] public ResultCode result;
+		[ProtoMember(3)] public long server_time;
+	}
+}

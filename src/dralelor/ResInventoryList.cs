@@ -1,0 +1,14 @@
+using System.Collections.Generic;
+using ProtoBuf;
+
+namespace dralelor {
+	[ProtoContract]
+	public class ResInventoryList {
+		public enum ResultCode {
+			SUCCESS = 0,
+		}
+
+		[ProtoMember(1)] public List<Item> item = new List<Item>();
+		[ProtoMember(2)] public ResultCode result;
+	}
+}

@@ -1,0 +1,25 @@
+using ProtoBuf;
+
+namespace dralelor {
+	[ProtoContract]
+	public class ResItemForward {
+		public enum ResultCode {
+			Success = 0,
+			UnknownError = 1,
+			NoTable = 2,
+			NotEnoughCash = 3,
+			NotRetryEnchantable = 4,
+			NoHero = 5,
+			NoTargetHero = 6,
+			NotEnoughGold = 7,
+		}
+
+		[ProtoMember(1)] public int current_cash;
+		[ProtoMember(2)] public int current_gold;
+		[ProtoMember(3)] public ResultCode result;
+		[ProtoMember(4)] public eEquipSlotType slot;
+		[ProtoMember(5)] public long source_hero_sn;
+		[ProtoMember(6)] public long target_hero_sn;
+		[ProtoMember(7)] public eEquipSlotType target_slot;
+	}
+}

@@ -1,0 +1,16 @@
+using ProtoBuf;
+
+namespace dralelor {
+	[ProtoContract]
+	public class ResMyAge {
+		public enum ResultCode {
+			SUCCESS = 0,
+			UNKNOWN = 1,
+			DATABASE_ERROR = 2,
+			UNKNOWN_AGE_TYPE = 3,
+			ALREADY_SET_MY_AGE = 4,
+		}
+
+		[ProtoMember(1)] public ResultCode result;
+	}
+}

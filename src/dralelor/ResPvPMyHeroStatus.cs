@@ -1,0 +1,12 @@
+using ProtoBuf;
+
+namespace dralelor {
+	[ProtoContract]
+	public class ResPvPMyHeroStatus {
+		public enum ResultCode {
+			OK = 0,
+		}
+
+		[ProtoMember(1)] public ResultCode result;
+	}
+}

@@ -1,0 +1,14 @@
+using ProtoBuf;
+
+namespace dralelor {
+	[ProtoContract]
+	public class ResTutorialReward {
+		public enum ResultCode {
+			OK = 0,
+			WRONG_USER = 1,
+		}
+
+		[ProtoMember(1)] public ResultCode result;
+		[ProtoMember(2)] public int tutorial_seq;
+	}
+}

@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+using ProtoBuf;
+
+namespace dralelor {
+	[ProtoContract]
+	public class SuperBossReward {
+		[ProtoMember(1)] public List<Reward> reward = new List<Reward>();
+	}
+}

@@ -1,0 +1,9 @@
+using ProtoBuf;
+
+namespace dralelor {
+	[ProtoContract]
+	public class TableVersion {
+		[ProtoMember(1)] public int type;
+		[ProtoMember(2)] public int version;
+	}
+}

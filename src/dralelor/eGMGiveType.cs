@@ -1,0 +1,4 @@
+namespace dralelor {
+	public enum eGMGiveType {
+	}
+}

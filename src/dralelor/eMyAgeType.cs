@@ -1,0 +1,8 @@
+namespace dralelor {
+	public enum eMyAgeType {
+		None = 0,
+		Under19 = 1,
+		Age19 = 2,
+		Age20 = 3,
+	}
+}

@@ -1,0 +1,6 @@
+namespace dralelor {
+	public enum eOSType {
+		OS_ANDROID = 0,
+		OS_IOS = 1,
+	}
+}

@@ -1,0 +1,6 @@
+namespace dralelor {
+	public enum eProviderType {
+		PROVIDER_P3_GOOGLE_MARKET = 0,
+		PROVIDER_APPSTORE = 1,
+	}
+}

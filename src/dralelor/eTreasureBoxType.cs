@@ -1,0 +1,5 @@
+namespace dralelor {
+	public enum eTreasureBoxType {
+		WOOD = 0,
+	}
+}

@@ -1,0 +1,5 @@
+namespace dralelor {
+	public enum eUserType {
+		USER_GUEST = 0,
+	}
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Axis a DragBoxMgr reads.
+/// </summary>
+public enum eDragType
+{
+	DragType_Horizontal = 0,
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// What a patch file entry asks for.
+/// </summary>
+public enum eFileUpdateType
+{
+}

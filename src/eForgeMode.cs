@@ -1,0 +1,7 @@
+/// <summary>
+/// What the forge message shows.
+/// </summary>
+public enum eForgeMode
+{
+	Craft = 1,
+}

@@ -1,0 +1,41 @@
+/// <summary>
+/// What a letter carries; DP is the first kind after _None (the local test wraps from _End to DP).
+/// </summary>
+public enum eLetterAttachType
+{
+	_None = 0,
+	NONE = _None,
+	DP = 1,
+	BP,
+	SP,
+	USP,
+	PP,
+	CP,
+	Gold,
+	Jewel,
+	UserExp,
+	Hero,
+	HeroChoice,
+	Item,
+	Material,
+	Element,
+	HeroEnchantStone,
+	SummonStone,
+	SoulSummonStone,
+	EtherSummonStone,
+	ItemSummonStone,
+	ChangeEtherTicket,
+	ChangeNick,
+	GoldBoost,
+	ExpBoost,
+	FixedCharge,
+	InvenHeroSlot,
+	InvenItemSlot,
+	SimulationTicket,
+	PremiumSimulationTicket,
+	SuperBossKey,
+	AbyssDungeonTicket,
+	OnlyMsg,
+
+	_End,
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Monster kinds.
+/// </summary>
+public enum eP3MonsterType
+{
+	Normal = 1,
+}

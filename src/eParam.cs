@@ -1,0 +1,7 @@
+/// <summary>
+/// Keys of a response's parameters: the protocol id is in slot 2.
+/// </summary>
+public enum eParam
+{
+	ErrorCode = 2,
+}

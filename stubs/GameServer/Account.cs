@@ -1,0 +1,111 @@
+// Stand-in of the game's server: the one in-memory account (user values by field name, heroes, items, floors) that the requests read and change.
+using System;
+using System.Collections.Generic;
+
+namespace GameServer {
+	/// <summary>
+	/// Values are kept by the protocol's field names (lower case), so a response field takes the
+	/// account value of the same name. Heroes, items and floors are rows of named values.
+	/// </summary>
+	public class Account {
+		public readonly object Lock = new object();
+		public readonly Dictionary<string, object> Values = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
+		public readonly List<Dictionary<string, object>> Heroes = new List<Dictionary<string, object>>();
+		public readonly List<Dictionary<string, object>> Items = new List<Dictionary<string, object>>();
+		public readonly List<Dictionary<string, object>> Floors = new List<Dictionary<string, object>>();
+		long _nextSn = 1000;
+
+		public Account() {
+			Set("id", "guest");
+			Set("user_sn", 1L);
+			Set("nick", "Guest");
+			Set("nickname", "Guest");
+			Set("gold", 10000L);
+			Set("cash", 500L);
+			Set("user_level", 1);
+			Set("exp", 0L);
+			Set("max_party", 3);
+			Set("dp", 30);
+			Set("max_dp", 30);
+			Set("bp", 5);
+			Set("max_bp", 5);
+			Set("sp", 5);
+			Set("pp", 5);
+			Set("max_hero_slot", 50);
+			Set("floor", 1);
+			Set("max_floor", 1);
+			Set("party_no", 1);
+
+			AddHero(1, 1);
+			AddHero(2, 2);
+			AddHero(3, 3);
+			AddItem(1, 5);
+			AddItem(2, 3);
+			for (int floor = 1; floor <= 3; floor++) {
+				Dictionary<string, object> row = Row("floor", floor);
+				row["floor_no"] = floor;
+				row["is_clear"] = floor < 3;
+				row["star"] = floor < 3 ? 3 : 0;
+				Floors.Add(row);
+			}
+		}
+
+		public void Set(string name, object value) {
+			Values[name] = value;
+		}
+
+		public object Get(string name) {
+			object value;
+			Values.TryGetValue(name, out value);
+			return value;
+		}
+
+		public long NextSn() {
+			return ++_nextSn;
+		}
+
+		public Dictionary<string, object> AddHero(int jobIndex, int element) {
+			Dictionary<string, object> hero = Row("sn", NextSn());
+			hero["hero_sn"] = hero["sn"];
+			hero["job_index"] = jobIndex;
+			hero["code"] = jobIndex;
+			hero["element"] = element;
+			hero["element_level"] = 1;
+			hero["level"] = 1;
+			hero["exp"] = 0L;
+			hero["grade"] = 1;
+			Heroes.Add(hero);
+			return hero;
+		}
+
+		public Dictionary<string, object> AddItem(int code, int count) {
+			foreach (Dictionary<string, object> row in Items) {
+				if (Convert.ToInt32(row["code"]) == code) {
+					row["count"] = Convert.ToInt32(row["count"]) + count;
+					return row;
+				}
+			}
+			Dictionary<string, object> item = Row("sn", NextSn());
+			item["item_sn"] = item["sn"];
+			item["code"] = code;
+			item["item_code"] = code;
+			item["count"] = count;
+			Items.Add(item);
+			return item;
+		}
+
+		/// <summary>Adds delta to a number value (gold, cash, exp …), never below zero.</summary>
+		public long Add(string name, long delta) {
+			long value = Math.Max(0, Convert.ToInt64(Get(name) ?? 0L) + delta);
+			object old = Get(name);
+			Set(name, old is int ? (object)(int)value : value);
+			return value;
+		}
+
+		static Dictionary<string, object> Row(string key, object value) {
+			Dictionary<string, object> row = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
+			row[key] = value;
+			return row;
+		}
+	}
+}

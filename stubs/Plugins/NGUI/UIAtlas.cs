@@ -1,0 +1,11 @@
+// Stand-in of NGUI's UIAtlas: holds the material its sprites would be drawn with; no sprite data.
+using UnityEngine;
+
+public class UIAtlas : MonoBehaviour {
+	Material material;
+
+	public Material spriteMaterial {
+		get { return material; }
+		set { material = value; }
+	}
+}

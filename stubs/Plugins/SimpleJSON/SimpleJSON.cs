@@ -1,0 +1,3 @@
+// Stand-in of the SimpleJSON plug-in (namespace SimpleJSON): the game only names the namespace and calls nothing in it.
+namespace SimpleJSON {
+}

@@ -1,0 +1,8 @@
+// Stand-in of Unity's FilterMode.
+namespace UnityEngine {
+	public enum FilterMode {
+		Point = 0,
+		Bilinear = 1,
+		Trilinear = 2
+	}
+}

@@ -1,0 +1,12 @@
+// Engine stand-in's record of one pending MonoBehaviour.Invoke / InvokeRepeating.
+namespace UnityEngine {
+	internal sealed class InvokeCall {
+		internal MonoBehaviour m_Owner;
+		internal string m_MethodName;
+		internal float m_Due;
+		internal bool m_Repeat;
+		internal float m_Rate;
+		internal int m_AddedFrame;
+		internal bool m_Cancelled;
+	}
+}

@@ -1,0 +1,9 @@
+// Stand-in of Unity's ScriptableObject: a plain data object.
+using System;
+
+namespace UnityEngine {
+	public class ScriptableObject : Object {
+		public static ScriptableObject CreateInstance(Type type) { return (ScriptableObject)Activator.CreateInstance(type, true); }
+		public static T CreateInstance<T>() where T : ScriptableObject { return (T)CreateInstance(typeof(T)); }
+	}
+}

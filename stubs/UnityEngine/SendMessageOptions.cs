@@ -1,0 +1,7 @@
+// Stand-in of Unity's SendMessageOptions.
+namespace UnityEngine {
+	public enum SendMessageOptions {
+		RequireReceiver = 0,
+		DontRequireReceiver = 1
+	}
+}

@@ -1,0 +1,7 @@
+// Stand-in of Unity's Space.
+namespace UnityEngine {
+	public enum Space {
+		World = 0,
+		Self = 1
+	}
+}

@@ -1,0 +1,5 @@
+// Stand-in of Unity's WaitForEndOfFrame: a coroutine resumes at the end of the frame.
+namespace UnityEngine {
+	public sealed class WaitForEndOfFrame : YieldInstruction {
+	}
+}

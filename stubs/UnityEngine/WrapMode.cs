@@ -1,0 +1,11 @@
+// Stand-in of Unity's WrapMode.
+namespace UnityEngine {
+	public enum WrapMode {
+		Once = 1,
+		Loop = 2,
+		PingPong = 4,
+		Default = 0,
+		ClampForever = 8,
+		Clamp = 1
+	}
+}

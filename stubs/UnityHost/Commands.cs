@@ -1,0 +1,161 @@
+// The start's typed commands, the player's hands: click, call, type, gui, wait, show, quit.
+using System;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+
+public class Commands
+{
+	/// Runs one command line; false when it is quit.
+	public bool Run(string line)
+	{
+		line = line.Trim();
+		if (line.Length == 0 || line.StartsWith("#"))
+		{
+			return true;
+		}
+		string[] words = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+		string rest = line.Substring(words[0].Length).Trim();
+		switch (words[0])
+		{
+		case "quit":
+			return false;
+		case "wait":
+			Engine.RunFor(float.Parse(rest, CultureInfo.InvariantCulture));
+			break;
+		case "gui":
+			Engine.PressGui(rest);
+			Engine.Frame();
+			break;
+		case "click":
+			Click(rest);
+			break;
+		case "type":
+			Type(words.Length > 1 ? words[1] : "", rest.Substring(Math.Min(rest.Length, words[1].Length)).Trim());
+			break;
+		case "call":
+			Call(words.Length > 1 ? words[1] : "", words.Length > 2 ? words[2] : "", words.Skip(3).ToArray());
+			break;
+		case "show":
+			Show();
+			break;
+		default:
+			Console.WriteLine("unknown command: " + words[0]);
+			break;
+		}
+		return true;
+	}
+
+	/// The object at a path from a scene root ("Root/Child"), or by name.
+	public static GameObject Find(string path)
+	{
+		foreach (GameObject go in Engine.AllObjects)
+		{
+			if (go.activeInHierarchy && (PathOf(go) == path))
+			{
+				return go;
+			}
+		}
+		foreach (GameObject go in Engine.AllObjects)
+		{
+			if (go.activeInHierarchy && go.name == path)
+			{
+				return go;
+			}
+		}
+		Console.WriteLine("no active object: " + path);
+		return null;
+	}
+
+	public static string PathOf(GameObject go)
+	{
+		string path = go.name;
+		for (Transform t = go.transform.parent; t != null; t = t.parent)
+		{
+			path = t.name + "/" + path;
+		}
+		return path;
+	}
+
+	/// A touch on the object: NGUI's camera sends it OnClick.
+	public static void Click(string path)
+	{
+		GameObject go = Find(path);
+		if (go != null)
+		{
+			go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+			Engine.Frame();
+		}
+	}
+
+	/// Text typed into a UIInput and submitted.
+	public static void Type(string path, string text)
+	{
+		GameObject go = Find(path);
+		UIInput input = go != null ? go.GetComponent<UIInput>() : null;
+		if (input == null)
+		{
+			Console.WriteLine("no UIInput at " + path);
+			return;
+		}
+		input.value = text;
+		EventDelegate.Execute(input.onSubmit);
+		Engine.Frame();
+	}
+
+	/// A handler that a scene's button would be bound to, called with its arguments.
+	public static void Call(string path, string method, string[] args)
+	{
+		GameObject go = Find(path);
+		if (go == null)
+		{
+			return;
+		}
+		foreach (MonoBehaviour mb in go.GetComponents<MonoBehaviour>())
+		{
+			MethodInfo mi = mb.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+				.FirstOrDefault(m => m.Name == method && m.GetParameters().Length == args.Length);
+			if (mi != null)
+			{
+				ParameterInfo[] ps = mi.GetParameters();
+				object[] values = new object[args.Length];
+				for (int i = 0; i < args.Length; i++)
+				{
+					Type t = ps[i].ParameterType;
+					values[i] = t.IsEnum ? Enum.Parse(t, args[i]) : Convert.ChangeType(args[i], t, CultureInfo.InvariantCulture);
+				}
+				mi.Invoke(mb, values);
+				Engine.Frame();
+				return;
+			}
+		}
+		Console.WriteLine("no method " + method + " on " + path);
+	}
+
+	/// The active labels, sprites and buttons of the scene, by path.
+	public static void Show()
+	{
+		foreach (GameObject go in Engine.AllObjects.ToList())
+		{
+			if (!go.activeInHierarchy)
+			{
+				continue;
+			}
+			UILabel label = go.GetComponent<UILabel>();
+			if (label != null)
+			{
+				Console.WriteLine("label  " + PathOf(go) + " = " + label.text);
+			}
+			UISprite sprite = go.GetComponent<UISprite>();
+			if (sprite != null)
+			{
+				Console.WriteLine("sprite " + PathOf(go) + " = " + sprite.spriteName);
+			}
+			if (go.GetComponent<UIButton>() != null || go.GetComponent<UIButtonMessage>() != null)
+			{
+				Console.WriteLine("button " + PathOf(go));
+			}
+		}
+	}
+}

@@ -1,0 +1,53 @@
+// The start: a console program that does the engine's part. It loads SplashScene, runs frames with a
+// fixed Time.deltaTime, and reads the player's typed commands from standard input or a file.
+using System;
+using System.Collections.Concurrent;
+using System.IO;
+using System.Threading;
+using UnityEngine;
+
+public static class Program
+{
+	public static int Main(string[] args)
+	{
+		Scenes.Install();
+		Engine.SceneLoaded += name => Console.WriteLine("[scene] " + name);
+
+		bool realTime = args.Length == 0 && !Console.IsInputRedirected;
+		TextReader input = args.Length > 0 ? File.OpenText(args[0]) : Console.In;
+		var lines = new BlockingCollection<string>();
+		new Thread(() => {
+			string line;
+			while ((line = input.ReadLine()) != null)
+			{
+				lines.Add(line);
+			}
+			lines.CompleteAdding();
+		}) { IsBackground = true }.Start();
+
+		Engine.LoadScene("SplashScene");
+		var commands = new Commands();
+		while (true)
+		{
+			string line;
+			if (lines.TryTake(out line))
+			{
+				if (!commands.Run(line))
+				{
+					break;
+				}
+				continue;
+			}
+			if (lines.IsCompleted)
+			{
+				break;
+			}
+			Engine.Frame();
+			if (realTime)
+			{
+				Thread.Sleep((int)(Engine.FrameTime * 1000));
+			}
+		}
+		return 0;
+	}
+}

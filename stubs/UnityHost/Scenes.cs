@@ -1,0 +1,59 @@
+// The start's scene table: the scenes are art and are not written; for each scene name the game loads,
+// the host creates the game's manager component(s) at its root, as the scene would hold them.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+public static class Scenes
+{
+	static readonly string[] Battle = { "NewBattleManager" };
+
+	public static readonly Dictionary<string, string[]> Managers = new Dictionary<string, string[]>
+	{
+		{ "SplashScene", new[] { "PanelBorderMgr", "SplashSceneMgr" } },
+		{ "PatchScene", new[] { "PatchSceneMgr" } },
+		{ "LoginScene", new[] { "LoginSceneMgr" } },
+		{ "MainScene_New", new[] { "MainSceneMgr" } },
+		{ "ScenarioScene", new[] { "ScenarioSceneMgr" } },
+		{ "DungeonTacticsScene", Battle },
+		{ "WaveScene", Battle },
+		{ "GaintBossScene", Battle },
+		{ "SuperBossScene", Battle },
+		{ "PvPScene", Battle },
+		{ "CastleScene", new[] { "CastleTotalMgr" } },
+		{ "TestHeroSwapTexture", new[] { "TestHeroSwapTextureMgr" } },
+		{ "TestMonsterSwapTexture", new[] { "TestMonsterSwapTextureMgr" } },
+	};
+
+	/// Points the engine's scene loading at this table.
+	public static void Install()
+	{
+		Engine.SceneLoader = Load;
+	}
+
+	/// Creates the scene's managers: each on a root object named after it, its serialized references
+	/// wired with placeholders before Awake runs. A manager whose class is not in the build is skipped.
+	public static bool Load(string sceneName)
+	{
+		string[] names;
+		if (!Managers.TryGetValue(sceneName, out names))
+		{
+			Debug.LogError("Unknown scene: " + sceneName);
+			return false;
+		}
+		foreach (string name in names)
+		{
+			Type type = typeof(PanelBorderMgr).Assembly.GetType(name);
+			if (type == null)
+			{
+				Debug.LogWarning("Scene " + sceneName + ": " + name + " is not in the build");
+				continue;
+			}
+			GameObject go = new GameObject(name);
+			go.SetActive(false);
+			Engine.Wire(go.AddComponent(type));
+			go.SetActive(true);
+		}
+		return true;
+	}
+}
