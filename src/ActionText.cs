@@ -1,5 +1,4 @@
 using UnityEngine;
-using ProjectCommon;
 
 /// <summary>
 /// One floating combat number with one EffectManager per text kind; only the renderer for the kind

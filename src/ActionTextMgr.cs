@@ -1,5 +1,4 @@
 using UnityEngine;
-using ProjectCommon;
 
 /// <summary>
 /// Singleton that hands out floating texts from a fixed ring of 30 pre-created ActionText objects

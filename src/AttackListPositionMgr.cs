@@ -25,7 +25,7 @@ public class AttackListPositionMgr : MonoBehaviour
 		}
 	//-------------------------------------------------
 	// Implements
-		public void SetMyPosition( int position_index, bool is_enemy )
+		public void SetMyPosition( int position_index, bool is_enemy = false )
 		{
 			if (sprite != null)
 			{

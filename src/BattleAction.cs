@@ -1,5 +1,4 @@
 using UnityEngine;
-using SampleClassLibrary_CSharp;
 
 public class SimpleAction
 {

@@ -373,7 +373,7 @@ public class BattleNetWork : MonoBehaviour
 		if (IsConnectOnline())
 		{
 			Debug.Log("ReqDungeonBattleSpeed = " + speed);
-			_networkMgr.controller.ReqDungeonBattleSpeed(speed, TowerType);
+			_networkMgr.controller.ReqDungeonBattleSpeed(speed, (dralelor.eTowerType)TowerType);
 		}
 	}
 
@@ -405,7 +405,7 @@ public class BattleNetWork : MonoBehaviour
 		Debug.Log("ReqChangeFormation");
 		if ((bool)P3GlobalDatas.IsSendBattlePacket && IsConnectOnline())
 		{
-			_networkMgr.controller.ReqChangeFormation(heroSN, formation, P3GlobalDatas.currTowerType);
+			_networkMgr.controller.ReqChangeFormation(heroSN, formation, (dralelor.eTowerType)P3GlobalDatas.currTowerType);
 		}
 	}
 
@@ -1847,7 +1847,7 @@ public class BattleNetWork : MonoBehaviour
 						}
 					}
 				}
-				NewBattleManager.Instance.m_EnemyUserSkill.MakeUserSkillData(bActiveSkillIconLayer: false);
+				NewBattleManager.Instance.m_EnemyUserSkill.MakeUserSkillData(false);
 				P3GameMgr.Instance.pvpMgr.NProc_SetMatchingInfo(resPvPMatching);
 				NewBattleManager.Instance.RestartPVP();
 				break;
@@ -2460,7 +2460,7 @@ public class BattleNetWork : MonoBehaviour
 				{
 					P3BattleBoxReward p3BattleBoxReward = new P3BattleBoxReward();
 					p3BattleBoxReward.iBoxType = (int)item.box_type;
-					p3BattleBoxReward.battleRewardType = item2.type;
+					p3BattleBoxReward.battleRewardType = (eBattleRewardType)item2.type;
 					p3BattleBoxReward.bOpened = true;
 					// The sub type depends on the reward type. Materials, elements and enchant
 					// stones derive it from the item index. Everything else stores the index

@@ -158,7 +158,7 @@ public class BattleNetworkLogic : MonoBehaviour {
 		} 
 		else 
 		{
-			resppacket.result = floor_in_new.result;
+			resppacket.result = (dralelor.ResDungeonFloorIn.ResultCode)floor_in_new.result;
 			P3GlobalBattleDatas.iMapFormDirectionIndex = (int)floor_in_new.map_direction;
 	
 			ProcMapFormDirection();

@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.IO;
 using System.Collections.Generic;
-using PS;
 
 /// <summary>
 /// Collects statistics for one battle and writes them as one tab-separated line per battle. Call

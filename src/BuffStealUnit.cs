@@ -36,7 +36,7 @@ public class BuffStealUnit : SkillUnit
 
 				// CalcDamage overwrites the two cursor values read just above through its out
 				// parameters, so the earlier GetCurSor reads do not reach SetCursorInfo.
-				result = CalcDamage( object0, out add_dice_skill_count, out additional_dice_skill_count, out additional_skill_ratio_cursor, out damage_probability_cursor );
+				result = CalcDamage( object0, ref add_dice_skill_count, ref additional_dice_skill_count, ref additional_skill_ratio_cursor, ref damage_probability_cursor );
 				_goUser.preCalcDamage = result;
 
 				// A result of zero, or a target that only ignores damage, plays as MISSED; a

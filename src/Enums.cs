@@ -23,11 +23,13 @@ public enum BlockState
     BOX,
     DUST,
     DUST_RAND,
-    HIDE,
     BLOCKHIDE,
     SHADOW,
     LIGHT,
     LASTMONSTER,
+    // a closed tile is a hidden one: IsTile and IsAutoOpenAbleTile test HIDE on the TILE the
+    // server's bits give
+    HIDE = TILE,
 }
 
 public enum AnimationTime

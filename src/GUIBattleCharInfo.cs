@@ -1,6 +1,5 @@
 using UnityEngine;
 using CodeStage.AntiCheat.ObscuredTypes;
-using CustomLog;
 
 /// <summary>
 /// Editor-only debug overlay that shows attacker and defender stat snapshots, battle timers and

@@ -7,7 +7,7 @@ public class IndexButtonEventSender : MonoBehaviour
     /// <summary>
     /// Ensures the receiver has UICenterOnClick so a forwarded click recentres the list on it.
     /// </summary>
-    public void Init( GameObject eventReceiver )
+    public void Init( GameObject eventReceiver = null )
     {
         this.eventReceiver = eventReceiver;		
 

@@ -5,7 +5,6 @@ using System.IO;
 using dralelor;
 using Utage;
 using ObscuredTypes = CodeStage.AntiCheat.ObscuredTypes;
-using AssemblyCSharp;
 
 public class MainSceneMgr : MonoBehaviour
 {
@@ -1999,7 +1998,7 @@ public class MainSceneMgr : MonoBehaviour
 		return false;
 	}
 
-	public void OpenStarterPackage( GameObject targetObject, string targetFuncClose )
+	public void OpenStarterPackage( GameObject targetObject = null, string targetFuncClose = null )
 	{
 		_goStarterPackage = Util.AddPrefabsObject( "UI/prefShopStarterPackage", goPanelMainMenu.transform );
 		_goStarterPackage.name = "PanelStarterPackage";
@@ -2014,7 +2013,7 @@ public class MainSceneMgr : MonoBehaviour
 		return false;
 	}
 
-	public void OpenFixedCharge( GameObject targetObject, string targetFuncClose )
+	public void OpenFixedCharge( GameObject targetObject = null, string targetFuncClose = null )
 	{
 		_goFixedPackage = Util.AddPrefabsObject( "UI/prefShopFixedCharge", goPanelMainMenu.transform );
 		_goFixedPackage.name = "PanelFixedCharge";

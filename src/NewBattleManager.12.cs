@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using UIDefine;
 
 /// <summary>
 /// Holds the battle's tuning constants and the hero and enemy lists, and builds the per-mode status

@@ -324,4 +324,91 @@ public partial class NewBattleManager : MonoBehaviour
 	}
 
 	#endregion
+	#region Status Packets
+
+	// Same layout as the PvP report: both sides are heroes.
+	public void ReqDevilCastleBattleStatus(bool IsWin, bool IsFinal)
+	{
+		dralelor.ReqDevilCastleBattleStatus req_packet = new dralelor.ReqDevilCastleBattleStatus();
+		req_packet.is_final = IsFinal;
+		req_packet.is_win = IsWin;
+
+		for (int i = 0; i < m_CharsList.Count; i++)
+			req_packet.myHeros.Add(MakeStatusHero(m_CharsList[i]));
+		for (int i = 0; i < m_EnemyList.Count; i++)
+			req_packet.vsHeros.Add(MakeStatusHero(m_EnemyList[i]));
+
+		if (m_CharsList.Count > 0 || m_EnemyList.Count > 0)
+			BattleNetWork.Instance.ReqDevilCastleBattleStatus(req_packet);
+	}
+
+	// Same layout as the dungeon report, sent through the event dungeon request.
+	public void ReqEventDungeonBattleStaus(bool IsWin, bool IsFinal)
+	{
+		dralelor.ReqEventDungeonBattleStatus req_packet = new dralelor.ReqEventDungeonBattleStatus();
+		req_packet.is_final = IsFinal;
+		req_packet.is_win = IsWin;
+
+		for (int i = 0; i < m_CharsList.Count; i++)
+			req_packet.heros.Add(MakeStatusHero(m_CharsList[i]));
+		for (int i = 0; i < m_EnemyList.Count; i++)
+			req_packet.monsters.Add(MakeStatusMonster(m_EnemyList[i]));
+
+		if (m_CharsList.Count > 0 || m_EnemyList.Count > 0)
+			BattleNetWork.Instance.ReqEventDungeonBattleStatus(req_packet);
+	}
+
+	// Same layout as the giant boss report, sent through the event giant boss request.
+	public void ReqEventGiantDungeonBattleStatus(bool IsWin, bool IsFinal)
+	{
+		dralelor.ReqEventDungeonGiantBossBattleStatus req_packet = new dralelor.ReqEventDungeonGiantBossBattleStatus();
+		req_packet.is_final = IsFinal;
+		req_packet.is_win = IsWin;
+
+		for (int i = 0; i < m_CharsList.Count; i++)
+			req_packet.heros.Add(MakeStatusHero(m_CharsList[i]));
+		for (int i = 0; i < m_EnemyList.Count; i++)
+			req_packet.monsters.Add(MakeStatusMonster(m_EnemyList[i]));
+
+		if (m_CharsList.Count > 0 || m_EnemyList.Count > 0)
+			BattleNetWork.Instance.ReqEventDungeonGiantBossBattleStatus(req_packet);
+	}
+
+	// A hero's total stats and current HP, as the other reports send them.
+	dralelor.BattleStatusHero MakeStatusHero(NewBattleBase battlebase)
+	{
+		dralelor.BattleStatusHero data = new dralelor.BattleStatusHero();
+		data.sn = battlebase.GetSN();
+		data.stat = MakeStat(battlebase, true);
+		return data;
+	}
+
+	// A monster's base stats and current HP.
+	dralelor.BattleStatusMonster MakeStatusMonster(NewBattleBase battlebase)
+	{
+		dralelor.BattleStatusMonster data = new dralelor.BattleStatusMonster();
+		data.sn = (int)battlebase.GetSN();
+		data.stat = MakeStat(battlebase, false);
+		return data;
+	}
+
+	dralelor.Stat MakeStat(NewBattleBase battlebase, bool bTotal)
+	{
+		dralelor.Stat stat = new dralelor.Stat();
+		stat.attack = StatOf(battlebase, eCombatStatType.Attack, bTotal);
+		stat.attack_speed = StatOf(battlebase, eCombatStatType.AttackSpeed, bTotal);
+		stat.critical = StatOf(battlebase, eCombatStatType.Critical, bTotal);
+		stat.defence = StatOf(battlebase, eCombatStatType.Defense, bTotal);
+		stat.evade = StatOf(battlebase, eCombatStatType.Evade, bTotal);
+		stat.hp = (int)battlebase.hp;
+		stat.max_hp = StatOf(battlebase, eCombatStatType.HP, bTotal);
+		return stat;
+	}
+
+	int StatOf(NewBattleBase battlebase, eCombatStatType type, bool bTotal)
+	{
+		return bTotal ? (int)battlebase.GetTotalCombatStats(type) : (int)battlebase.GetCombatBaseStats(type);
+	}
+
+	#endregion
 }

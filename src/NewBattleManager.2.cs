@@ -2,13 +2,10 @@ using UnityEngine;
 using System.Collections;
 using System;
 
-using ePacketType = BattleSceneDefine.ePacketType;
-using BattleType = BattleSceneDefine.BattleType;
 
 using ObscuredInt = CodeStage.AntiCheat.ObscuredTypes.ObscuredInt;
 
 using System.Collections.Generic;
-using IxbeTorCommon;
 using dralelor;
 
 using NetModule;

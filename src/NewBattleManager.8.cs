@@ -125,7 +125,7 @@ public partial class NewBattleManager : MonoBehaviour
 
     //  스킬 쉴드 스킬 프로세서
     public void ShieldSkillProcess(NewBattleBase Attacker, 
-        NewBattleBase ShieldUser, bool bIsSkill)
+        NewBattleBase ShieldUser, bool bIsSkill = true)
     {
         if(true == Attacker.IsDeadState()) return;
 

@@ -6,21 +6,7 @@ using System.Xml.Serialization;
 using ExitGames.Client.Photon;
 using UnityEngine;
 using CodeStage.AntiCheat.ObscuredTypes;
-using Global;
-using P3GameData.PlayerInfo.Battle;
-using Protocols;
-using Protocols.Game;
-using P3;
-using Constants;
-using GameData;
-using P3Client.Scripts.SelectFriend;
-using P3Logging;
-using P3RPC;
-using GGUtil;
-using P3MessageWindow;
-using P3.Collections;
 using RewardItem;
-using MList = System.Collections.Generic.List<P3.BattleSkillLogic>;
 
 public partial class NewBattleManager : MonoBehaviour
 {

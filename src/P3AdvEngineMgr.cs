@@ -75,7 +75,7 @@ public class P3AdvEngineMgr : MonoBehaviour
 				instance = FindObjectOfType(typeof(P3AdvEngineMgr)) as P3AdvEngineMgr;
 				if(instance == null)
 				{
-					GameObject objLoader = Util.AddPrefabsObject("System/prefP3AdvEngineMgr");
+					GameObject objLoader = Util.AddPrefabsObject("System/prefP3AdvEngineMgr", null);
 					objLoader.name = "_P3AdvEngineMgr";
 					instance = objLoader.GetComponent<P3AdvEngineMgr>();
 					DontDestroyOnLoad(objLoader);

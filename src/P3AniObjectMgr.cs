@@ -237,7 +237,7 @@ public class P3AniObjectMgr : MonoBehaviour
 		listRemove = null;
 	}
 
-	public void AddAniObject(P3Character character, GameObject targetObject, string targetFunc, bool bUseLoadQueue = false, bool bUseDelay = false)
+	public void AddAniObject(P3Character character, GameObject targetObject = null, string targetFunc = null, bool bUseLoadQueue = false, bool bUseDelay = false)
 	{
 		if (character == null)
 			return;
@@ -402,7 +402,7 @@ public class P3AniObjectMgr : MonoBehaviour
 		return goAni;
 	}
 
-	public GameObject GetAniObject(eAniObjectType aniObjectType, int iTypeIndex, long iSN)
+	public GameObject GetAniObject(eAniObjectType aniObjectType, int iTypeIndex, long iSN = 0)
 	{
 		if (P3GlobalDatas.bUseObjectMgr == false)
 			return null;

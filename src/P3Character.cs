@@ -536,7 +536,7 @@ public class P3Character : P3Base, ISerializable
 		return 1;
 	}
 
-	public void SetNewInfo(int iNewJobIndex, bool bNew, bool bEvolve=false)
+	public void SetNewInfo(int iNewJobIndex, bool bNew = false, bool bEvolve=false)
 	{
 		// Keeps an existing serial number, so evolving a hero keeps its identity and only a new
 		// hero draws the next number.

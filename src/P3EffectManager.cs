@@ -2,11 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using System;
 using System.Linq;
-using Runtime.Command;
-using TNetSdk;
-using A1;
-using A1.BM;
-using P3Front;
 using SmoothMoves;
 
 

@@ -28,6 +28,26 @@ public class P3EventFloorClearMission
 	}
 
 	/// <summary>
+	/// The floor's missions from the event dungeon list: the rewards kept by P3EventDungeonMgr and
+	/// the cleared missions (bit (1 << slot) of floorInfo).
+	/// </summary>
+	public void NProc_SetInfo(int floorInfo, int floor)
+	{
+		P3EventDungeonMgr eventDungeonMgr = P3GameMgr.Instance.eventDungeonMgr;
+		iFloor = floor;
+		iEventIndex = eventDungeonMgr.GetEventIndex();
+
+		SetReward(0, (eBattleRewardType)eventDungeonMgr.GetRewardCompleteItemType(floor), eventDungeonMgr.GetRewardCompleteItemIndex(floor), eventDungeonMgr.GetRewardCompleteItemCount(floor));
+
+		System.Collections.Generic.List<dralelor.EventDungeonRewardInfo> listReward = eventDungeonMgr.GetEventDungeonRewardInfo(floor);
+		for (int i = 0; listReward != null && i < listReward.Count && i < MAX_MISSION_SLOT; ++i)
+			SetReward(i + 1, (eBattleRewardType)listReward[i].reward_type, listReward[i].reward_index, listReward[i].reward_count);
+
+		for (int i = 1; i <= MAX_MISSION_SLOT; ++i)
+			aClearFlags[i] = aRewardTrue[i] && (floorInfo & (1 << i)) != 0;
+	}
+
+	/// <summary>
 	/// One mission slot (or slot 0: the floor reward) as the server gives it.
 	/// </summary>
 	public void SetReward(int iSlot, eBattleRewardType rewardType, int iItemIndex, int iCount)

@@ -122,7 +122,7 @@ public class P3GameMgr
 
 	#region 영웅
 	public Dictionary<string, P3Character> dicCharacters = new Dictionary<string, P3Character>();	// key = iSN.ToString()
-	public long iNextNewSN = 1;								// 로컬에서 만드는 SN(영웅, 우편, 친구)
+	public int iNextNewSN = 1;								// 로컬에서 만드는 SN(영웅, 우편, 친구)
 	public int iCurrentCharacterSlotCount = 50;
 	public List<P3AssistHero> listAssist = new List<P3AssistHero>();
 
@@ -247,7 +247,7 @@ public class P3GameMgr
 		public int userLevel;
 		public int userExp;
 		public int iRepresentHeroIndex;
-		public long iNextNewSN;
+		public int iNextNewSN;
 		public int iGold, iJewel, iDP, iBP, iSP, iCP, iPP, iSuperBossSummonKey, iBattleSimulationTicket;
 		public int[] aElements, aMaterials, aHeroEnchantStones, aClearedMaxFloor, aLastPlayedFloorTableIndex;
 		public bool bScenarioProloguePlayed;

@@ -519,7 +519,7 @@ public static class P3GlobalDatas
 	}
 	
 	//보스 선택패널 정보 갱신.
-	public static void UpdateSuperBossInfo(P3SuperBoss superBoss, P3AssistHero assist)
+	public static void UpdateSuperBossInfo(P3SuperBoss superBoss, P3AssistHero assist = null)
 	{
 		// Selecting a boss always switches the tower type to SuperBoss. Tower screens that read
 		// currTowerType see this afterwards.

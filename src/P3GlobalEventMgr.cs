@@ -117,7 +117,7 @@ public class P3GlobalEventMgr : MonoBehaviour
 		Debug.Log(string.Format("@@@ NetworkError. {0} : {1}", strTitle, strMessage));
 
 		if (string.IsNullOrEmpty(strMessage))
-			strMessage = Util.NSL("알려지지 않은 문제가 발생했습니다.");
+			strMessage = Util.NSL("알려지지 않은 문제가 발생했습니다.", string.Empty);
 
 		if (bQuitApplication)
 			SystemMsgMgr.Instance.ShowMessage(strTitle, strMessage, gameObject, "ApplicationQuitOk");
@@ -128,7 +128,7 @@ public class P3GlobalEventMgr : MonoBehaviour
 	// 백버튼 등으로 게임 종료 확인
 	void OnClicked_ApplicationQuit()
 	{
-		SystemMsgMgr.Instance.ShowMessage(Util.NSL("알림"), Util.NSL("게임을 종료하시겠습니까?"), gameObject, "ApplicationQuitOk", "ApplicationQuitCancel");
+		SystemMsgMgr.Instance.ShowMessage(Util.NSL("알림", string.Empty), Util.NSL("게임을 종료하시겠습니까?", string.Empty), gameObject, "ApplicationQuitOk", "ApplicationQuitCancel");
 	}
 
 	void ApplicationQuitOk()
@@ -361,7 +361,7 @@ public class P3GlobalEventMgr : MonoBehaviour
 			P3GameMgr.Instance.achievementMgr.IncreaseAchievementCount(eAchievementReqType.CollectNewHero, 0, 1);
 			P3TICharacter tiCharacter = (P3TICharacter)P3TableMgr.Instance.GetData(eTableType.Character, iHeroIndex);
 			if (tiCharacter != null)
-				SystemMsgMgr.Instance.ShowSimpleMessage(string.Format(Util.NSL("{0} 영웅이 도감에 등록되었습니다."), tiCharacter.NSL_name()));
+				SystemMsgMgr.Instance.ShowSimpleMessage(string.Format(Util.NSL("{0} 영웅이 도감에 등록되었습니다.", string.Empty), tiCharacter.NSL_name()));
 		}
 
 		if (targetObject != null && string.IsNullOrEmpty(targetFunc) == false)
@@ -376,7 +376,7 @@ public class P3GlobalEventMgr : MonoBehaviour
 		if (P3GameMgr.Instance.iMaxSP <= 0 || (int)P3GameMgr.Instance.iSP < P3GameMgr.Instance.iMaxSP)
 			return false;
 
-		SystemMsgMgr.Instance.ShowSimpleMessage(Util.NSL("SP가 가득 찼습니다. 스킬 강화에 SP를 사용하세요."));
+		SystemMsgMgr.Instance.ShowSimpleMessage(Util.NSL("SP가 가득 찼습니다. 스킬 강화에 SP를 사용하세요.", string.Empty));
 		return true;
 	}
 	#endregion
@@ -439,9 +439,9 @@ public class P3GlobalEventMgr : MonoBehaviour
 			}
 		}
 
-		foreach (Item item in res.item)
+		foreach (dralelor.Item item in res.item)
 			gameMgr.invenMgr.NProc_AddItem(item);
-		foreach (Hero hero in res.hero)
+		foreach (dralelor.Hero hero in res.hero)
 			gameMgr.NProc_Character(hero, true);
 
 		_tiShopBuying = null;
@@ -537,7 +537,7 @@ public class P3GlobalEventMgr : MonoBehaviour
 				{
 					_tiShopBuying = null;
 					CallTarget(false);
-					ShowNetworkErrorMessage(Util.NSL("상품 구매 실패"), Util.NSL("알려지지 않은 문제가 발생했습니다."));
+					ShowNetworkErrorMessage(Util.NSL("상품 구매 실패", string.Empty), Util.NSL("알려지지 않은 문제가 발생했습니다.", string.Empty));
 				}
 			}
 			break;
@@ -558,6 +558,28 @@ public class P3GlobalEventMgr : MonoBehaviour
 			}
 			break;
 
+		case RES_GAME_PROTOCOL.RES_DEVIL_CASTLE_INFO:
+			{
+				ResDevilCastleInfo res = P3ProtoBufSerializer.Deserialize<ResDevilCastleInfo>(stream);
+				Debug.Log("RES_DEVIL_CASTLE_INFO result =[" + res.result + "]");
+				if (res.result == ResDevilCastleInfo.ResultCode.OK)
+					P3GameMgr.Instance.devilCastleMgr.SetDevilCastleInfo(res);
+			}
+			break;
+
+		case RES_GAME_PROTOCOL.RES_DEVIL_CASTLE_PARTY_INFO:
+			{
+				ResDevilCastlePartyInfo res = P3ProtoBufSerializer.Deserialize<ResDevilCastlePartyInfo>(stream);
+				Debug.Log("RES_DEVIL_CASTLE_PARTY_INFO result =[" + res.result + "]");
+				if (res.result == ResDevilCastlePartyInfo.ResultCode.OK)
+				{
+					P3GameMgr.Instance.devilCastleMgr.SetDevilCastlePartyInfo(res);
+					if (P3GameMgr.Instance.panelCastleReadyMgr != null)
+						P3GameMgr.Instance.panelCastleReadyMgr.SendMessage("Init", SendMessageOptions.DontRequireReceiver);
+				}
+			}
+			break;
+
 		case RES_GAME_PROTOCOL.RES_ITEM_EQUIP:
 			{
 				ResItemEquip res = P3ProtoBufSerializer.Deserialize<ResItemEquip>(stream);
@@ -570,7 +592,7 @@ public class P3GlobalEventMgr : MonoBehaviour
 				else
 				{
 					ClearTarget();
-					ShowNetworkErrorMessage(Util.NSL("장비 장착 실패"), Util.NSL("알려지지 않은 문제가 발생했습니다."));
+					ShowNetworkErrorMessage(Util.NSL("장비 장착 실패", string.Empty), Util.NSL("알려지지 않은 문제가 발생했습니다.", string.Empty));
 				}
 				_characterEquip = null;
 				_itemEquip = null;
@@ -604,7 +626,7 @@ public class P3GlobalEventMgr : MonoBehaviour
 				if (res.result == ResAccountChange.ResultCode.SUCCESS)
 					ProcLogout();
 				else
-					ShowNetworkErrorMessage(Util.NSL("계정 변경 실패"), Util.NSL("알려지지 않은 문제가 발생했습니다."));
+					ShowNetworkErrorMessage(Util.NSL("계정 변경 실패", string.Empty), Util.NSL("알려지지 않은 문제가 발생했습니다.", string.Empty));
 			}
 			break;
 
@@ -628,7 +650,7 @@ public class P3GlobalEventMgr : MonoBehaviour
 				{
 					_levelUpTargetObject = null;
 					_levelUpTargetFunc = null;
-					ShowNetworkErrorMessage(Util.NSL("유저 레벨업 실패"), Util.NSL("알려지지 않은 문제가 발생했습니다."));
+					ShowNetworkErrorMessage(Util.NSL("유저 레벨업 실패", string.Empty), Util.NSL("알려지지 않은 문제가 발생했습니다.", string.Empty));
 				}
 			}
 			break;
@@ -647,7 +669,7 @@ public class P3GlobalEventMgr : MonoBehaviour
 				{
 					_questRewarding = null;
 					ClearTarget();
-					ShowNetworkErrorMessage(Util.NSL("퀘스트 보상 받기 실패"), Util.NSL("알려지지 않은 문제가 발생했습니다."));
+					ShowNetworkErrorMessage(Util.NSL("퀘스트 보상 받기 실패", string.Empty), Util.NSL("알려지지 않은 문제가 발생했습니다.", string.Empty));
 				}
 			}
 			break;
@@ -670,7 +692,7 @@ public class P3GlobalEventMgr : MonoBehaviour
 				{
 					_listQuestGroupSNRewarding = null;
 					ClearTarget();
-					ShowNetworkErrorMessage(Util.NSL("퀘스트 보상 받기 실패"), Util.NSL("알려지지 않은 문제가 발생했습니다."));
+					ShowNetworkErrorMessage(Util.NSL("퀘스트 보상 받기 실패", string.Empty), Util.NSL("알려지지 않은 문제가 발생했습니다.", string.Empty));
 				}
 			}
 			break;
@@ -689,7 +711,7 @@ public class P3GlobalEventMgr : MonoBehaviour
 				{
 					_achievementRewarding = null;
 					ClearTarget();
-					ShowNetworkErrorMessage(Util.NSL("업적 보상 받기 실패"), Util.NSL("알려지지 않은 문제가 발생했습니다."));
+					ShowNetworkErrorMessage(Util.NSL("업적 보상 받기 실패", string.Empty), Util.NSL("알려지지 않은 문제가 발생했습니다.", string.Empty));
 				}
 			}
 			break;
@@ -712,7 +734,7 @@ public class P3GlobalEventMgr : MonoBehaviour
 				{
 					_listAchievementGroupSNRewarding = null;
 					ClearTarget();
-					ShowNetworkErrorMessage(Util.NSL("업적 보상 받기 실패"), Util.NSL("알려지지 않은 문제가 발생했습니다."));
+					ShowNetworkErrorMessage(Util.NSL("업적 보상 받기 실패", string.Empty), Util.NSL("알려지지 않은 문제가 발생했습니다.", string.Empty));
 				}
 			}
 			break;

@@ -68,7 +68,7 @@ public class P3InAppBillingMgr : MonoBehaviour
 
 		if (_bBuying)
 		{
-			SystemMsgMgr.Instance.ShowMessage(Util.NSL("알림"), Util.NSL("결제가 진행 중입니다."), SystemMsgMgr.Instance.gameObject, "CloseMessage");
+			SystemMsgMgr.Instance.ShowMessage(Util.NSL("알림", string.Empty), Util.NSL("결제가 진행 중입니다.", string.Empty), SystemMsgMgr.Instance.gameObject, "CloseMessage");
 			return;
 		}
 
@@ -93,7 +93,7 @@ public class P3InAppBillingMgr : MonoBehaviour
 
 		if (res.result != ResShopInappBuyKey.ResultCode.SUCCESS)
 		{
-			Finish(false, Util.NSL("결제 키를 받지 못했습니다."));
+			Finish(false, Util.NSL("결제 키를 받지 못했습니다.", string.Empty));
 			return;
 		}
 
@@ -137,7 +137,7 @@ public class P3InAppBillingMgr : MonoBehaviour
 			return;
 
 		Debug.Log("P3InAppBillingMgr.onPayFailed : " + error);
-		Finish(false, Util.NSL("결제가 완료되지 않았습니다."));
+		Finish(false, Util.NSL("결제가 완료되지 않았습니다.", string.Empty));
 	}
 
 	/// <summary>
@@ -150,7 +150,7 @@ public class P3InAppBillingMgr : MonoBehaviour
 
 		if (res.result != ResShopInappBuy.ResultCode.SUCCESS)
 		{
-			Finish(false, Util.NSL("결제 상품을 지급하지 못했습니다."));
+			Finish(false, Util.NSL("결제 상품을 지급하지 못했습니다.", string.Empty));
 			return;
 		}
 
@@ -171,7 +171,7 @@ public class P3InAppBillingMgr : MonoBehaviour
 		_targetFuncFail = null;
 
 		if (bSucc == false)
-			SystemMsgMgr.Instance.ShowMessage(Util.NSL("결제 실패"), strFailMessage, SystemMsgMgr.Instance.gameObject, "CloseMessage");
+			SystemMsgMgr.Instance.ShowMessage(Util.NSL("결제 실패", string.Empty), strFailMessage, SystemMsgMgr.Instance.gameObject, "CloseMessage");
 
 		if (targetObject != null && string.IsNullOrEmpty(targetFunc) == false)
 			targetObject.SendMessage(targetFunc, SendMessageOptions.DontRequireReceiver);

@@ -1016,7 +1016,7 @@ public class P3NetworkController : ViewController
         SendRequest((int)FRONT_GAME_PROTOCOL.REQ_FRIEND_SEND_DP, baseStream.ToArray());
     }
 
-    public void ReqFriendVisit(long friendSN, bool isPVP)
+    public void ReqFriendVisit(long friendSN, bool isPVP = false)
     {
         PanelBorderMgr.Instance.IncreaseNetworkingEventCount(Util.NSL("친구에게 방문 요청 중...", "친구에게 방문 요청 중..."), false);
 
@@ -1048,7 +1048,7 @@ public class P3NetworkController : ViewController
         SendRequest((int)FRONT_GAME_PROTOCOL.REQ_FRIEND_HERO_INFO, baseStream.ToArray());
     }
 
-    public void ReqFriendPartyInfo(long friendSN, int partyNo)
+    public void ReqFriendPartyInfo(long friendSN, int partyNo = 0)
     {
         PanelBorderMgr.Instance.IncreaseNetworkingEventCount(Util.NSL("친구 파티 정보를 요청 중...", "친구 파티 정보를 요청 중..."), false);          // NOTE: 네트워크 단절 후 자동 시도를 위해 이것도 넣어 주자
 

@@ -101,7 +101,7 @@ public class P3ShowForGainMgr : MonoBehaviour {
 	}
 	
 	// 아이콘 종류와 보이는 텍스트를 입력받아 화면에 보임 (단, 종류보다는 텍스트가 인자에서 중요)
-	public void ShowForGain(eIconType type, int gain_value, Transform trans, int layer)
+	public void ShowForGain(eIconType type, int gain_value, Transform trans, int layer = 0)
 	{
 		string str = string.Empty;
 		if(prefObj != null)

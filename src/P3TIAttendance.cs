@@ -5,7 +5,6 @@ using UnityEngine;
 /// One reward step (1~3) of an attendance day: the DP the player must spend that day (req_dp) and
 /// the reward, of which one kind is set (user exp, gold, hero, item, jewel or DP).
 /// </summary>
-[Serializable]
 public class P3TIAttendance : P3TIBase
 {
 	public int day;

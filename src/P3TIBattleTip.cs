@@ -4,7 +4,6 @@ using UnityEngine;
 /// <summary>
 /// A tip shown while a battle loads: title, two lines of text and the index of its picture.
 /// </summary>
-[Serializable]
 public class P3TIBattleTip : P3TIBase
 {
 	public int image_id;

@@ -4,7 +4,6 @@ using System;
 /// Awakening rule of a hero grade (row index = grade): each awakening raises the max level by
 /// awaken_increase_level, up to awaken_max_level, for awaken_cost gold.
 /// </summary>
-[Serializable]
 public class P3TICharacterAwaken : P3TIBase
 {
 	public int grade;

@@ -4,7 +4,6 @@ using System;
 /// Hero enchant with one grade of enchant stone (material_item_id): stones and gold needed to reach
 /// each enchant level, for heroes of grade.
 /// </summary>
-[Serializable]
 public class P3TICharacterEnchant : P3TIBase
 {
 	public int grade;

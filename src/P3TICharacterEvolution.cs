@@ -4,7 +4,6 @@ using System;
 /// Evolution rule of a hero grade: gold cost and how many material heroes are chosen (amount).
 /// Ether and fixed evolution have their own rows (is_fixed_evo 0 / 1).
 /// </summary>
-[Serializable]
 public class P3TICharacterEvolution : P3TIBase
 {
 	public int grade;

@@ -5,7 +5,6 @@ using CodeStage.AntiCheat.ObscuredTypes;
 /// Stat bonus of a propensity (성향; P3TICharacter.propensity_index): added to the base stat and to
 /// the growth per level.
 /// </summary>
-[Serializable]
 public class P3TICharacterPropensity : P3TIBase
 {
 	public string name;

@@ -5,7 +5,6 @@ using CodeStage.AntiCheat.ObscuredTypes;
 /// Base stats of a hero or monster type (P3TICharacter.stat_index): the stat at level 1 and the
 /// most it can grow per level.
 /// </summary>
-[Serializable]
 public class P3TICharacterStat : P3TIBase
 {
 	public int hp;

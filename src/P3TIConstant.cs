@@ -4,7 +4,6 @@ using System;
 /// One tuning value of the Constant table. The row index is the key (eConstantType); P3Constant.Init
 /// and the battle code read value.
 /// </summary>
-[Serializable]
 public class P3TIConstant : P3TIBase
 {
 	public string name;

@@ -4,7 +4,6 @@ using System;
 /// Item forge recipe: the item made (making_type), up to two materials (item index and count) and
 /// the gold price.
 /// </summary>
-[Serializable]
 public class P3TICraft : P3TIBase
 {
 	public int making_type;

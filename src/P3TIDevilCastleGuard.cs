@@ -3,7 +3,6 @@ using System;
 /// <summary>
 /// Devil castle guard line: share of the pillage gold paid for clearing guard line 1, 2 or 3.
 /// </summary>
-[Serializable]
 public class P3TIDevilCastleGuard : P3TIBase
 {
 	public float clear_reward_gold_rate1;

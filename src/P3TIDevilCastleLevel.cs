@@ -5,7 +5,6 @@ using System.Collections.Generic;
 /// Devil castle level (row index = level): cost of the next level-up, guard line, pillage gold and
 /// the drop group of its rewards.
 /// </summary>
-[Serializable]
 public class P3TIDevilCastleLevel : P3TIBase
 {
 	public int level;

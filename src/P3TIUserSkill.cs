@@ -288,7 +288,7 @@ public class P3TIUserSkill : P3TIBase
 	/// Lists each active effect as "- name : amount", where amount is the per-level figure times
 	/// iUserSkillLevel. With bShowNextLevelValue the next level's amount follows after " -&gt; ".
 	/// </summary>
-	public string GetUserSkillInfo(int iUserSkillLevel, bool bShowNextLevelValue, bool bNewLine)
+	public string GetUserSkillInfo(int iUserSkillLevel, bool bShowNextLevelValue = false, bool bNewLine = false)
 	{
 		string strString = string.Empty;
 

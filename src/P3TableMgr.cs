@@ -534,7 +534,7 @@ public class P3TableMgr : MonoBehaviour
 	bool LoadDataTable_LS(eTableType tableType)
 	{
 		if (P3BundleMgr.Instance.m_DataTableBundle == null)
-			return false;
+			return true;	// 번들 없이 읽은 테이블은 자체 문자열 사용
 
 		if(m_dicTables[(int)tableType] == null)
 			return false;
@@ -794,7 +794,7 @@ public class P3TableMgr : MonoBehaviour
 	/// tabletype에 해당하는 index(1, 123)의 데이터를 리턴한다.
 	/// </summary>
 	/// <returns>code-index table의 dictionary 에 값이 없으면 null 을 반환</returns>
-	public object GetData(eTableType tableType, int iIndex)
+	public object GetData(eTableType tableType, int iIndex, int iSubIndex = 0)
 	{
 		CheckTableLoad(tableType);
 

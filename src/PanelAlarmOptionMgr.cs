@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using BrilaZo;
 
 /// <summary>
 /// Settings panel for alarm options: each alarm has an ON and an OFF toggle, and the stored flag in

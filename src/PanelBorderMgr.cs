@@ -102,11 +102,16 @@ public class PanelBorderMgr : MonoBehaviour {
 		}
 	}
 
-	// 새 씬의 준비가 끝나면 호출 ~> 로딩 화면을 닫는다
-	public void LoadingComplete()
+	// 새 씬의 준비가 끝나면 호출 ~> 로딩 화면을 닫고 target 의 func 호출
+	public void LoadingComplete(GameObject targetObject = null, string strFunc = null)
 	{
 		IsLoading = false;
 		SetActive(goLoading, false);
+
+		if (targetObject != null && strFunc != null)
+		{
+			targetObject.SendMessage(strFunc, SendMessageOptions.DontRequireReceiver);
+		}
 	}
 
 

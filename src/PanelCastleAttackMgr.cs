@@ -226,7 +226,7 @@ public class PanelCastleAttackMgr : MonoBehaviour
 				for(int i=0; i<arrDrop.Length; ++i)
 				{
 					// 골드
-					if(arrDrop[i] != null && arrDrop[i].type == (int)ItemDropType.Gold)
+					if(arrDrop[i] != null && arrDrop[i].type == (int)eDropType.Gold)
 					{
 						over_pillage_gold += arrDrop[i].drop_count_max;
 					}

@@ -6,7 +6,6 @@ using UnityEngine;
 using ExitGames.Client.Photon;
 using dralelor;
 using Assets.Handlers;
-using P3GameClient;
 using CodeStage.AntiCheat.ObscuredTypes;
 
 public class PanelCastleReadyMgr : MonoBehaviour

@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using CodeStage.AntiCheat.ObscuredTypes;
 using SmoothMoves;
-using Alravik.Center.ActionControl;
 
 /// <summary>
 /// Result panel for a castle PvP battle. It fills the labels from devilCastleMgr, plays the win or

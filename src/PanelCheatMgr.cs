@@ -2,7 +2,6 @@ using UnityEngine;
 using Assets.Handlers;
 using System;
 using CodeStage.AntiCheat.ObscuredTypes;
-using Alravik.Center.ActionControl;
 using System.IO;
 using ExitGames.Client.Photon;
 

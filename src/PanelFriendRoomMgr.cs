@@ -6,7 +6,6 @@ using ExitGames.Client.Photon;
 using Assets.Handlers;
 
 using dralelor;
-using ObdeBex2.DebugUtil;
 
 /// <summary>
 /// Panel shown while visiting a friend's room; it reuses the main room widgets and fills them from

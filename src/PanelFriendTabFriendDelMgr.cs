@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-using Defines;
 
 /// <summary>
 /// Friend delete tab; only its fields are defined here.

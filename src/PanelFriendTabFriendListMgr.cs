@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-using Defines;
 
 /// <summary>
 /// Friend list tab: shows the friend count, DP send count and a timer for each friend's DP resend.

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-using Defines;
 
 /// <summary>
 /// Invite tab: lists messenger contacts who can be invited, and shows reward icons for reaching

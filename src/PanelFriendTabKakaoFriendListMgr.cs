@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-using Defines;
 
 /// <summary>
 /// Messenger game friend tab: shows the friend count and ticks each friend's DP resend timer.

@@ -667,7 +667,7 @@ public class PanelMainHeroAndBagMgr : MonoBehaviour
 
 		P3GameMgr.Instance.NProc_UnsummonComplete(res, ref report, ref bExcessLimit);
 		// The result panel opens only when the reward type is known.
-		if (report.battleRewardType != BattleRewardType.Unknown) {
+		if (report.battleRewardType != eBattleRewardType._None) {
 			// Runs before currSelectedCharacter is nulled below, since the panel needs the
 			// released hero.
 			systemMessagePanelMgr.InitForUnsummonResult (P3GlobalDatas.currSelectedCharacter, report, bExcessLimit, gameObject, "ShowUnsummonResultComplete");

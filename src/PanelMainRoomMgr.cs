@@ -1,5 +1,4 @@
 using UnityEngine;
-using P3Net;
 
 /// <summary>
 /// Lobby panel that shows the player's or a selected friend's parties as a swipeable carousel with

@@ -1,5 +1,4 @@
 using UnityEngine;
-using P3Net;
 
 /// <summary>
 /// Debug panel that starts hidden. It has to be switched on from outside.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using P3Net;
 
 public class PanelMenuMgr : MonoBehaviour
 {

@@ -1,8 +1,7 @@
 #define _TUTORIAL_DEBUG
 using System;
 using UnityEngine;
-using P3Net.PacketData;
-using TutorialType = P3Common.eTutorialType;
+using TutorialType = eTutorialType;
 
 
 public partial class PanelTutorialMgr : MonoBehaviour {

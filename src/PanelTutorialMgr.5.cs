@@ -1,14 +1,5 @@
 using System;
 using UnityEngine;
-using P3Common;
-using Obnevan.Enumeration.UserCharacter;
-using Obnevan.Enumeration.UserItem;
-using Obnevan.Enumeration.Skill;
-using Obnevan.SampleClassLibrary.Item;
-using Obnevan.SampleClassLibrary.Skill;
-using Obnevan.SampleClassLibrary.Character;
-using Obnevan.SampleClassLibrary.Certification;
-using Obnevan.P3ServerEngine.Common.P3Item;
 
 public partial class PanelTutorialMgr : MonoBehaviour
 {

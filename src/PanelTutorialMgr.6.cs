@@ -1,6 +1,5 @@
 using System;
 using CodeStage.AntiCheat.ObscuredTypes;
-using SampleClassLibrary;
 using SmoothMoves;
 using UnityEngine;
 using Object = UnityEngine.Object;

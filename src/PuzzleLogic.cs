@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using P3TableMgr_NameSpace;
 using dralelor;
 using SmoothMoves;
 using CodeStage.AntiCheat.ObscuredTypes;
@@ -513,7 +512,7 @@ public class PuzzleLogic : MonoBehaviour
 
                 P3BattleBoxReward p1 = new P3BattleBoxReward();
                 p1.iBoxType = (int)box.box_type;
-                p1.battleRewardType = reward.type;
+                p1.battleRewardType = (eBattleRewardType)reward.type;
                 p1.bOpened = true;
 
                 if (p1.battleRewardType == eBattleRewardType.Material)
@@ -889,7 +888,7 @@ public class PuzzleLogic : MonoBehaviour
 
                 P3BattleBoxReward p1 = new P3BattleBoxReward();
                 p1.iBoxType = box.material_index;
-                p1.battleRewardType = reward.type;
+                p1.battleRewardType = (eBattleRewardType)reward.type;
                 p1.bOpened = true;
                 if (p1.battleRewardType == eBattleRewardType.Material)
                 {
@@ -918,7 +917,7 @@ public class PuzzleLogic : MonoBehaviour
 
                 P3BattleBoxReward p1 = new P3BattleBoxReward();
                 p1.iBoxType = (int)box.box_type;
-                p1.battleRewardType = reward.type;
+                p1.battleRewardType = (eBattleRewardType)reward.type;
                 p1.bOpened = true;
 
                 if (p1.battleRewardType == eBattleRewardType.Material)

@@ -1,5 +1,4 @@
 using UnityEngine;
-using SunsetSystem.Entities;
 
 /// <summary>
 /// Stage controller.

@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using SunsetSystem.StageTimingPoints;
-using SunsetSystem.Entities;
 
 /// <summary>
 /// Member exp.

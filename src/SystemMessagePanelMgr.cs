@@ -173,7 +173,7 @@ public class SystemMessagePanelMgr : MonoBehaviour
 		ShowPanel();
 	}
 
-	public void InitForEquipSlotOpen( P3Character character, eEquipSlotType equipSlotType, GameObject targetObject, string targetFuncOk, string targetFuncCancel )
+	public void InitForEquipSlotOpen( P3Character character, eEquipSlotType equipSlotType, GameObject targetObject, string targetFuncOk, string targetFuncCancel = null )
 	{
 		Reset();
 

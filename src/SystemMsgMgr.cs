@@ -1459,7 +1459,7 @@ public class SystemMsgMgr : MonoBehaviour {
 	/// Opens the prefab without any Init call. Its buttons have to find their targets in some other
 	/// way.
 	/// </summary>
-	public void ShowCastleLevelMessage(GameObject targetObject, string targetFuncOk, string targetFuncCancel)
+	public void ShowCastleLevelMessage(GameObject targetObject, string targetFuncOk, string targetFuncCancel = null)
 	{
 		if (this.mLocked == true)
 		{

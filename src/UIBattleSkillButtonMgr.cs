@@ -518,7 +518,7 @@ public class UIBattleSkillButtonMgr : MonoBehaviour
 		labelSkillReserved.gameObject.SetActive(val);
 	}
 
-	public void Init(NewBattleBase battlebase, int iSkillSlot, P3Skill skill, GameObject targetObject, string targetFunc)
+	public void Init(NewBattleBase battlebase, int iSkillSlot, P3Skill skill = null, GameObject targetObject = null, string targetFunc = null)
 	{
 		_iSkillSlot = iSkillSlot;
 

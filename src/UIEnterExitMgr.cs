@@ -195,7 +195,7 @@ public class UIEnterExitMgr : MonoBehaviour
         }
     }
 
-    public void OnEnter(bool isFirst, bool bFromRight, GameObject targetObject, string targetFunc)
+    public void OnEnter(bool isFirst = true, bool bFromRight = true, GameObject targetObject = null, string targetFunc = null)
     {
         PanelBorderMgr.Instance.BlockInput(true);
         _isRight = bFromRight;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using P3FrontServer;
 
 /// <summary>
 /// 영웅카드
@@ -424,7 +423,7 @@ public class UIHeroCard01Mgr : cUIScrollListBase
 			spriteUpDown.gameObject.SetActive(false);
 	}
 
-	public void Init(P3Character character, bool bShowPartyIndex, GameObject targetObject, string targetFunc,
+	public void Init(P3Character character, bool bShowPartyIndex = false, GameObject targetObject = null, string targetFunc = null,
 	                		      bool isCheckBoxMode = false, bool bChecked = false, bool bShowMiniInfoWhenTouch = true, bool bShowNewFlag = true, bool isCastleMode = false)
 	{
 		// Reset clears the previous binding first because cards are reused by scroll lists; a null

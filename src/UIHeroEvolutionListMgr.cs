@@ -1,5 +1,4 @@
 using UnityEngine;
-using P3FrontServer;
 
 public class UIHeroEvolutionListMgr : MonoBehaviour 
 {	

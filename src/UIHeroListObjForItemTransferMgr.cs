@@ -84,7 +84,7 @@ public class UIHeroListObjForItemTransferMgr : cUIScrollListBase
 		}
     }
 	
-	public void Init(P3Item transferItem, P3Character character, GameObject targetObject, string targetFunc)
+	public void Init(P3Item transferItem, P3Character character, GameObject targetObject = null, string targetFunc = null)
 	{
         this._transferItem = transferItem;
         this._character = character;

@@ -68,7 +68,7 @@ public class UIItemIconMgr : cUIScrollListBase
 		SetItemIconColor(Color.white);
 	}
 
-	public void Init(eEquipSlotType equipSlotType, int iItemIndex, GameObject targetObject, string targetFunc)
+	public void Init(eEquipSlotType equipSlotType, int iItemIndex, GameObject targetObject = null, string targetFunc = null)
 	{
 		// Index 0 means an empty slot. Any other index builds a fresh item with both extra Set
 		// arguments at 0.
@@ -84,7 +84,7 @@ public class UIItemIconMgr : cUIScrollListBase
 		}
 	}
 
-	public void Init(eEquipSlotType equipSlotType, P3Item item, GameObject targetObject, string targetFunc)
+	public void Init(eEquipSlotType equipSlotType, P3Item item, GameObject targetObject = null, string targetFunc = null)
 	{
 		// Resetting first keeps grade, option text and tint from a previous item when this icon is
 		// reused in a list.

@@ -69,7 +69,7 @@ public class UIItemListObjMgr : cUIScrollListBase
 	}
 
 	//	Init from Out.
-	public void Init(P3Item item, P3Item compareItem, eButtonType buttonType, GameObject targetObject, string targetFunc)
+	public void Init(P3Item item, P3Item compareItem = null, eButtonType buttonType = default(eButtonType), GameObject targetObject = null, string targetFunc = null)
 	{
 		_item				= item;
 		_compareItem		= compareItem;

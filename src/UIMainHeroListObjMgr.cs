@@ -208,8 +208,8 @@ public class UIMainHeroListObjMgr : cUIScrollListBase {
 	
 	public void Init(P3Character character, eMode mode,
 		eButtonType buttonType,	
-		UnityEngine.GameObject targetObject, 
-		string targetFuncHeroDetail, string targetFuncHeroUnsummon = null)
+		UnityEngine.GameObject targetObject = null, 
+		string targetFuncHeroDetail = null, string targetFuncHeroUnsummon = null)
 	{
 		_character = character;
 		this.mode = mode;

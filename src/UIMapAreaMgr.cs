@@ -28,7 +28,7 @@ public class UIMapAreaMgr : MonoBehaviour
 	P3Quest _questChapterAllMissionClear;
 	P3Achievement _achievementChapterAllMissionClear;
 
-	public void Init(eTowerType towerType , int iAreaIndex, int iWeekIndex)
+	public void Init(eTowerType towerType , int iAreaIndex, int iWeekIndex = 0)
 	{
 		this.towerType = towerType;
 		this.iAreaIndex = iAreaIndex;

@@ -248,7 +248,7 @@ public class UIMapFloorMgr : MonoBehaviour
 			goObjForSize.SetActive(true);
 	}
 
-	public void Init(int _iFloorTableIndex, GameObject targetObject, string targetFunc, P3Achievement achievementForClearFloor, P3Quest questForClearFloor, int eventFloor = 0)
+	public void Init(int _iFloorTableIndex, GameObject targetObject, string targetFunc, P3Achievement achievementForClearFloor, P3Quest questForClearFloor = null, int eventFloor = 0)
 	{
 		//UIPanelTowerMgr는 spriteGo 안가지고 있음 UIPanelEventTowerMgr가 가지고 있음.
 		if (spriteGo != null) spriteGo.gameObject.SetActive(true);

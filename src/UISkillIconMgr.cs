@@ -72,7 +72,7 @@ public class UISkillIconMgr : MonoBehaviour
 
 
 
-	public void Init( int iSkillSlotIndex, P3Skill skill, bool bButtonEnable, GameObject targetObject, string targetFunc)
+	public void Init( int iSkillSlotIndex, P3Skill skill, bool bButtonEnable = false, GameObject targetObject = null, string targetFunc = null)
 	{
 		this._iSkillSlotIndex = iSkillSlotIndex;
 		this._skill = skill;

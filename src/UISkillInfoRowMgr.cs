@@ -1,3 +1,5 @@
+using UnityEngine;
+
 /// <summary>
 /// One row of a skill info panel; Init picks which content method fills the name label, icon and
 /// info label from the row type and the skill's first effect type.

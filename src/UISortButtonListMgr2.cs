@@ -1,3 +1,5 @@
+using UnityEngine;
+
 /// <summary>
 /// Sort button bar; each button's name is its sort type number, and the active type and direction
 /// live in P3GlobalDatas per list type.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using ClientCommon;
 
 /// <summary>
 /// Skill icon button; a click passes this component to the target so the receiver can read its

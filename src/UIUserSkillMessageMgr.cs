@@ -1,6 +1,4 @@
 using UnityEngine;
-using SunsetSystem.Utils;
-using SunsetSystem.Entities;
 
 /// <summary>
 /// Upgrade popup for one skill; it shows either Ok/Cancel buttons to buy the upgrade or a single

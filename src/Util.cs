@@ -3,8 +3,6 @@ using System;
 using System.Security.Cryptography;
 using System.Text;
 using SmoothMoves;
-using Super.Client;
-using com.zaldetix.vampire.common;
 using dralelor;
 
 public static class Util
@@ -344,7 +342,7 @@ public static class Util
 	/// bone textures, trigger and idle effect. This method never changes isCharacterPlayer from
 	/// false, so the costume branch below is not taken.
 	/// </summary>
-	public static GameObject AddCharacterObject(P3Character character, Transform parentTrans, bool isUseWeapon, GameObject assetBundle = null, bool bUseAniObjectMgr = true)
+	public static GameObject AddCharacterObject(P3Character character, Transform parentTrans, bool isUseWeapon = true, GameObject assetBundle = null, bool bUseAniObjectMgr = true)
 	{
 		string strPrefabsName = string.Empty;
 		Vector3 localScale = Vector3.zero;
@@ -612,7 +610,7 @@ public static class Util
 		return UnityEngine.Random.Range(min, max + 1);
 	}
 
-	public static string NSL(string key, string comment)
+	public static string NSL(string key, string comment = null, string comment2 = null)
 	{
 		return Localization.Get(key);
 	}

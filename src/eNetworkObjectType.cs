@@ -31,4 +31,6 @@ public enum eNetworkObjectType
 	MainScene_Castle,
 	MainScene_SuperBoss,
 	MainScene_Cheat,
+	LoginScene,
+	GlobalEvent,
 }

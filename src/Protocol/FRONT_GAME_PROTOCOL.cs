@@ -1,3 +1,4 @@
+// Protocol ids of the requests the client sends (REQ_X); the response RES_X of RES_GAME_PROTOCOL carries the same number.
 public enum FRONT_GAME_PROTOCOL {
 	REQ_LOGIN = 1,
 	REQ_USER_INFO = 2,

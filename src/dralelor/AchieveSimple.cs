@@ -1,6 +1,7 @@
 using ProtoBuf;
 
 namespace dralelor {
+	// Protocol data carried inside messages.
 	[ProtoContract]
 	public class AchieveSimple {
 		[ProtoMember(1)] public int complete_bit;

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using ProtoBuf;
 
 namespace dralelor {
+	// Protocol data carried inside messages.
 	[ProtoContract]
 	public class AssistSimple {
 		[ProtoMember(1)] public List<AssistHeroSimple> assist_hero = new List<AssistHeroSimple>();

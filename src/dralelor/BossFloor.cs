@@ -1,6 +1,7 @@
 using ProtoBuf;
 
 namespace dralelor {
+	// Protocol data carried inside messages.
 	[ProtoContract]
 	public class BossFloor {
 		[ProtoMember(1)] public int boss_code;
@@ -9,7 +10,7 @@ namespace dralelor {
 		[ProtoMember(4)] public int boss_max_hp;
 		[ProtoMember(5)] public int boss_table_index;
 		[ProtoMember(6)] public int clear_count;
-		[ProtoMember(7)] public eSuperBossState state;
+		[ProtoMember(7)] public global::eSuperBossState state;
 		[ProtoMember(8)] public long user_sn;
 	}
 }

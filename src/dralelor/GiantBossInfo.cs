@@ -1,6 +1,7 @@
 using ProtoBuf;
 
 namespace dralelor {
+	// Protocol data carried inside messages.
 	[ProtoContract]
 	public class GiantBossInfo {
 		[ProtoMember(1)] public long expire_time;

@@ -1,6 +1,7 @@
 using ProtoBuf;
 
 namespace dralelor {
+	// Protocol data carried inside messages.
 	[ProtoContract]
 	public class Hero {
 		[ProtoMember(1)] public EquipItem ear_ring1;

@@ -1,6 +1,7 @@
 using ProtoBuf;
 
 namespace dralelor {
+	// Protocol data carried inside messages.
 	[ProtoContract]
 	public class HeroSimpleElement {
 		[ProtoMember(1)] public int element_enchant_level;

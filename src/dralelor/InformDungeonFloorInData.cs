@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using ProtoBuf;
 
 namespace dralelor {
+	// Message the server sends unasked.
 	[ProtoContract]
 	public class InformDungeonFloorInData {
 		[ProtoMember(1)] public List<int> critical_table = new List<int>();

@@ -1,6 +1,7 @@
 using ProtoBuf;
 
 namespace dralelor {
+	// Message the server sends unasked (INFORM_INVALID_USER).
 	[ProtoContract]
 	public class InformInvalidUser {
 	}

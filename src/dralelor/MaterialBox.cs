@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using ProtoBuf;
 
 namespace dralelor {
+	// Protocol data carried inside messages.
 	[ProtoContract]
 	public class MaterialBox {
 		[ProtoMember(1)] public int material_index;

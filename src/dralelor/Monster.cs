@@ -1,10 +1,11 @@
 using ProtoBuf;
 
 namespace dralelor {
+	// Protocol data carried inside messages.
 	[ProtoContract]
 	public class Monster {
 		[ProtoMember(1)] public int code;
-		[ProtoMember(2)] public eElement element;
+		[ProtoMember(2)] public global::eElement element;
 		[ProtoMember(3)] public int element_level;
 		[ProtoMember(4)] public ePartyFormation formation;
 		[ProtoMember(5)] public int grade;

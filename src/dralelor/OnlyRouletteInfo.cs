@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using ProtoBuf;
 
 namespace dralelor {
+	// Protocol data carried inside messages.
 	[ProtoContract]
 	public class OnlyRouletteInfo {
 		[ProtoMember(1)] public int current_roulette_sn;

@@ -1,4 +1,5 @@
 namespace dralelor {
+	// Request protocol ids, the same names and numbers as FRONT_GAME_PROTOCOL.
 	public enum REQ_GAME_PROTOCOL {
 		REQ_LOGIN = 1,
 		REQ_USER_INFO = 2,

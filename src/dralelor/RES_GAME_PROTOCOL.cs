@@ -1,4 +1,5 @@
 namespace dralelor {
+	// Response protocol ids: RES_X answers REQ_X with the same number; INFORM_ ids are sent by the server unasked.
 	public enum RES_GAME_PROTOCOL {
 		RES_LOGIN = 1,
 		RES_USER_INFO = 2,

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using ProtoBuf;
 
 namespace dralelor {
+	// Request message sent as REQ_ABYSS_DUNGEON_BATTLE_STATUS; the server answers with ResAbyssDungeonBattleStatus.
 	[ProtoContract]
 	public class ReqAbyssDungeonBattleStatus {
 		[ProtoMember(1)] public List<BattleStatusHero> heros = new List<BattleStatusHero>();

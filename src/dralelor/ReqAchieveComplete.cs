@@ -1,6 +1,7 @@
 using ProtoBuf;
 
 namespace dralelor {
+	// Request message sent as REQ_ACHIEVE_COMPLETE; the server answers with ResAchieveComplete.
 	[ProtoContract]
 	public class ReqAchieveComplete {
 		[ProtoMember(1)] public int achieve_seq;

@@ -1,6 +1,7 @@
 using ProtoBuf;
 
 namespace dralelor {
+	// Request message sent as REQ_ACHIEVE_REWARD; the server answers with ResAchieveReward.
 	[ProtoContract]
 	public class ReqAchieveReward {
 		[ProtoMember(1)] public int achieve_seq;

@@ -1,8 +1,9 @@
 using ProtoBuf;
 
 namespace dralelor {
+	// Request message sent as REQ_ASSIST_LIST; the server answers with ResAssistList.
 	[ProtoContract]
 	public class ReqAssistList {
-		[ProtoMember(1)] public eTowerType tower_type;
+		[ProtoMember(1)] public global::eTowerType tower_type;
 	}
 }

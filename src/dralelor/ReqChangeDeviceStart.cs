@@ -1,6 +1,7 @@
 using ProtoBuf;
 
 namespace dralelor {
+	// Request message sent as REQ_CHANGE_DEVICE_START; the server answers with ResChangeDeviceStart.
 	[ProtoContract]
 	public class ReqChangeDeviceStart {
 		[ProtoMember(1)] public string change_code;

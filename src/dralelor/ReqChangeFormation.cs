@@ -1,6 +1,7 @@
 using ProtoBuf;
 
 namespace dralelor {
+	// Request message sent as REQ_CHANGE_FORMATION; the server answers with ResChangeFormation.
 	[ProtoContract]
 	public class ReqChangeFormation {
 		[ProtoMember(1)] public ePartyFormation formation;

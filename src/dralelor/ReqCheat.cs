@@ -1,6 +1,7 @@
 using ProtoBuf;
 
 namespace dralelor {
+	// Request message sent as REQ_CHEAT; the server answers with ResCheat.
 	[ProtoContract]
 	public class ReqCheat {
 		[ProtoMember(1)] public bool is_add;

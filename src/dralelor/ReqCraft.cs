@@ -1,6 +1,7 @@
 using ProtoBuf;
 
 namespace dralelor {
+	// Request message sent as REQ_CRAFT; the server answers with ResCraft.
 	[ProtoContract]
 	public class ReqCraft {
 		[ProtoMember(1)] public int craft_code;

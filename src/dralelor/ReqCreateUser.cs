@@ -1,6 +1,7 @@
 using ProtoBuf;
 
 namespace dralelor {
+	// Request message sent as REQ_CREATE_USER; the server answers with ResCreateUser.
 	[ProtoContract]
 	public class ReqCreateUser {
 		[ProtoMember(1)] public string country_code;

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using ProtoBuf;
 
 namespace dralelor {
+	// Request message sent as REQ_DUNGEON_BATTLE_STATUS; the server answers with ResDungeonBattleStatus.
 	[ProtoContract]
 	public class ReqDungeonBattleStatus {
 		[ProtoMember(1)] public List<BattleStatusHero> heros = new List<BattleStatusHero>();

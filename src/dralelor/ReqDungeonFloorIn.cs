@@ -1,6 +1,7 @@
 using ProtoBuf;
 
 namespace dralelor {
+	// Request message sent as REQ_DUNGEON_FLOOR_IN; the server answers with ResDungeonFloorIn.
 	[ProtoContract]
 	public class ReqDungeonFloorIn {
 		[ProtoMember(1)] public int floor;

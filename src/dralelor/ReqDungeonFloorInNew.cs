@@ -1,6 +1,7 @@
 using ProtoBuf;
 
 namespace dralelor {
+	// Request message sent as REQ_DUNGEON_FLOOR_IN_NEW; the server answers with ResDungeonFloorInNew.
 	[ProtoContract]
 	public class ReqDungeonFloorInNew {
 		[ProtoMember(1)] public int floor;

@@ -1,6 +1,7 @@
 using ProtoBuf;
 
 namespace dralelor {
+	// Request message sent as REQ_ENCHANT; the server answers with ResEnchant.
 	[ProtoContract]
 	public class ReqEnchant {
 		[ProtoMember(1)] public long hero_sn;

@@ -1,6 +1,7 @@
 using ProtoBuf;
 
 namespace dralelor {
+	// Request message sent as REQ_EVENT_DUNGEON_BATTLE_START; the server answers with ResEventDungeonBattleStart.
 	[ProtoContract]
 	public class ReqEventDungeonBattleStart {
 		[ProtoMember(1)] public int monster_block_no;

@@ -1,7 +1,13 @@
+using System.Collections.Generic;
 using ProtoBuf;
 
 namespace dralelor {
+	// Request message sent as REQ_EVENT_DUNGEON_BATTLE_STATUS; the server answers with ResEventDungeonBattleStatus.
 	[ProtoContract]
 	public class ReqEventDungeonBattleStatus {
+		[ProtoMember(1)] public List<BattleStatusHero> heros = new List<BattleStatusHero>();
+		[ProtoMember(2)] public bool is_final;
+		[ProtoMember(3)] public bool is_win;
+		[ProtoMember(4)] public List<BattleStatusMonster> monsters = new List<BattleStatusMonster>();
 	}
 }

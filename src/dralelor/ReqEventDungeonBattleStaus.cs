@@ -1,6 +1,7 @@
 using ProtoBuf;
 
 namespace dralelor {
+	// Request message of the game protocol.
 	[ProtoContract]
 	public class ReqEventDungeonBattleStaus {
 	}

@@ -1,6 +1,7 @@
 using ProtoBuf;
 
 namespace dralelor {
+	// Request message sent as REQ_EVENT_DUNGEON_GIANT_BOSS_BATTLE_RESULT; the server answers with ResEventDungeonGiantBossBattleResult.
 	[ProtoContract]
 	public class ReqEventDungeonGiantBossBattleResult {
 		[ProtoMember(1)] public int boss_hp1;

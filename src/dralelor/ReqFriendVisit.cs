@@ -1,6 +1,7 @@
 using ProtoBuf;
 
 namespace dralelor {
+	// Request message sent as REQ_FRIEND_VISIT; the server answers with ResFriendVisit.
 	[ProtoContract]
 	public class ReqFriendVisit {
 		[ProtoMember(1)] public long friend_sn;

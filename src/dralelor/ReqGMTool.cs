@@ -1,6 +1,7 @@
 using ProtoBuf;
 
 namespace dralelor {
+	// Request message sent as REQ_GM_TOOL; the server answers with ResGMTool.
 	[ProtoContract]
 	public class ReqGMTool {
 		[ProtoMember(1)] public int give_code;

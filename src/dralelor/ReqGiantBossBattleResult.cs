@@ -1,6 +1,7 @@
 using ProtoBuf;
 
 namespace dralelor {
+	// Request message sent as REQ_GIANT_BOSS_BATTLE_RESULT; the server answers with ResGiantBossBattleResult.
 	[ProtoContract]
 	public class ReqGiantBossBattleResult {
 		[ProtoMember(1)] public int boss_hp1;

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using ProtoBuf;
 
 namespace dralelor {
+	// Request message sent as REQ_GIANT_BOSS_BATTLE_STATUS; the server answers with ResGiantBossBattleStatus.
 	[ProtoContract]
 	public class ReqGiantBossBattleStatus {
 		[ProtoMember(1)] public List<BattleStatusHero> heros = new List<BattleStatusHero>();

@@ -1,6 +1,7 @@
 using ProtoBuf;
 
 namespace dralelor {
+	// Request message sent as REQ_GIANT_BOSS_IN; the server answers with ResGiantBossIn.
 	[ProtoContract]
 	public class ReqGiantBossIn {
 	}

@@ -1,6 +1,7 @@
 using ProtoBuf;
 
 namespace dralelor {
+	// Request message sent as REQ_ITEM_FORWARD; the server answers with ResItemForward.
 	[ProtoContract]
 	public class ReqItemForward {
 		[ProtoMember(1)] public eEquipSlot slot;

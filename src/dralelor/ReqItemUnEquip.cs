@@ -1,6 +1,7 @@
 using ProtoBuf;
 
 namespace dralelor {
+	// Request message sent as REQ_ITEM_UNEQUIP; the server answers with ResItemUnEquip.
 	[ProtoContract]
 	public class ReqItemUnEquip {
 		[ProtoMember(1)] public long hero_sn;

@@ -1,6 +1,7 @@
 using ProtoBuf;
 
 namespace dralelor {
+	// Request message sent as REQ_LOGIN; the server answers with ResLogin.
 	[ProtoContract]
 	public class ReqLogin {
 		[ProtoMember(1)] public int client_version;

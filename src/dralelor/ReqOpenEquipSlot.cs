@@ -1,6 +1,7 @@
 using ProtoBuf;
 
 namespace dralelor {
+	// Request message sent as REQ_OPEN_EQUIP_SLOT; the server answers with ResOpenEquipSlot.
 	[ProtoContract]
 	public class ReqOpenEquipSlot {
 		[ProtoMember(1)] public long hero_sn;

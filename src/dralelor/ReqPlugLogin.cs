@@ -1,6 +1,7 @@
 using ProtoBuf;
 
 namespace dralelor {
+	// Request message sent as REQ_PLUG_LOGIN; the server answers with ResPlugLogin.
 	[ProtoContract]
 	public class ReqPlugLogin {
 		[ProtoMember(1)] public int client_version;

@@ -1,6 +1,7 @@
 using ProtoBuf;
 
 namespace dralelor {
+	// Request message sent as REQ_POST_TAKE; the server answers with ResPostTake.
 	[ProtoContract]
 	public class ReqPostTake {
 		[ProtoMember(1)] public int job_index;

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using ProtoBuf;
 
 namespace dralelor {
+	// Request message sent as REQ_PVP_BATTLE_STATUS; the server answers with ResPvPBattleStatus.
 	[ProtoContract]
 	public class ReqPvPBattleStatus {
 		[ProtoMember(1)] public bool is_final;

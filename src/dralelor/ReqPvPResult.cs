@@ -1,6 +1,7 @@
 using ProtoBuf;
 
 namespace dralelor {
+	// Request message sent as REQ_PVP_RESULT; the server answers with ResPvPResult.
 	[ProtoContract]
 	public class ReqPvPResult {
 		[ProtoMember(1)] public bool is_win;

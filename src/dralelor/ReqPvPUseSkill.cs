@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using ProtoBuf;
 
 namespace dralelor {
+	// Request message sent as REQ_PVP_USE_SKILL; the server answers with ResPvPUseSkill.
 	[ProtoContract]
 	public class ReqPvPUseSkill {
 		[ProtoMember(1)] public bool is_my_hero;

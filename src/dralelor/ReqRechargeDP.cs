@@ -1,6 +1,7 @@
 using ProtoBuf;
 
 namespace dralelor {
+	// Request message sent as REQ_RECHARGE_DP; the server answers with ResRechargeDP.
 	[ProtoContract]
 	public class ReqRechargeDP {
 	}

@@ -1,6 +1,7 @@
 using ProtoBuf;
 
 namespace dralelor {
+	// Request message sent as REQ_SHOP_INAPP_BUY; the server answers with ResShopInappBuy.
 	[ProtoContract]
 	public class ReqShopInappBuy {
 		[ProtoMember(1)] public string app_code;

@@ -1,6 +1,7 @@
 using ProtoBuf;
 
 namespace dralelor {
+	// Request message sent as REQ_SHOP_INAPP_BUY_CONSUME; the server answers with ResShopInappBuyConsume.
 	[ProtoContract]
 	public class ReqShopInappBuyConsume {
 		[ProtoMember(1)] public string payload;

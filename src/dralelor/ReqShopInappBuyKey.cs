@@ -1,6 +1,7 @@
 using ProtoBuf;
 
 namespace dralelor {
+	// Request message sent as REQ_SHOP_INAPP_BUY_KEY; the server answers with ResShopInappBuyKey.
 	[ProtoContract]
 	public class ReqShopInappBuyKey {
 		[ProtoMember(1)] public string product_id;

@@ -1,6 +1,7 @@
 using ProtoBuf;
 
 namespace dralelor {
+	// Request message sent as REQ_SHOP_SELL; the server answers with ResShopSell.
 	[ProtoContract]
 	public class ReqShopSell {
 		[ProtoMember(1)] public int item_code;

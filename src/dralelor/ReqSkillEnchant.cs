@@ -1,6 +1,7 @@
 using ProtoBuf;
 
 namespace dralelor {
+	// Request message sent as REQ_SKILL_ENCHANT; the server answers with ResSkillEnchant.
 	[ProtoContract]
 	public class ReqSkillEnchant {
 		[ProtoMember(1)] public long hero_sn;

@@ -1,6 +1,7 @@
 using ProtoBuf;
 
 namespace dralelor {
+	// Request message sent as REQ_SKILL_LEARN; the server answers with ResSkillLearn.
 	[ProtoContract]
 	public class ReqSkillLearn {
 		[ProtoMember(1)] public long hero_sn;

@@ -1,6 +1,7 @@
 using ProtoBuf;
 
 namespace dralelor {
+	// Request message sent as REQ_SKILL_SUPPORT; the server answers with ResSkillSupport.
 	[ProtoContract]
 	public class ReqSkillSupport {
 		[ProtoMember(1)] public long hero_sn;

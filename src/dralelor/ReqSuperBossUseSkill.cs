@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using ProtoBuf;
 
 namespace dralelor {
+	// Request message sent as REQ_SUPER_BOSS_USE_SKILL; the server answers with ResSuperBossUseSkill.
 	[ProtoContract]
 	public class ReqSuperBossUseSkill {
 		[ProtoMember(1)] public bool is_monster;

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using ProtoBuf;
 
 namespace dralelor {
+	// Request message sent as REQ_USE_SKILL; the server answers with ResUseSkill.
 	[ProtoContract]
 	public class ReqUseSkill {
 		[ProtoMember(1)] public bool is_monster;

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using ProtoBuf;
 
 namespace dralelor {
+	// Response message RES_ABYSS_DUNGEON_BATTLE_INFO, decoded from the bytes of a response.
 	[ProtoContract]
 	public class ResAbyssDungeonBattleInfo {
 		public enum ResultCode {

@@ -1,6 +1,7 @@
 using ProtoBuf;
 
 namespace dralelor {
+	// Response message RES_ABYSS_DUNGEON_BATTLE_STATUS, decoded from the bytes of a response.
 	[ProtoContract]
 	public class ResAbyssDungeonBattleStatus {
 		public enum ResultCode {

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using ProtoBuf;
 
 namespace dralelor {
+	// Response message RES_ABYSS_DUNGEON_GIVE_UP, decoded from the bytes of a response.
 	[ProtoContract]
 	public class ResAbyssDungeonGiveUp {
 		public enum ResultCode {

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using ProtoBuf;
 
 namespace dralelor {
+	// Response message RES_ABYSS_DUNGEON_IN, decoded from the bytes of a response.
 	[ProtoContract]
 	public class ResAbyssDungeonIn {
 		public enum ResultCode {

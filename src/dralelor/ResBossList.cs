@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using ProtoBuf;
 
 namespace dralelor {
+	// Response message RES_BOSS_LIST, decoded from the bytes of a response.
 	[ProtoContract]
 	public class ResBossList {
 		public enum ResultCode {

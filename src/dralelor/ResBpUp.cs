@@ -1,6 +1,7 @@
 using ProtoBuf;
 
 namespace dralelor {
+	// Response message RES_BP_UP, decoded from the bytes of a response.
 	[ProtoContract]
 	public class ResBpUp {
 		public enum ResultCode {

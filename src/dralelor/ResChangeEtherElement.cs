@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using ProtoBuf;
 
 namespace dralelor {
+	// Response message RES_CHANGE_ETHER_ELEMENT, decoded from the bytes of a response.
 	[ProtoContract]
 	public class ResChangeEtherElement {
 		public enum ResultCode {

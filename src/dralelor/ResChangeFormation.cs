@@ -1,6 +1,7 @@
 using ProtoBuf;
 
 namespace dralelor {
+	// Response message RES_CHANGE_FORMATION, decoded from the bytes of a response.
 	[ProtoContract]
 	public class ResChangeFormation {
 		public enum ResultCode {

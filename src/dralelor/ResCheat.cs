@@ -1,6 +1,7 @@
 using ProtoBuf;
 
 namespace dralelor {
+	// Response message RES_CHEAT, decoded from the bytes of a response.
 	[ProtoContract]
 	public class ResCheat {
 		public enum ResultCode {

@@ -1,6 +1,7 @@
 using ProtoBuf;
 
 namespace dralelor {
+	// Response message RES_CRAFT, decoded from the bytes of a response.
 	[ProtoContract]
 	public class ResCraft {
 		public enum ResultCode {
@@ -9,7 +10,7 @@ namespace dralelor {
 
 		[ProtoMember(1)] public int current_cash;
 		[ProtoMember(2)] public int current_gold;
-		[ProtoMember(3)] public ReqUserSkillAdd item;
+		[ProtoMember(3)] public Item item;
 		[ProtoMember(4)] public int material1_count;
 		[ProtoMember(5)] public int material1_index;
 		[ProtoMember(6)] public int material2_count;

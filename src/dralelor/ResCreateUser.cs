@@ -1,6 +1,7 @@
 using ProtoBuf;
 
 namespace dralelor {
+	// Response message RES_CREATE_USER, decoded from the bytes of a response.
 	[ProtoContract]
 	public class ResCreateUser {
 		public enum ResultCode {

@@ -1,6 +1,7 @@
 using ProtoBuf;
 
 namespace dralelor {
+	// Response message RES_DEL_FRIEND, decoded from the bytes of a response.
 	[ProtoContract]
 	public class ResDelFriend {
 		public enum ResultCode {

@@ -1,6 +1,8 @@
+using System.Collections.Generic;
 using ProtoBuf;
 
 namespace dralelor {
+	// Response message RES_DEVIL_CASTLE_BATTLE_NEXT_VS_PARTY, decoded from the bytes of a response.
 	[ProtoContract]
 	public class ResDevilCastleBattleNextVsParty {
 		public enum ResultCode {
@@ -11,6 +13,6 @@ namespace dralelor {
 
 		[ProtoMember(1)] public bool is_end;
 		[ProtoMember(2)] public ResultCode result;
-		[ProtoMember(3)] public int vs_heros;
+		[ProtoMember(3)] public List<PvPMatchingSimple> vs_heros = new List<PvPMatchingSimple>();
 	}
 }

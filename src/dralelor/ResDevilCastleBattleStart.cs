@@ -1,6 +1,7 @@
 using ProtoBuf;
 
 namespace dralelor {
+	// Response message RES_DEVIL_CASTLE_BATTLE_START, decoded from the bytes of a response.
 	[ProtoContract]
 	public class ResDevilCastleBattleStart {
 		public enum ResultCode {

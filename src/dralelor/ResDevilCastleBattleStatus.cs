@@ -1,6 +1,7 @@
 using ProtoBuf;
 
 namespace dralelor {
+	// Response message RES_DEVIL_CASTLE_BATTLE_STATUS, decoded from the bytes of a response.
 	[ProtoContract]
 	public class ResDevilCastleBattleStatus {
 		public enum ResultCode {

@@ -1,6 +1,8 @@
+using System.Collections.Generic;
 using ProtoBuf;
 
 namespace dralelor {
+	// Response message RES_DEVIL_CASTLE_LEVELUP, decoded from the bytes of a response.
 	[ProtoContract]
 	public class ResDevilCastleLevelUp {
 		public enum ResultCode {
@@ -12,5 +14,8 @@ namespace dralelor {
 		}
 
 		[ProtoMember(1)] public ResultCode result;
+		[ProtoMember(2)] public List<int> current_element = new List<int>();
+		[ProtoMember(3)] public int current_gold;
+		[ProtoMember(4)] public int level;
 	}
 }

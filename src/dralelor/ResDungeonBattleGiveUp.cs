@@ -1,6 +1,7 @@
 using ProtoBuf;
 
 namespace dralelor {
+	// Response message RES_DUNGEON_BATTLE_GIVEUP, decoded from the bytes of a response.
 	[ProtoContract]
 	public class ResDungeonBattleGiveUp {
 		public enum ResultCode {

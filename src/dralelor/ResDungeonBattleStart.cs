@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using ProtoBuf;
 
 namespace dralelor {
+	// Response message RES_DUNGEON_BATTLE_START, decoded from the bytes of a response.
 	[ProtoContract]
 	public class ResDungeonBattleStart {
 		public enum ResultCode {

@@ -1,6 +1,7 @@
 using ProtoBuf;
 
 namespace dralelor {
+	// Response message RES_DUNGEON_BATTLE_STATUS, decoded from the bytes of a response.
 	[ProtoContract]
 	public class ResDungeonBattleStatus {
 		public enum ResultCode {

@@ -1,6 +1,7 @@
 using ProtoBuf;
 
 namespace dralelor {
+	// Response message RES_DUNGEON_FLOOR_OUT, decoded from the bytes of a response.
 	[ProtoContract]
 	public class ResDungeonFloorOut {
 		public enum ResultCode {

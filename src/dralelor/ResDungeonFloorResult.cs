@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using ProtoBuf;
 
 namespace dralelor {
+	// Response message RES_DUNGEON_FLOOR_RESULT, decoded from the bytes of a response.
 	[ProtoContract]
 	public class ResDungeonFloorResult {
 		public enum ResultCode {
@@ -22,9 +23,9 @@ namespace dralelor {
 		[ProtoMember(11)] public int gainGold;
 		[ProtoMember(12)] public int gainUserExp;
 		[ProtoMember(13)] public int gain_boss_key;
-		[ProtoMember(14)] public List<int> hero_exp = new List<int>();
+		[ProtoMember(14)] public List<HeroSimpleExp> hero_exp = new List<HeroSimpleExp>();
 		[ProtoMember(15)] public bool is_all_clear_monster;
-		[ProtoMember(16)] public List<int> materialBox = new List<int>();
+		[ProtoMember(16)] public List<MaterialBox> materialBox = new List<MaterialBox>();
 		[ProtoMember(17)] public int now_epilogue;
 		[ProtoMember(18)] public int post_hero_count;
 		[ProtoMember(19)] public ResultCode result;

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using ProtoBuf;
 
 namespace dralelor {
+	// Response message RES_ELEMENT_SUMMON, decoded from the bytes of a response.
 	[ProtoContract]
 	public class ResElementSummon {
 		public enum ResultCode {
@@ -14,7 +15,7 @@ namespace dralelor {
 		}
 
 		[ProtoMember(1)] public int current_element_count;
-		[ProtoMember(2)] public List<eElement> element = new List<eElement>();
+		[ProtoMember(2)] public List<global::eElement> element = new List<global::eElement>();
 		[ProtoMember(3)] public int element_count;
 		[ProtoMember(4)] public long free_time;
 		[ProtoMember(5)] public List<Hero> hero = new List<Hero>();

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using ProtoBuf;
 
 namespace dralelor {
+	// Response message RES_ETHER_CONVERTION, decoded from the bytes of a response.
 	[ProtoContract]
 	public class ResEtherConvertion {
 		public enum ResultCode {

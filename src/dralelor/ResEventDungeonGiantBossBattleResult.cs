@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using ProtoBuf;
 
 namespace dralelor {
+	// Response message RES_EVENT_DUNGEON_GIANT_BOSS_BATTLE_RESULT, decoded from the bytes of a response.
 	[ProtoContract]
 	public class ResEventDungeonGiantBossBattleResult {
 		public enum ResultCode {

@@ -1,6 +1,7 @@
 using ProtoBuf;
 
 namespace dralelor {
+	// Response message RES_EVENT_DUNGEON_GIANT_BOSS_BATTLE_SPEED, decoded from the bytes of a response.
 	[ProtoContract]
 	public class ResEventDungeonGiantBossBattleSpeed {
 		public enum ResultCode {

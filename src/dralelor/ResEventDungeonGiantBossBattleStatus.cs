@@ -1,6 +1,7 @@
 using ProtoBuf;
 
 namespace dralelor {
+	// Response message RES_EVENT_DUNGEON_GIANT_BOSS_BATTLE_STATUS, decoded from the bytes of a response.
 	[ProtoContract]
 	public class ResEventDungeonGiantBossBattleStatus {
 		public enum ResultCode {

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using ProtoBuf;
 
 namespace dralelor {
+	// Response message RES_EVENT_DUNGEON_RESULT, decoded from the bytes of a response.
 	[ProtoContract]
 	public class ResEventDungeonResult {
 		public enum ResultCode {
@@ -28,7 +29,7 @@ namespace dralelor {
 		[ProtoMember(18)] public int giant_boss_hp3;
 		[ProtoMember(19)] public int giant_boss_index;
 		[ProtoMember(20)] public int giant_boss_level;
-		[ProtoMember(21)] public List<int> hero_exp = new List<int>();
+		[ProtoMember(21)] public List<HeroSimpleExp> hero_exp = new List<HeroSimpleExp>();
 		[ProtoMember(22)] public bool is_all_clear_monster;
 		[ProtoMember(23)] public bool is_new_giant_boss;
 		[ProtoMember(24)] public int post_hero_count;

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using ProtoBuf;
 
 namespace dralelor {
+	// Response message RES_EVENT_SUMMON, decoded from the bytes of a response.
 	[ProtoContract]
 	public class ResEventSummon {
 		public enum ResultCode {

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using ProtoBuf;
 
 namespace dralelor {
+	// Response message RES_EVENT_SUMMON_FOR_STEP_UP, decoded from the bytes of a response.
 	[ProtoContract]
 	public class ResEventSummonForStepUp {
 		public enum ResultCode {

@@ -1,6 +1,7 @@
 using ProtoBuf;
 
 namespace dralelor {
+	// Response message RES_EVENT_USER_INFO, decoded from the bytes of a response.
 	[ProtoContract]
 	public class ResEventUserInfo {
 		public enum ResultCode {

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using ProtoBuf;
 
 namespace dralelor {
+	// Response message RES_FIND_FRIEND, decoded from the bytes of a response.
 	[ProtoContract]
 	public class ResFindFriend {
 		public enum ResultCode {

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using ProtoBuf;
 
 namespace dralelor {
+	// Response message RES_FLOOR_MISSION_REWARD, decoded from the bytes of a response.
 	[ProtoContract]
 	public class ResFloorMissionReward {
 		public enum ResultCode {

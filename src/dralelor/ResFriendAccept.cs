@@ -1,6 +1,7 @@
 using ProtoBuf;
 
 namespace dralelor {
+	// Response message RES_FRIEND_ACCEPT, decoded from the bytes of a response.
 	[ProtoContract]
 	public class ResFriendAccept {
 		public enum ResultCode {

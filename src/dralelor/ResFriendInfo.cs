@@ -1,6 +1,7 @@
 using ProtoBuf;
 
 namespace dralelor {
+	// Response message RES_FRIEND_INFO, decoded from the bytes of a response.
 	[ProtoContract]
 	public class ResFriendInfo {
 		[ProtoMember(1)] public FriendUserSimple friend;

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using ProtoBuf;
 
 namespace dralelor {
+	// Response message RES_FRIEND_PARTY_INFO, decoded from the bytes of a response.
 	[ProtoContract]
 	public class ResFriendPartyInfo {
 		public enum ResultCode {

@@ -1,6 +1,7 @@
 using ProtoBuf;
 
 namespace dralelor {
+	// Response message RES_FRIEND_REJECT, decoded from the bytes of a response.
 	[ProtoContract]
 	public class ResFriendReject {
 		public enum ResultCode {

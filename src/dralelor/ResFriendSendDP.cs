@@ -1,6 +1,7 @@
 using ProtoBuf;
 
 namespace dralelor {
+	// Response message RES_FRIEND_SEND_DP, decoded from the bytes of a response.
 	[ProtoContract]
 	public class ResFriendSendDP {
 		public enum ResultCode {

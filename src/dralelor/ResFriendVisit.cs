@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using ProtoBuf;
 
 namespace dralelor {
+	// Response message RES_FRIEND_VISIT, decoded from the bytes of a response.
 	[ProtoContract]
 	public class ResFriendVisit {
 		public enum ResultCode {

@@ -1,6 +1,7 @@
 using ProtoBuf;
 
 namespace dralelor {
+	// Response message RES_GM_TOOL, decoded from the bytes of a response.
 	[ProtoContract]
 	public class ResGMTool {
 		public enum ResultCode {

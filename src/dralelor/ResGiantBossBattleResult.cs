@@ -1,6 +1,7 @@
 using ProtoBuf;
 
 namespace dralelor {
+	// Response message RES_GIANT_BOSS_BATTLE_RESULT, decoded from the bytes of a response.
 	[ProtoContract]
 	public class ResGiantBossBattleResult {
 		public enum ResultCode {

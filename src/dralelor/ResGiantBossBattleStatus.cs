@@ -1,6 +1,7 @@
 using ProtoBuf;
 
 namespace dralelor {
+	// Response message RES_GIANT_BOSS_BATTLE_STATUS, decoded from the bytes of a response.
 	[ProtoContract]
 	public class ResGiantBossBattleStatus {
 		public enum ResultCode {

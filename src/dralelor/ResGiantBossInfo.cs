@@ -1,6 +1,7 @@
 using ProtoBuf;
 
 namespace dralelor {
+	// Response message RES_GIANT_BOSS_INFO, decoded from the bytes of a response.
 	[ProtoContract]
 	public class ResGiantBossInfo {
 		[ProtoMember(1)] public GiantBossInfo info;

@@ -1,6 +1,7 @@
 using ProtoBuf;
 
 namespace dralelor {
+	// Response message RES_HERO_ELEMENT_ENCHANT, decoded from the bytes of a response.
 	[ProtoContract]
 	public class ResHeroElementEnchant {
 		public enum ResultCode {

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using ProtoBuf;
 
 namespace dralelor {
+	// Response message RES_HERO_EVOLUTION, decoded from the bytes of a response.
 	[ProtoContract]
 	public class ResHeroEvolution {
 		public enum ResultCode {
@@ -24,7 +25,7 @@ namespace dralelor {
 		[ProtoMember(2)] public int current_gold;
 		[ProtoMember(3)] public int gain_cp;
 		[ProtoMember(4)] public long hero_sn;
-		[ProtoMember(5)] public List<int> material_hero_sn = new List<int>();
+		[ProtoMember(5)] public List<long> material_hero_sn = new List<long>();
 		[ProtoMember(6)] public Hero new_hero;
 		[ProtoMember(7)] public ResultCode result;
 	}

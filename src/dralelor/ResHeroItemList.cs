@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using ProtoBuf;
 
 namespace dralelor {
+	// Response message RES_HERO_ITEM_LIST, decoded from the bytes of a response.
 	[ProtoContract]
 	public class ResHeroItemList {
 		public enum ResultCode {

@@ -1,6 +1,7 @@
 using ProtoBuf;
 
 namespace dralelor {
+	// Response message RES_HERO_ITEM_USE, decoded from the bytes of a response.
 	[ProtoContract]
 	public class ResHeroItemUse {
 		public enum ResultCode {

@@ -2,15 +2,17 @@ using System.Collections.Generic;
 using ProtoBuf;
 
 namespace dralelor {
+	// Response message RES_HERO_LEVEL_UP, decoded from the bytes of a response.
 	[ProtoContract]
 	public class ResHeroLevelUp {
+		// NONE is the success UIHeroExpComposeMgr tests; SUCCESS the one the log handler tests.
 		public enum ResultCode {
 			SUCCESS = 0,
-			NONE = 1,
-			ERROR = 2,
-			KEY_DIFFERENTERROR = 3,
-			RESOURCE_NOTENOUGH = 4,
-			MAX_LEVEL = 5,
+			NONE = 0,
+			ERROR = 1,
+			KEY_DIFFERENTERROR = 2,
+			RESOURCE_NOTENOUGH = 3,
+			MAX_LEVEL = 4,
 		}
 
 		[ProtoMember(1)] public int currentExp;

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using ProtoBuf;
 
 namespace dralelor {
+	// Response message RES_HERO_LEVEL_UP_GROUP, decoded from the bytes of a response.
 	[ProtoContract]
 	public class ResHeroLevelUpGroup {
 		public enum ResultCode {

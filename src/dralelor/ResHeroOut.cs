@@ -1,6 +1,7 @@
 using ProtoBuf;
 
 namespace dralelor {
+	// Response message RES_HERO_OUT, decoded from the bytes of a response.
 	[ProtoContract]
 	public class ResHeroOut {
 		public enum ResultCode {

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using ProtoBuf;
 
 namespace dralelor {
+	// Response message RES_HERO_OUT_GROUP, decoded from the bytes of a response.
 	[ProtoContract]
 	public class ResHeroOutGroup {
 		public enum ResultCode {

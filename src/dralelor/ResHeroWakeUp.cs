@@ -1,6 +1,7 @@
 using ProtoBuf;
 
 namespace dralelor {
+	// Response message RES_HERO_WAKE_UP, decoded from the bytes of a response.
 	[ProtoContract]
 	public class ResHeroWakeUp {
 		public enum ResultCode {

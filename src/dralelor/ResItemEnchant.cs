@@ -1,6 +1,7 @@
 using ProtoBuf;
 
 namespace dralelor {
+	// Response message RES_ITEM_ENCHANT, decoded from the bytes of a response.
 	[ProtoContract]
 	public class ResItemEnchant {
 		public enum ResultCode {
@@ -14,8 +15,8 @@ namespace dralelor {
 			NotEnchantable = 7,
 		}
 
-		[ProtoMember(1)] public object?[] bonus;
-		[ProtoMember(2)] public object?[] bonus_grade;
+		[ProtoMember(1)] public long bonus;
+		[ProtoMember(2)] public long bonus_grade;
 		[ProtoMember(3)] public int current_gold;
 		[ProtoMember(4)] public bool is_succ;
 		[ProtoMember(5)] public long item_sn;

@@ -1,6 +1,7 @@
 using ProtoBuf;
 
 namespace dralelor {
+	// Response message RES_ITEM_EQUIP, decoded from the bytes of a response.
 	[ProtoContract]
 	public class ResItemEquip {
 		public enum ResultCode {

@@ -1,6 +1,7 @@
 using ProtoBuf;
 
 namespace dralelor {
+	// Response message RES_ITEM_RETRY_ENCHANT, decoded from the bytes of a response.
 	[ProtoContract]
 	public class ResItemRetryEnchant {
 		public enum ResultCode {

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using ProtoBuf;
 
 namespace dralelor {
+	// Response message RES_LOGIN, decoded from the bytes of a response.
 	[ProtoContract]
 	public class ResLogin {
 		public enum ResultCode {

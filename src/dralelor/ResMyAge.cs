@@ -1,6 +1,7 @@
 using ProtoBuf;
 
 namespace dralelor {
+	// Response message RES_MY_AGE, decoded from the bytes of a response.
 	[ProtoContract]
 	public class ResMyAge {
 		public enum ResultCode {

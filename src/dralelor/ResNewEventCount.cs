@@ -1,6 +1,7 @@
 using ProtoBuf;
 
 namespace dralelor {
+	// Response message RES_NEW_EVENT_COUNT, decoded from the bytes of a response.
 	[ProtoContract]
 	public class ResNewEventCount {
 		public enum ResultCode {

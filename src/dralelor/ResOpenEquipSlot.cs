@@ -1,6 +1,7 @@
 using ProtoBuf;
 
 namespace dralelor {
+	// Response message RES_OPEN_EQUIP_SLOT, decoded from the bytes of a response.
 	[ProtoContract]
 	public class ResOpenEquipSlot {
 		public enum ResultCode {

@@ -1,6 +1,7 @@
 using ProtoBuf;
 
 namespace dralelor {
+	// Response message RES_POST_COUNT, decoded from the bytes of a response.
 	[ProtoContract]
 	public class ResPostCount {
 		public enum ResultCode {

@@ -1,6 +1,7 @@
 using ProtoBuf;
 
 namespace dralelor {
+	// Response message RES_POST_TAKE, decoded from the bytes of a response.
 	[ProtoContract]
 	public class ResPostTake {
 		public enum ResultCode {
@@ -17,7 +18,7 @@ namespace dralelor {
 
 		[ProtoMember(1)] public int code;
 		[ProtoMember(2)] public int count;
-		[ProtoMember(3)] public object?[] current_count;
+		[ProtoMember(3)] public int current_count;
 		[ProtoMember(4)] public int current_save_dp;
 		[ProtoMember(5)] public int exp_boost;
 		[ProtoMember(6)] public long exp_boost_expire_time;
@@ -30,6 +31,6 @@ namespace dralelor {
 		[ProtoMember(13)] public Item newItem;
 		[ProtoMember(14)] public long post_sn;
 		[ProtoMember(15)] public ResultCode result;
-		[ProtoMember(16)] public eLetterAttachType type;
+		[ProtoMember(16)] public global::eLetterAttachType type;
 	}
 }

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using ProtoBuf;
 
 namespace dralelor {
+	// Response message RES_POST_TAKE_GROUP, decoded from the bytes of a response.
 	[ProtoContract]
 	public class ResPostTakeGroup {
 		public enum ResultCode {

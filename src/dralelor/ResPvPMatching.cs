@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using ProtoBuf;
 
 namespace dralelor {
+	// Response message RES_PVP_MATCHING, decoded from the bytes of a response.
 	[ProtoContract]
 	public class ResPvPMatching {
 		public enum ResultCode {
@@ -14,9 +15,9 @@ namespace dralelor {
 
 		[ProtoMember(1)] public List<int> critical_table = new List<int>();
 		[ProtoMember(2)] public int current_bp;
-		[ProtoMember(3)] public List<int> my_hero = new List<int>();
+		[ProtoMember(3)] public List<PvPMatchingSimple> my_hero = new List<PvPMatchingSimple>();
 		[ProtoMember(4)] public ResultCode result;
-		[ProtoMember(5)] public List<int> vs_hero = new List<int>();
+		[ProtoMember(5)] public List<PvPMatchingSimple> vs_hero = new List<PvPMatchingSimple>();
 		[ProtoMember(6)] public ePvPLeague vs_league;
 		[ProtoMember(7)] public int vs_league_grade;
 		[ProtoMember(8)] public string vs_nick;

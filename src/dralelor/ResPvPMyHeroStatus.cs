@@ -1,6 +1,7 @@
 using ProtoBuf;
 
 namespace dralelor {
+	// Response message RES_PVP_MY_HERO_STATUS, decoded from the bytes of a response.
 	[ProtoContract]
 	public class ResPvPMyHeroStatus {
 		public enum ResultCode {

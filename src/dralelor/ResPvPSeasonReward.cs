@@ -1,6 +1,7 @@
 using ProtoBuf;
 
 namespace dralelor {
+	// Response message RES_PVP_SEASON_REWARD, decoded from the bytes of a response.
 	[ProtoContract]
 	public class ResPvPSeasonReward {
 		public enum ResultCode {

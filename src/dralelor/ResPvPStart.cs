@@ -1,6 +1,7 @@
 using ProtoBuf;
 
 namespace dralelor {
+	// Response message RES_PVP_START, decoded from the bytes of a response.
 	[ProtoContract]
 	public class ResPvPStart {
 		public enum ResultCode {

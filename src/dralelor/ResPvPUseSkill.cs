@@ -1,6 +1,7 @@
 using ProtoBuf;
 
 namespace dralelor {
+	// Response message RES_PVP_USE_SKILL, decoded from the bytes of a response.
 	[ProtoContract]
 	public class ResPvPUseSkill {
 		public enum ResultCode {

@@ -1,6 +1,7 @@
 using ProtoBuf;
 
 namespace dralelor {
+	// Response message RES_RECHARGE_DP, decoded from the bytes of a response.
 	[ProtoContract]
 	public class ResRechargeDP {
 		public enum ResultCode {

@@ -1,6 +1,7 @@
 using ProtoBuf;
 
 namespace dralelor {
+	// Response message RES_SELECT_PARTY, decoded from the bytes of a response.
 	[ProtoContract]
 	public class ResSelectParty {
 		public enum ResultCode {

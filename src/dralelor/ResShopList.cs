@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using ProtoBuf;
 
 namespace dralelor {
+	// Response message RES_SHOP_LIST, decoded from the bytes of a response.
 	[ProtoContract]
 	public class ResShopList {
 		public enum ResultCode {

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using ProtoBuf;
 
 namespace dralelor {
+	// Response message RES_SHOP_SELL, decoded from the bytes of a response.
 	[ProtoContract]
 	public class ResShopSell {
 		public enum ResultCode {

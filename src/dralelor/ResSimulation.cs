@@ -1,6 +1,7 @@
 using ProtoBuf;
 
 namespace dralelor {
+	// Response message RES_SIMULATION, decoded from the bytes of a response.
 	[ProtoContract]
 	public class ResSimulation {
 		public enum ResultCode {

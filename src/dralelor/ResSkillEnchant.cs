@@ -1,6 +1,7 @@
 using ProtoBuf;
 
 namespace dralelor {
+	// Response message RES_SKILL_ENCHANT, decoded from the bytes of a response.
 	[ProtoContract]
 	public class ResSkillEnchant {
 		public enum ResultCode {
@@ -15,15 +16,15 @@ namespace dralelor {
 			ERR_MAX_SKILL_ENCHANT_LEVEL = 8,
 		}
 
-		[ProtoMember(1)] public object?[] current_element;
-		[ProtoMember(2)] public object?[] current_gold;
+		[ProtoMember(1)] public int current_element;
+		[ProtoMember(2)] public int current_gold;
 		[ProtoMember(3)] public int current_sp;
 		[ProtoMember(4)] public long hero_sn;
 		[ProtoMember(5)] public ResultCode result;
 		[ProtoMember(6)] public int skill_enchant_level;
 		[ProtoMember(7)] public int skill_slot;
 		[ProtoMember(8)] public int spend_element;
-		[ProtoMember(9)] public object?[] spend_element_type;
+		[ProtoMember(9)] public int spend_element_type;
 		[ProtoMember(10)] public int spend_gold;
 		[ProtoMember(11)] public int spend_sp;
 	}

@@ -1,6 +1,7 @@
 using ProtoBuf;
 
 namespace dralelor {
+	// Response message RES_SKILL_LEARN, decoded from the bytes of a response.
 	[ProtoContract]
 	public class ResSkillLearn {
 		public enum ResultCode {
@@ -18,14 +19,14 @@ namespace dralelor {
 		}
 
 		[ProtoMember(1)] public int current_cash;
-		[ProtoMember(2)] public object?[] current_gold;
+		[ProtoMember(2)] public int current_gold;
 		[ProtoMember(3)] public long hero_sn;
-		[ProtoMember(4)] public object?[] learn_skill_index;
-		[ProtoMember(5)] public object?[] resource_hero_sn;
-		[ProtoMember(6)] public object?[] resource_skill_slot;
+		[ProtoMember(4)] public int learn_skill_index;
+		[ProtoMember(5)] public long resource_hero_sn;
+		[ProtoMember(6)] public int resource_skill_slot;
 		[ProtoMember(7)] public ResultCode result;
 		[ProtoMember(8)] public int skill_enchant_bonus;
-		[ProtoMember(9)] public object?[] skill_enchant_bonus_grade;
+		[ProtoMember(9)] public int skill_enchant_bonus_grade;
 		[ProtoMember(10)] public int skill_enchant_level;
 		[ProtoMember(11)] public int skill_slot;
 		[ProtoMember(12)] public int spend_cash;

@@ -1,6 +1,7 @@
 using ProtoBuf;
 
 namespace dralelor {
+	// Response message RES_SKILL_SUPPORT, decoded from the bytes of a response.
 	[ProtoContract]
 	public class ResSkillSupport {
 		public enum ResultCode {

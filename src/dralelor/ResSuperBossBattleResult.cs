@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using ProtoBuf;
 
 namespace dralelor {
+	// Response message RES_SUPER_BOSS_BATTLE_RESULT, decoded from the bytes of a response.
 	[ProtoContract]
 	public class ResSuperBossBattleResult {
 		public enum ResultCode {

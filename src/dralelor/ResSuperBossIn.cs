@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using ProtoBuf;
 
 namespace dralelor {
+	// Response message RES_SUPER_BOSS_IN, decoded from the bytes of a response.
 	[ProtoContract]
 	public class ResSuperBossIn {
 		public enum ResultCode {

@@ -1,6 +1,7 @@
 using ProtoBuf;
 
 namespace dralelor {
+	// Response message RES_SUPER_BOSS_RESET, decoded from the bytes of a response.
 	[ProtoContract]
 	public class ResSuperBossReset {
 		public enum ResultCode {

@@ -1,6 +1,7 @@
 using ProtoBuf;
 
 namespace dralelor {
+	// Response message RES_TRY_HERO_LEVEL_UP, decoded from the bytes of a response.
 	[ProtoContract]
 	public class ResTryHeroLevelUp {
 		[ProtoMember(1)] public Stat current_stat;

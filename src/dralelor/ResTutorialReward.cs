@@ -1,6 +1,7 @@
 using ProtoBuf;
 
 namespace dralelor {
+	// Response message RES_TUTORIAL_REWARD, decoded from the bytes of a response.
 	[ProtoContract]
 	public class ResTutorialReward {
 		public enum ResultCode {

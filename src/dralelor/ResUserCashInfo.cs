@@ -1,6 +1,7 @@
 using ProtoBuf;
 
 namespace dralelor {
+	// Response message RES_USER_CASH_INFO, decoded from the bytes of a response.
 	[ProtoContract]
 	public class ResUserCashInfo {
 		public enum ResultCode {

@@ -1,6 +1,7 @@
 using ProtoBuf;
 
 namespace dralelor {
+	// Response message RES_USER_LEVEL_UP, decoded from the bytes of a response.
 	[ProtoContract]
 	public class ResUserLevelUp {
 		public enum ResultCode {

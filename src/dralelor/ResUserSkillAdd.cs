@@ -1,6 +1,7 @@
 using ProtoBuf;
 
 namespace dralelor {
+	// Response message RES_USER_SKILL_ADD, decoded from the bytes of a response.
 	[ProtoContract]
 	public class ResUserSkillAdd {
 		public enum ResultCode {

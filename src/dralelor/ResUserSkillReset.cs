@@ -1,6 +1,7 @@
 using ProtoBuf;
 
 namespace dralelor {
+	// Response message RES_USER_SKILL_RESET, decoded from the bytes of a response.
 	[ProtoContract]
 	public class ResUserSkillReset {
 		public enum ResultCode {

@@ -1,11 +1,12 @@
 namespace dralelor {
+	// Bits of a puzzle block's state; PuzzleLogic tests each with (bit & value) == bit, so each is its own bit.
 	public enum eBlockBit {
-		_NONE = 0,
-		_EVENT = 1,
-		_GATE = 2,
-		_START = 3,
-		_BOX = 4,
-		_CLOUD = 5,
-		_TREE = 6,
+		_NONE = 1,
+		_EVENT = 2,
+		_GATE = 4,
+		_START = 8,
+		_BOX = 16,
+		_CLOUD = 32,
+		_TREE = 64,
 	}
 }

@@ -1,4 +1,5 @@
 namespace dralelor {
+	// Protocol enum carried in messages.
 	public enum eCheat {
 		eCheat_Gold = 0,
 		eCheat_Jewel = 1,

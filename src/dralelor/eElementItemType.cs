@@ -1,4 +1,5 @@
 namespace dralelor {
+	// Protocol enum carried in messages.
 	public enum eElementItemType {
 		NONE = 0,
 		BUFF_ITEM = 1,

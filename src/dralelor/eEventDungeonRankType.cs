@@ -1,10 +1,11 @@
 namespace dralelor {
+	// Protocol enum carried in messages.
 	public enum eEventDungeonRankType {
-		RANK = 0,
-		DISTRIBUTION = 1,
-		Point = 2,
-		Cnt = 3,
-		NONE = 4,
+		NONE = 0,
+		RANK = 1,
+		DISTRIBUTION = 2,
+		Point = 3,
+		Cnt = 4,
 		DUNGEON = 5,
 	}
 }

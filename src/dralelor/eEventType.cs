@@ -1,4 +1,5 @@
 namespace dralelor {
+	// Protocol enum carried in messages.
 	public enum eEventType {
 		_NONE = 0,
 		AC_DUNGEON = 1,

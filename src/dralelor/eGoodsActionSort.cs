@@ -1,4 +1,5 @@
 namespace dralelor {
+	// Protocol enum carried in messages.
 	public enum eGoodsActionSort {
 		ATTENDANCE_DAY_REWARD = 0,
 		LEVEL_UP = 1,

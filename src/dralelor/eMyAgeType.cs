@@ -1,4 +1,5 @@
 namespace dralelor {
+	// Protocol enum carried in messages.
 	public enum eMyAgeType {
 		None = 0,
 		Under19 = 1,

@@ -1,13 +1,14 @@
 namespace dralelor {
+	// Row of a hero in a party; every name the callers use for the front row is 0, for the back row 1.
 	public enum ePartyFormation {
 		FRONT = 0,
-		MIDDLE = 1,
-		FORWARD = 2,
-		BACK = 3,
-		eFormationFront = 4,
-		eFormationBack = 5,
-		Front = 6,
-		eFormation_Front = 7,
-		eFormation_Rear = 8,
+		Front = 0,
+		FORWARD = 0,
+		eFormationFront = 0,
+		eFormation_Front = 0,
+		BACK = 1,
+		eFormationBack = 1,
+		eFormation_Rear = 1,
+		MIDDLE = 2,
 	}
 }

@@ -1,4 +1,5 @@
 namespace dralelor {
+	// Protocol enum carried in messages.
 	public enum ePostAddType {
 		DP = 0,
 		BP = 1,

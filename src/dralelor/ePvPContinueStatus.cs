@@ -1,7 +1,8 @@
 namespace dralelor {
+	// Protocol enum carried in messages.
 	public enum ePvPContinueStatus {
 		ePvPContinue_None = 0,
-		NONE = 1,
-		none = 2,
+		NONE = 0,
+		none = 0,
 	}
 }

@@ -1,7 +1,8 @@
 namespace dralelor {
+	// Tower types as the protocol names them; the numbers are the game's eTowerType.
 	public enum eTowerType {
-		ELEMENT = 0,
-		ELITE = 1,
-		WEEK = 2,
+		ELITE = 2,
+		WEEK = 6,
+		ELEMENT = 7,
 	}
 }

@@ -17,37 +17,28 @@ namespace GameServer {
 
 		public Account() {
 			Set("id", "guest");
-			Set("user_sn", 1L);
 			Set("nick", "Guest");
-			Set("nickname", "Guest");
-			Set("gold", 10000L);
-			Set("cash", 500L);
+			Set("gold", 10000);
+			Set("cash", 500);
 			Set("user_level", 1);
-			Set("exp", 0L);
+			Set("exp", 0);
 			Set("max_party", 3);
 			Set("dp", 30);
-			Set("max_dp", 30);
 			Set("bp", 5);
-			Set("max_bp", 5);
-			Set("sp", 5);
-			Set("pp", 5);
-			Set("max_hero_slot", 50);
-			Set("floor", 1);
-			Set("max_floor", 1);
+			Set("cp", 0);
+			Set("boss_key", 0);
+			Set("max_floor", 3);
+			Set("lastest_floor", 3);
 			Set("party_no", 1);
+			Set("channels", new List<string> { "P3Chat0", "P3Chat1" });
 
-			AddHero(1, 1);
-			AddHero(2, 2);
-			AddHero(3, 3);
+			AddHero(1);
+			AddHero(2);
+			AddHero(3);
 			AddItem(1, 5);
 			AddItem(2, 3);
-			for (int floor = 1; floor <= 3; floor++) {
-				Dictionary<string, object> row = Row("floor", floor);
-				row["floor_no"] = floor;
-				row["is_clear"] = floor < 3;
-				row["star"] = floor < 3 ? 3 : 0;
-				Floors.Add(row);
-			}
+			for (int floor = 1; floor <= 3; floor++)
+				AddFloor(floor, floor < 3);
 		}
 
 		public void Set(string name, object value) {
@@ -64,18 +55,30 @@ namespace GameServer {
 			return ++_nextSn;
 		}
 
-		public Dictionary<string, object> AddHero(int jobIndex, int element) {
+		public Dictionary<string, object> AddHero(int jobIndex) {
 			Dictionary<string, object> hero = Row("sn", NextSn());
-			hero["hero_sn"] = hero["sn"];
 			hero["job_index"] = jobIndex;
-			hero["code"] = jobIndex;
-			hero["element"] = element;
+			hero["job_level"] = 1;
 			hero["element_level"] = 1;
-			hero["level"] = 1;
-			hero["exp"] = 0L;
-			hero["grade"] = 1;
+			hero["exp"] = 0;
+			Dictionary<string, object> stat = Row("hp", 100);
+			stat["max_hp"] = 100;
+			stat["attack"] = 10;
+			stat["defence"] = 5;
+			stat["attack_speed"] = 100;
+			stat["critical"] = 5;
+			stat["evade"] = 5;
+			hero["stat"] = stat;
 			Heroes.Add(hero);
 			return hero;
+		}
+
+		public Dictionary<string, object> AddFloor(int floorCode, bool isClear) {
+			Dictionary<string, object> floor = Row("floor_code", floorCode);
+			floor["is_clear"] = isClear;
+			floor["is_all_clear_monster"] = isClear;
+			Floors.Add(floor);
+			return floor;
 		}
 
 		public Dictionary<string, object> AddItem(int code, int count) {
@@ -86,9 +89,7 @@ namespace GameServer {
 				}
 			}
 			Dictionary<string, object> item = Row("sn", NextSn());
-			item["item_sn"] = item["sn"];
 			item["code"] = code;
-			item["item_code"] = code;
 			item["count"] = count;
 			Items.Add(item);
 			return item;

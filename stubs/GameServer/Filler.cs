@@ -8,32 +8,42 @@ namespace GameServer {
 	/// <summary>
 	/// For every protobuf member of a response: "result" becomes SUCCESS; a member named like a member
 	/// of the request takes the request's value; then one named like an account value takes it; a
-	/// member holding a contract object gets one, filled the same way; a list of heroes, items or
-	/// floors gets the account's rows.
+	/// contract object member of the response gets one, filled the same way (inside a row only when
+	/// the row holds its values); a list of heroes, items or floors gets the account's rows.
 	/// </summary>
 	public static class Filler {
-		const int MaxDepth = 4;
-
-		public static void Fill(object target, object request, Account account) {
-			Fill(target, request, account, null, 0);
+		/// <summary>
+		/// withRows: the lists named after heroes, items or floors get all of the account's rows (for
+		/// the list and info requests); otherwise they stay as the request's change left them.
+		/// </summary>
+		public static void Fill(object target, object request, Account account, bool withRows) {
+			Fill(target, request, account, null, withRows ? 0 : -1);
 		}
 
 		public static void Fill(object target, object request, Account account, Dictionary<string, object> row, int depth) {
+			bool withRows = depth == 0;
+			if (depth < 0)
+				depth = 0;
 			foreach (MemberInfo member in Members(target.GetType())) {
 				Type type = MemberType(member);
 				string name = member.Name;
 				object value;
 
 				if (name == "result" && type.IsEnum) {
-					if (Enum.IsDefined(type, "SUCCESS"))
-						SetValue(target, member, Enum.Parse(type, "SUCCESS"));
+					SetValue(target, member, Success(type));
 					continue;
 				}
-				if (row != null && row.TryGetValue(name, out value) && TrySet(target, member, value))
+				if (row != null && row.TryGetValue(name, out value)) {
+					if (value is Dictionary<string, object> && Contracts.IsContract(type)) {
+						SetValue(target, member, Build(type, account, (Dictionary<string, object>)value, depth + 1));
+						continue;
+					}
+					if (TrySet(target, member, value))
+						continue;
+				}
+				if (request != null && TryGetMember(request, name, out value) && value != null && !(value is IList && ((IList)value).Count == 0) && !("".Equals(value)) && TrySet(target, member, value))
 					continue;
-				if (request != null && TryGetMember(request, name, out value) && value != null && !(value is IList && ((IList)value).Count == 0) && TrySet(target, member, value))
-					continue;
-				if (row == null && account.Values.TryGetValue(name, out value) && TrySet(target, member, value))
+				if (row == null && TryAccountValue(account, name, out value) && TrySet(target, member, value))
 					continue;
 				if (type == typeof(long) && name.EndsWith("server_time")) {
 					SetValue(target, member, DateTime.Now.Ticks);
@@ -42,9 +52,11 @@ namespace GameServer {
 
 				Type element = ListElement(type);
 				if (element != null) {
+					// Only the list named after its kind (hero, heros, item, floor …) is the account's; reward
+					// and post lists stay empty.
 					List<Dictionary<string, object>> rows = RowsFor(account, element);
 					IList list = (IList)GetValue(target, member);
-					if (rows == null || depth >= MaxDepth)
+					if (rows == null || !withRows || !name.StartsWith(element.Name.ToLowerInvariant()))
 						continue;
 					if (list == null) {
 						if (!CanSet(member))
@@ -58,12 +70,45 @@ namespace GameServer {
 						list.Add(Build(element, account, each, depth + 1));
 					continue;
 				}
-				if (Contracts.IsContract(type) && GetValue(target, member) == null && depth < MaxDepth) {
-					List<Dictionary<string, object>> rows = RowsFor(account, type);
-					Dictionary<string, object> first = rows != null && rows.Count > 0 ? rows[0] : row;
-					SetValue(target, member, Build(type, account, first, depth + 1));
+				// Inside a row, a contract member stays null (an empty slot) unless the row holds its values.
+				if (Contracts.IsContract(type) && GetValue(target, member) == null && depth == 0) {
+					SetValue(target, member, Build(type, account, RowFor(account, type, request), depth + 1));
 				}
 			}
+		}
+
+		/// <summary>
+		/// An account value by the member's name; "current_gold" and "currentGold" read "gold".
+		/// </summary>
+		static bool TryAccountValue(Account account, string name, out object value) {
+			if (account.Values.TryGetValue(name, out value))
+				return true;
+			string rest = name.StartsWith("current_") ? name.Substring(8) : name.StartsWith("current") ? name.Substring(7) : null;
+			return rest != null && rest.Length > 0 && account.Values.TryGetValue(rest, out value);
+		}
+
+		/// <summary>The row a single hero/item/floor member stands for: the one the request names by sn, or the first.</summary>
+		static Dictionary<string, object> RowFor(Account account, Type type, object request) {
+			List<Dictionary<string, object>> rows = RowsFor(account, type);
+			if (rows == null || rows.Count == 0)
+				return null;
+			object sn;
+			if (request != null && (TryGetMember(request, type.Name.ToLowerInvariant() + "_sn", out sn) || TryGetMember(request, "sn", out sn)) && sn is IConvertible) {
+				foreach (Dictionary<string, object> row in rows) {
+					object rowSn;
+					if (row.TryGetValue("sn", out rowSn) && Convert.ToInt64(rowSn) == Convert.ToInt64(sn))
+						return row;
+				}
+			}
+			return rows[0];
+		}
+
+		/// <summary>The result code that means success: SUCCESS, RESULT_OK, or the one of value 0.</summary>
+		public static object Success(Type type) {
+			foreach (string name in new string[] { "SUCCESS", "RESULT_OK", "OK" })
+				if (Enum.IsDefined(type, name))
+					return Enum.Parse(type, name);
+			return Enum.ToObject(type, 0);
 		}
 
 		public static object Build(Type type, Account account, Dictionary<string, object> row, int depth) {
@@ -76,13 +121,11 @@ namespace GameServer {
 		public static List<Dictionary<string, object>> RowsFor(Account account, Type type) {
 			if (!Contracts.IsContract(type))
 				return null;
-			string name = type.Name.ToLowerInvariant();
-			if (name == "hero" || name == "herosimple" || name == "heroinfo")
-				return account.Heroes;
-			if (name == "item" || name == "itemsimple" || name == "iteminfo" || name == "inventoryitem")
-				return account.Items;
-			if (name.StartsWith("floor") || name.StartsWith("dungeonfloor"))
-				return account.Floors;
+			switch (type.Name) {
+			case "Hero": return account.Heroes;
+			case "Item": return account.Items;
+			case "Floor": return account.Floors;
+			}
 			return null;
 		}
 

@@ -22,7 +22,13 @@ namespace GameServer {
 			{ "DUNGEON_FLOOR_UP", ClearFloor },
 			{ "CHAT_CHANNEL_JOIN", JoinChannel },
 			{ "CHAT_CHANNEL_CHANGE", JoinChannel },
+			{ "BASE_TABLE", BaseTable },
 		};
+
+		/// <summary>Requests whose response lists the account's heroes, items or floors in full.</summary>
+		static bool ListsAll(string name) {
+			return name.Contains("LIST") || name.Contains("INFO") || name.Contains("LOGIN") || name.Contains("LOADING") || name.Contains("COLLECTION");
+		}
 
 		public static OperationResponse Answer(OperationRequest request) {
 			object id;
@@ -54,7 +60,7 @@ namespace GameServer {
 					Change change;
 					if (s_Changes.TryGetValue(name, out change) && requestMessage != null)
 						change(requestMessage, response, account);
-					Filler.Fill(response, requestMessage, account);
+					Filler.Fill(response, requestMessage, account, ListsAll(name));
 				}
 				answer = Contracts.Serialize(response);
 			}
@@ -106,15 +112,19 @@ namespace GameServer {
 			Filler.TryGetMember(request, "element", out elements);
 			List<Dictionary<string, object>> summoned = new List<Dictionary<string, object>>();
 			if (elements is IEnumerable) {
-				foreach (object element in (IEnumerable)elements) {
-					int jobIndex = account.Heroes.Count % 10 + 1;
-					summoned.Add(account.AddHero(jobIndex, Convert.ToInt32(element)));
-				}
+				foreach (object element in (IEnumerable)elements)
+					summoned.Add(account.AddHero(account.Heroes.Count % 10 + 1));
 			}
 			if (summoned.Count > 0 && !IsFree(request))
 				account.Add("cash", -summoned.Count);
-			account.Set("element_count", summoned.Count);
 			FillRows(response, account, account.Heroes, summoned);
+			SetMember(response, "element_count", summoned.Count);
+		}
+
+		static void SetMember(object message, string name, object value) {
+			foreach (System.Reflection.MemberInfo member in Filler.Members(message.GetType()))
+				if (member.Name == name)
+					Filler.TrySet(message, member, value);
 		}
 
 		static bool IsFree(object request) {
@@ -123,30 +133,30 @@ namespace GameServer {
 		}
 
 		static void ShopBuy(object request, object response, Account account) {
-			int code = (int)Number(request, 1, "item_code", "code", "shop_code", "product_code");
+			int code = (int)Number(request, 1, "item_code", "code", "shop_index");
 			int count = (int)Math.Max(1, Number(request, 1, "count", "item_count"));
-			account.AddItem(code, count);
+			Dictionary<string, object> item = account.AddItem(code, count);
 			account.Add("gold", -100 * count);
-			account.Set("current_gold", account.Get("gold"));
-			account.Set("current_cash", account.Get("cash"));
+			account.Set("current_count", item["count"]);
+			FillRows(response, account, account.Items, new List<Dictionary<string, object>> { item });
 		}
 
 		static void ShopSell(object request, object response, Account account) {
 			long sn = Number(request, 0, "item_sn", "sn");
 			account.Items.RemoveAll(row => Convert.ToInt64(row["sn"]) == sn);
 			account.Add("gold", 50);
-			account.Set("current_gold", account.Get("gold"));
 		}
 
+		/// <summary>The highest floor counts as cleared and the next one opens.</summary>
 		static void ClearFloor(object request, object response, Account account) {
-			long floor = account.Add("max_floor", 1);
-			account.Set("floor", (int)floor);
-			Dictionary<string, object> row = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
-			row["floor"] = (int)floor;
-			row["floor_no"] = (int)floor;
-			row["is_clear"] = false;
-			row["star"] = 0;
-			account.Floors.Add(row);
+			Dictionary<string, object> top = account.Floors[account.Floors.Count - 1];
+			top["is_clear"] = true;
+			top["is_all_clear_monster"] = true;
+			int floor = (int)account.Add("max_floor", 1);
+			account.Set("clear_floor", floor - 1);
+			account.Set("next_floor", floor);
+			account.Set("lastest_floor", floor);
+			account.AddFloor(floor, false);
 		}
 
 		static void JoinChannel(object request, object response, Account account) {
@@ -154,6 +164,30 @@ namespace GameServer {
 			account.Set("prev_channel", account.Get("channel") ?? channel);
 			account.Set("channel", channel);
 			account.Set("new_channel", channel);
+		}
+
+		/// <summary>
+		/// The table of the asked type is the file of that name (e.g. CharacterStat.json) under the
+		/// engine's Resources folder; without one the data is empty.
+		/// </summary>
+		static void BaseTable(object request, object response, Account account) {
+			object type;
+			Filler.TryGetMember(request, "type", out type);
+			string tableName = Enum.GetName(typeof(eTableType), Convert.ToInt32(type ?? 0)) ?? Convert.ToString(type);
+			byte[] data = new byte[0];
+			string root = UnityEngine.Engine.ResourcesPath;
+			if (System.IO.Directory.Exists(root)) {
+				foreach (string file in System.IO.Directory.GetFiles(root, "*", System.IO.SearchOption.AllDirectories)) {
+					if (string.Equals(System.IO.Path.GetFileNameWithoutExtension(file), tableName, StringComparison.OrdinalIgnoreCase)) {
+						data = System.IO.File.ReadAllBytes(file);
+						break;
+					}
+				}
+			}
+			if (data.Length == 0)
+				GameServerHost.Log("no table file named " + tableName);
+			SetMember(response, "data", data);
+			SetMember(response, "data", System.Text.Encoding.UTF8.GetString(data));
 		}
 
 		/// <summary>Puts the given rows (instead of all of the account's) into the response's lists of that kind.</summary>

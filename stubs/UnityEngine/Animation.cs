@@ -4,12 +4,19 @@ using System.Collections.Generic;
 
 namespace UnityEngine {
 	public sealed class Animation : Behaviour, IEnumerable {
-		readonly List<AnimationState> m_States = new List<AnimationState>();
+		List<AnimationState> m_States = new List<AnimationState>();
 
 		public AnimationClip clip { get; set; }
 		public bool playAutomatically { get; set; } = true;
 		public WrapMode wrapMode { get; set; }
 		public bool animatePhysics { get; set; }
+
+		internal override Component CloneComponent() {
+			Animation a = (Animation)base.CloneComponent();
+			a.m_States = new List<AnimationState>();
+			foreach (AnimationState st in m_States) a.m_States.Add(new AnimationState { name = st.name, clip = st.clip, wrapMode = st.wrapMode, speed = st.speed, layer = st.layer });
+			return a;
+		}
 
 		public AnimationState this[string name] { get { return State(name, true); } }
 

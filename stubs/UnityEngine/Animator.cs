@@ -3,7 +3,13 @@ using System.Collections.Generic;
 
 namespace UnityEngine {
 	public sealed class Animator : Behaviour {
-		readonly Dictionary<string, object> m_Params = new Dictionary<string, object>();
+		Dictionary<string, object> m_Params = new Dictionary<string, object>();
+		internal override Component CloneComponent() {
+			Animator a = (Animator)base.CloneComponent();
+			a.m_Params = new Dictionary<string, object>(m_Params);
+			return a;
+		}
+
 		public float speed { get; set; } = 1f;
 		public bool applyRootMotion { get; set; }
 		public string playing { get; private set; }

@@ -49,7 +49,11 @@ namespace UnityEngine {
 		public static string streamingAssetsPath { get { return Path.Combine(dataPath, "StreamingAssets"); } }
 
 		public static void OpenURL(string url) { Debug.Log("OpenURL: " + url); }
-		public static void Quit() { Debug.Log("Application.Quit"); }
+		// Unity sends OnApplicationQuit to the behaviours; the host decides when the program ends.
+		public static void Quit() {
+			Debug.Log("Application.Quit");
+			foreach (MonoBehaviour mb in Lifecycle.s_Behaviours.ToArray()) if (mb.m_Live && !mb.m_Destroyed) Lifecycle.Call(mb, "OnApplicationQuit");
+		}
 		public static void ExternalCall(string functionName, params object[] args) { }
 	}
 }

@@ -19,13 +19,17 @@ namespace UnityEngine {
 		public float aspect { get { return (float)Screen.width / Screen.height; } set { } }
 		public RenderTexture targetTexture { get; set; }
 
+		// The scene's enabled camera tagged MainCamera; scenes are not written here, so when there is none a root
+		// "Main Camera" placeholder stands for the one a Unity scene starts with.
 		public static Camera main {
 			get {
 				foreach (Object o in Lifecycle.FindObjects(typeof(Camera))) {
 					Camera c = (Camera)o;
 					if (c.enabled && c.gameObject.CompareTag("MainCamera")) return c;
 				}
-				return null;
+				GameObject go = new GameObject("Main Camera");
+				go.tag = "MainCamera";
+				return go.AddComponent<Camera>();
 			}
 		}
 		public static Camera current { get { return main; } }

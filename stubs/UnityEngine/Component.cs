@@ -5,6 +5,9 @@ namespace UnityEngine {
 	public class Component : Object {
 		internal GameObject m_GameObject;
 
+		// Instantiate of an engine component: its state copied (game scripts are copied field by field in Lifecycle).
+		internal virtual Component CloneComponent() { return (Component)CloneShallow(); }
+
 		public GameObject gameObject { get { return m_GameObject; } }
 		public Transform transform { get { return (object)m_GameObject == null ? null : m_GameObject.m_Transform; } }
 		public string tag { get { return m_GameObject.tag; } set { m_GameObject.tag = value; } }

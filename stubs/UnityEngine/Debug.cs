@@ -9,6 +9,7 @@ namespace UnityEngine {
 
 		static void Write(LogType type, string text, string stack) {
 			string line = type == LogType.Log ? text : (type == LogType.Warning ? "[Warning] " : type == LogType.Exception ? "[Exception] " : "[Error] ") + text;
+			if (type == LogType.Exception && !string.IsNullOrEmpty(stack)) line += Environment.NewLine + stack;
 			lock (s_Lock) Console.WriteLine(line);
 			Application.RaiseLog(text, stack ?? "", type);
 		}
@@ -22,7 +23,7 @@ namespace UnityEngine {
 		public static void LogError(object message) { Write(LogType.Error, Text(message), null); }
 		public static void LogError(object message, Object context) { LogError(message); }
 		public static void LogErrorFormat(string format, params object[] args) { LogError(string.Format(format, args)); }
-		public static void LogException(Exception exception) { Write(LogType.Exception, exception.GetType().Name + ": " + exception.Message, exception.StackTrace); Console.WriteLine(exception.StackTrace); }
+		public static void LogException(Exception exception) { Write(LogType.Exception, exception.GetType().Name + ": " + exception.Message, exception.StackTrace); }
 		public static void LogException(Exception exception, Object context) { LogException(exception); }
 
 		public static void DrawLine(Vector3 start, Vector3 end) { }

@@ -6,7 +6,6 @@ namespace UnityEngine {
 		internal float m_Due;
 		internal bool m_Repeat;
 		internal float m_Rate;
-		internal int m_AddedFrame;
 		internal bool m_Cancelled;
 	}
 }

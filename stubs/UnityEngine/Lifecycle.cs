@@ -284,7 +284,7 @@ namespace UnityEngine {
 		// ---- Invoke
 
 		internal static void AddInvoke(MonoBehaviour mb, string name, float time, float rate) {
-			s_Invokes.Add(new InvokeCall { m_Owner = mb, m_MethodName = name, m_Due = Time.time + Math.Max(0f, time), m_Repeat = rate >= 0f, m_Rate = rate, m_AddedFrame = Time.frameCount });
+			s_Invokes.Add(new InvokeCall { m_Owner = mb, m_MethodName = name, m_Due = Time.time + Math.Max(0f, time), m_Repeat = rate >= 0f, m_Rate = rate });
 		}
 
 		internal static void CancelInvoke(MonoBehaviour mb, string name) {
@@ -300,7 +300,7 @@ namespace UnityEngine {
 			foreach (InvokeCall i in s_Invokes.ToArray()) {
 				if (i.m_Cancelled) continue;
 				if (i.m_Owner.m_Destroyed) { i.m_Cancelled = true; continue; }
-				if (!Due(i.m_Due)) continue;
+				if (!Due(i.m_Due) || !i.m_Owner.m_GameObject.activeInHierarchy) continue;
 				MethodInfo m = Method0(i.m_Owner.GetType(), i.m_MethodName);
 				if (i.m_Repeat) i.m_Due += i.m_Rate > 0f ? i.m_Rate : Engine.FrameTime;
 				else i.m_Cancelled = true;
@@ -318,7 +318,7 @@ namespace UnityEngine {
 
 		internal static Coroutine StartCoroutine(MonoBehaviour mb, IEnumerator routine, string methodName) {
 			if (routine == null) { Debug.LogError("StartCoroutine: routine is null"); return null; }
-			if (mb.m_Destroyed || !mb.m_GameObject.activeInHierarchy) {
+			if (mb.m_Destroyed || mb.m_GameObject.m_IsAsset || !mb.m_GameObject.activeInHierarchy) {
 				Debug.LogError("Coroutine couldn't be started because the the game object '" + mb.name + "' is inactive!");
 				return null;
 			}
@@ -471,12 +471,12 @@ namespace UnityEngine {
 			GameObject src = original as GameObject;
 			if ((object)src == null && original is Component comp) src = comp.m_GameObject;
 			if ((object)src == null) {
-				Object o = original.CloneShallow();
+				Object o = original.CloneAsset();
 				o.name = original.name + "(Clone)";
 				return o;
 			}
 			Dictionary<object, object> map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
-			List<Component> clones = new List<Component>();
+			List<KeyValuePair<Component, Component>> clones = new List<KeyValuePair<Component, Component>>();
 			bool asset = s_CreatingAsset;
 			s_CreatingAsset = false;
 			GameObject root;
@@ -486,15 +486,15 @@ namespace UnityEngine {
 				s_CreatingAsset = asset;
 			}
 			root.name = src.name + "(Clone)";
-			if (position.HasValue) root.m_Transform.position = position.Value;
-			if (rotation.HasValue) root.m_Transform.rotation = rotation.Value;
-			foreach (Component c in clones) Remap(c, map);
-			foreach (Component c in clones) Engine.Wire(c);
+			root.m_Transform.position = position.HasValue ? position.Value : src.m_Transform.position;
+			root.m_Transform.rotation = rotation.HasValue ? rotation.Value : src.m_Transform.rotation;
+			foreach (KeyValuePair<Component, Component> p in clones) CopyFields(p.Value, p.Key, map);
+			foreach (KeyValuePair<Component, Component> p in clones) Engine.Wire(p.Value);
 			if (root.activeInHierarchy) ActivationChanged(root, true);
 			return (Object)map[original];
 		}
 
-		static GameObject CloneNode(GameObject src, Transform parent, Dictionary<object, object> map, List<Component> clones) {
+		static GameObject CloneNode(GameObject src, Transform parent, Dictionary<object, object> map, List<KeyValuePair<Component, Component>> clones) {
 			GameObject g = new GameObject(src.name);
 			g.m_ActiveSelf = src.m_ActiveSelf;
 			g.layer = src.layer;
@@ -508,43 +508,78 @@ namespace UnityEngine {
 			map[src.m_Transform] = t;
 			foreach (Component c in src.m_Components.ToArray()) {
 				if (c is Transform || c.m_Destroyed) continue;
-				Component cc = (Component)c.CloneShallow();
-				cc.m_GameObject = g;
-				if (cc is MonoBehaviour mb) {
-					mb.m_Awoken = false;
-					mb.m_Started = false;
-					mb.m_Live = false;
-					s_Behaviours.Add(mb);
+				Component cc;
+				if (c is MonoBehaviour) {
+					// As Unity's serialization: a fresh script (field initializers run) given the serialized fields.
+					cc = (Component)Activator.CreateInstance(c.GetType(), true);
+					((MonoBehaviour)cc).m_Enabled = ((MonoBehaviour)c).m_Enabled;
+					s_Behaviours.Add((MonoBehaviour)cc);
+				} else {
+					cc = c.CloneComponent();
 				}
+				cc.m_GameObject = g;
 				g.m_Components.Add(cc);
 				map[c] = cc;
-				clones.Add(cc);
+				clones.Add(new KeyValuePair<Component, Component>(c, cc));
 			}
 			foreach (Transform child in src.m_Transform.m_Children.ToArray()) CloneNode(child.gameObject, t, map, clones);
 			return g;
 		}
 
-		static void Remap(Component c, Dictionary<object, object> map) {
-			for (Type t = c.GetType(); t != null && t != typeof(Component) && t != typeof(Behaviour) && t != typeof(MonoBehaviour); t = t.BaseType) {
+		// Unity copies what it serializes: script fields that are public or [SerializeField], of serializable types;
+		// engine components were copied whole. References into the copied hierarchy point at the copies.
+		static void CopyFields(Component clone, Component original, Dictionary<object, object> map) {
+			bool script = clone is MonoBehaviour;
+			for (Type t = clone.GetType(); t != null && t != typeof(Component) && t != typeof(Behaviour) && t != typeof(MonoBehaviour); t = t.BaseType) {
 				foreach (FieldInfo f in t.GetFields(kAll)) {
-					if (f.IsStatic || f.IsInitOnly) continue;
-					object v = f.GetValue(c);
-					if (v == null) continue;
-					if (v is Object o) {
-						if (map.TryGetValue(o, out object n)) f.SetValue(c, n);
-					} else if (v is Array arr && arr.Rank == 1) {
-						Array copy = (Array)arr.Clone();
-						if (!copy.GetType().GetElementType().IsValueType)
-							for (int i = 0; i < copy.Length; i++) { object e = copy.GetValue(i); if (e != null && map.TryGetValue(e, out object n)) copy.SetValue(n, i); }
-						f.SetValue(c, copy);
-					} else if (v.GetType().IsGenericType && v.GetType().GetGenericTypeDefinition() == typeof(List<>)) {
-						IList src = (IList)v;
-						IList copy = (IList)Activator.CreateInstance(v.GetType());
-						foreach (object e in src) copy.Add(e != null && map.TryGetValue(e, out object n) ? n : e);
-						f.SetValue(c, copy);
+					if (f.IsStatic || f.IsLiteral) continue;
+					if (script) {
+						if (!IsSerialized(f) || !Serializable(f.FieldType, 0)) continue;
+						f.SetValue(clone, CopyValue(f.GetValue(original), map, 0));
+					} else {
+						object v = f.GetValue(clone);
+						if (v is Object || v is Array || (v != null && v.GetType().IsGenericType && v.GetType().GetGenericTypeDefinition() == typeof(List<>)))
+							f.SetValue(clone, CopyValue(v, map, 0));
 					}
 				}
 			}
+		}
+
+		static bool Serializable(Type t, int depth) {
+			if (depth > 7) return false;
+			if (t.IsPrimitive || t.IsEnum || t == typeof(string) || t == typeof(decimal)) return true;
+			if (typeof(Object).IsAssignableFrom(t)) return true;
+			if (t.Assembly == typeof(Object).Assembly && t.IsValueType) return true;
+			if (t.IsArray) return t.GetArrayRank() == 1 && !t.GetElementType().IsArray && Serializable(t.GetElementType(), depth + 1);
+			if (t.IsGenericType) return t.GetGenericTypeDefinition() == typeof(List<>) && Serializable(t.GetGenericArguments()[0], depth + 1);
+			return t.IsDefined(typeof(SerializableAttribute), false) && !t.IsAbstract && !t.IsInterface && t.Assembly != typeof(object).Assembly;
+		}
+
+		static object CopyValue(object v, Dictionary<object, object> map, int depth) {
+			if (v == null) return null;
+			if (v is Object o) return map.TryGetValue(o, out object n) ? n : o;
+			Type t = v.GetType();
+			if (t.IsPrimitive || t.IsEnum || v is string || t.IsValueType && t.Assembly == typeof(Object).Assembly) return v;
+			if (depth > 7) return null;
+			if (v is Array arr) {
+				Array copy = (Array)arr.Clone();
+				if (!t.GetElementType().IsPrimitive) for (int i = 0; i < copy.Length; i++) copy.SetValue(CopyValue(copy.GetValue(i), map, depth + 1), i);
+				return copy;
+			}
+			if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) {
+				IList copy = (IList)Activator.CreateInstance(t);
+				foreach (object e in (IList)v) copy.Add(CopyValue(e, map, depth + 1));
+				return copy;
+			}
+			if (t.IsDefined(typeof(SerializableAttribute), false) && t.Assembly != typeof(object).Assembly) {
+				object copy;
+				try { copy = Activator.CreateInstance(t, true); } catch (MissingMethodException) { copy = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(t); }
+				for (Type bt = t; bt != null && bt != typeof(object); bt = bt.BaseType)
+					foreach (FieldInfo f in bt.GetFields(kAll))
+						if (IsSerialized(f) && Serializable(f.FieldType, depth + 1)) f.SetValue(copy, CopyValue(f.GetValue(v), map, depth + 1));
+				return copy;
+			}
+			return v;
 		}
 
 		// ---- scene wiring placeholders

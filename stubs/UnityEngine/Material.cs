@@ -9,6 +9,8 @@ namespace UnityEngine {
 		public Material(Material source) { if ((object)source != null) { shader = source.shader; foreach (KeyValuePair<string, object> p in source.m_Props) m_Props[p.Key] = p.Value; name = source.name; renderQueue = source.renderQueue; } }
 		public Material(string contents) { }
 
+		internal override Object CloneAsset() { return new Material(this); }
+
 		public Shader shader { get; set; }
 		public int renderQueue { get; set; } = 2000;
 		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }

@@ -26,7 +26,8 @@ namespace UnityEngine {
 			o.m_Destroyed = false;
 			return o;
 		}
-		internal void RenewId() { m_InstanceID = ++s_NextId; }
+		// Instantiate of an asset (material, texture…): a copy that shares no mutable state with the original.
+		internal virtual Object CloneAsset() { return CloneShallow(); }
 
 		static bool IsNull(Object o) { return (object)o == null || o.m_Destroyed; }
 

@@ -22,14 +22,16 @@ namespace UnityEngine {
 		public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
 		public static Object Load(string path, Type systemTypeInstance) {
 			if (path == null) return null;
-			string key = systemTypeInstance.FullName + ":" + path;
+			Type type = systemTypeInstance;
+			string file = type.IsAssignableFrom(typeof(TextAsset)) ? TextFile(path) : null;
+			if (file != null) type = typeof(TextAsset);
+			else if (type == typeof(Object)) type = typeof(GameObject);
+			string key = type.FullName + ":" + path;
 			if (s_Loaded.TryGetValue(key, out Object cached) && cached) return cached;
-			Object result = null;
-			if (systemTypeInstance.IsAssignableFrom(typeof(TextAsset))) {
-				string file = TextFile(path);
-				if (file != null) result = new TextAsset(File.ReadAllBytes(file)) { name = Path.GetFileName(path) };
-			}
-			if ((object)result == null && systemTypeInstance != typeof(TextAsset)) result = Placeholder(path, systemTypeInstance);
+			Object result;
+			if (file != null) result = new TextAsset(File.ReadAllBytes(file)) { name = Path.GetFileName(path) };
+			else if (type == typeof(TextAsset)) return null;
+			else result = Placeholder(path, type);
 			if ((object)result != null) s_Loaded[key] = result;
 			return result;
 		}
@@ -37,7 +39,7 @@ namespace UnityEngine {
 		// A blank asset of the asked type: GameObjects are prefabs (not in the scene; Instantiate makes scene copies).
 		internal static Object Placeholder(string path, Type type) {
 			string name = Path.GetFileName(path);
-			if (type == typeof(Object) || type == typeof(GameObject)) return AssetObject(name);
+			if (type == typeof(GameObject)) return AssetObject(name);
 			if (typeof(Component).IsAssignableFrom(type)) {
 				GameObject go = AssetObject(name);
 				Component c = go.AddComponent(type);

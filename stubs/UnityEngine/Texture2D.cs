@@ -4,6 +4,12 @@ namespace UnityEngine {
 		Color[] m_Pixels;
 		byte[] m_Encoded;
 
+		internal override Object CloneAsset() {
+			Texture2D t = (Texture2D)CloneShallow();
+			t.m_Pixels = (Color[])m_Pixels.Clone();
+			return t;
+		}
+
 		public TextureFormat format { get; private set; } = TextureFormat.ARGB32;
 		public int mipmapCount { get { return 1; } }
 

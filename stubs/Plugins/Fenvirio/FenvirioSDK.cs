@@ -92,9 +92,9 @@ namespace Fenvirio {
 			}
 		}
 
-		public static class Payment {
+		public static class Billing {
 			// A payment answers unpaid, unless a test has set the next one paid with SetNextPaidForTest.
-			public static void requestPayment(string productId, string payload) {
+			public static void pay(string productId, string payload) {
 				FenvirioSDKInterface listener = FindListener();
 				if (listener == null) {
 					return;

@@ -1,4 +1,4 @@
-// Stand-in of SmoothMoves' AnimationStateSM: one BoneAnimation's playback of a clip: wrap mode, speed, rate and time, as callers set them.
+// Stand-in of the clip state SmoothMoves' BoneAnimation gives by name: one animation's playback of a clip: wrap mode, speed, rate and time, as callers set them.
 using UnityEngine;
 
 namespace SmoothMoves {

@@ -1,4 +1,4 @@
-// Stand-in of SmoothMoves' TriggerFrame: the texture trigger frame of a clip and its bones.
+// Stand-in of a SmoothMoves texture trigger frame (BoneAnimation.triggerFrames): the clip it belongs to and its bones' textures.
 using System.Collections.Generic;
 
 namespace SmoothMoves {

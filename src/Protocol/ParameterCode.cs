@@ -1,0 +1,6 @@
+// Keys of an operation response's parameters: 1 holds the protobuf bytes of the message, 2 its protocol id (an int).
+public enum ParameterCode {
+	Data = 1,
+	Protocol = 2,
+	OperationCode = 2,
+}

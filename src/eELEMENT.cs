@@ -1,9 +1,0 @@
-/// <summary>
-/// Element numbers of the monster table, the same as eElement (Fire 1, Wind 4, Dark 5).
-/// </summary>
-public enum eELEMENT
-{
-	FIRE = 1,
-	WIND = 4,
-	DARK = 5,
-}

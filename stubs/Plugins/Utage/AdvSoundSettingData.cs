@@ -1,0 +1,6 @@
+// Stand-in of Utage's AdvSoundSettingData: a sound room entry, by its title.
+namespace Utage {
+	public class AdvSoundSettingData {
+		public string Title = "";
+	}
+}
