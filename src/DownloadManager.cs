@@ -2,9 +2,8 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
-/// Downloads asset bundles by name (one WWW each, from the version file's base URL) and keeps them
-/// for the session: P3BundleMgr starts a bundle, polls GetWWW / GetError / ProgressOfBundles and
-/// then takes WWW.assetBundle.
+/// Downloads asset bundles by name (one WWW each) and keeps them for the session: P3BundleMgr
+/// starts a bundle, polls GetWWW / GetError / ProgressOfBundles and then takes WWW.assetBundle.
 /// </summary>
 public class DownloadManager : MonoBehaviour
 {
@@ -44,9 +43,15 @@ public class DownloadManager : MonoBehaviour
 		_dicLoading.Add(bundleName, WWW.LoadFromCacheOrDownload(url, iVersion));
 	}
 
+	/// <summary>
+	/// On a phone the patch server's (P3VersionFile.baseURL); on PC the bundles built beside the
+	/// version file, in the data folder's AssetBundles (as P3VersionFile.Load reads it there).
+	/// </summary>
 	public static string GetBundleURL(string bundleName)
 	{
-		return P3VersionFile.Instance.baseURL + bundleName;
+		if (Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer)
+			return P3VersionFile.Instance.baseURL + bundleName;
+		return "file://" + Application.dataPath + "/AssetBundles/" + bundleName;
 	}
 
 	static int GetBundleVersion(string bundleName)

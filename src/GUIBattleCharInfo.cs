@@ -230,7 +230,7 @@ public class GUIBattleCharInfo : MonoBehaviour {
 		infodata.index			= monsterInfo.tiMonster.index;
 		infodata.level			= monsterInfo.iLv;
 		infodata.grade			= monsterInfo.grade;
-		infodata.elementtype	= monsterInfo.element;
+		infodata.elementtype	= (int)monsterInfo.element;
 		infodata.statindex		= monsterInfo.stat_index;
 		infodata.propensity_index = monsterInfo.Propensity;
 		

@@ -76,7 +76,8 @@ public class LoginSceneMgr : MonoBehaviour
 			UpdateMessage(Util.NSL("이용규약 및 프라이버시 폴리시", string.Empty));
 			scriptUserAgreementMgr.gameObject.SetActive(true);
 			scriptUserAgreementMgr.InitAgree(gameObject, "OnClicked_UserAgree");
-			scriptUserAgreementMgr.InitCancel(gameObject, "OnClicked_UserAgreeCancel");
+			if (scriptUserAgreementMgr.buttonCancel != null && scriptUserAgreementMgr.buttonCancel.GetComponent<ButtonControl>() != null)
+				scriptUserAgreementMgr.InitCancel(gameObject, "OnClicked_UserAgreeCancel");
 			return;
 		}
 
@@ -367,7 +368,8 @@ public class LoginSceneMgr : MonoBehaviour
 			{
 				ResHeroList res = P3ProtoBufSerializer.Deserialize<ResHeroList>(stream);
 				Debug.Log("RES_HERO_LIST result =[" + res.result + "]");
-				Util.SetDateTimeGabByServer(new System.DateTime(res.server_time));
+				if (res.server_time > 0)
+					Util.SetDateTimeGabByServer(new System.DateTime(res.server_time));
 				if (res.result == ResHeroList.ResultCode.SUCCESS)
 				{
 					P3GameMgr.Instance.dicCharacters.Clear();

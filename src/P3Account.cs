@@ -55,12 +55,13 @@ public class P3Account
 	}
 
 	/// <summary>
-	/// True when the exp reached the current level's requirement and a higher level exists.
+	/// True when the exp reached the current level's requirement and the UserLevel table has a
+	/// next level.
 	/// </summary>
 	public bool CanLevelUp()
 	{
 		int iRequire = GetRequireExpForLevelUp();
-		if (iRequire <= 0 || (int)userLevel >= P3Defines.Game.MAX_USER_LEVEL)
+		if (iRequire <= 0 || P3TableMgr.Instance.GetData(eTableType.UserLevel, (int)userLevel + 1) == null)
 			return false;
 		return (int)userExp >= iRequire;
 	}

@@ -117,7 +117,7 @@ public class P3GameMgr
 	public List<int> listBuyShopPackage = new List<int>();		// 구매한 패키지(item_index)
 	public DateTime dtFirstPurchaseEventStart = DateTime.MinValue;
 	public DateTime dtFirstPurchaseEventEnd = DateTime.MinValue;
-	public eMyAgeType myAgeType = eMyAgeType.None;
+	public dralelor.eMyAgeType myAgeType = dralelor.eMyAgeType.None;
 	#endregion
 
 	#region 영웅
@@ -163,29 +163,28 @@ public class P3GameMgr
 	public P3Item equipPotionItem = null;					// 장착한 물약
 
 	#region 매니저
-	[JsonIgnore] public P3PartyListMgr partyListMgr;
-	[JsonIgnore] public P3CastlePartyListMgr castlePartyListMgr;
-	[JsonIgnore] public P3InvenMgr invenMgr;
-	[JsonIgnore] public P3LetterBoxMgr letterBoxMgr;
-	[JsonIgnore] public P3FriendListMgr friendListMgr;
-	[JsonIgnore] public P3PVPMgr pvpMgr;
-	[JsonIgnore] public P3UserSkillMgr userSkillMgr;
-	[JsonIgnore] public P3CollectionMgr collectionMgr;
-	[JsonIgnore] public P3AchievementMgr achievementMgr;
-	[JsonIgnore] public P3QuestMgr questMgr;
-	[JsonIgnore] public P3WaveDungeonMgr waveDungeonMgr;
-	[JsonIgnore] public P3EventDungeonMgr eventDungeonMgr;
-	[JsonIgnore] public P3SuperBossMgr superBossMgr;
-	[JsonIgnore] public P3GaintBossMgr gaintBossMgr;
-	[JsonIgnore] public P3GaintBossMgr eventgiantBossMgr;
-	[JsonIgnore] public P3CastleMgr castleMgr;
-	[JsonIgnore] public P3DevilCastleMgr devilCastleMgr;
-	[JsonIgnore] public P3FloorClearMissionMgr floorClearMissionMgr;
-	[JsonIgnore] public P3SuperBoss currSuperBoss;					// 진행 중인 격마전 보스
-	[JsonIgnore] public PanelCastleReadyMgr panelCastleReadyMgr;
+	public P3PartyListMgr partyListMgr;
+	public P3CastlePartyListMgr castlePartyListMgr;
+	public P3InvenMgr invenMgr;
+	public P3LetterBoxMgr letterBoxMgr;
+	public P3FriendListMgr friendListMgr;
+	public P3PVPMgr pvpMgr;
+	public P3UserSkillMgr userSkillMgr;
+	public P3CollectionMgr collectionMgr;
+	public P3AchievementMgr achievementMgr;
+	public P3QuestMgr questMgr;
+	public P3WaveDungeonMgr waveDungeonMgr;
+	public P3EventDungeonMgr eventDungeonMgr;
+	public P3SuperBossMgr superBossMgr;
+	public P3GaintBossMgr gaintBossMgr;
+	public P3GaintBossMgr eventgiantBossMgr;
+	public P3CastleMgr castleMgr;
+	public P3DevilCastleMgr devilCastleMgr;
+	public P3FloorClearMissionMgr floorClearMissionMgr;
+	public P3SuperBoss currSuperBoss;					// 진행 중인 격마전 보스
+	public PanelCastleReadyMgr panelCastleReadyMgr;
 
 	P3EventDungeonRewardMgr _eventDungeonRewardMgr = null;
-	[JsonIgnore]
 	public P3EventDungeonRewardMgr eventDungeonRewardMgr
 	{
 		get
@@ -200,7 +199,6 @@ public class P3GameMgr
 		}
 	}
 
-	[JsonIgnore]
 	public P3Notification notification { get { return P3Notification.Instance; } }
 	#endregion
 
@@ -391,6 +389,7 @@ public class P3GameMgr
 		friendListMgr.LoadLate();
 		userSkillMgr.LoadLate();
 		collectionMgr.LoadLate();
+		achievementMgr.LoadLate();
 		questMgr.LoadLate();
 		superBossMgr.LoadLate();
 	}
@@ -543,30 +542,35 @@ public class P3GameMgr
 
 	/// <summary>
 	/// A hero received from the server (rewards, summons): added or updated in dicCharacters.
+	/// False if the hero is not in the Character table.
 	/// </summary>
-	public P3Character NProc_Character(dralelor.Hero hero, bool bRewardMode = false)
+	public bool NProc_Character(dralelor.Hero hero, bool bRewardMode = false)
 	{
-		if (hero == null)
+		return NProc_CharacterForPost(hero, bRewardMode) != null;
+	}
+
+	/// <summary>
+	/// The same, giving back the hero (a hero taken from a letter); null if it is not in the
+	/// Character table.
+	/// </summary>
+	public P3Character NProc_CharacterForPost(dralelor.Hero hero, bool bNew)
+	{
+		if (hero == null || P3TableMgr.Instance.GetData(eTableType.Character, hero.job_index) == null)
+		{
+			Debug.LogError("@@@ NProc_Character. no hero table : " + (hero != null ? hero.job_index : 0));
 			return null;
+		}
 
 		P3Character character = null;
 		bool bExist = dicCharacters.TryGetValue(hero.sn.ToString(), out character);
 		if (bExist == false || character == null)
 			character = new P3Character();
 
-		character.NProc_SetInfo(hero, bExist == false && bRewardMode);
+		character.NProc_SetInfo(hero, bExist == false && bNew);
 		dicCharacters[hero.sn.ToString()] = character;
 		if (bExist == false && collectionMgr.aHeroBook != null)
 			collectionMgr.CollectHero(character.iJobIndex);
 		return character;
-	}
-
-	/// <summary>
-	/// A hero taken from a letter: the same as NProc_Character.
-	/// </summary>
-	public P3Character NProc_CharacterForPost(dralelor.Hero hero, bool bNew)
-	{
-		return NProc_Character(hero, bNew);
 	}
 
 	public void RemoveCharacter(long iSN)
@@ -685,31 +689,31 @@ public class P3GameMgr
 
 	/// <summary>
 	/// Hero released (소환 해제): the hero goes, the gold comes; br tells the result panel.
-	/// bGetGoldOnly is set when only gold was given.
+	/// bSendToPost is set when the reward went to the letter box instead (gold never does).
 	/// </summary>
-	public void NProc_UnsummonComplete(dralelor.ResHeroOut res, ref P3BattleBoxReward br, ref bool bGetGoldOnly)
+	public void NProc_UnsummonComplete(dralelor.ResHeroOut res, ref P3BattleBoxReward br, ref bool bSendToPost)
 	{
 		RemoveCharacter(res.hero_sn);
 		UpdateGold((int)res.current_gold);
 
 		br.SetInfo(1, true, eBattleRewardType.Gold, 0, (int)res.gain_gold);
-		bGetGoldOnly = true;
+		bSendToPost = false;
 	}
 
-	public void NProc_UnsummonGroupComplete(dralelor.ResHeroOutGroup res, ref List<P3BattleBoxReward> reports, ref bool bAllGetGoldOnly)
+	public void NProc_UnsummonGroupComplete(dralelor.ResHeroOutGroup res, ref List<P3BattleBoxReward> reports, ref bool bSendToPost)
 	{
 		for (int i = 0; i < res.hero_sn.Count; ++i)
 			RemoveCharacter(res.hero_sn[i]);
 		UpdateGold((int)res.current_gold);
 
 		reports.Add(new P3BattleBoxReward(1, true, eBattleRewardType.Gold, 0, (int)res.gain_gold));
-		bAllGetGoldOnly = true;
+		bSendToPost = false;
 	}
 
 	/// <summary>
-	/// Hero turned into ether (elements) and gold.
+	/// Hero turned into ether (elements) and gold; the reward is taken at once (bSendToPost false).
 	/// </summary>
-	public void NProc_ResEtherConvertionComplete(dralelor.ResEtherConvertion res, ref P3BattleBoxReward br, ref bool bGetGoldOnly)
+	public void NProc_ResEtherConvertionComplete(dralelor.ResEtherConvertion res, ref P3BattleBoxReward br, ref bool bSendToPost)
 	{
 		RemoveCharacter(res.hero_sn);
 		UpdateGold((int)res.current_gold);
@@ -717,29 +721,24 @@ public class P3GameMgr
 			aElements[i] = res.current_element[i];
 
 		if (res.gain_element_count > 0)
-		{
 			br.SetInfo(1, true, eBattleRewardType.Element, res.gain_element_type, res.gain_element_count);
-			bGetGoldOnly = false;
-		}
 		else
-		{
 			br.SetInfo(1, true, eBattleRewardType.Gold, 0, res.gain_gold);
-			bGetGoldOnly = true;
-		}
+		bSendToPost = false;
 		P3GlobalDatas.UpdateAllUserInfo();
 	}
 
 	/// <summary>
 	/// Ether of one element changed into another with a ticket.
 	/// </summary>
-	public void NProc_ResChangeEtherElementComplete(dralelor.ResChangeEtherElement res, ref P3BattleBoxReward br, ref bool bGetGoldOnly)
+	public void NProc_ResChangeEtherElementComplete(dralelor.ResChangeEtherElement res, ref P3BattleBoxReward br, ref bool bSendToPost)
 	{
 		for (int i = 0; i < res.current_element.Count && i < aElements.Length; ++i)
 			aElements[i] = res.current_element[i];
 		iChangeEtherTicket = res.current_change_ether_ticket;
 
 		br.SetInfo(1, true, eBattleRewardType.Element, res.gain_element_type, res.gain_element_count);
-		bGetGoldOnly = false;
+		bSendToPost = false;
 		P3GlobalDatas.UpdateAllUserInfo();
 	}
 	#endregion

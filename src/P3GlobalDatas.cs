@@ -148,6 +148,15 @@ public static class P3GlobalDatas
 	/// Fixed at ten sort slots. An index of 10 or more throws.
 	/// </summary>
 	public static int[]	aCurrSortType = new int[10];
+
+	// aCurrSortType 의 영웅 목록 페이지 (번호는 eSortObjType 과 같음)
+	public enum eSortPage
+	{
+		Party = eSortObjType.Hero,
+		HeroCollection = eSortObjType.HeroCollection,
+		Party_Assist = eSortObjType.Assist,
+		HeroEvolution = eSortObjType.HeroEvolution,
+	}
 	
 	//영웅 관리
 	public static int currSelectedPartyMemberSlotIndex = 1;

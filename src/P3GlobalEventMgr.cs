@@ -45,6 +45,9 @@ public class P3GlobalEventMgr : MonoBehaviour
 	P3Item _itemEquip = null;
 	int _iEquipSlot = 0;
 
+	// 연결 끊김
+	bool _bReconnecting = false;
+
 	// 유저 레벨업
 	bool _bUserLevelUpRequesting = false;
 	GameObject _levelUpTargetObject = null;
@@ -147,10 +150,25 @@ public class P3GlobalEventMgr : MonoBehaviour
 	/// </summary>
 	public void NProc_Disconnect()
 	{
-		if (P3GlobalDatas.bBlockServerDisconnectMsg)
+		if (_bReconnecting)
 			return;
 
-		PanelBorderMgr.Instance.ShowWarnning_NetworkError(true);
+		_bReconnecting = true;
+		if (P3GlobalDatas.bBlockServerDisconnectMsg == false)
+			PanelBorderMgr.Instance.ShowWarnning_NetworkError(true);
+
+		P3NetworkMgr.Instance.CheckConnect();
+		StartCoroutine(Co_WaitReconnect());
+	}
+
+	// 다시 연결되면(P3NetworkMgr 가 남은 요청을 다시 보냄) 경고를 닫음
+	System.Collections.IEnumerator Co_WaitReconnect()
+	{
+		while (P3NetworkMgr.Instance.controller.IsConnected == false)
+			yield return null;
+
+		_bReconnecting = false;
+		PanelBorderMgr.Instance.ShowWarnning_NetworkError(false);
 	}
 
 	/// <summary>

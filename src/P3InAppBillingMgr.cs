@@ -56,6 +56,10 @@ public class P3InAppBillingMgr : MonoBehaviour
 			return;
 		_bInit = true;
 		_bBuying = false;
+
+		// 결제 결과(onPaySuccess / onPayFailed)는 SDK 리스너로 옴
+		if (FindObjectOfType<P3FenvirioSDKListener>() == null)
+			gameObject.AddComponent<P3FenvirioSDKListener>();
 		Debug.Log("P3InAppBillingMgr.Init : " + providerType);
 	}
 

@@ -33,7 +33,7 @@ public class P3Letter
 		strSendUserName = GetPostNSLNick( post );	// 발신자 닉네임
 		strMessage = GetPostNSLMessage( post );		// 우편 메시지
 		
-		letterAttachType = post.add_type;			// 첨부 타입
+		letterAttachType = (eLetterAttachType)post.add_type;			// 첨부 타입
 		iLetterAttachType2 = post.add_code;
 		iLetterAttachValue = post.add_count;		// 첨부 수량
 		// expire_time is taken as a tick count, so the server value must be in DateTime ticks, not

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using mailg;
 using System;
 using Newtonsoft.Json;
 using dralelor;

@@ -693,7 +693,7 @@ public static class P3String
 		else
 		{
 			// Unlike GetItemOptString, item_type is cast here without Decrypt.
-			switch ((eItemType)tiItem.item_type)
+			switch ((eItemType)(int)tiItem.item_type)
 			{
 			case eItemType.SummonStone:
 			case eItemType.HeroChoice:

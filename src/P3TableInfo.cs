@@ -1,10 +1,7 @@
 using System;
 using System.Runtime.Serialization;
 using CodeStage.AntiCheat.ObscuredTypes;
-using com.ootii.Messages;
-using Cooking;
 using ExitGames.Client.Photon;
-using P3;
 using UnityEngine;
 
 /// <summary>

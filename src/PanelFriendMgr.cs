@@ -184,7 +184,7 @@ public class PanelFriendMgr : MonoBehaviour
 			    && P3GameMgr.Instance.friendListMgr.bRecvFriendList == false )
 			{
 				// 리스트를 새로 갱신해야 한다.
-				_networkMgr.controller.ReqFriendList( eFriendTab.Friend );
+				_networkMgr.controller.ReqFriendList( (int)dralelor.eFriendTab.Friend );
 			}
 			else
 			{
@@ -201,7 +201,7 @@ public class PanelFriendMgr : MonoBehaviour
 				{
 					// 리스트를 새로 갱신해야 한다.
 					currFriendListType = eFriendListType.FriendAddReq;
-					_networkMgr.controller.ReqFriendList( eFriendTab.AddReq );
+					_networkMgr.controller.ReqFriendList( (int)dralelor.eFriendTab.AddReq );
 				}
 				else
 				{
@@ -316,7 +316,7 @@ public class PanelFriendMgr : MonoBehaviour
 				// FriendList. It then goes through OnClicked_TabButton1, so the tab buttons are
 				// redrawn before the tab contents are filled.
 				_currTabType = eTabType._None;
-				_networkMgr.controller.ReqFriendList( eFriendTab.Friend );
+				_networkMgr.controller.ReqFriendList( (int)dralelor.eFriendTab.Friend );
 			}
 			else
 			{

@@ -1085,7 +1085,7 @@ public class PanelLetterBoxMgr : MonoBehaviour {
 		}
 
 		// 아이템
-		foreach(Item item in res.reward_item) {
+		foreach(dralelor.Item item in res.reward_item) {
 			if(item == null) {
 				continue;
 			}

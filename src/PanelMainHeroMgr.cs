@@ -989,7 +989,7 @@ public class PanelMainHeroMgr : MonoBehaviour
 		// type was set, and its close callback closes this panel.
 		P3GameMgr.Instance.NProc_UnsummonComplete(res, ref br, ref isGetGoldOnly);
 		
-		if (br.battleRewardType != P3BattleBoxReward.eBattleResult.None)
+		if (br.battleRewardType != eBattleRewardType._None)
 		{
 			systemMessagePanelMgr.InitForUnsummonResult(P3GlobalDatas.currSelectedCharacter, br, isGetGoldOnly, gameObject, "ShowUnsummonResultComplete");
 		}
@@ -1009,7 +1009,7 @@ public class PanelMainHeroMgr : MonoBehaviour
 		bool isGetGoldOnly = false;
 		P3GameMgr.Instance.NProc_ResEtherConvertionComplete(res, ref br, ref isGetGoldOnly);
 		
-		if (br.battleRewardType != P3BattleBoxReward.eBattleResult.None)
+		if (br.battleRewardType != eBattleRewardType._None)
 		{
 			systemMessagePanelMgr.InitForEtherConvert(P3GlobalDatas.currSelectedCharacter, br, isGetGoldOnly, gameObject, "ShowEtherConvertResultComplete");
 		}
@@ -1028,7 +1028,7 @@ public class PanelMainHeroMgr : MonoBehaviour
 		bool isGetGoldOnly = false;
 		P3GameMgr.Instance.NProc_ResChangeEtherElementComplete(res, ref br, ref isGetGoldOnly);
 		
-		if (br.battleRewardType != P3BattleBoxReward.eBattleResult.None)
+		if (br.battleRewardType != eBattleRewardType._None)
 		{
 			systemMessagePanelMgr.InitForChangeEtherElement(P3GlobalDatas.currSelectedCharacter, br, isGetGoldOnly, gameObject, "ShowChangeEtherElementResultComplete");
 		}
@@ -1302,7 +1302,7 @@ public class PanelMainHeroMgr : MonoBehaviour
 
 				int useItemCode = 0;
 				P3Item tmpItem = new P3Item();
-				foreach(Item item in res.use_item) {
+				foreach(dralelor.Item item in res.use_item) {
 					tmpItem.Set(item);
 					if(item.code != 0){
 						P3GameMgr.Instance.invenMgr.NProc_RemoveItem(item);

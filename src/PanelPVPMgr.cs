@@ -223,7 +223,7 @@ public class PanelPVPMgr : MonoBehaviour
     void UpdatePVPParty()
     {
         // The PVP screen always shows party 0.
-        P3Party pvpParty = P3GameMgr.Instance.partyListMgr.aPartyMgrs[0];
+        P3PartyMgr pvpParty = P3GameMgr.Instance.partyListMgr.aPartyMgrs[0];
         scriptUIMainPartyListObjMgr.Init(0, pvpParty);
         scriptUIMainPartyListObjMgr.CheckAndLoadHero();
     }
@@ -391,7 +391,7 @@ public class PanelPVPMgr : MonoBehaviour
     {
         // Each reply carries its payload bytes and a protocol number; the number picks which
         // message type is read.
-        Stream stream = new MemoryStream((byte[])response.Parameters[(byte)eP3MessageParameter.ResponseStream]);
+        MemoryStream stream = new MemoryStream((byte[])response.Parameters[(byte)eP3MessageParameter.ResponseStream]);
         switch ((int)response.Parameters[(byte)eP3MessageParameter.Protocol])
         {
             case 81:                // RES_PVP_INFO

@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using CodeStage.AntiCheat.ObscuredTypes;
 using dralelor;
-using BattleSceneDefine;
+using static BattleSceneDefine;
 
 public class PanelScenarioViewerMgr : MonoBehaviour {
 	public UILabel labelTitle;

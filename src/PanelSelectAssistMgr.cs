@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using ExitGames.Client.Photon;
 using CodeStage.AntiCheat.ObscuredTypes;
 using dralelor;
-using BattleSceneDefine;
+using static BattleSceneDefine;
 
 public class PanelSelectAssistMgr : MonoBehaviour {
 	public GameObject goButtonBack;

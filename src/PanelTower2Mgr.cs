@@ -252,7 +252,7 @@ public class PanelTower2Mgr : MonoBehaviour
 			P3GameMgr.Instance.aTowerFloorOpenView[ (int) _currTowerType ] = P3GameMgr.Instance.aClearedMaxFloor[ (int) eTowerType.Normal ];
 			if( P3GlobalDatas.bUseServer )
 			{
-				_networkMgr.controller.ReqDungeonFloorOpenView( _currTowerType, P3GameMgr.Instance.aTowerFloorOpenView[ (int) _currTowerType ] );
+				_networkMgr.controller.ReqDungeonFloorOpenView( (dralelor.eTowerType)_currTowerType, P3GameMgr.Instance.aTowerFloorOpenView[ (int) _currTowerType ] );
 			}
 			_mapFloorMgrForFloorOpenView.UpdateEnterButtonInfo(true);
 			UpdateTabButtons();
@@ -362,9 +362,9 @@ public class PanelTower2Mgr : MonoBehaviour
 		// or simulation ones), the screen goes back to the previous panel.
 		if( PanelTutorialMgr.isRunning &&
 			(
-				( P3TutorialMgr.GetTutotialTypeFlag() >= (int)eTutorialType.Scenario3_Clear && PanelTutorialMgr.currTutorialType == eTutorialType.Scenario3_Clear ) ||
-				( P3TutorialMgr.GetTutotialTypeFlag() >= (int)eTutorialType.EliteTower1_Clear && PanelTutorialMgr.currTutorialType == eTutorialType.EliteTower1_Clear )	 ||
-				( P3TutorialMgr.GetTutotialTypeFlag() >= (int)eTutorialType.WeekTower1_Clear && PanelTutorialMgr.currTutorialType == eTutorialType.WeekTower1_Clear )
+				( (int)P3TutorialMgr.GetTutotialTypeFlag() >= (int)eTutorialType.Scenario3_Clear && PanelTutorialMgr.currTutorialType == eTutorialType.Scenario3_Clear ) ||
+				( (int)P3TutorialMgr.GetTutotialTypeFlag() >= (int)eTutorialType.EliteTower1_Clear && PanelTutorialMgr.currTutorialType == eTutorialType.EliteTower1_Clear )	 ||
+				( (int)P3TutorialMgr.GetTutotialTypeFlag() >= (int)eTutorialType.WeekTower1_Clear && PanelTutorialMgr.currTutorialType == eTutorialType.WeekTower1_Clear )
 			)
 		)
 		{
@@ -613,7 +613,7 @@ public class PanelTower2Mgr : MonoBehaviour
 
 		//--------------------------------------------------------------------------------
 		if( P3GameMgr.Instance.aClearedMaxFloor[ (int) eTowerType.Normal ] < 5 ||
-			P3TutorialMgr.GetTutotialTypeFlag() < (int)eTutorialType.EliteTower_Open )
+			(int)P3TutorialMgr.GetTutotialTypeFlag() < (int)eTutorialType.EliteTower_Open )
 		{
 			aButtonTabs[ 2 ].gameObject.SetActive(false);
 		}
@@ -623,7 +623,7 @@ public class PanelTower2Mgr : MonoBehaviour
 		}
 
 		if( P3GameMgr.Instance.aClearedMaxFloor[ (int) eTowerType.Normal ] < 13 ||
-			P3TutorialMgr.GetTutotialTypeFlag() < (int)eTutorialType.WeekTower_Open )
+			(int)P3TutorialMgr.GetTutotialTypeFlag() < (int)eTutorialType.WeekTower_Open )
 		{
 			aButtonTabs[ 6 ].gameObject.SetActive(false);
 		}
@@ -633,7 +633,7 @@ public class PanelTower2Mgr : MonoBehaviour
 		}
 
 		if( P3GameMgr.Instance.aClearedMaxFloor[ (int) eTowerType.Normal ] < 14 ||
-			P3TutorialMgr.GetTutotialTypeFlag() < (int)eTutorialType.ElementTower_Open )
+			(int)P3TutorialMgr.GetTutotialTypeFlag() < (int)eTutorialType.ElementTower_Open )
 		{
 			aButtonTabs[ 7 ].gameObject.SetActive(false);
 		}
@@ -839,7 +839,7 @@ public class PanelTower2Mgr : MonoBehaviour
 	public void UpdateBattleSimulationGameObject()
 	{
 		if( P3GameMgr.Instance.aClearedMaxFloor[ (int) eTowerType.Normal ] < 5 ||
-			P3TutorialMgr.GetTutotialTypeFlag() < (int)eTutorialType.Simulation )
+			(int)P3TutorialMgr.GetTutotialTypeFlag() < (int)eTutorialType.Simulation )
 		{
 			if( goBattleSimulation.activeSelf )
 			{

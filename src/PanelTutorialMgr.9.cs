@@ -365,7 +365,7 @@ public partial class PanelTutorialMgr : MonoBehaviour
 
         bool bisGroupA = false;
         bool bisGroupB = false;
-        for (int i = 1; i <= P3Constant.DEFAULT_MAX_PARTY_MEMBER_COUNT; i++)
+        for (int i = 1; i <= P3Define.iPartyMemberMax; i++)
         {
             P3Character partyMember = partyMgr.aMembers[i];
             if (partyMember == null) continue;
@@ -488,7 +488,7 @@ public partial class PanelTutorialMgr : MonoBehaviour
                     int iSelectPartyMemberIndex = 0;
                     bool bUseEther = false;
                     P3PartyMgr partyMgr = P3GameMgr.Instance.partyListMgr.currentPartyMgr;
-                    for (int i = 1; i <= P3Constant.DEFAULT_MAX_PARTY_MEMBER_COUNT; i++)
+                    for (int i = 1; i <= P3Define.iPartyMemberMax; i++)
                     {
                         if (partyMgr.aMembers[i] == null) continue;
                         P3Character slotMember = partyMgr.aMembers[i];
@@ -540,7 +540,7 @@ public partial class PanelTutorialMgr : MonoBehaviour
                     if (selectCharacter == null)
                     {
                         // 다른 파티의 같은 속성 영웅으로 가능한 레벨업인지 확인
-                        for (int i = 1; i <= P3Constant.DEFAULT_MAX_PARTY_MEMBER_COUNT; i++)
+                        for (int i = 1; i <= P3Define.iPartyMemberMax; i++)
                         {
                             if (partyMgr.aMembers[i] == null) continue;
                             P3Character slotMember = partyMgr.aMembers[i];
@@ -618,7 +618,7 @@ public partial class PanelTutorialMgr : MonoBehaviour
                     int iSelectPartyMemberIndex = 0;
                     P3TICharacterEnchant tiSelectCharacterEnchant = null;
                     P3PartyMgr partyMgr = P3GameMgr.Instance.partyListMgr.currentPartyMgr;
-                    for (int i = 1; i <= P3Constant.DEFAULT_MAX_PARTY_MEMBER_COUNT; i++)
+                    for (int i = 1; i <= P3Define.iPartyMemberMax; i++)
                     {
                         if (partyMgr.aMembers[i] == null) continue;
                         P3Character slotMember = partyMgr.aMembers[i];
@@ -706,7 +706,7 @@ public partial class PanelTutorialMgr : MonoBehaviour
 
                     // 장비슬롯 강화 해야하는가 먼저 체크 하기
                     // 한 군데라도 장비가 없다면 스킵
-                    for (int i = 1; i <= P3Constant.DEFAULT_MAX_PARTY_MEMBER_COUNT; i++)
+                    for (int i = 1; i <= P3Define.iPartyMemberMax; i++)
                     {
                         if (partyMgr.aMembers[i] == null) continue;
                         P3Character partyMember = partyMgr.aMembers[i];
@@ -728,7 +728,7 @@ public partial class PanelTutorialMgr : MonoBehaviour
                     // ProcForNewItemEnchant is called for every member and every slot, and the
                     // result is read back from _selectCharacterForItemEnchant. Evolution and
                     // awaken follow the same pattern with their own fields.
-                    for (int i = 1; i <= P3Constant.DEFAULT_MAX_PARTY_MEMBER_COUNT; i++)
+                    for (int i = 1; i <= P3Define.iPartyMemberMax; i++)
                     {
                         if (partyMgr.aMembers[i] == null) continue;
                         P3Character partyMember = partyMgr.aMembers[i];
@@ -752,7 +752,7 @@ public partial class PanelTutorialMgr : MonoBehaviour
                     if (P3GameMgr.Instance.partyListMgr.currentPartyMgr == null) return false;
 
                     P3PartyMgr partyMgr = P3GameMgr.Instance.partyListMgr.currentPartyMgr;
-                    for (int i = 1; i <= P3Constant.DEFAULT_MAX_PARTY_MEMBER_COUNT; i++)
+                    for (int i = 1; i <= P3Define.iPartyMemberMax; i++)
                     {
                         if (partyMgr.aMembers[i] == null) continue;
                         P3Character partyMember = partyMgr.aMembers[i];
@@ -772,7 +772,7 @@ public partial class PanelTutorialMgr : MonoBehaviour
                     if (P3GameMgr.Instance.partyListMgr.currentPartyMgr == null) return false;
 
                     P3PartyMgr partyMgr = P3GameMgr.Instance.partyListMgr.currentPartyMgr;
-                    for (int i = 1; i <= P3Constant.DEFAULT_MAX_PARTY_MEMBER_COUNT; i++)
+                    for (int i = 1; i <= P3Define.iPartyMemberMax; i++)
                     {
                         if (partyMgr.aMembers[i] == null) continue;
                         P3Character partyMember = partyMgr.aMembers[i];

@@ -178,7 +178,7 @@ public class PanelUIPvpInfo : MonoBehaviour
         {
             if (BattleNetWork.Instance.IsConnectOnline())
             {
-                BattleNetWork.Instance.ReqDungeonBattleSpeed(P3GlobalDatas.GetGameSpeedForBattle(), (dralelor.eTowerType)(10));
+                BattleNetWork.Instance.ReqDungeonBattleSpeed(P3GlobalDatas.GetGameSpeedForBattle(), (eTowerType)(10));
             }
             else
             {
@@ -190,7 +190,7 @@ public class PanelUIPvpInfo : MonoBehaviour
             if (BattleNetWork.Instance.IsConnectOnline())
             {
 
-                BattleNetWork.Instance.ReqDungeonBattleSpeed(P3GlobalDatas.GetGameSpeedForBattle(), (dralelor.eTowerType)(4));
+                BattleNetWork.Instance.ReqDungeonBattleSpeed(P3GlobalDatas.GetGameSpeedForBattle(), (eTowerType)(4));
             }
             else
             {

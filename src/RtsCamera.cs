@@ -14,6 +14,7 @@ public class RtsCamera : MonoBehaviour
 	float initialDistance = 1f;
 	float initialOrthographicSize = 0f;
 	bool initialized = false;
+	bool returning = false;
 
 	public bool IsFollowing
 	{
@@ -44,6 +45,7 @@ public class RtsCamera : MonoBehaviour
 	public void SetBattleCamera()
 	{
 		EndFollow();
+		returning = false;
 		Distance = 1f;
 		SaveInitialValues();
 	}
@@ -51,6 +53,7 @@ public class RtsCamera : MonoBehaviour
 	public void Follow(Transform target, bool snap)
 	{
 		followTarget = target;
+		returning = false;
 		if (snap && target != null)
 			transform.position = new Vector3(target.position.x, target.position.y, transform.position.z);
 	}
@@ -60,23 +63,39 @@ public class RtsCamera : MonoBehaviour
 		followTarget = null;
 	}
 
+	// Back to the battle view: at once with snap, else gliding there.
 	public void ResetToInitialValues(bool includePosition, bool snap)
 	{
 		if (!initialized)
 			SaveInitialValues();
 
 		Distance = initialDistance;
-		if (includePosition && snap)
-			transform.position = initialPosition;
+		if (includePosition)
+		{
+			if (snap)
+				transform.position = initialPosition;
+			else
+				returning = true;
+		}
 	}
 
 	void LateUpdate()
 	{
-		Vector3 goal = followTarget != null
-			? new Vector3(followTarget.position.x, followTarget.position.y, transform.position.z)
-			: initialPosition;
-		if (followTarget != null || initialized)
-			transform.position = Vector3.Lerp(transform.position, goal, Mathf.Clamp01(FollowSpeed * Time.deltaTime));
+		float t = Mathf.Clamp01(FollowSpeed * Time.deltaTime);
+		if (followTarget != null)
+		{
+			Vector3 goal = new Vector3(followTarget.position.x, followTarget.position.y, transform.position.z);
+			transform.position = Vector3.Lerp(transform.position, goal, t);
+		}
+		else if (returning)
+		{
+			transform.position = Vector3.Lerp(transform.position, initialPosition, t);
+			if ((transform.position - initialPosition).sqrMagnitude < 0.0001f)
+			{
+				transform.position = initialPosition;
+				returning = false;
+			}
+		}
 
 		Camera cam = GetComponent<Camera>();
 		if (cam != null && initialOrthographicSize > 0f)

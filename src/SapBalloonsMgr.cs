@@ -54,7 +54,7 @@ public class SapBalloonsMgr : MonoBehaviour
 	private void MakeSize(TimeTextMgr.eMessageType type)
 	{
 		// Message type indexes m_msg_size; out-of-range types keep the current background scale.
-		if ((int)type < m_msg_size.Length && (int)type<(int)TimeTextMgr.eMessageType.messageTypeMax){
+		if ((int)type < m_msg_size.Length && (int)type<(int)TimeTextMgr.eMessageType.eMessageTypeMax){
 			background.transform.localScale = m_msg_size[(int)type];
 		}
 		else

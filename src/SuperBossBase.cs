@@ -107,7 +107,7 @@ public class SuperBossBase : MonoBehaviour
                 {
                     P3BattleBoxReward current_box = new P3BattleBoxReward();
                     current_box.iBoxType = 1;
-                    current_box.battleRewardType = item.type;
+                    current_box.battleRewardType = (eBattleRewardType)item.type;
                     current_box.bOpened = true;
                     // The sub-type meaning depends on the reward type: material, element or
                     // enchant grade, or otherwise the raw item index.

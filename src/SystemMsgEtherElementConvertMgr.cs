@@ -242,7 +242,7 @@ public class SystemMsgEtherElementConvertMgr : MonoBehaviour
 		labelAfterHeroName.text		= P3String.GetCharacterNameOnly(character);
 		
 		//EtherElementConvert
-		P3GlobalDatas.currChangeEtherElementTargetType = (eElement)character.tiCharacter.element_type;
+		P3GlobalDatas.currChangeEtherElementTargetType = (eElement)(int)character.tiCharacter.element_type;
 		UpdateButtons();
 	}
 }

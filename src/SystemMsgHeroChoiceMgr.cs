@@ -172,7 +172,7 @@ public class SystemMsgHeroChoiceMgr : MonoBehaviour
         int callId = -1;
         
         // 대표 카드 체크
-        switch ((eItemType)scrollInfo.type)
+        switch ((eItemType)(int)scrollInfo.item_type)
         {
             case eItemType.CALLING_SCROLL_01:
                 callId = P3GlobalDatas.heroCallingId1;
@@ -194,7 +194,7 @@ public class SystemMsgHeroChoiceMgr : MonoBehaviour
 		{
 			// The featured card is taken out, the rest are sorted, and then it is pinned to the
 			// top. Sorting first would move it.
-			P3Character classicCard = _listHeros.Find(delegate (P3Character x) {return x.iIndex == callId;});
+			P3Character classicCard = _listHeros.Find(delegate (P3Character x) {return x.iJobIndex == callId;});
 			
 			if(classicCard != null)
 			{
@@ -206,10 +206,10 @@ public class SystemMsgHeroChoiceMgr : MonoBehaviour
 			{
 				// With no stored featured card, a default one from the registry is pinned instead,
 				// if it is in the list.
-				CallRegistHeroController regHero = P3Character.GetDefaultCallRegistClassicHero(_listHeros, (eItemType)scrollInfo.type);
+				CallRegistHeroController regHero = P3Character.GetDefaultCallRegistClassicHero(_listHeros, (eItemType)(int)scrollInfo.item_type);
 				if(regHero != null)
 				{
-					P3Character defaultClassic = _listHeros.Find(delegate (P3Character x) {return x.iIndex == regHero.heroIndex;});
+					P3Character defaultClassic = _listHeros.Find(delegate (P3Character x) {return x.iJobIndex == regHero.heroIndex;});
 					// If the default hero was filtered out, the list is left unsorted.
 					if(defaultClassic != null)
 					{

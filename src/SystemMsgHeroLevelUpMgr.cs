@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using SmoothMoves;
 
 /// <summary>
 /// Level-up popup showing stat changes and paid retries of the growth roll.

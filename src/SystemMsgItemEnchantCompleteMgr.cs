@@ -1,4 +1,5 @@
 using UnityEngine;
+using SmoothMoves;
 
 /// <summary>
 /// Result panel for one enchant attempt: plays a progress bar and hammer animation first, then

@@ -1,4 +1,5 @@
 using UnityEngine;
+using SmoothMoves;
 
 /// <summary>
 /// Forge progress and result panel. It is shown twice: first with bForgeComplete false for the

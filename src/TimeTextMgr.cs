@@ -7,6 +7,7 @@ public class TimeTextMgr : MonoBehaviour
 {
     public enum eMessageType
     {
+        NONE = -1,
         eNormalText = 0,
         eHPText,
         eGetItemText,

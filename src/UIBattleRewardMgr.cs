@@ -1428,7 +1428,7 @@ public class UIBattleRewardMgr : MonoBehaviour
                 break;
             case eBattleRewardType.Item:
                 P3Item item = new P3Item();
-                item.Set(boxReward.iSubType);
+                item.Set(boxReward.iSubType, 0, 1);
                 UpdateBoxMessage(string.Format(Util.NSL("{0} 열어서 {1} 습득했습니다.", string.Empty), Util.JOSA(P3String.GetBoxNameString(boxReward.iBoxType), "을", true), Util.JOSA(Util.GetItemFullName(item), "을", true)));
                 break;
             default:

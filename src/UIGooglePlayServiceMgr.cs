@@ -89,7 +89,7 @@ public class UIGooglePlayServiceMgr : MonoBehaviour
 		case GPConnectionState.STATE_UNCONFIGURED:
 		case GPConnectionState.STATE_DISCONNECTED:
 		default:
-			P3GooglePlayServiceMgr.instance.Connect();
+			P3GooglePlayServiceMgr.Instance.Connect();
 			goButtonsRoot.SetActive( ! ( goButtonsRoot.activeSelf ) );
 			break;
 		}

@@ -121,7 +121,7 @@ public class UIHeroEnchantMgr : MonoBehaviour
 				if (ti_item == null)
 					continue;
 				
-				if (ti_item.item_type != eItemType.HeroEnchantStoneIndex)
+				if ((eItemType)(int)ti_item.item_type != eItemType.HeroEnchantStoneIndex)
 					continue;
 				
 				if (iGrade != (int)ti_item.grade)

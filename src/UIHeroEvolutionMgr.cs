@@ -561,7 +561,7 @@ public class UIHeroEvolutionMgr : MonoBehaviour
 				else
 				{
 					etherInfo = new P3Character();
-					etherInfo.SetNewInfo( P3GlobalDatas.GetEtherHeroIndex( (eElement)_character.tiCharacter.element_type, _character.tiCharacter.grade ) , false );
+					etherInfo.SetNewInfo( P3GlobalDatas.GetEtherHeroIndex( (eElement)(int)_character.tiCharacter.element_type, _character.tiCharacter.grade ) , false );
 					bHasEther = false;
 				}
 				
@@ -672,7 +672,7 @@ public class UIHeroEvolutionMgr : MonoBehaviour
 				else
 				{
 					etherInfo2 = new P3Character();
-					etherInfo2.SetNewInfo( P3GlobalDatas.GetEtherHeroIndex( (eElement)_character.tiCharacter.element_type, _character.tiCharacter.grade ) , false );
+					etherInfo2.SetNewInfo( P3GlobalDatas.GetEtherHeroIndex( (eElement)(int)_character.tiCharacter.element_type, _character.tiCharacter.grade ) , false );
 					bHasEther2 = false;
 				}
 				

@@ -391,7 +391,7 @@ public class UIHeroExpComposeMgr : MonoBehaviour
 			return;
 		}
 		this._listHeros.Clear();
-		using (Dictionary<long, P3Character>.ValueCollection.Enumerator enumerator = P3GameMgr.Instance.dicCharacters.Values.GetEnumerator())
+		using (Dictionary<string, P3Character>.ValueCollection.Enumerator enumerator = P3GameMgr.Instance.dicCharacters.Values.GetEnumerator())
 		{
 			while (enumerator.MoveNext())
 			{
@@ -450,7 +450,7 @@ public class UIHeroExpComposeMgr : MonoBehaviour
 				int iHeroTableIndex;
 				// Each element has its own table index for the HeroExp2 tutorial material;
 				// unlisted elements use the Fire entry.
-				switch (this._baseCharacter.tiCharacter.element_type)
+				switch ((eElement)(int)this._baseCharacter.tiCharacter.element_type)
 				{
 				case eElement.Fire:
 					iHeroTableIndex = 250;

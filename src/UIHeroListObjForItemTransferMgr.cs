@@ -94,15 +94,7 @@ public class UIHeroListObjForItemTransferMgr : cUIScrollListBase
         // Reset so a reused entry does not carry the previous hero's choice.
         this.selectedEquipSlotType = eEquipSlotType._None;
 
-        this.scriptUIHeroCard01Mgr.Init(this._character,
-                                         bShowMaxHPMPText: false,
-                                         dicStats: null,
-                                         scriptPanelFriendDetailInfoMgr: null,
-                                         bTouchEventEnable: false,
-                                         bShowHPMP: false,
-										bBackgroundType: true,
-										bShowLock: true, 
-                                         bInactiveButton: false);
+        this.scriptUIHeroCard01Mgr.Init(this._character, bShowMiniInfoWhenTouch: false);
         this.UpdateEquipSlotInfo();
 	}
 

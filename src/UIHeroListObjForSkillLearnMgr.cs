@@ -101,15 +101,7 @@ public class UIHeroListObjForSkillLearnMgr : cUIScrollListBase
         // match.
         this.iSelectedSkillSlot = 0;
 
-        this.scriptUIHeroCard01Mgr.Init(this._character,
-                                         bShowMaxHPMPText: false,
-                                         dicStats: null,
-                                         scriptPanelFriendDetailInfoMgr: null,
-                                         bTouchEventEnable: false,
-                                         bShowHPMP: false,
-                                         bBackgroundType: true,
-                                         bShowLock: true,
-                                         bInactiveButton: false);
+        this.scriptUIHeroCard01Mgr.Init(this._character, bShowMiniInfoWhenTouch: false);
         this.UpdateSkillSlotInfo();
         this.UpdateSkillSlotSelect(0);
     }

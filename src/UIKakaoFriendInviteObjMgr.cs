@@ -1,5 +1,5 @@
 using UnityEngine;
-using KakaoFriends;
+using static KakaoFriends;
 using dralelor;
 
 /// <summary>

@@ -25,8 +25,8 @@ public class UIMainPartyListObjMgr : MonoBehaviour
 	/// Slot 0 is never read. Members use slots 1 through iMaxPartyMemberCount, which is why the
 	/// size is one more than the member count.
 	/// </summary>
-	public UIHeroCard01Mgr[] aScriptUIHeroCardMgrs = new UIHeroCard01Mgr[P3Defines.iMaxPartyMemberCount+1];
-	public UIMainRoomHeroMgr[] aScriptUIMainRoomHeroMgrs = new UIMainRoomHeroMgr[P3Defines.iMaxPartyMemberCount+1];
+	public UIHeroCard01Mgr[] aScriptUIHeroCardMgrs = new UIHeroCard01Mgr[P3Define.iPartyMemberMax+1];
+	public UIMainRoomHeroMgr[] aScriptUIMainRoomHeroMgrs = new UIMainRoomHeroMgr[P3Define.iPartyMemberMax+1];
 	
 	public GameObject goButtonNextParty;
 	public GameObject goButtonPrevParty;
@@ -78,7 +78,7 @@ public class UIMainPartyListObjMgr : MonoBehaviour
 		if (_partyMgr == null)
 			return;
 
-		for (int i = 1; i <= (P3Defines.iMaxPartyMemberCount); i++)
+		for (int i = 1; i <= (P3Define.iPartyMemberMax); i++)
 		{
 			if (aScriptUIMainRoomHeroMgrs[i] == null)
 				continue;
@@ -155,7 +155,7 @@ public class UIMainPartyListObjMgr : MonoBehaviour
 	private void UpdateContents_PVPEnemy()
 	{
 		int iPVPEnemyCount = P3GameMgr.Instance.pvpMgr.listP3CharVsHeros.Count ;
-		for (int i = 1; i <= (P3Defines.iMaxPartyMemberCount); i++)
+		for (int i = 1; i <= (P3Define.iPartyMemberMax); i++)
 		{
 			if (iPVPEnemyCount >= i)
 			{
@@ -188,7 +188,7 @@ public class UIMainPartyListObjMgr : MonoBehaviour
 	{
 		this.UpdateCurrentPartyInfo();
 		
-		for (int i = 1; i <= (P3Defines.iMaxPartyMemberCount); i++)
+		for (int i = 1; i <= (P3Define.iPartyMemberMax); i++)
 		{
 			// Only Show Hero Info!
 			if (P3GlobalDatas.isFriendMode == true)
@@ -369,7 +369,7 @@ public class UIMainPartyListObjMgr : MonoBehaviour
 	private int GetFormationCount(bool value)
 	{
 		int count = 0;
-		for (int i = 1; i <= P3Defines.iMaxPartyMemberCount; i++)
+		for (int i = 1; i <= P3Define.iPartyMemberMax; i++)
 		{
 			if (this._partyMgr.aMemberSNs[i] == 0)
 			    continue;
@@ -424,7 +424,7 @@ public class UIMainPartyListObjMgr : MonoBehaviour
 		int iHP = 0;
 		int iATT = 0;
 		int iDEF = 0;
-        for (int i = 1; i <= P3Defines.iMaxPartyMemberCount; i++)
+        for (int i = 1; i <= P3Define.iPartyMemberMax; i++)
         {
 			if (_partyMgr.aMembers[i] != null)
 			{
@@ -482,7 +482,7 @@ public class UIMainPartyListObjMgr : MonoBehaviour
 	/// </summary>
 	public void PartyMemberAniObjectToMgr()
 	{
-		for (int i = 1; i <= P3Defines.iMaxPartyMemberCount; i++)
+		for (int i = 1; i <= P3Define.iPartyMemberMax; i++)
 		{
 			aScriptUIMainRoomHeroMgrs[i].AniObjectToMgr();
 		}
@@ -490,7 +490,7 @@ public class UIMainPartyListObjMgr : MonoBehaviour
 	
 	public void SetPVPResultAnimation()
 	{
-		for (int i = 1; i <= P3Defines.iMaxPartyMemberCount; i++)
+		for (int i = 1; i <= P3Define.iPartyMemberMax; i++)
 		{
 			aScriptUIMainRoomHeroMgrs[i].SetPvpResult();
 		}
@@ -498,7 +498,7 @@ public class UIMainPartyListObjMgr : MonoBehaviour
 	
 	public void PlayPvPBattleIdleAnimation()
 	{
-		for (int i = 1; i <= P3Defines.iMaxPartyMemberCount; i++)
+		for (int i = 1; i <= P3Define.iPartyMemberMax; i++)
 		{
 			aScriptUIMainRoomHeroMgrs[i].StartBattleIdleAnimationForPvP();
 		}
@@ -506,7 +506,7 @@ public class UIMainPartyListObjMgr : MonoBehaviour
 	
 	public void ClearCharacterDatas()
 	{
-		for (int i = 1; i <= P3Defines.iMaxPartyMemberCount; i++)
+		for (int i = 1; i <= P3Define.iPartyMemberMax; i++)
 		{
 			aScriptUIMainRoomHeroMgrs[i].ClearCharacterData();
 		}

@@ -114,7 +114,7 @@ public class UIPVPLeagueRewardListObjMgr : UnityEngine.MonoBehaviour {
 					// dropped.
 					if(iCurrSlotIndex >= aScriptUIBattleRewardListObjMgr.Length)
 					{
-						Debug.Log("@@@ UpdatePVPLeagueReward. iCurrSlotIndex >= aScriptRewardMgr.Length");
+						UnityEngine.Debug.Log("@@@ UpdatePVPLeagueReward. iCurrSlotIndex >= aScriptRewardMgr.Length");
 						break;
 					}
 					

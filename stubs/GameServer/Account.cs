@@ -25,6 +25,9 @@ namespace GameServer {
 			Set("max_party", 3);
 			Set("dp", 30);
 			Set("bp", 5);
+			Set("sp", 5);
+			Set("max_hero_slot", 50);
+			Set("max_item_slot", 100);
 			Set("cp", 0);
 			Set("boss_key", 0);
 			Set("max_floor", 3);

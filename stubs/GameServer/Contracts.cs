@@ -80,9 +80,30 @@ namespace GameServer {
 			return s_RequestNames.TryGetValue(protocolId, out name) ? name : null;
 		}
 
-		public static bool TryResponseId(string name, out int protocolId) {
+		/// <summary>
+		/// The response of a request: RES_ + the same name (underscores aside), or else the response
+		/// of the same number. responseName is its name without the prefix.
+		/// </summary>
+		public static bool TryResponse(string name, int requestId, out int protocolId, out string responseName) {
 			Load();
-			return s_ResponseIds.TryGetValue(name, out protocolId);
+			responseName = name;
+			if (s_ResponseIds.TryGetValue(name, out protocolId))
+				return true;
+			foreach (KeyValuePair<string, int> pair in s_ResponseIds) {
+				if (Normalize(pair.Key) == Normalize(name)) {
+					responseName = pair.Key;
+					protocolId = pair.Value;
+					return true;
+				}
+			}
+			foreach (KeyValuePair<string, int> pair in s_ResponseIds) {
+				if (pair.Value == requestId) {
+					responseName = pair.Key;
+					protocolId = pair.Value;
+					return true;
+				}
+			}
+			return false;
 		}
 
 		/// <summary>The contract class named like "Req" + name or "Res" + name, or null.</summary>

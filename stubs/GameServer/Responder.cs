@@ -42,13 +42,14 @@ namespace GameServer {
 
 			string name = Contracts.RequestName((int)id);
 			int responseId;
-			if (name == null || !Contracts.TryResponseId(name, out responseId)) {
+			string responseName;
+			if (name == null || !Contracts.TryResponse(name, (int)id, out responseId, out responseName)) {
 				GameServerHost.Log("no response for protocol " + id + " (" + name + ")");
 				return null;
 			}
 
-			Type requestType = Contracts.Contract("Req", name);
-			Type responseType = Contracts.Contract("Res", name);
+			Type requestType = Contracts.Contract("Req", name) ?? Contracts.Contract("Req", responseName);
+			Type responseType = Contracts.Contract("Res", responseName) ?? Contracts.Contract("Res", name);
 			object requestMessage = null;
 			byte[] answer = new byte[0];
 			if (requestType != null)
@@ -64,7 +65,7 @@ namespace GameServer {
 				}
 				answer = Contracts.Serialize(response);
 			}
-			GameServerHost.Log("REQ_" + name + " -> RES_" + name + " (" + answer.Length + " bytes)");
+			GameServerHost.Log("REQ_" + name + " -> RES_" + responseName + " (" + answer.Length + " bytes)");
 
 			OperationResponse operationResponse = new OperationResponse();
 			operationResponse.OperationCode = request.OperationCode;

@@ -78,13 +78,13 @@ public class Commands
 		return path;
 	}
 
-	/// A touch on the object: NGUI's camera sends it OnClick.
+	/// A touch on the object: NGUI's camera sends it OnPress and OnClick.
 	public static void Click(string path)
 	{
 		GameObject go = Find(path);
 		if (go != null)
 		{
-			go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+			UICamera.Click(go);
 			Engine.Frame();
 		}
 	}
@@ -100,7 +100,7 @@ public class Commands
 			return;
 		}
 		input.value = text;
-		EventDelegate.Execute(input.onSubmit);
+		input.Submit();
 		Engine.Frame();
 	}
 

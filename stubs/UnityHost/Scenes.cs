@@ -11,10 +11,8 @@ public static class Scenes
 	public static readonly Dictionary<string, string[]> Managers = new Dictionary<string, string[]>
 	{
 		{ "SplashScene", new[] { "PanelBorderMgr", "SplashSceneMgr" } },
-		{ "PatchScene", new[] { "PatchSceneMgr" } },
 		{ "LoginScene", new[] { "LoginSceneMgr" } },
 		{ "MainScene_New", new[] { "MainSceneMgr" } },
-		{ "ScenarioScene", new[] { "ScenarioSceneMgr" } },
 		{ "DungeonTacticsScene", Battle },
 		{ "WaveScene", Battle },
 		{ "GaintBossScene", Battle },

@@ -54,6 +54,9 @@ public class LeanTween : MonoBehaviour {
 		return d;
 	}
 
+	// Along a path of points; nothing is drawn, so the object goes to the path's end.
+	public static LTDescr moveLocal(GameObject gameObject, Vector3[] path, float time, Hashtable optional) { return moveLocal(gameObject, path[path.Length - 1], time, optional); }
+
 	public static LTDescr moveLocalX(GameObject gameObject, float to, float time) { return Add(gameObject, "moveLocalX", Vector3.zero, new Vector3(to, 0f, 0f), time); }
 	public static LTDescr moveLocalY(GameObject gameObject, float to, float time) { return Add(gameObject, "moveLocalY", Vector3.zero, new Vector3(to, 0f, 0f), time); }
 	public static LTDescr scale(GameObject gameObject, Vector3 to, float time) { return Add(gameObject, "scale", Vector3.zero, to, time); }
