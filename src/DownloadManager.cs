@@ -44,14 +44,11 @@ public class DownloadManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// On a phone the patch server's (P3VersionFile.baseURL); on PC the bundles built beside the
-	/// version file, in the data folder's AssetBundles (as P3VersionFile.Load reads it there).
+	/// The bundle on the patch server (P3VersionFile.baseURL).
 	/// </summary>
 	public static string GetBundleURL(string bundleName)
 	{
-		if (Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer)
-			return P3VersionFile.Instance.baseURL + bundleName;
-		return "file://" + Application.dataPath + "/AssetBundles/" + bundleName;
+		return P3VersionFile.Instance.baseURL + bundleName;
 	}
 
 	static int GetBundleVersion(string bundleName)

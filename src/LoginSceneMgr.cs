@@ -23,6 +23,7 @@ public class LoginSceneMgr : MonoBehaviour
 	P3NetworkMgr _networkMgr = null;
 	string _strLoginID = string.Empty;
 	string _strLoginPW = string.Empty;
+	string _strSessionToken = string.Empty;		// 플랫폼 SDK 세션(있으면 PlugLogin)
 	bool _bCreateUserTried = false;
 	bool _bLoginComplete = false;
 
@@ -114,11 +115,11 @@ public class LoginSceneMgr : MonoBehaviour
 		_networkMgr.SetNetworkObject(eNetworkObjectType.LoginScene, RecvEvent);
 		_networkMgr.CheckConnect();
 
-		float fWaitTime = 0f;
+		// 접속은 실제 시간으로 기다림
+		System.DateTime dtTimeout = System.DateTime.Now.AddSeconds(CONNECT_TIMEOUT);
 		while (_networkMgr.controller.IsConnected == false)
 		{
-			fWaitTime += Time.deltaTime;
-			if (fWaitTime > CONNECT_TIMEOUT)
+			if (System.DateTime.Now > dtTimeout)
 			{
 				SystemMsgMgr.Instance.ShowMessage(Util.NSL("알림", string.Empty), Util.NSL("서버에 접속할 수 없습니다.\n다시 시도합니다.", string.Empty), gameObject, "OnClicked_RetryConnect");
 				yield break;
@@ -155,11 +156,15 @@ public class LoginSceneMgr : MonoBehaviour
 		GuestLogin();
 	}
 
+	/// <summary>
+	/// This device's account: made on the first run (CreateUser), then logged in.
+	/// </summary>
 	void GuestLogin()
 	{
 		_strLoginID = PlayerPrefs.GetString(KEY_GUEST_ID, string.Empty);
 		_strLoginPW = Util.GetUUID();
-		P3GameMgr.Instance.account.userFirstType = (int)dralelor.eUserType.USER_GUEST;
+		if (P3GameMgr.Instance.account.userFirstType == 0)
+			P3GameMgr.Instance.account.userFirstType = (int)dralelor.eUserType.USER_GUEST;
 
 		if (string.IsNullOrEmpty(_strLoginID))
 		{
@@ -175,7 +180,10 @@ public class LoginSceneMgr : MonoBehaviour
 	void Login()
 	{
 		UpdateMessage(Util.NSL("로그인 중...", string.Empty));
-		_networkMgr.controller.ReqLogin(_strLoginID, _strLoginPW);
+		if (string.IsNullOrEmpty(_strSessionToken))
+			_networkMgr.controller.ReqLogin(_strLoginID, _strLoginPW);
+		else
+			_networkMgr.controller.ReqPlugLogin(_strLoginID, _strLoginPW, _strSessionToken);
 	}
 
 	void CreateUser()
@@ -205,12 +213,9 @@ public class LoginSceneMgr : MonoBehaviour
 	public void onFenvirioLoginSuccess(string sessionToken)
 	{
 		bAutoLoginRunning = false;
+		_strSessionToken = sessionToken;
 		P3GameMgr.Instance.account.userFirstType = (int)P3FenvirioSDKListener.LoginType;
-
-		_strLoginID = (string)P3GameMgr.Instance.account.userNo;
-		_strLoginPW = Util.GetUUID();
-		UpdateMessage(Util.NSL("로그인 중...", string.Empty));
-		_networkMgr.controller.ReqPlugLogin(_strLoginID, _strLoginPW, sessionToken);
+		GuestLogin();
 	}
 
 	public void onFenvirioFailure(int iResultCode)
@@ -239,11 +244,8 @@ public class LoginSceneMgr : MonoBehaviour
 	#region 게임 데이터 받기
 	void OnLoginSuccess(System.Collections.Generic.List<TableVersion> listTableVersion)
 	{
-		if (IsPlatformSDK() == false)
-		{
-			PlayerPrefs.SetString(KEY_GUEST_ID, _strLoginID);
-			PlayerPrefs.Save();
-		}
+		PlayerPrefs.SetString(KEY_GUEST_ID, _strLoginID);
+		PlayerPrefs.Save();
 		P3GameMgr.Instance.account.userID = _strLoginID;
 
 		// 서버와 테이블 버젼 비교 ~> OnTableVersionChecked
@@ -342,6 +344,8 @@ public class LoginSceneMgr : MonoBehaviour
 				Debug.Log("RES_PLUG_LOGIN result =[" + res.result + "]");
 				if (res.result == ResPlugLogin.ResultCode.SUCCESS)
 					OnLoginSuccess(res.table_version);
+				else if (_bCreateUserTried == false)
+					CreateUser();				// 이 기기의 계정이 서버에 없음
 				else
 					ShowLoginError(Util.NSL("로그인 실패", string.Empty));
 			}

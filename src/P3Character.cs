@@ -8,6 +8,14 @@ using UnityEngine;
 [Serializable]
 public class P3Character : P3Base, ISerializable
 {
+	// tiCharacter.hero_type
+	public enum eHERO_TYPE
+	{
+		Hero = 1,			// 일반 영웅
+		Paladin = 2,		// 리더(마스터) 영웅: 강화/진화 재료 불가
+		Transformer = 3,	// 에테르 영웅: 다른 직업의 재료 가능
+	}
+
 	public int iJobIndex = 1;
 	public long iSN;
 	public int iElementLevel;
@@ -1224,6 +1232,24 @@ public class P3Character : P3Base, ISerializable
 		return System.Collections.Comparer.Default.Compare(Util.Decrypt(a.iEnchantLevel), Util.Decrypt(b.iEnchantLevel));
 	}
 	
+	/// <summary>
+	/// A calling scroll's default featured card among the candidates: the highest grade, the lowest
+	/// table index among equals; null for an empty list.
+	/// </summary>
+	public static CallRegistHeroController GetDefaultCallRegistClassicHero(List<P3Character> listHeros, eItemType scrollType)
+	{
+		P3Character best = null;
+		foreach (P3Character character in listHeros)
+		{
+			if (character == null || character.tiCharacter == null)
+				continue;
+			if (best == null || character.tiCharacter.grade > best.tiCharacter.grade
+				|| (character.tiCharacter.grade == best.tiCharacter.grade && character.iJobIndex < best.iJobIndex))
+				best = character;
+		}
+		return best != null ? new CallRegistHeroController(best.iJobIndex) : null;
+	}
+
 	public static int Compare(P3Character a, P3Character b)
 	{
 		return Compare((eHeroSortType)P3GlobalDatas.aCurrSortType[(int)P3GlobalDatas.eSortPage.Party], a, b);

@@ -28,7 +28,7 @@ public class P3DevilCastleMgr
 	#endregion
 
 	#region 상대, 전투
-	public DevilCastleVSInfo vs_info = new DevilCastleVSInfo();
+	public P3DevilCastleVSInfo vs_info = new P3DevilCastleVSInfo();
 	public List<PvPMatchingSimple> myHeroSimple = new List<PvPMatchingSimple>();
 	public List<PvPMatchingSimple> EnemySimple = new List<PvPMatchingSimple>();
 	public List<int> critical_table = new List<int>();
@@ -159,7 +159,15 @@ public class P3DevilCastleMgr
 	/// </summary>
 	public void SetDevilCastleMatching(ResDevilCastleMatching res)
 	{
-		vs_info = res.vs_info;
+		vs_info.nick = res.vs_nick;
+		vs_info.league = res.vs_league;
+		vs_info.league_grade = res.vs_league_grade;
+		vs_info.level = res.vs_level;
+		vs_info.protect_start_time = res.vs_protect_start_time;
+		vs_info.protect_end_time = res.vs_protect_end_time;
+		vs_info.start_time = res.vs_start_time;
+		vs_info.end_time = res.vs_end_time;
+		vs_info.lost_gold = res.vs_lost_gold;
 		myHeroSimple = res.my_heros;
 		EnemySimple = res.vs_heros;
 		critical_table = res.critical_table;

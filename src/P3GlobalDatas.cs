@@ -138,6 +138,12 @@ public static class P3GlobalDatas
 	public static bool bIsEventAttendance = false;
 	public static bool bIsEventFirst      = false;
 	public static int  attendanceDay      = 0;
+
+	// 호출 스크롤(CALLING_SCROLL_01~04)의 대표 카드(영웅 index), -1: 없음
+	public static int heroCallingId1 = -1;
+	public static int heroCallingId2 = -1;
+	public static int heroCallingId3 = -1;
+	public static int heroCallingId4 = -1;
 	public static bool bShowFullSP		  = false;
 	public static bool bShowFullCPP		  = false;
 	

@@ -560,44 +560,6 @@ public class P3GlobalEventMgr : MonoBehaviour
 			}
 			break;
 
-		case RES_GAME_PROTOCOL.RES_SHOP_INAPP_BUY_KEY:
-			{
-				ResShopInappBuyKey res = P3ProtoBufSerializer.Deserialize<ResShopInappBuyKey>(stream);
-				Debug.Log("RES_SHOP_INAPP_BUY_KEY result =[" + res.result + "]");
-				P3InAppBillingMgr.Instance.NProc_ShopInappBuyKey(res);
-			}
-			break;
-
-		case RES_GAME_PROTOCOL.RES_SHOP_INAPP_BUY:
-			{
-				ResShopInappBuy res = P3ProtoBufSerializer.Deserialize<ResShopInappBuy>(stream);
-				Debug.Log("RES_SHOP_INAPP_BUY result =[" + res.result + "]");
-				P3InAppBillingMgr.Instance.NProc_ShopInappBuy(res);
-			}
-			break;
-
-		case RES_GAME_PROTOCOL.RES_DEVIL_CASTLE_INFO:
-			{
-				ResDevilCastleInfo res = P3ProtoBufSerializer.Deserialize<ResDevilCastleInfo>(stream);
-				Debug.Log("RES_DEVIL_CASTLE_INFO result =[" + res.result + "]");
-				if (res.result == ResDevilCastleInfo.ResultCode.OK)
-					P3GameMgr.Instance.devilCastleMgr.SetDevilCastleInfo(res);
-			}
-			break;
-
-		case RES_GAME_PROTOCOL.RES_DEVIL_CASTLE_PARTY_INFO:
-			{
-				ResDevilCastlePartyInfo res = P3ProtoBufSerializer.Deserialize<ResDevilCastlePartyInfo>(stream);
-				Debug.Log("RES_DEVIL_CASTLE_PARTY_INFO result =[" + res.result + "]");
-				if (res.result == ResDevilCastlePartyInfo.ResultCode.OK)
-				{
-					P3GameMgr.Instance.devilCastleMgr.SetDevilCastlePartyInfo(res);
-					if (P3GameMgr.Instance.panelCastleReadyMgr != null)
-						P3GameMgr.Instance.panelCastleReadyMgr.SendMessage("Init", SendMessageOptions.DontRequireReceiver);
-				}
-			}
-			break;
-
 		case RES_GAME_PROTOCOL.RES_ITEM_EQUIP:
 			{
 				ResItemEquip res = P3ProtoBufSerializer.Deserialize<ResItemEquip>(stream);
@@ -636,18 +598,6 @@ public class P3GlobalEventMgr : MonoBehaviour
 			}
 			break;
 
-		case RES_GAME_PROTOCOL.RES_ACCOUNT_CHANGE:
-			{
-				ResAccountChange res = P3ProtoBufSerializer.Deserialize<ResAccountChange>(stream);
-				Debug.Log("RES_ACCOUNT_CHANGE result =[" + res.result + "]");
-				// 계정이 바뀌면 처음부터 다시 로그인
-				if (res.result == ResAccountChange.ResultCode.SUCCESS)
-					ProcLogout();
-				else
-					ShowNetworkErrorMessage(Util.NSL("계정 변경 실패", string.Empty), Util.NSL("알려지지 않은 문제가 발생했습니다.", string.Empty));
-			}
-			break;
-
 		case RES_GAME_PROTOCOL.RES_USER_LEVEL_UP:
 			{
 				ResUserLevelUp res = P3ProtoBufSerializer.Deserialize<ResUserLevelUp>(stream);
@@ -670,6 +620,56 @@ public class P3GlobalEventMgr : MonoBehaviour
 					_levelUpTargetFunc = null;
 					ShowNetworkErrorMessage(Util.NSL("유저 레벨업 실패", string.Empty), Util.NSL("알려지지 않은 문제가 발생했습니다.", string.Empty));
 				}
+			}
+			break;
+
+		case RES_GAME_PROTOCOL.RES_SHOP_INAPP_BUY_KEY:
+			{
+				ResShopInappBuyKey res = P3ProtoBufSerializer.Deserialize<ResShopInappBuyKey>(stream);
+				Debug.Log("RES_SHOP_INAPP_BUY_KEY result =[" + res.result + "]");
+				P3InAppBillingMgr.Instance.NProc_ShopInappBuyKey(res);
+			}
+			break;
+
+		case RES_GAME_PROTOCOL.RES_SHOP_INAPP_BUY:
+			{
+				ResShopInappBuy res = P3ProtoBufSerializer.Deserialize<ResShopInappBuy>(stream);
+				Debug.Log("RES_SHOP_INAPP_BUY result =[" + res.result + "]");
+				P3InAppBillingMgr.Instance.NProc_ShopInappBuy(res);
+			}
+			break;
+
+		case RES_GAME_PROTOCOL.RES_DEVIL_CASTLE_INFO:
+			{
+				ResDevilCastleInfo res = P3ProtoBufSerializer.Deserialize<ResDevilCastleInfo>(stream);
+				Debug.Log("RES_DEVIL_CASTLE_INFO result =[" + res.result + "]");
+				if (res.result == ResDevilCastleInfo.ResultCode.OK)
+					P3GameMgr.Instance.devilCastleMgr.SetDevilCastleInfo(res);
+			}
+			break;
+
+		case RES_GAME_PROTOCOL.RES_DEVIL_CASTLE_PARTY_INFO:
+			{
+				ResDevilCastlePartyInfo res = P3ProtoBufSerializer.Deserialize<ResDevilCastlePartyInfo>(stream);
+				Debug.Log("RES_DEVIL_CASTLE_PARTY_INFO result =[" + res.result + "]");
+				if (res.result == ResDevilCastlePartyInfo.ResultCode.OK)
+				{
+					P3GameMgr.Instance.devilCastleMgr.SetDevilCastlePartyInfo(res);
+					if (P3GameMgr.Instance.panelCastleReadyMgr != null)
+						P3GameMgr.Instance.panelCastleReadyMgr.SendMessage("Init", SendMessageOptions.DontRequireReceiver);
+				}
+			}
+			break;
+
+		case RES_GAME_PROTOCOL.RES_ACCOUNT_CHANGE:
+			{
+				ResAccountChange res = P3ProtoBufSerializer.Deserialize<ResAccountChange>(stream);
+				Debug.Log("RES_ACCOUNT_CHANGE result =[" + res.result + "]");
+				// 계정이 바뀌면 처음부터 다시 로그인
+				if (res.result == ResAccountChange.ResultCode.SUCCESS)
+					ProcLogout();
+				else
+					ShowNetworkErrorMessage(Util.NSL("계정 변경 실패", string.Empty), Util.NSL("알려지지 않은 문제가 발생했습니다.", string.Empty));
 			}
 			break;
 

@@ -232,6 +232,18 @@ public class	P3TICharacter	:	P3TIBase
 	public	int									season;
 
 	/// <summary>
+	/// Top level of the hero's grade: the awaken table's awaken_max_level (30 without a row).
+	/// </summary>
+	public	int									max_level
+	{
+		get
+		{
+			P3TICharacterAwaken tiAwaken = (P3TICharacterAwaken)P3TableMgr.Instance.GetData(eTableType.CharacterAwaken, grade);
+			return tiAwaken != null ? tiAwaken.awaken_max_level : 30;
+		}
+	}
+
+	/// <summary>
 	/// Not serialized: these arrays are rebuilt from hp, att, def and the up_ values by Load_Late
 	/// after each load. The field initializer still runs in both constructors, so the arrays exist
 	/// with eight zero entries before Load_Late fills them.

@@ -63,6 +63,7 @@ public class P3TIItem : P3TIBase
 	// add
 	public ObscuredInt		fixed_evo;
 	public ObscuredInt		season_flag;
+	public int				max_level_add;		// 호출 스크롤: 만렙까지 남은 레벨 조건(0: 없음)
 
 	// for calculate
 	[System.NonSerialized] public ObscuredInt[]	aCombatStats = new ObscuredInt[(int)eCombatStatType._Max];

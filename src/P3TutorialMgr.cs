@@ -12,6 +12,13 @@ public static class P3TutorialMgr
 	#region // Tutorial Defines......
 
 	static public bool DEFINE_USE_TUTORIAL = true;
+
+	// 튜토리얼 구간의 끝 (GetTutotialTypeFlag 와 비교)
+	public static class TutorialType
+	{
+		// 기본 튜토리얼(1단계) 종료: 이후 온라인 기능(채팅 등) 사용
+		public const eTutorialType END_RAID_GL = eTutorialType.Phase1Complete;
+	}
 	#endregion
 
 	#region // Navi Count Defines......

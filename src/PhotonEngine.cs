@@ -20,11 +20,16 @@ public class PhotonEngine : MonoBehaviour, IPhotonPeerListener
 	public IGameState State { get; protected set; }
 
 	/// <summary>
-	/// Creates the engine object once (kept across scene loads), takes the address and application,
-	/// and starts connecting unless a connection is already up or under way.
+	/// Creates the engine object once (kept across scene loads), takes the address and application
+	/// (the game's server setting, P3NetworkMgr.serverAddress, when none is given), and starts
+	/// connecting unless a connection is already up or under way.
 	/// </summary>
 	public static void UseExistingOrCreateNewPhotonEngine(string serverAddress, string applicationName)
 	{
+		if (string.IsNullOrEmpty(serverAddress))
+			serverAddress = P3NetworkMgr.serverAddress;
+		if (string.IsNullOrEmpty(applicationName))
+			applicationName = P3NetworkMgr.applicationName;
 		if (Instance == null)
 		{
 			GameObject engineObject = new GameObject("PhotonEngine");

@@ -54,7 +54,7 @@ public class UIBattleSkillEffectIconListMgr : MonoBehaviour
 				{
 					// Icon i shows the fighter's skill at list position i-1.
 					eSkillEffectType effectType = _battlebase.m_SkillList[i-1]._SkillData.skillEffectType;
-					int iEffectTurn = _battlebase.m_SkillList[i-1]._SkillData.iSkillEffectTurn;
+					int iEffectTurn = (int)_battlebase.m_SkillList[i-1]._SkillData.iSkillEffectTurn;
 					aScriptEffectIconMgrs[i].Init( effectType, iEffectTurn );
 				}
 				else

@@ -50,5 +50,7 @@ public enum eAchievementReqType
 	ClearEliteChapter,			// H000035	특정 일반 챕터의 스테이지를 마지막까지 누적 클리어한 횟수
 	ClearEliteChapterAllMission,// H000036	특정 일반 챕터의 전체 미션을 누적 성공한 횟수
 
-	_End
+	_End,
+
+	ClearTowerWithFloorRange = ClearChapter,	// the chapter clear, looked up by the chapter's first and last floors
 }

@@ -19,5 +19,14 @@ namespace dralelor {
 		[ProtoMember(3)] public List<PvPMatchingSimple> my_heros = new List<PvPMatchingSimple>();
 		[ProtoMember(4)] public List<PvPMatchingSimple> vs_heros = new List<PvPMatchingSimple>();
 		[ProtoMember(5)] public int vs_info;
+		[ProtoMember(6)] public long vs_end_time;
+		[ProtoMember(7)] public int vs_league;
+		[ProtoMember(8)] public int vs_league_grade;
+		[ProtoMember(9)] public int vs_level;
+		[ProtoMember(10)] public int vs_lost_gold;
+		[ProtoMember(11)] public string vs_nick;
+		[ProtoMember(12)] public long vs_protect_end_time;
+		[ProtoMember(13)] public long vs_protect_start_time;
+		[ProtoMember(14)] public long vs_start_time;
 	}
 }

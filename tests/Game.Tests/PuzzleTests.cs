@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
@@ -13,13 +12,22 @@ namespace Game.Tests
 			Engine.Reset();
 		}
 
-		// A board tile prefab: the tile component and its ground, footprint and arrow parts.
+		// The board's tile prefab: the tile component (its sprites and arrows are wired when a
+		// tile is placed).
 		static GameObject TilePrefab()
 		{
 			GameObject prefab = Resources.Load<GameObject>("PuzzleTests/tinytile");
 			if (prefab.GetComponent<BlockInterface>() == null)
 				prefab.AddComponent<BlockInterface>();
 			return prefab;
+		}
+
+		// A prefab under Resources with its component, as the game's prefabs carry theirs.
+		static void Prefab<T>(string path) where T : Component
+		{
+			GameObject prefab = Resources.Load<GameObject>(path);
+			if (prefab.GetComponent<T>() == null)
+				prefab.AddComponent<T>();
 		}
 
 		// One floor as the server's floor-in reply gives it: plain closed tiles, the start tile.
@@ -43,6 +51,15 @@ namespace Game.Tests
 			P3GlobalDatas.bPuzzleObjectPool = false;
 			P3GlobalDatas.bDungeonNaviOpen = true;
 			P3GlobalDatas.Use8Path = false;
+			Assert.True(P3TableMgr.Instance.InitTablesFromFile());
+			Prefab<SystemMsgMgr>("System/prefSystemMsgMgr");
+			Prefab<P3AdvEngineMgr>("System/prefP3AdvEngineMgr");
+			// The floor's opening scenario was seen before.
+			P3GameMgr.Instance.iLastScenarioPrologue = 1;
+			// The battle's bundles as the patch scene leaves them.
+			P3BundleMgr.Instance.m_BattleBundle = AssetBundle.CreateFromFile("Battle.assetBundle");
+			P3BundleMgr.Instance.m_BGMBundle = AssetBundle.CreateFromFile("BGM.assetBundle");
+			P3BundleMgr.Instance.m_SEBundle = AssetBundle.CreateFromFile("SE.assetBundle");
 
 			// The battle scene's manager (its battle loop idle: the board takes clicks).
 			GameObject battleGo = new GameObject("NewBattleManager");
@@ -63,17 +80,34 @@ namespace Game.Tests
 			new GameObject("StandingCharacter").transform.parent = logic.navi_tile.transform;
 			logic.navi_tile.transform.parent = puzzleGo.transform;
 			logic.tinytileObj = TilePrefab();
+			// The board's tile root sits four levels under the puzzle's UI root (the map
+			// backgrounds go to its ancestors).
+			Transform parent = puzzleGo.transform;
+			foreach (string name in new[] { "UI", "Camera", "Panel", "Board", "TileRoot" })
+			{
+				GameObject level = new GameObject(name);
+				level.transform.parent = parent;
+				parent = level.transform;
+			}
+			logic.tileRoot = parent.gameObject;
 			Engine.Wire(logic);
 			Engine.Wire(controller);
 			Engine.Wire(view);
 			Engine.Wire(logic.goPanel_UI_Battle_Bottom.AddComponent<PanelUIBattleBottomMgr>());
 			Engine.Wire(logic.TileBackground.AddComponent<TileBackMgr>());
+			Engine.Wire(logic.goPanel_UI_Battle_Top.AddComponent<PanelUIBattleTopMgr>());
+			Engine.Wire(logic.SpriteBlockBG.AddComponent<UISprite>());
+			logic.uiStartDungeon.gameObject.AddComponent<UIPanel>();
+			logic.spriteTileMap1.atlas = ScriptableObject.CreateInstance<SmoothMoves.TextureAtlas>();
 			puzzleGo.SetActive(true);
+			// The battle background of the floor's element (in the battle bundle).
+			Prefab<SmoothMoves.BoneAnimation>(string.Format("d_{0:D02}", (int)P3GlobalDatas.currTowerFloorElementType));
 
 			// The floor comes in as BattleNetworkLogic hands it to the board.
 			logic.ResDungeonFloorIn(Floor());
 			logic.InformDungeonFloorInData(new ClientInformDungeonFloorInData { floor = 1 });
-			Assert.True(Engine.RunUntil(() => !controller.clicklock && !view.IsRunning(), 10f));
+			// The board is built and the floor's entry banner has played: the board takes clicks.
+			Assert.True(Engine.RunUntil(() => !controller.clicklock && !view.IsRunning() && !logic.BattleLock, 10f));
 
 			BlockInterface next = logic.GetBlock(Start + 1);
 			Assert.True(next.IsTile());

@@ -163,6 +163,7 @@ namespace SmoothMoves {
 
 		// As Unity's Play: a clip already playing goes on without rewinding; the others stop.
 		public bool Play() { return mAnimationClips.Length > 0 && Play(mAnimationClips[0].animationName); }
+		public bool Play(int clipIndex) { return clipIndex >= 0 && clipIndex < mAnimationClips.Length && Play(mAnimationClips[clipIndex].animationName); }
 		public bool Play(string name) { return Play(name, PlayMode.StopSameLayer); }
 
 		public bool Play(string name, PlayMode mode) {
