@@ -1,17 +1,43 @@
-// Stand-in of Unity's AssetBundle: a named bundle whose assets are blank placeholders, as Resources gives.
+// Stand-in of Unity's AssetBundle: its bytes are a zip of the bundle's data files (as the patch server
+// stand-in sends them); a file of the asked name is a TextAsset, any other asset a blank placeholder as
+// Resources gives.
 using System;
+using System.Collections.Generic;
+using System.IO;
+using System.IO.Compression;
 
 namespace UnityEngine {
 	public sealed class AssetBundle : Object {
+		readonly Dictionary<string, byte[]> m_Files = new Dictionary<string, byte[]>();
+
 		public Object mainAsset { get { return Load(name); } }
 
-		public static AssetBundle CreateFromMemoryImmediate(byte[] binary) { return new AssetBundle { name = "bundle" }; }
+		internal static AssetBundle FromBytes(string name, byte[] binary) {
+			AssetBundle bundle = new AssetBundle { name = name };
+			if (binary != null && binary.Length > 0) {
+				using (ZipArchive zip = new ZipArchive(new MemoryStream(binary), ZipArchiveMode.Read)) {
+					foreach (ZipArchiveEntry entry in zip.Entries) {
+						using (MemoryStream ms = new MemoryStream()) {
+							entry.Open().CopyTo(ms);
+							bundle.m_Files[Path.GetFileNameWithoutExtension(entry.Name)] = ms.ToArray();
+						}
+					}
+				}
+			}
+			return bundle;
+		}
+
+		public static AssetBundle CreateFromMemoryImmediate(byte[] binary) { return FromBytes("bundle", binary); }
 		public static AssetBundleCreateRequest CreateFromMemory(byte[] binary) { return new AssetBundleCreateRequest(CreateFromMemoryImmediate(binary)); }
-		public static AssetBundle CreateFromFile(string path) { return new AssetBundle { name = System.IO.Path.GetFileNameWithoutExtension(path) }; }
+		public static AssetBundle CreateFromFile(string path) { return FromBytes(Path.GetFileNameWithoutExtension(path), File.Exists(path) ? File.ReadAllBytes(path) : null); }
 
 		public bool Contains(string name) { return !string.IsNullOrEmpty(name); }
 		public Object Load(string name) { return Load(name, typeof(Object)); }
-		public Object Load(string name, Type type) { return Resources.Load(name, type); }
+		public Object Load(string name, Type type) {
+			byte[] bytes;
+			if (name != null && m_Files.TryGetValue(name, out bytes) && type.IsAssignableFrom(typeof(TextAsset))) return new TextAsset(bytes) { name = name };
+			return Resources.Load(name, type);
+		}
 		public T LoadAsset<T>(string name) where T : Object { return Load(name, typeof(T)) as T; }
 		public Object LoadAsset(string name, Type type) { return Load(name, type); }
 		public AssetBundleRequest LoadAsync(string name, Type type) { return new AssetBundleRequest(Load(name, type)); }

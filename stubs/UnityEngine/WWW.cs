@@ -114,7 +114,7 @@ namespace UnityEngine {
 		public Texture2D textureNonReadable { get { return texture; } }
 		public AssetBundle assetBundle {
 			get {
-				if ((object)m_Bundle == null && m_Error == null) m_Bundle = new AssetBundle { name = Path.GetFileNameWithoutExtension(url ?? "") };
+				if ((object)m_Bundle == null && m_Error == null) m_Bundle = AssetBundle.FromBytes(Path.GetFileNameWithoutExtension(url ?? ""), bytes);
 				return m_Bundle;
 			}
 		}

@@ -1,5 +1,6 @@
-// The start: a console program that does the engine's part. It loads SplashScene, runs frames with a
-// fixed Time.deltaTime, and reads the player's typed commands from standard input or a file.
+// The start: a console program that does the engine's part. It starts the game server stand-in on
+// 127.0.0.1, loads SplashScene, runs frames with a fixed Time.deltaTime, and reads the player's typed
+// commands from standard input or a file.
 using System;
 using System.Collections.Concurrent;
 using System.IO;
@@ -10,6 +11,7 @@ public static class Program
 {
 	public static int Main(string[] args)
 	{
+		StartServer();
 		Scenes.Install();
 		Engine.SceneLoaded += name => Console.WriteLine("[scene] " + name);
 
@@ -48,6 +50,18 @@ public static class Program
 				Thread.Sleep((int)(Engine.FrameTime * 1000));
 			}
 		}
+		GameServer.PatchServer.Stop();
+		GameServer.GameServerHost.Stop();
 		return 0;
+	}
+
+	/// The server and patch server stand-ins on free loopback ports; the game's server, chat and patch
+	/// addresses point at them.
+	public static void StartServer()
+	{
+		int port = GameServer.GameServerHost.Start();
+		P3NetworkMgr.serverAddress = "127.0.0.1:" + port;
+		ExitGames.Client.Photon.Chat.ChatClient.ServerAddress = "127.0.0.1:" + port;
+		P3VersionFile.Instance.baseURL = GameServer.PatchServer.Start(Engine.ResourcesPath) + Application.platform + "/";
 	}
 }

@@ -6,19 +6,19 @@ using UnityEngine;
 
 public static class Scenes
 {
-	static readonly string[] Battle = { "NewBattleManager" };
+	static readonly string[] Battle = { "SystemMsgMgr", "NewBattleManager" };
 
 	public static readonly Dictionary<string, string[]> Managers = new Dictionary<string, string[]>
 	{
 		{ "SplashScene", new[] { "PanelBorderMgr", "SplashSceneMgr" } },
-		{ "LoginScene", new[] { "LoginSceneMgr" } },
-		{ "MainScene_New", new[] { "MainSceneMgr" } },
+		{ "LoginScene", new[] { "SystemMsgMgr", "LoginSceneMgr" } },
+		{ "MainScene_New", new[] { "SystemMsgMgr", "MainSceneMgr" } },
 		{ "DungeonTacticsScene", Battle },
 		{ "WaveScene", Battle },
 		{ "GaintBossScene", Battle },
 		{ "SuperBossScene", Battle },
 		{ "PvPScene", Battle },
-		{ "CastleScene", new[] { "CastleTotalMgr" } },
+		{ "CastleScene", new[] { "SystemMsgMgr", "CastleTotalMgr" } },
 		{ "TestHeroSwapTexture", new[] { "TestHeroSwapTextureMgr" } },
 		{ "TestMonsterSwapTexture", new[] { "TestMonsterSwapTextureMgr" } },
 	};

@@ -12,22 +12,37 @@ namespace Game.Tests
 			Engine.Reset();
 		}
 
-		// The board's tile prefab: the tile component (its sprites and arrows are wired when a
-		// tile is placed).
+		// The board's tile prefab: the tile component with its ground, footprint and door (the
+		// other parts are wired when a tile is placed).
 		static GameObject TilePrefab()
 		{
 			GameObject prefab = Resources.Load<GameObject>("PuzzleTests/tinytile");
 			if (prefab.GetComponent<BlockInterface>() == null)
-				prefab.AddComponent<BlockInterface>();
+			{
+				BlockInterface tile = prefab.AddComponent<BlockInterface>();
+				tile.spriteBG = Part<SmoothMoves.Sprite>(prefab, "BG");
+				tile.footPrint = Part<SmoothMoves.Sprite>(prefab, "FootPrint");
+				tile.boneani_door = Part<SmoothMoves.BoneAnimation>(prefab, "Door");
+			}
 			return prefab;
 		}
 
+		// A drawn part of a prefab: its component on a child with a mesh renderer.
+		static T Part<T>(GameObject prefab, string name) where T : Component
+		{
+			GameObject part = new GameObject(name);
+			part.transform.parent = prefab.transform;
+			part.AddComponent<MeshRenderer>().material = new Material(Shader.Find("Diffuse"));
+			return part.AddComponent<T>();
+		}
+
 		// A prefab under Resources with its component, as the game's prefabs carry theirs.
-		static void Prefab<T>(string path) where T : Component
+		static GameObject Prefab<T>(string path) where T : Component
 		{
 			GameObject prefab = Resources.Load<GameObject>(path);
 			if (prefab.GetComponent<T>() == null)
 				prefab.AddComponent<T>();
+			return prefab;
 		}
 
 		// One floor as the server's floor-in reply gives it: plain closed tiles, the start tile.
@@ -50,7 +65,6 @@ namespace Game.Tests
 			P3GlobalDatas.bUseServer = false;
 			P3GlobalDatas.bPuzzleObjectPool = false;
 			P3GlobalDatas.bDungeonNaviOpen = true;
-			P3GlobalDatas.Use8Path = false;
 			Assert.True(P3TableMgr.Instance.InitTablesFromFile());
 			Prefab<SystemMsgMgr>("System/prefSystemMsgMgr");
 			Prefab<P3AdvEngineMgr>("System/prefP3AdvEngineMgr");
@@ -101,7 +115,9 @@ namespace Game.Tests
 			logic.spriteTileMap1.atlas = ScriptableObject.CreateInstance<SmoothMoves.TextureAtlas>();
 			puzzleGo.SetActive(true);
 			// The battle background of the floor's element (in the battle bundle).
-			Prefab<SmoothMoves.BoneAnimation>(string.Format("d_{0:D02}", (int)P3GlobalDatas.currTowerFloorElementType));
+			GameObject background = Prefab<SmoothMoves.BoneAnimation>(string.Format("d_{0:D02}", (int)P3GlobalDatas.currTowerFloorElementType));
+			if (background.GetComponent<MeshRenderer>() == null)
+				background.AddComponent<MeshRenderer>().material = new Material(Shader.Find("Diffuse"));
 
 			// The floor comes in as BattleNetworkLogic hands it to the board.
 			logic.ResDungeonFloorIn(Floor());
