@@ -36,11 +36,11 @@ namespace GameServer {
 						results[i] = true;
 					}
 				}
-				Reply(session, request);
 				EventData subscribed = new EventData { Code = ChatEventCode.Subscribe };
 				subscribed[ChatParameterCode.Channels] = channels;
 				subscribed[ChatParameterCode.SubscribeResults] = results;
 				session.Send(subscribed);
+				Reply(session, request);
 				break;
 			}
 			case ChatOperationCode.Unsubscribe: {
@@ -52,10 +52,10 @@ namespace GameServer {
 							members.Remove(session);
 					}
 				}
-				Reply(session, request);
 				EventData unsubscribed = new EventData { Code = ChatEventCode.Unsubscribe };
 				unsubscribed[ChatParameterCode.Channels] = channels;
 				session.Send(unsubscribed);
+				Reply(session, request);
 				break;
 			}
 			case ChatOperationCode.Publish: {
@@ -68,13 +68,13 @@ namespace GameServer {
 					if (channel != null && _channels.TryGetValue(channel, out list))
 						members = list.ToArray();
 				}
-				Reply(session, request);
 				EventData messages = new EventData { Code = ChatEventCode.ChatMessages };
 				messages[ChatParameterCode.Channel] = channel;
 				messages[ChatParameterCode.Senders] = new string[] { session.ChatUserId };
 				messages[ChatParameterCode.Messages] = new object[] { message };
 				foreach (ClientSession member in members)
 					member.Send(messages);
+				Reply(session, request);
 				break;
 			}
 			case ChatOperationCode.SendPrivate: {
@@ -86,7 +86,6 @@ namespace GameServer {
 					if (target != null)
 						_users.TryGetValue(target, out targetSession);
 				}
-				Reply(session, request);
 				EventData privateMessage = new EventData { Code = ChatEventCode.PrivateMessage };
 				privateMessage[ChatParameterCode.Sender] = session.ChatUserId;
 				privateMessage[ChatParameterCode.UserId] = target;
@@ -94,6 +93,7 @@ namespace GameServer {
 				if (targetSession != null && targetSession != session)
 					targetSession.Send(privateMessage);
 				session.Send(privateMessage);
+				Reply(session, request);
 				break;
 			}
 			default:

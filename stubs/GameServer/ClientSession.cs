@@ -40,7 +40,7 @@ namespace GameServer {
 					if (ChatUserId != null || request.OperationCode == ChatOperationCode.Authenticate)
 						GameServerHost.Chat.Handle(this, request);
 					else
-						Send(Responder.Answer(request));
+						Send(Answer(request));
 				}
 			}
 			catch (Exception e) {
@@ -51,6 +51,17 @@ namespace GameServer {
 				if (ChatUserId != null)
 					GameServerHost.Chat.Leave(this);
 				Close();
+			}
+		}
+
+		/// <summary>Every request gets a response; one the stand-in cannot make comes back as failed.</summary>
+		static OperationResponse Answer(OperationRequest request) {
+			try {
+				return Responder.Answer(request);
+			}
+			catch (Exception e) {
+				GameServerHost.Log("request failed: " + e);
+				return new OperationResponse { OperationCode = request.OperationCode, ReturnCode = -1, DebugMessage = e.Message };
 			}
 		}
 

@@ -45,7 +45,7 @@ namespace GameServer {
 			string responseName;
 			if (name == null || !Contracts.TryResponse(name, (int)id, out responseId, out responseName)) {
 				GameServerHost.Log("no response for protocol " + id + " (" + name + ")");
-				return null;
+				return new OperationResponse { OperationCode = request.OperationCode, ReturnCode = -1, DebugMessage = "unknown protocol " + id };
 			}
 
 			Type requestType = Contracts.Contract("Req", name) ?? Contracts.Contract("Req", responseName);

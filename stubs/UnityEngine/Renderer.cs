@@ -14,7 +14,7 @@ namespace UnityEngine {
 		public Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
 
 		public Material material {
-			get { if ((object)m_Material == null) m_Material = new Material((Shader)null) { name = name }; return m_Material; }
+			get { if ((object)m_Material == null) m_Material = new Material(Shader.Find("Diffuse")) { name = name }; return m_Material; }
 			set { m_Material = value; }
 		}
 		public Material sharedMaterial { get { return material; } set { m_Material = value; } }

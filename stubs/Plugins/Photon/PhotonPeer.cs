@@ -19,6 +19,7 @@ namespace ExitGames.Client.Photon {
 		NetworkStream _stream;
 		int _connection;
 		PeerStateValue _state = PeerStateValue.Disconnected;
+		int _awaiting;
 
 		public IPhotonPeerListener Listener { get; protected set; }
 		public ConnectionProtocol UsedProtocol { get; private set; }
@@ -75,6 +76,7 @@ namespace ExitGames.Client.Photon {
 					_stream = stream;
 					_state = PeerStateValue.Connected;
 					_incoming.Enqueue(StatusCode.Connect);
+					Monitor.PulseAll(_lock);
 				}
 			}
 			catch (Exception e) {
@@ -94,6 +96,9 @@ namespace ExitGames.Client.Photon {
 						if (connection != _connection)
 							return;
 						_incoming.Enqueue(message);
+						if (message is OperationResponse && _awaiting > 0)
+							_awaiting--;
+						Monitor.PulseAll(_lock);
 					}
 				}
 				Fail(connection, StatusCode.DisconnectByServer, null);
@@ -114,6 +119,7 @@ namespace ExitGames.Client.Photon {
 				_incoming.Enqueue(reason);
 				if (reason != StatusCode.ExceptionOnConnect)
 					_incoming.Enqueue(StatusCode.Disconnect);
+				Monitor.PulseAll(_lock);
 			}
 		}
 
@@ -137,6 +143,7 @@ namespace ExitGames.Client.Photon {
 			_client = null;
 			_stream = null;
 			_outgoing.Clear();
+			_awaiting = 0;
 			_state = PeerStateValue.Disconnected;
 		}
 
@@ -177,8 +184,10 @@ namespace ExitGames.Client.Photon {
 				if (_state != PeerStateValue.Connected || _outgoing.Count == 0)
 					return false;
 				try {
-					while (_outgoing.Count > 0)
+					while (_outgoing.Count > 0) {
 						PhotonWire.WriteFrame(_stream, _outgoing.Dequeue());
+						_awaiting++;
+					}
 				}
 				catch (Exception e) {
 					_incoming.Enqueue(new KeyValuePair<DebugLevel, string>(DebugLevel.ERROR, "send failed: " + e.Message));
@@ -214,11 +223,35 @@ namespace ExitGames.Client.Photon {
 				return _incoming.Count > 0;
 		}
 
-		/// <summary>Sends what is queued and raises everything that arrived, on the caller's thread.</summary>
+		/// <summary>
+		/// Sends what is queued and raises everything that arrived, on the caller's thread. The server is
+		/// on loopback, so Service first waits (up to RoundTripTimeout) for a connect under way and for
+		/// the responses to the operations sent: a frame's requests are answered in the next frame
+		/// however fast frames run.
+		/// </summary>
 		public virtual void Service() {
+			SendOutgoingCommands();
+			WaitForServer();
 			while (DispatchIncomingCommands()) {
 			}
-			SendOutgoingCommands();
+		}
+
+		/// <summary>Milliseconds Service waits for the server before it raises what has arrived.</summary>
+		public static int RoundTripTimeout = 2000;
+
+		void WaitForServer() {
+			lock (_lock) {
+				DateTime end = DateTime.UtcNow.AddMilliseconds(RoundTripTimeout);
+				while (_state == PeerStateValue.Connecting || (_state == PeerStateValue.Connected && _awaiting > 0)) {
+					int left = (int)(end - DateTime.UtcNow).TotalMilliseconds;
+					if (left <= 0) {
+						_awaiting = 0;
+						_incoming.Enqueue(new KeyValuePair<DebugLevel, string>(DebugLevel.WARNING, "no answer from " + ServerAddress + " within " + RoundTripTimeout + " ms"));
+						return;
+					}
+					Monitor.Wait(_lock, left);
+				}
+			}
 		}
 	}
 }

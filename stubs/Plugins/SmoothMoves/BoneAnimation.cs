@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 namespace SmoothMoves {
+	[RequireComponent(typeof(MeshRenderer))]
 	public class BoneAnimation : MonoBehaviour {
 		public BoneAnimationData animationData;
 		public AnimationClipSM_Lite[] mAnimationClips = new AnimationClipSM_Lite[0];

@@ -2,6 +2,7 @@
 using UnityEngine;
 
 namespace SmoothMoves {
+	[RequireComponent(typeof(MeshRenderer))]
 	public class Sprite : MonoBehaviour {
 		public TextureAtlas atlas;
 		public string textureName = "";
