@@ -22,6 +22,8 @@ public class BattleSceneDefine : MonoBehaviour
 
     public cSceneType SceneType;
 
+    public BattleSceneDefine() { }
+
     public BattleSceneDefine(cSceneType type)
     {
         SceneType = type;

@@ -13,6 +13,8 @@ namespace GameServer {
 		public readonly List<Dictionary<string, object>> Heroes = new List<Dictionary<string, object>>();
 		public readonly List<Dictionary<string, object>> Items = new List<Dictionary<string, object>>();
 		public readonly List<Dictionary<string, object>> Floors = new List<Dictionary<string, object>>();
+		/// <summary>Each party's slots by party number: slot 0 unused, then one row (sn, ePartyFormation) a member.</summary>
+		public readonly Dictionary<int, List<Dictionary<string, object>>> Parties = new Dictionary<int, List<Dictionary<string, object>>>();
 		long _nextSn = 1000;
 
 		public Account() {
@@ -35,13 +37,14 @@ namespace GameServer {
 			Set("party_no", 1);
 			Set("channels", new List<string> { "P3Chat0", "P3Chat1" });
 
-			AddHero(1);
-			AddHero(2);
-			AddHero(3);
+			for (int i = 0; i < 3; i++)
+				AddHero(i);
 			AddItem(1, 5);
 			AddItem(2, 3);
 			for (int floor = 1; floor <= 3; floor++)
 				AddFloor(floor, floor < 3);
+			for (int party = 0; party <= 3; party++)
+				Party(party);
 		}
 
 		public void Set(string name, object value) {
@@ -58,9 +61,37 @@ namespace GameServer {
 			return ++_nextSn;
 		}
 
-		public Dictionary<string, object> AddHero(int jobIndex) {
+		/// <summary>
+		/// The heroes the account can get: index and default skills of each row of the game's
+		/// character table (DataTable/8.json under the engine's Resources), or three plain ones.
+		/// </summary>
+		public static int[][] Kinds = LoadKinds();
+
+		static int[][] LoadKinds() {
+			List<int[]> kinds = new List<int[]>();
+			try {
+				string file = System.IO.Path.Combine(UnityEngine.Engine.ResourcesPath, "DataTable", (int)eTableType.Character + ".json");
+				if (System.IO.File.Exists(file)) {
+					foreach (Newtonsoft.Json.Linq.JToken row in Newtonsoft.Json.Linq.JArray.Parse(System.IO.File.ReadAllText(file)))
+						kinds.Add(new int[] { (int)row["index"], (int?)row["default_skill_type"] ?? 1, (int?)row["default_skill_type2"] ?? 2 });
+				}
+			}
+			catch (Exception e) {
+				GameServerHost.Log("character table not read: " + e.Message);
+			}
+			if (kinds.Count == 0)
+				for (int index = 1; index <= 3; index++)
+					kinds.Add(new int[] { index, 1, 2 });
+			return kinds.ToArray();
+		}
+
+		/// <summary>A new hero of the n-th kind (counted round the kinds).</summary>
+		public Dictionary<string, object> AddHero(int n) {
+			int[] kind = Kinds[n % Kinds.Length];
 			Dictionary<string, object> hero = Row("sn", NextSn());
-			hero["job_index"] = jobIndex;
+			hero["job_index"] = kind[0];
+			hero["skill1"] = Row("index", kind[1]);
+			hero["skill2"] = Row("index", kind[2]);
 			hero["job_level"] = 1;
 			hero["element_level"] = 1;
 			hero["exp"] = 0;
@@ -72,8 +103,24 @@ namespace GameServer {
 			stat["critical"] = 5;
 			stat["evade"] = 5;
 			hero["stat"] = stat;
+			hero["prev_stat"] = Row("hp", 0);
 			Heroes.Add(hero);
 			return hero;
+		}
+
+		/// <summary>The party's 1 + 4 slots; a new party holds the first heroes.</summary>
+		public List<Dictionary<string, object>> Party(int partyNo) {
+			List<Dictionary<string, object>> slots;
+			if (Parties.TryGetValue(partyNo, out slots))
+				return slots;
+			slots = new List<Dictionary<string, object>>();
+			for (int slot = 0; slot <= 4; slot++) {
+				Dictionary<string, object> member = Row("sn", slot >= 1 && slot <= Heroes.Count ? Heroes[slot - 1]["sn"] : 0L);
+				member["ePartyFormation"] = 0;
+				slots.Add(member);
+			}
+			Parties[partyNo] = slots;
+			return slots;
 		}
 
 		public Dictionary<string, object> AddFloor(int floorCode, bool isClear) {

@@ -23,6 +23,8 @@ namespace GameServer {
 			{ "CHAT_CHANNEL_JOIN", JoinChannel },
 			{ "CHAT_CHANNEL_CHANGE", JoinChannel },
 			{ "BASE_TABLE", BaseTable },
+			{ "PARTY_INFO", PartyInfo },
+			{ "SET_PARTY", SetParty },
 		};
 
 		/// <summary>Requests whose response lists the account's heroes, items or floors in full.</summary>
@@ -114,12 +116,48 @@ namespace GameServer {
 			List<Dictionary<string, object>> summoned = new List<Dictionary<string, object>>();
 			if (elements is IEnumerable) {
 				foreach (object element in (IEnumerable)elements)
-					summoned.Add(account.AddHero(account.Heroes.Count % 10 + 1));
+					summoned.Add(account.AddHero(account.Heroes.Count));
 			}
 			if (summoned.Count > 0 && !IsFree(request))
 				account.Add("cash", -summoned.Count);
 			FillRows(response, account, account.Heroes, summoned);
 			SetMember(response, "element_count", summoned.Count);
+		}
+
+		static void PartyInfo(object request, object response, Account account) {
+			int partyNo = (int)Number(request, 0, "party_no");
+			SetRows(response, "member", account, account.Party(partyNo));
+		}
+
+		/// <summary>The party's slots become the members sent, in their order.</summary>
+		static void SetParty(object request, object response, Account account) {
+			int partyNo = (int)Number(request, 0, "party_no");
+			object info;
+			Filler.TryGetMember(request, "info", out info);
+			if (!(info is IList) || ((IList)info).Count == 0)
+				return;
+			List<Dictionary<string, object>> slots = new List<Dictionary<string, object>>();
+			foreach (object member in (IList)info) {
+				Dictionary<string, object> row = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
+				row["sn"] = Number(member, 0, "sn");
+				row["ePartyFormation"] = (int)Number(member, 0, "ePartyFormation");
+				slots.Add(row);
+			}
+			account.Parties[partyNo] = slots;
+		}
+
+		/// <summary>The response's list member of that name gets one contract object per row.</summary>
+		static void SetRows(object response, string name, Account account, List<Dictionary<string, object>> rows) {
+			foreach (System.Reflection.MemberInfo member in Filler.Members(response.GetType())) {
+				Type element = Filler.ListElement(Filler.MemberType(member));
+				if (member.Name != name || element == null)
+					continue;
+				IList list = Filler.GetValue(response, member) as IList;
+				if (list == null)
+					continue;
+				foreach (Dictionary<string, object> row in rows)
+					list.Add(Filler.Build(element, account, row, 1));
+			}
 		}
 
 		static void SetMember(object message, string name, object value) {
@@ -168,8 +206,8 @@ namespace GameServer {
 		}
 
 		/// <summary>
-		/// The table of the asked type is the file of that name (e.g. CharacterStat.json) under the
-		/// engine's Resources folder; without one the data is empty.
+		/// The table of the asked type is the file named by its number or name (DataTable/8.json,
+		/// Character.json) under the engine's Resources folder; without one the data is empty.
 		/// </summary>
 		static void BaseTable(object request, object response, Account account) {
 			object type;
@@ -179,7 +217,8 @@ namespace GameServer {
 			string root = UnityEngine.Engine.ResourcesPath;
 			if (System.IO.Directory.Exists(root)) {
 				foreach (string file in System.IO.Directory.GetFiles(root, "*", System.IO.SearchOption.AllDirectories)) {
-					if (string.Equals(System.IO.Path.GetFileNameWithoutExtension(file), tableName, StringComparison.OrdinalIgnoreCase)) {
+					string fileName = System.IO.Path.GetFileNameWithoutExtension(file);
+					if (fileName == Convert.ToInt32(type ?? 0).ToString() || string.Equals(fileName, tableName, StringComparison.OrdinalIgnoreCase)) {
 						data = System.IO.File.ReadAllBytes(file);
 						break;
 					}

@@ -1,0 +1,42 @@
+using UnityEngine;
+
+/// <summary>
+/// The battle loop: while the battle is fighting and every fighter has played out its actions, the
+/// turn gauges fill (Updateturn) and the next attacker of AttackQueue strikes its target.
+/// </summary>
+public partial class NewBattleManager : MonoBehaviour
+{
+	void Update()
+	{
+		if ((int)NewGameState != (int)GAME_STATE.Battle || !IsBattle)
+			return;
+
+		// One attack at a time; a side with no one left ends the fighting.
+		if (!IsActionReady() || IsAllDead())
+			return;
+
+		if (AttackQueue.Count == 0)
+		{
+			Updateturn();
+			return;
+		}
+
+		Attacker = AttackQueue.Dequeue();
+		if (!Attacker || !Attacker.IsLiveState())
+			return;
+
+		// A range attacker goes for an aggro or one-target holder first.
+		bool targetPlayer = !Attacker.IsPlayer();
+		GameObject goTarget = Attacker.AttackType == eAttackType.Range
+			? GetAttakTargetForRangeAttack(targetPlayer)
+			: GetAttackProbability(targetPlayer);
+		if (goTarget == null)
+			return;
+
+		NewBattleBase defender = goTarget.GetComponent<NewBattleBase>();
+		// The first attack of the turn (a double attack's second one is 2).
+		Attacker.NowTurnAttackCount = 1;
+		Attacker.SetTarget(defender);
+		ActionEvent(Attacker, defender, 1);
+	}
+}
