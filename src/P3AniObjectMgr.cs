@@ -444,7 +444,7 @@ public class P3AniObjectMgr : MonoBehaviour
 			P3Character character = new P3Character();
 			character.SetNewInfo(iTypeIndex, false, false);
 
-			GameObject goAni = Util.AddCharacterObject(character, gameObject.transform, true);
+			GameObject goAni = Util.AddCharacterObject(character, gameObject.transform, true, null, false);
 			return goAni;
 		}
 

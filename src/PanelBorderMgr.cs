@@ -53,10 +53,17 @@ public class PanelBorderMgr : MonoBehaviour {
 		}
 	}
 
+	// 처음에는 모든 창을 닫아 둔다
 	void Awake()
 	{
 		instance = this;
 		DontDestroyOnLoad(gameObject);
+
+		SetActive(goLoading, false);
+		SetActive(goNetworking, false);
+		SetActive(goNetworkError, false);
+		SetActive(goInputBlock, false);
+		SetActive(goMessage, false);
 	}
 
 	void OnDestroy()

@@ -1,0 +1,53 @@
+using System;
+using System.Diagnostics;
+using System.Threading;
+using GameServer;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	public class LoginTests
+	{
+		/// <summary>Runs frames until the condition holds, giving the loopback servers real time.</summary>
+		static bool Pump(Func<bool> condition, double seconds)
+		{
+			Stopwatch watch = Stopwatch.StartNew();
+			while (!condition())
+			{
+				if (watch.Elapsed.TotalSeconds > seconds)
+					return false;
+				Engine.Frame();
+				Thread.Sleep(1);
+			}
+			return true;
+		}
+
+		[Fact]
+		public void LoginSceneSignsInAsGuestLoadsTheAccountAndGoesToTheMainScene()
+		{
+			Engine.Reset();
+			Program.StartServer();
+			try
+			{
+				Scenes.Install();
+				Engine.LoadScene("SplashScene");
+
+				// The first run asks before the data download; the player confirms.
+				Assert.True(Pump(() => PanelBorderMgr.Instance.goMessage.activeSelf, 10));
+				Commands.Call("PanelBorderMgr", "OnClicked_MessageOk", new string[0]);
+
+				Assert.True(Pump(() => Application.loadedLevelName == "MainScene_New", 30));
+				Assert.True(P3GlobalDatas.bUseServer);
+				Assert.StartsWith("guest", (string)P3GameMgr.Instance.account.userID);
+				Assert.Equal(GameServerHost.Account.Heroes.Count, P3GameMgr.Instance.dicCharacters.Count);
+				Assert.Equal(10000, (int)P3GameMgr.Instance.iGold);
+			}
+			finally
+			{
+				PatchServer.Stop();
+				GameServerHost.Stop();
+			}
+		}
+	}
+}
