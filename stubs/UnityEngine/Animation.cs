@@ -9,7 +9,6 @@ namespace UnityEngine {
 		public AnimationClip clip { get; set; }
 		public bool playAutomatically { get; set; } = true;
 		public WrapMode wrapMode { get; set; }
-		public bool animatePhysics { get; set; }
 
 		internal override Component CloneComponent() {
 			Animation a = (Animation)base.CloneComponent();
@@ -33,8 +32,6 @@ namespace UnityEngine {
 		public bool IsPlaying(string name) { AnimationState s = State(name, false); return s != null && s.Running; }
 		public int GetClipCount() { return m_States.Count; }
 		public AnimationClip GetClip(string name) { AnimationState s = State(name, false); return s == null ? null : s.clip; }
-		public void AddClip(AnimationClip clip, string newName) { AnimationState s = State(newName, true); s.clip = clip; }
-		public void RemoveClip(string clipName) { m_States.RemoveAll(s => s.name == clipName); }
 
 		public bool Play() { return (object)clip != null && Play(clip.name); }
 		public bool Play(PlayMode mode) { return Play(); }
@@ -52,9 +49,6 @@ namespace UnityEngine {
 		public void CrossFade(string animation) { Play(animation); }
 		public void CrossFade(string animation, float fadeLength) { Play(animation); }
 		public void CrossFade(string animation, float fadeLength, PlayMode mode) { Play(animation); }
-		public AnimationState CrossFadeQueued(string animation) { return PlayQueued(animation); }
-		public void Blend(string animation) { }
-		public void Blend(string animation, float targetWeight) { }
 		public void Stop() { foreach (AnimationState s in m_States) s.m_Playing = false; }
 		public void Stop(string name) { AnimationState s = State(name, false); if (s != null) s.m_Playing = false; }
 		public void Rewind() { foreach (AnimationState s in m_States) s.m_StartTime = Time.time; }

@@ -7,7 +7,6 @@ namespace UnityEngine {
 		public string name { get; internal set; }
 		public AnimationClip clip { get; internal set; }
 		public bool enabled { get { return m_Playing; } set { m_Playing = value; } }
-		public float weight { get; set; } = 1f;
 		public float speed { get; set; } = 1f;
 		public int layer { get; set; }
 		public WrapMode wrapMode { get; set; }

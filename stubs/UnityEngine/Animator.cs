@@ -11,7 +11,6 @@ namespace UnityEngine {
 		}
 
 		public float speed { get; set; } = 1f;
-		public bool applyRootMotion { get; set; }
 		public string playing { get; private set; }
 
 		public void Play(string stateName) { playing = stateName; }
@@ -19,12 +18,8 @@ namespace UnityEngine {
 		public void Play(string stateName, int layer, float normalizedTime) { playing = stateName; }
 		public void CrossFade(string stateName, float transitionDuration) { playing = stateName; }
 		public void SetTrigger(string name) { m_Params[name] = true; }
-		public void ResetTrigger(string name) { m_Params.Remove(name); }
 		public void SetBool(string name, bool value) { m_Params[name] = value; }
 		public bool GetBool(string name) { return m_Params.TryGetValue(name, out object v) && v is bool b && b; }
-		public void SetInteger(string name, int value) { m_Params[name] = value; }
-		public int GetInteger(string name) { return m_Params.TryGetValue(name, out object v) && v is int i ? i : 0; }
-		public void SetFloat(string name, float value) { m_Params[name] = value; }
 		public float GetFloat(string name) { return m_Params.TryGetValue(name, out object v) && v is float f ? f : 0f; }
 	}
 }

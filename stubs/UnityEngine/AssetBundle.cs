@@ -27,8 +27,6 @@ namespace UnityEngine {
 			return bundle;
 		}
 
-		public static AssetBundle CreateFromMemoryImmediate(byte[] binary) { return FromBytes("bundle", binary); }
-		public static AssetBundleCreateRequest CreateFromMemory(byte[] binary) { return new AssetBundleCreateRequest(CreateFromMemoryImmediate(binary)); }
 		public static AssetBundle CreateFromFile(string path) { return FromBytes(Path.GetFileNameWithoutExtension(path), File.Exists(path) ? File.ReadAllBytes(path) : null); }
 
 		public bool Contains(string name) { return !string.IsNullOrEmpty(name); }
@@ -38,10 +36,7 @@ namespace UnityEngine {
 			if (name != null && m_Files.TryGetValue(name, out bytes) && type.IsAssignableFrom(typeof(TextAsset))) return new TextAsset(bytes) { name = name };
 			return Resources.Load(name, type);
 		}
-		public T LoadAsset<T>(string name) where T : Object { return Load(name, typeof(T)) as T; }
-		public Object LoadAsset(string name, Type type) { return Load(name, type); }
 		public AssetBundleRequest LoadAsync(string name, Type type) { return new AssetBundleRequest(Load(name, type)); }
-		public AssetBundleRequest LoadAssetAsync(string name, Type type) { return LoadAsync(name, type); }
 		public Object[] LoadAll() { return new Object[0]; }
 		public Object[] LoadAll(Type type) { return new Object[0]; }
 		public void Unload(bool unloadAllLoadedObjects) { }

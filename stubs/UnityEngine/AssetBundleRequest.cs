@@ -4,6 +4,5 @@ namespace UnityEngine {
 		readonly Object m_Asset;
 		internal AssetBundleRequest(Object asset) { m_Asset = asset; m_IsDone = true; }
 		public Object asset { get { return m_Asset; } }
-		public Object[] allAssets { get { return new Object[] { m_Asset }; } }
 	}
 }

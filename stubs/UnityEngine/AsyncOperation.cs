@@ -5,6 +5,5 @@ namespace UnityEngine {
 		public bool isDone { get { return m_IsDone; } }
 		public float progress { get { return m_IsDone ? 1f : 0f; } }
 		public int priority { get; set; }
-		public bool allowSceneActivation { get; set; } = true;
 	}
 }

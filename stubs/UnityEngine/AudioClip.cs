@@ -9,7 +9,6 @@ namespace UnityEngine {
 		public int samples { get; private set; }
 		public int channels { get; private set; } = 1;
 		public int frequency { get; private set; } = 44100;
-		public bool isReadyToPlay { get { return true; } }
 
 		public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool _3D, bool stream) {
 			return new AudioClip { name = name, samples = lengthSamples, channels = channels, frequency = frequency, m_Data = new float[lengthSamples * channels] };

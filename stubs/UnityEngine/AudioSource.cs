@@ -10,18 +10,13 @@ namespace UnityEngine {
 		public bool playOnAwake { get; set; } = true;
 		public float time { get; set; }
 		public int priority { get; set; } = 128;
-		public bool ignoreListenerVolume { get; set; }
-		public bool ignoreListenerPause { get; set; }
 		public bool isPlaying { get { return m_Playing && (object)clip != null; } }
 
 		public void Play() { m_Playing = true; time = 0f; }
 		public void Play(ulong delay) { Play(); }
-		public void PlayDelayed(float delay) { Play(); }
 		public void PlayOneShot(AudioClip clip) { }
 		public void PlayOneShot(AudioClip clip, float volumeScale) { }
 		public void Stop() { m_Playing = false; time = 0f; }
 		public void Pause() { m_Playing = false; }
-		public static void PlayClipAtPoint(AudioClip clip, Vector3 position) { }
-		public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume) { }
 	}
 }

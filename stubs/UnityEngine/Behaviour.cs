@@ -11,6 +11,5 @@ namespace UnityEngine {
 				Lifecycle.EnabledChanged(this);
 			}
 		}
-		public bool isActiveAndEnabled { get { return m_Enabled && (object)m_GameObject != null && m_GameObject.activeInHierarchy; } }
 	}
 }

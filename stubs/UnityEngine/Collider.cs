@@ -2,8 +2,6 @@
 namespace UnityEngine {
 	public class Collider : Component {
 		public bool enabled { get; set; } = true;
-		public bool isTrigger { get; set; }
-		public Rigidbody attachedRigidbody { get { return GetComponent<Rigidbody>(); } }
 		public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
 	}
 }

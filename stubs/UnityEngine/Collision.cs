@@ -4,7 +4,5 @@ namespace UnityEngine {
 		public Collider collider { get; internal set; }
 		public GameObject gameObject { get { return (object)collider == null ? null : collider.gameObject; } }
 		public Transform transform { get { return (object)collider == null ? null : collider.transform; } }
-		public Rigidbody rigidbody { get { return (object)collider == null ? null : collider.attachedRigidbody; } }
-		public Vector3 relativeVelocity { get; internal set; }
 	}
 }

@@ -28,8 +28,6 @@ namespace UnityEngine {
 		public Component[] GetComponentsInChildren(Type t, bool includeInactive) { return m_GameObject.GetComponentsInChildren(t, includeInactive); }
 		public T[] GetComponentsInChildren<T>() { return m_GameObject.GetComponentsInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { return m_GameObject.GetComponentsInChildren<T>(includeInactive); }
-		public Component GetComponentInParent(Type t) { return m_GameObject.GetComponentInParent(t); }
-		public T GetComponentInParent<T>() { return m_GameObject.GetComponentInParent<T>(); }
 		public Component[] GetComponentsInParent(Type t) { return m_GameObject.GetComponentsInParent(t); }
 		public Component[] GetComponentsInParent(Type t, bool includeInactive) { return m_GameObject.GetComponentsInParent(t, includeInactive); }
 		public T[] GetComponentsInParent<T>() { return m_GameObject.GetComponentsInParent<T>(); }
@@ -41,7 +39,6 @@ namespace UnityEngine {
 		public AudioSource audio { get { return m_GameObject.audio; } }
 		public Camera camera { get { return m_GameObject.camera; } }
 		public ParticleSystem particleSystem { get { return m_GameObject.particleSystem; } }
-		public Rigidbody rigidbody { get { return m_GameObject.rigidbody; } }
 		public Animation animation { get { return m_GameObject.animation; } }
 
 		public void SendMessage(string methodName) { m_GameObject.SendMessage(methodName); }
@@ -52,9 +49,5 @@ namespace UnityEngine {
 		public void BroadcastMessage(string methodName, object parameter) { m_GameObject.BroadcastMessage(methodName, parameter); }
 		public void BroadcastMessage(string methodName, SendMessageOptions options) { m_GameObject.BroadcastMessage(methodName, options); }
 		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) { m_GameObject.BroadcastMessage(methodName, parameter, options); }
-		public void SendMessageUpwards(string methodName) { m_GameObject.SendMessageUpwards(methodName); }
-		public void SendMessageUpwards(string methodName, object value) { m_GameObject.SendMessageUpwards(methodName, value); }
-		public void SendMessageUpwards(string methodName, SendMessageOptions options) { m_GameObject.SendMessageUpwards(methodName, options); }
-		public void SendMessageUpwards(string methodName, object value, SendMessageOptions options) { m_GameObject.SendMessageUpwards(methodName, value, options); }
 	}
 }

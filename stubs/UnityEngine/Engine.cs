@@ -33,14 +33,6 @@ namespace UnityEngine {
 
 		public static IEnumerable<GameObject> AllObjects { get { return Lifecycle.LiveObjects(); } }
 
-		public static IEnumerable<GameObject> RootObjects {
-			get {
-				List<GameObject> list = new List<GameObject>();
-				foreach (GameObject go in Lifecycle.LiveObjects()) if ((object)go.m_Transform.m_Parent == null) list.Add(go);
-				return list;
-			}
-		}
-
 		// Application.LoadLevel and kin: carried out at the end of the current frame.
 		internal static AsyncOperation RequestScene(string name, bool additive) {
 			AsyncOperation op = new AsyncOperation();
@@ -64,7 +56,6 @@ namespace UnityEngine {
 			Lifecycle.Compact();
 			Application.s_LoadedLevelName = name;
 			Application.s_LoadedLevel = SceneIndex(name);
-			Time.s_LevelLoadTime = Time.s_Time;
 			LoadInto(name);
 			AsyncOperation op = s_PendingOp;
 			s_PendingOp = null;

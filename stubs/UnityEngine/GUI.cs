@@ -7,83 +7,63 @@ namespace UnityEngine {
 		public delegate void WindowFunction(int id);
 
 		static HashSet<string> s_Presses = new HashSet<string>();
-		static readonly List<string> s_Drawn = new List<string>();
 
 		public static Color color { get; set; } = Color.white;
 		public static Color backgroundColor { get; set; } = Color.white;
-		public static Color contentColor { get; set; } = Color.white;
 		public static bool enabled { get; set; } = true;
 		public static int depth { get; set; }
 		public static Matrix4x4 matrix { get; set; } = Matrix4x4.identity;
-		public static GUISkin skin { get; set; } = new GUISkin();
 		public static string tooltip { get; set; } = "";
-		public static bool changed { get; set; }
-
-		// Texts of the labels and buttons of the last OnGUI pass (for the host's "show").
-		public static IList<string> DrawnTexts { get { return s_Drawn.AsReadOnly(); } }
 
 		internal static void BeginPass(HashSet<string> presses) {
 			s_Presses = presses;
-			s_Drawn.Clear();
 			Event.s_Current = new Event { type = EventType.Repaint };
 		}
 		internal static void BeginBehaviour() {
 			color = Color.white;
 			backgroundColor = Color.white;
-			contentColor = Color.white;
 			enabled = true;
 			matrix = Matrix4x4.identity;
 		}
 		internal static void EndPass() { Event.s_Current = new Event { type = EventType.Layout }; }
 		internal static void Reset() {
 			s_Presses = new HashSet<string>();
-			s_Drawn.Clear();
-			skin = new GUISkin();
 			BeginBehaviour();
 		}
 
 		internal static bool Pressed(string text) {
 			if (text == null) return false;
-			s_Drawn.Add("[" + text + "]");
 			if (!enabled || !s_Presses.Contains(text)) return false;
 			s_Presses.Remove(text);
-			changed = true;
 			return true;
 		}
-		internal static void Drawn(string text) { if (!string.IsNullOrEmpty(text)) s_Drawn.Add(text); }
 
-		public static void Label(Rect position, string text) { Drawn(text); }
-		public static void Label(Rect position, string text, GUIStyle style) { Drawn(text); }
-		public static void Label(Rect position, GUIContent content) { Drawn(content == null ? null : content.text); }
-		public static void Label(Rect position, GUIContent content, GUIStyle style) { Drawn(content == null ? null : content.text); }
+		public static void Label(Rect position, string text) { }
+		public static void Label(Rect position, string text, GUIStyle style) { }
+		public static void Label(Rect position, GUIContent content) { }
+		public static void Label(Rect position, GUIContent content, GUIStyle style) { }
 		public static void Label(Rect position, Texture image) { }
-		public static void Box(Rect position, string text) { Drawn(text); }
-		public static void Box(Rect position, string text, GUIStyle style) { Drawn(text); }
-		public static void Box(Rect position, GUIContent content) { Drawn(content == null ? null : content.text); }
+		public static void Box(Rect position, string text) { }
+		public static void Box(Rect position, string text, GUIStyle style) { }
+		public static void Box(Rect position, GUIContent content) { }
 		public static bool Button(Rect position, string text) { return Pressed(text); }
 		public static bool Button(Rect position, string text, GUIStyle style) { return Pressed(text); }
 		public static bool Button(Rect position, GUIContent content) { return Pressed(content == null ? null : content.text); }
 		public static bool Button(Rect position, GUIContent content, GUIStyle style) { return Pressed(content == null ? null : content.text); }
 		public static bool Button(Rect position, Texture image) { return Pressed(image == null ? null : image.name); }
 		public static bool Button(Rect position, Texture image, GUIStyle style) { return Pressed(image == null ? null : image.name); }
-		public static bool RepeatButton(Rect position, string text) { return Pressed(text); }
-		public static string TextField(Rect position, string text) { Drawn(text); return text; }
-		public static string TextField(Rect position, string text, int maxLength) { Drawn(text); return text; }
-		public static string TextField(Rect position, string text, GUIStyle style) { Drawn(text); return text; }
-		public static string TextField(Rect position, string text, int maxLength, GUIStyle style) { Drawn(text); return text; }
-		public static string TextArea(Rect position, string text) { Drawn(text); return text; }
-		public static string PasswordField(Rect position, string password, char maskChar) { return password; }
+		public static string TextField(Rect position, string text) { return text; }
+		public static string TextField(Rect position, string text, int maxLength) { return text; }
+		public static string TextField(Rect position, string text, GUIStyle style) { return text; }
+		public static string TextField(Rect position, string text, int maxLength, GUIStyle style) { return text; }
 		public static bool Toggle(Rect position, bool value, string text) { return Pressed(text) ? !value : value; }
 		public static bool Toggle(Rect position, bool value, string text, GUIStyle style) { return Pressed(text) ? !value : value; }
 		public static bool Toggle(Rect position, bool value, GUIContent content) { return Pressed(content == null ? null : content.text) ? !value : value; }
-		public static float HorizontalSlider(Rect position, float value, float leftValue, float rightValue) { return value; }
-		public static float VerticalSlider(Rect position, float value, float topValue, float bottomValue) { return value; }
 		public static void DrawTexture(Rect position, Texture image) { }
 		public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode) { }
 		public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode, bool alphaBlend) { }
 		public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode, bool alphaBlend, float imageAspect) { }
 		public static Rect Window(int id, Rect clientRect, WindowFunction func, string text) {
-			Drawn(text);
 			if (func != null) func(id);
 			return clientRect;
 		}
@@ -92,11 +72,5 @@ namespace UnityEngine {
 		public static void DragWindow() { }
 		public static void DragWindow(Rect position) { }
 		public static void FocusControl(string name) { }
-		public static void SetNextControlName(string name) { }
-		public static string GetNameOfFocusedControl() { return ""; }
-		public static void BeginGroup(Rect position) { }
-		public static void EndGroup() { }
-		public static Vector2 BeginScrollView(Rect position, Vector2 scrollPosition, Rect viewRect) { return scrollPosition; }
-		public static void EndScrollView() { }
 	}
 }

@@ -1,7 +1,6 @@
 // Stand-in of Unity's GUIStyleState: kept as state.
 namespace UnityEngine {
 	public sealed class GUIStyleState {
-		public Color textColor { get; set; } = Color.black;
 		public Texture2D background { get; set; }
 	}
 }

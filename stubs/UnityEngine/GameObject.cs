@@ -28,7 +28,6 @@ namespace UnityEngine {
 		public int layer { get; set; }
 		public string tag { get { return m_Tag; } set { m_Tag = value; } }
 		public bool CompareTag(string tag) { return m_Tag == tag; }
-		public bool isStatic { get; set; }
 
 		public bool activeSelf { get { return m_ActiveSelf; } }
 		public bool activeInHierarchy {
@@ -112,14 +111,6 @@ namespace UnityEngine {
 			foreach (Component c in m_Components) if (!c.m_Destroyed && type.IsInstanceOfType(c)) list.Add(c);
 			foreach (Transform t in m_Transform.m_Children) t.gameObject.CollectInChildren(type, includeInactive, list);
 		}
-		public Component GetComponentInParent(Type type) {
-			for (Transform t = m_Transform; (object)t != null; t = t.m_Parent) {
-				Component c = t.gameObject.GetComponent(type);
-				if (c != null) return c;
-			}
-			return null;
-		}
-		public T GetComponentInParent<T>() { return (T)(object)GetComponentInParent(typeof(T)); }
 		public Component[] GetComponentsInParent(Type type) { return GetComponentsInParent(type, false); }
 		public Component[] GetComponentsInParent(Type type, bool includeInactive) {
 			List<Component> list = new List<Component>();
@@ -141,7 +132,6 @@ namespace UnityEngine {
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 		public Camera camera { get { return GetComponent<Camera>(); } }
 		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
-		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
 		public Animation animation { get { return GetComponent<Animation>(); } }
 
 		// Messages
@@ -153,22 +143,12 @@ namespace UnityEngine {
 		public void BroadcastMessage(string methodName, object parameter) { Lifecycle.BroadcastMessage(this, methodName, parameter, true, SendMessageOptions.RequireReceiver); }
 		public void BroadcastMessage(string methodName, SendMessageOptions options) { Lifecycle.BroadcastMessage(this, methodName, null, false, options); }
 		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) { Lifecycle.BroadcastMessage(this, methodName, parameter, true, options); }
-		public void SendMessageUpwards(string methodName) { Lifecycle.SendMessageUpwards(this, methodName, null, false, SendMessageOptions.RequireReceiver); }
-		public void SendMessageUpwards(string methodName, object value) { Lifecycle.SendMessageUpwards(this, methodName, value, true, SendMessageOptions.RequireReceiver); }
-		public void SendMessageUpwards(string methodName, SendMessageOptions options) { Lifecycle.SendMessageUpwards(this, methodName, null, false, options); }
-		public void SendMessageUpwards(string methodName, object value, SendMessageOptions options) { Lifecycle.SendMessageUpwards(this, methodName, value, true, options); }
 
 		// Finding
 		public static GameObject Find(string name) { return Lifecycle.FindByPath(name); }
-		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
 		public static GameObject FindGameObjectWithTag(string tag) {
 			foreach (GameObject go in Lifecycle.LiveObjects()) if (go.activeInHierarchy && go.m_Tag == tag) return go;
 			return null;
-		}
-		public static GameObject[] FindGameObjectsWithTag(string tag) {
-			List<GameObject> list = new List<GameObject>();
-			foreach (GameObject go in Lifecycle.LiveObjects()) if (go.activeInHierarchy && go.m_Tag == tag) list.Add(go);
-			return list.ToArray();
 		}
 
 		public static GameObject CreatePrimitive(PrimitiveType type) {

@@ -1,4 +1,4 @@
-// Engine stand-in's record of one pending MonoBehaviour.Invoke / InvokeRepeating.
+// Engine stand-in's record of one pending MonoBehaviour.Invoke.
 namespace UnityEngine {
 	internal sealed class InvokeCall {
 		internal MonoBehaviour m_Owner;

@@ -31,16 +31,6 @@ namespace UnityEngine {
 			return list;
 		}
 
-		internal static int RootIndex(Transform t) {
-			int i = 0;
-			foreach (GameObject go in s_Objects) {
-				if (go.m_Destroyed || (object)go.m_Transform.m_Parent != null) continue;
-				if ((object)go.m_Transform == t) return i;
-				i++;
-			}
-			return -1;
-		}
-
 		internal static void Compact() {
 			s_Objects.RemoveAll(g => g.m_Destroyed);
 			s_Behaviours.RemoveAll(b => b.m_Destroyed);
@@ -207,12 +197,6 @@ namespace UnityEngine {
 			if (!found) NoReceiver(go, name, options);
 		}
 
-		internal static void SendMessageUpwards(GameObject go, string name, object value, bool hasValue, SendMessageOptions options) {
-			bool found = false;
-			for (Transform t = go.m_Transform; (object)t != null; t = t.m_Parent) if (SendTo(t.gameObject, name, value, hasValue)) found = true;
-			if (!found) NoReceiver(go, name, options);
-		}
-
 		// ---- components and activation
 
 		static Type Concrete(Type t) {
@@ -289,11 +273,6 @@ namespace UnityEngine {
 
 		internal static void CancelInvoke(MonoBehaviour mb, string name) {
 			foreach (InvokeCall i in s_Invokes) if (i.m_Owner == (object)mb && (name == null || i.m_MethodName == name)) i.m_Cancelled = true;
-		}
-
-		internal static bool IsInvoking(MonoBehaviour mb, string name) {
-			foreach (InvokeCall i in s_Invokes) if (!i.m_Cancelled && i.m_Owner == (object)mb && (name == null || i.m_MethodName == name)) return true;
-			return false;
 		}
 
 		internal static void RunInvokes() {

@@ -8,21 +8,13 @@ namespace UnityEngine {
 		internal bool m_Started;
 		internal bool m_Live;	// OnEnable called, OnDisable not yet
 
-		public bool useGUILayout { get; set; } = true;
-
-		public static void print(object message) { Debug.Log(message); }
-
 		public void Invoke(string methodName, float time) { Lifecycle.AddInvoke(this, methodName, time, -1f); }
-		public void InvokeRepeating(string methodName, float time, float repeatRate) { Lifecycle.AddInvoke(this, methodName, time, repeatRate); }
 		public void CancelInvoke() { Lifecycle.CancelInvoke(this, null); }
 		public void CancelInvoke(string methodName) { Lifecycle.CancelInvoke(this, methodName); }
-		public bool IsInvoking() { return Lifecycle.IsInvoking(this, null); }
-		public bool IsInvoking(string methodName) { return Lifecycle.IsInvoking(this, methodName); }
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return Lifecycle.StartCoroutine(this, routine, null); }
 		public Coroutine StartCoroutine(string methodName) { return Lifecycle.StartCoroutine(this, methodName, null, false); }
 		public Coroutine StartCoroutine(string methodName, object value) { return Lifecycle.StartCoroutine(this, methodName, value, true); }
-		public Coroutine StartCoroutine_Auto(IEnumerator routine) { return StartCoroutine(routine); }
 		public void StopCoroutine(string methodName) { Lifecycle.StopCoroutines(this, c => c.m_MethodName == methodName); }
 		public void StopCoroutine(IEnumerator routine) { Lifecycle.StopCoroutines(this, c => c.m_Routine == routine); }
 		public void StopCoroutine(Coroutine routine) { Lifecycle.StopCoroutines(this, c => c == routine); }

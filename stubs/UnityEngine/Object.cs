@@ -12,7 +12,6 @@ namespace UnityEngine {
 		public Object() { m_InstanceID = ++s_NextId; m_Name = ""; }
 
 		public string name { get { return GetName(); } set { SetName(value); } }
-		public HideFlags hideFlags { get; set; }
 
 		internal virtual string GetName() { return m_Name; }
 		internal virtual void SetName(string value) { m_Name = value; }

@@ -7,20 +7,9 @@ namespace UnityEngine {
 		public float duration { get; set; }
 		public bool loop { get; set; }
 		public bool playOnAwake { get; set; } = true;
-		public float playbackSpeed { get; set; } = 1f;
-		public float startDelay { get; set; }
-		public float startLifetime { get; set; } = 1f;
-		public float startSpeed { get; set; } = 1f;
-		public float startSize { get; set; } = 1f;
 		public Color startColor { get; set; } = Color.white;
-		public float emissionRate { get; set; } = 10f;
-		public bool enableEmission { get; set; } = true;
-		public int maxParticles { get; set; } = 1000;
-		public int particleCount { get { return 0; } }
 		public float time { get { return m_Playing ? Time.time - m_StartTime : 0f; } set { } }
 		public bool isPlaying { get { return m_Playing && (loop || Time.time - m_StartTime < duration); } }
-		public bool isStopped { get { return !isPlaying; } }
-		public bool isPaused { get { return false; } }
 
 		public void Play() { Play(true); }
 		public void Play(bool withChildren) {
@@ -40,7 +29,6 @@ namespace UnityEngine {
 		public void Simulate(float t) { }
 		public void Simulate(float t, bool withChildren) { }
 		public void Simulate(float t, bool withChildren, bool restart) { }
-		public void Emit(int count) { }
 		public bool IsAlive() { return IsAlive(true); }
 		public bool IsAlive(bool withChildren) {
 			if (isPlaying) return true;

@@ -32,7 +32,6 @@ namespace UnityEngine {
 		}
 
 		public static void SetInt(string key, int value) { Set(key, value); }
-		public static void SetFloat(string key, float value) { Set(key, value); }
 		public static void SetString(string key, string value) { Set(key, value ?? ""); }
 		public static int GetInt(string key) { return GetInt(key, 0); }
 		public static int GetInt(string key, int defaultValue) {
@@ -51,7 +50,6 @@ namespace UnityEngine {
 		}
 		public static bool HasKey(string key) { return Values.ContainsKey(key); }
 		public static void DeleteKey(string key) { if (Values.Remove(key)) Save(); }
-		public static void DeleteAll() { Values.Clear(); Save(); }
 		public static void Save() {
 			Dictionary<string, JsonElement> values = Values;
 			File.WriteAllText(s_File, JsonSerializer.Serialize(values));

@@ -5,19 +5,13 @@ namespace UnityEngine {
 		Material[] m_Materials;
 
 		public bool enabled { get; set; } = true;
-		public bool isVisible { get { return enabled && (object)gameObject != null && gameObject.activeInHierarchy; } }
 		public int sortingOrder { get; set; }
-		public string sortingLayerName { get; set; } = "Default";
-		public int sortingLayerID { get; set; }
-		public bool castShadows { get; set; }
-		public bool receiveShadows { get; set; }
 		public Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
 
 		public Material material {
 			get { if ((object)m_Material == null) m_Material = new Material(Shader.Find("Diffuse")) { name = name }; return m_Material; }
 			set { m_Material = value; }
 		}
-		public Material sharedMaterial { get { return material; } set { m_Material = value; } }
 		public Material[] materials {
 			get { if (m_Materials == null) m_Materials = new Material[] { material }; return m_Materials; }
 			set { m_Materials = value; if (value != null && value.Length > 0) m_Material = value[0]; }

@@ -3,8 +3,6 @@ namespace UnityEngine {
 	public class Texture : Object {
 		public virtual int width { get; set; } = 2;
 		public virtual int height { get; set; } = 2;
-		public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
 		public TextureWrapMode wrapMode { get; set; }
-		public int anisoLevel { get; set; } = 1;
 	}
 }

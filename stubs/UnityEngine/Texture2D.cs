@@ -11,7 +11,6 @@ namespace UnityEngine {
 		}
 
 		public TextureFormat format { get; private set; } = TextureFormat.ARGB32;
-		public int mipmapCount { get { return 1; } }
 
 		public Texture2D(int width, int height) : this(width, height, TextureFormat.ARGB32, false) { }
 		public Texture2D(int width, int height, TextureFormat format, bool mipmap) {
@@ -29,26 +28,13 @@ namespace UnityEngine {
 			if (x < 0 || y < 0 || x >= width || y >= height) return;
 			m_Pixels[y * width + x] = color;
 		}
-		public Color[] GetPixels() { return (Color[])m_Pixels.Clone(); }
-		public void SetPixels(Color[] colors) { if (colors != null && colors.Length == m_Pixels.Length) m_Pixels = (Color[])colors.Clone(); }
-		public Color32[] GetPixels32() {
-			Color32[] result = new Color32[m_Pixels.Length];
-			for (int i = 0; i < result.Length; i++) result[i] = m_Pixels[i];
-			return result;
-		}
-		public void SetPixels32(Color32[] colors) {
-			if (colors == null || colors.Length != m_Pixels.Length) return;
-			for (int i = 0; i < colors.Length; i++) m_Pixels[i] = colors[i];
-		}
 		public void ReadPixels(Rect source, int destX, int destY) { }
 		public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps) { }
 		public void Apply() { }
 		public void Apply(bool updateMipmaps) { }
 		public void Apply(bool updateMipmaps, bool makeNoLongerReadable) { }
-		public bool Resize(int width, int height) { this.width = width; this.height = height; m_Pixels = new Color[width * height]; return true; }
 		public bool LoadImage(byte[] data) { m_Encoded = data; return data != null && data.Length > 0; }
 		public byte[] EncodeToPNG() { return m_Encoded ?? new byte[0]; }
-		public byte[] EncodeToJPG() { return m_Encoded ?? new byte[0]; }
 		public void Compress(bool highQuality) { }
 	}
 }

@@ -6,21 +6,13 @@ namespace UnityEngine {
 		internal static float s_TimeScale = 1f;
 		internal static float s_RealTime;
 		internal static int s_FrameCount;
-		internal static float s_LevelLoadTime;
 
 		public static float time { get { return s_Time; } }
 		public static float deltaTime { get { return s_DeltaTime; } }
-		public static float smoothDeltaTime { get { return s_DeltaTime; } }
 		public static float unscaledDeltaTime { get { return Engine.FrameTime; } }
-		public static float unscaledTime { get { return s_RealTime; } }
 		public static float realtimeSinceStartup { get { return s_RealTime; } }
-		public static float timeSinceLevelLoad { get { return s_Time - s_LevelLoadTime; } }
 		public static int frameCount { get { return s_FrameCount; } }
 		public static float timeScale { get { return s_TimeScale; } set { s_TimeScale = value < 0f ? 0f : value; } }
-		public static float fixedDeltaTime { get; set; } = 0.02f;
-		public static float fixedTime { get { return s_Time; } }
-		public static float maximumDeltaTime { get; set; } = 0.333333343f;
-		public static int captureFramerate { get; set; }
 
 		internal static void Reset() {
 			s_Time = 0f;
@@ -28,7 +20,6 @@ namespace UnityEngine {
 			s_TimeScale = 1f;
 			s_RealTime = 0f;
 			s_FrameCount = 0;
-			s_LevelLoadTime = 0f;
 		}
 	}
 }

@@ -1,11 +1,8 @@
 // Stand-in of Unity's Touch: one finger's state, as the host sets it through Input.
 namespace UnityEngine {
 	public struct Touch {
-		public int fingerId { get; set; }
 		public Vector2 position { get; set; }
-		public Vector2 deltaPosition { get; set; }
 		public float deltaTime { get; set; }
-		public int tapCount { get; set; }
 		public TouchPhase phase { get; set; }
 	}
 }

@@ -43,21 +43,7 @@ namespace UnityEngine {
 			return new Vector3(s.x == 0f ? 0f : v.x / s.x, s.y == 0f ? 0f : v.y / s.y, s.z == 0f ? 0f : v.z / s.z);
 		}
 		public Vector3 InverseTransformPoint(float x, float y, float z) { return InverseTransformPoint(new Vector3(x, y, z)); }
-		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-		public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
-		public Vector3 TransformVector(Vector3 v) { return rotation * Vector3.Scale(lossyScale, v); }
 
-		public void Translate(Vector3 translation) { Translate(translation, Space.Self); }
-		public void Translate(Vector3 translation, Space relativeTo) {
-			if (relativeTo == Space.World) position += translation;
-			else position += TransformDirection(translation);
-		}
-		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z), Space.Self); }
-		public void Translate(float x, float y, float z, Space relativeTo) { Translate(new Vector3(x, y, z), relativeTo); }
-		public void Translate(Vector3 translation, Transform relativeTo) {
-			if ((object)relativeTo != null) position += relativeTo.TransformDirection(translation);
-			else position += translation;
-		}
 		public void Rotate(Vector3 eulerAngles) { Rotate(eulerAngles, Space.Self); }
 		public void Rotate(Vector3 eulerAngles, Space relativeTo) {
 			Quaternion q = Quaternion.Euler(eulerAngles);
@@ -70,18 +56,6 @@ namespace UnityEngine {
 		public void Rotate(Vector3 axis, float angle, Space relativeTo) {
 			if (relativeTo == Space.Self) localRotation = m_LocalRotation * Quaternion.AngleAxis(angle, axis);
 			else rotation = Quaternion.AngleAxis(angle, axis) * rotation;
-		}
-		public void RotateAround(Vector3 point, Vector3 axis, float angle) {
-			Quaternion q = Quaternion.AngleAxis(angle, axis);
-			position = point + q * (position - point);
-			rotation = q * rotation;
-		}
-		public void LookAt(Transform target) { LookAt(target.position, Vector3.up); }
-		public void LookAt(Transform target, Vector3 worldUp) { LookAt(target.position, worldUp); }
-		public void LookAt(Vector3 worldPosition) { LookAt(worldPosition, Vector3.up); }
-		public void LookAt(Vector3 worldPosition, Vector3 worldUp) {
-			Vector3 d = worldPosition - position;
-			if (d.sqrMagnitude > 0f) rotation = Quaternion.LookRotation(d, worldUp);
 		}
 
 		// Hierarchy
@@ -108,19 +82,6 @@ namespace UnityEngine {
 		public Transform root { get { Transform t = this; while ((object)t.m_Parent != null) t = t.m_Parent; return t; } }
 		public int childCount { get { return m_Children.Count; } }
 		public Transform GetChild(int index) { return m_Children[index]; }
-		public int GetSiblingIndex() { return (object)m_Parent == null ? Lifecycle.RootIndex(this) : m_Parent.m_Children.IndexOf(this); }
-		public void SetSiblingIndex(int index) {
-			if ((object)m_Parent == null) return;
-			m_Parent.m_Children.Remove(this);
-			m_Parent.m_Children.Insert(Mathf.Clamp(index, 0, m_Parent.m_Children.Count), this);
-		}
-		public void SetAsFirstSibling() { SetSiblingIndex(0); }
-		public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
-		public void DetachChildren() { foreach (Transform t in m_Children.ToArray()) t.SetParent(null, true); }
-		public bool IsChildOf(Transform parent) {
-			for (Transform t = this; (object)t != null; t = t.m_Parent) if ((object)t == parent) return true;
-			return false;
-		}
 		public Transform Find(string name) {
 			Transform t = this;
 			foreach (string part in name.Split('/')) {
@@ -133,7 +94,6 @@ namespace UnityEngine {
 			return t;
 		}
 		public Transform FindChild(string name) { return Find(name); }
-		public int GetChildCount() { return m_Children.Count; }
 
 		public IEnumerator GetEnumerator() { return m_Children.ToArray().GetEnumerator(); }
 	}

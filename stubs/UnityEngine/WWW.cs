@@ -20,7 +20,6 @@ namespace UnityEngine {
 		string m_Error;
 		Texture2D m_Texture;
 		AssetBundle m_Bundle;
-		readonly Dictionary<string, string> m_Headers = new Dictionary<string, string>();
 
 		public string url { get; private set; }
 
@@ -64,11 +63,6 @@ namespace UnityEngine {
 				}
 				using (HttpResponseMessage resp = s_Client.SendAsync(req).GetAwaiter().GetResult()) {
 					m_Bytes = resp.Content.ReadAsByteArrayAsync().GetAwaiter().GetResult();
-					lock (m_Headers) {
-						m_Headers["STATUS"] = "HTTP/1.1 " + (int)resp.StatusCode + " " + resp.ReasonPhrase;
-						foreach (KeyValuePair<string, IEnumerable<string>> h in resp.Headers) m_Headers[h.Key.ToUpperInvariant()] = string.Join(", ", h.Value);
-						foreach (KeyValuePair<string, IEnumerable<string>> h in resp.Content.Headers) m_Headers[h.Key.ToUpperInvariant()] = string.Join(", ", h.Value);
-					}
 					if (!resp.IsSuccessStatusCode) m_Error = (int)resp.StatusCode + " " + resp.ReasonPhrase;
 				}
 			} catch (Exception e) {
@@ -90,10 +84,8 @@ namespace UnityEngine {
 		void Finish() { if (!m_Task.IsCompleted) m_Task.Wait(kWaitMilliseconds); }
 
 		public float progress { get { return isDone ? 1f : 0f; } }
-		public float uploadProgress { get { return isDone ? 1f : 0f; } }
 		public string error { get { return isDone ? m_Error : null; } }
 		public byte[] bytes { get { Finish(); return m_Bytes; } }
-		public int bytesDownloaded { get { return bytes.Length; } }
 		public string text {
 			get {
 				byte[] b = bytes;
@@ -101,7 +93,6 @@ namespace UnityEngine {
 				return Encoding.UTF8.GetString(b, skip, b.Length - skip);
 			}
 		}
-		public Dictionary<string, string> responseHeaders { get { Finish(); lock (m_Headers) return new Dictionary<string, string>(m_Headers); } }
 		public Texture2D texture {
 			get {
 				if ((object)m_Texture == null) {
@@ -111,7 +102,6 @@ namespace UnityEngine {
 				return m_Texture;
 			}
 		}
-		public Texture2D textureNonReadable { get { return texture; } }
 		public AssetBundle assetBundle {
 			get {
 				if ((object)m_Bundle == null && m_Error == null) m_Bundle = AssetBundle.FromBytes(Path.GetFileNameWithoutExtension(url ?? ""), bytes);
@@ -119,8 +109,6 @@ namespace UnityEngine {
 			}
 		}
 		public AudioClip audioClip { get { return new AudioClip { name = Path.GetFileNameWithoutExtension(url ?? "") }; } }
-		public AudioClip GetAudioClip(bool threeD) { return audioClip; }
-		public void LoadImageIntoTexture(Texture2D tex) { tex.LoadImage(bytes); }
 
 		public static WWW LoadFromCacheOrDownload(string url, int version) {
 			WWW w = new WWW(url);
@@ -128,10 +116,6 @@ namespace UnityEngine {
 			return w;
 		}
 		public static WWW LoadFromCacheOrDownload(string url, int version, uint crc) { return LoadFromCacheOrDownload(url, version); }
-		public static string EscapeURL(string s) { return Uri.EscapeDataString(s ?? ""); }
-		public static string EscapeURL(string s, Encoding e) { return EscapeURL(s); }
-		public static string UnEscapeURL(string s) { return Uri.UnescapeDataString(s ?? ""); }
-		public static string UnEscapeURL(string s, Encoding e) { return UnEscapeURL(s); }
 
 		public void Dispose() { }
 	}

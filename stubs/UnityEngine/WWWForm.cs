@@ -7,11 +7,6 @@ namespace UnityEngine {
 	public sealed class WWWForm {
 		readonly List<KeyValuePair<string, string>> m_Fields = new List<KeyValuePair<string, string>>();
 
-		public void AddField(string fieldName, string value) { m_Fields.Add(new KeyValuePair<string, string>(fieldName, value ?? "")); }
-		public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString()); }
-		public void AddBinaryData(string fieldName, byte[] contents) { AddField(fieldName, Convert.ToBase64String(contents ?? new byte[0])); }
-		public void AddBinaryData(string fieldName, byte[] contents, string fileName) { AddBinaryData(fieldName, contents); }
-
 		public Dictionary<string, string> headers {
 			get { return new Dictionary<string, string> { { "Content-Type", "application/x-www-form-urlencoded" } }; }
 		}

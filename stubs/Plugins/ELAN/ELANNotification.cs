@@ -13,21 +13,8 @@ public class ELANNotification : MonoBehaviour {
 	public int repetition;
 	public EnumTimeType repetitionTypeTime = EnumTimeType.TimeType_Sec;
 
-	private DateTime? _fireDate;
-
 	// The notification fires at this date instead of after its delay.
 	public void setFireDate(DateTime date) {
-		_fireDate = date;
-	}
-
-	// When it fires: the set date, or now plus the delay in its unit.
-	public DateTime FireDate {
-		get {
-			if (_fireDate.HasValue) {
-				return _fireDate.Value;
-			}
-			return DateTime.Now.AddSeconds(ELANManager.ToSeconds(delay, delayTypeTime));
-		}
 	}
 
 	public void send() {

@@ -7,7 +7,6 @@ namespace Fenvirio {
 		public const int GUEST_USER_TYPE = (int)eFenvirioUserType.Guest;
 
 		private static int _guestCount = 0;
-		private static string _payInfoForTest = null;
 
 		// The listener the SDK calls back: the first live component that implements the interface.
 		private static FenvirioSDKInterface FindListener() {
@@ -93,24 +92,13 @@ namespace Fenvirio {
 		}
 
 		public static class Billing {
-			// A payment answers unpaid, unless a test has set the next one paid with SetNextPaidForTest.
+			// A payment answers unpaid.
 			public static void pay(string productId, string payload) {
 				FenvirioSDKInterface listener = FindListener();
 				if (listener == null) {
 					return;
 				}
-				if (_payInfoForTest != null) {
-					string payInfo = _payInfoForTest;
-					_payInfoForTest = null;
-					listener.onPaySuccess(payInfo);
-				} else {
-					listener.onPayFailed("unpaid");
-				}
-			}
-
-			// For tests only: the next payment succeeds with this pay info.
-			public static void SetNextPaidForTest(string payInfo) {
-				_payInfoForTest = payInfo;
+				listener.onPayFailed("unpaid");
 			}
 		}
 	}

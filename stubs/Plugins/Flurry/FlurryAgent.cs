@@ -1,4 +1,4 @@
-// Stand-in of the Flurry Analytics SDK's FlurryAgent: keeps whether a session is open and logs the events; nothing is sent.
+// Stand-in of the Flurry Analytics SDK's FlurryAgent: logs the events; nothing is sent.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -16,14 +16,10 @@ public class FlurryAgent {
 
 	private bool _logEnabled;
 
-	public bool IsSessionOpen { get; private set; }
-
 	public void onStartSession(string apiKey) {
-		IsSessionOpen = true;
 	}
 
 	public void onEndSession() {
-		IsSessionOpen = false;
 	}
 
 	public void onPageView() {

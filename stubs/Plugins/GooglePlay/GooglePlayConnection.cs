@@ -1,4 +1,4 @@
-// Stand-in of Android Native's GooglePlayConnection: not signed in until the player signs in through the stand-in (PlayerSignIn / PlayerCancel).
+// Stand-in of Android Native's GooglePlayConnection: a sign-in (Connect) waits for an account the stand-in never picks; not signed in.
 using System;
 using UnityEngine;
 
@@ -28,24 +28,5 @@ public class GooglePlayConnection : SA_Singleton<GooglePlayConnection> {
 		if (wasConnected) {
 			ActionPlayerDisconnected();
 		}
-	}
-
-	// The player picks an account in the sign-in the game asked for.
-	public void PlayerSignIn() {
-		if (_state != GPConnectionState.STATE_CONNECTING) {
-			return;
-		}
-		_state = GPConnectionState.STATE_CONNECTED;
-		ActionPlayerConnected();
-		ActionConnectionResultReceived(new GooglePlayConnectionResult(GooglePlayConnectionResult.SUCCESS));
-	}
-
-	// The player closes the sign-in without an account.
-	public void PlayerCancel() {
-		if (_state != GPConnectionState.STATE_CONNECTING) {
-			return;
-		}
-		_state = GPConnectionState.STATE_DISCONNECTED;
-		ActionConnectionResultReceived(new GooglePlayConnectionResult(GooglePlayConnectionResult.CANCELED));
 	}
 }

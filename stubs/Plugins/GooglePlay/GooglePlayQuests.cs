@@ -1,4 +1,4 @@
-// Stand-in of Android Native's GooglePlayQuests: keeps the player's quests; in the quest list (ShowQuests) the player accepts and completes them through the stand-in (PlayerAcceptQuest / PlayerCompleteQuest), which fires the result events.
+// Stand-in of Android Native's GooglePlayQuests: keeps the player's quests; the quest list (ShowQuests) accepts or completes none.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -22,30 +22,5 @@ public class GooglePlayQuests : SA_Singleton<GooglePlayQuests> {
 		}
 		Debug.Log("GooglePlayQuests: quest list (" + _quests.Count + " quests)");
 		OnQuestsLoaded(new GooglePlayResult(GooglePlayResult.STATUS_OK, "quests loaded"));
-	}
-
-	public void PlayerAcceptQuest(string questId, string reward) {
-		if (GooglePlayConnection.State != GPConnectionState.STATE_CONNECTED) {
-			return;
-		}
-		GP_Quest quest = _quests.Find(q => q.Id == questId);
-		if (quest == null) {
-			quest = new GP_Quest(questId, reward);
-			_quests.Add(quest);
-		}
-		if (quest.state != GP_QuestState.STATE_OPEN) {
-			return;
-		}
-		quest.state = GP_QuestState.STATE_ACCEPTED;
-		OnQuestsAccepted(new GP_QuestResult(GooglePlayResult.STATUS_OK, "accepted", quest));
-	}
-
-	public void PlayerCompleteQuest(string questId) {
-		GP_Quest quest = _quests.Find(q => q.Id == questId);
-		if (quest == null || quest.state != GP_QuestState.STATE_ACCEPTED) {
-			return;
-		}
-		quest.state = GP_QuestState.STATE_COMPLETED;
-		OnQuestsCompleted(new GP_QuestResult(GooglePlayResult.STATUS_OK, "completed", quest));
 	}
 }

@@ -10,14 +10,10 @@ public class UICamera : MonoBehaviour {
 		public Vector2 totalDelta;
 		public GameObject current;
 		public GameObject pressed;
-		public float clickTime = 0f;
-		public bool dragStarted = false;
 	}
 
 	/// <summary>The touch whose event is being delivered.</summary>
 	public static MouseOrTouch currentTouch = null;
-	public static int currentTouchID = -1;
-	public static GameObject hoveredObject;
 	public static Vector2 lastTouchPosition = Vector2.zero;
 
 	/// <summary>Sends the message to the object, as NGUI does for each event.</summary>
@@ -33,7 +29,6 @@ public class UICamera : MonoBehaviour {
 		touch.lastPos = pos;
 		touch.current = go;
 		touch.pressed = go;
-		touch.clickTime = Time.realtimeSinceStartup;
 		return touch;
 	}
 
@@ -41,15 +36,12 @@ public class UICamera : MonoBehaviour {
 	public static void Click(GameObject go) {
 		if (go == null) return;
 		currentTouch = Touch(go, lastTouchPosition);
-		currentTouchID = 0;
-		hoveredObject = go;
 		try {
 			Notify(go, "OnPress", true);
 			Notify(go, "OnPress", false);
 			Notify(go, "OnClick", null);
 		} finally {
 			currentTouch = null;
-			currentTouchID = -1;
 		}
 	}
 
@@ -58,8 +50,6 @@ public class UICamera : MonoBehaviour {
 		if (go == null) return;
 		if (steps < 1) steps = 1;
 		currentTouch = Touch(go, lastTouchPosition);
-		currentTouchID = 0;
-		hoveredObject = go;
 		try {
 			Notify(go, "OnPress", true);
 			Vector2 step = delta / steps;
@@ -68,14 +58,12 @@ public class UICamera : MonoBehaviour {
 				currentTouch.pos += step;
 				currentTouch.delta = step;
 				currentTouch.totalDelta += step;
-				currentTouch.dragStarted = true;
 				lastTouchPosition = currentTouch.pos;
 				Notify(go, "OnDrag", step);
 			}
 			Notify(go, "OnPress", false);
 		} finally {
 			currentTouch = null;
-			currentTouchID = -1;
 		}
 	}
 }

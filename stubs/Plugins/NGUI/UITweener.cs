@@ -113,11 +113,6 @@ public abstract class UITweener : MonoBehaviour {
 
 	void OnDisable() { mStarted = false; }
 
-	public void SetOnFinished(EventDelegate.Callback del) { EventDelegate.Set(onFinished, del); }
-	public void SetOnFinished(EventDelegate del) { EventDelegate.Set(onFinished, del); }
-	public void AddOnFinished(EventDelegate.Callback del) { EventDelegate.Add(onFinished, del); }
-	public void AddOnFinished(EventDelegate del) { EventDelegate.Add(onFinished, del); }
-
 	/// <summary>Applies the eased factor to the tweened value.</summary>
 	public void Sample(float factor, bool isFinished) {
 		float val = Mathf.Clamp01(factor);
@@ -158,7 +153,6 @@ public abstract class UITweener : MonoBehaviour {
 
 	public void Play() { Play(true); }
 	public void PlayForward() { Play(true); }
-	public void PlayReverse() { Play(false); }
 
 	/// <summary>Plays from the current factor towards 'to' (forward) or 'from' (reverse).</summary>
 	public void Play(bool forward) {

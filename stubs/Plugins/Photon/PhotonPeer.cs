@@ -22,13 +22,11 @@ namespace ExitGames.Client.Photon {
 		int _awaiting;
 
 		public IPhotonPeerListener Listener { get; protected set; }
-		public ConnectionProtocol UsedProtocol { get; private set; }
 		public DebugLevel DebugOut = DebugLevel.ERROR;
 		public string ServerAddress { get; private set; }
 
 		public PhotonPeer(IPhotonPeerListener listener, ConnectionProtocol protocolType) {
 			Listener = listener;
-			UsedProtocol = protocolType;
 		}
 
 		public PeerStateValue PeerState {

@@ -5,8 +5,6 @@ namespace Utage {
 	public class AdvGallerySaveData {
 		readonly HashSet<string> sceneLabels = new HashSet<string>();
 
-		public void AddSceneLabel(string label) { sceneLabels.Add(label); }
-
 		public bool CheckSceneLabels(string label) { return sceneLabels.Contains(label); }
 	}
 }

@@ -4,13 +4,12 @@ using System.Collections.Generic;
 namespace Utage {
 	public class AssetFile {
 		public string FileName;
-		public AssetFileLoadFlags LoadFlags;
 		public bool IsLoadEnd;
 		readonly HashSet<object> users = new HashSet<object>();
 
 		public AssetFile(string fileName) { FileName = fileName; }
 
-		public void AddLoadFlag(AssetFileLoadFlags flags) { LoadFlags |= flags; }
+		public void AddLoadFlag(AssetFileLoadFlags flags) { }
 
 		public void Use(object user) { users.Add(user); }
 

@@ -13,10 +13,6 @@ namespace ExitGames.Client.Photon.Chat {
 			Name = name;
 		}
 
-		public int MessageCount {
-			get { return Messages.Count; }
-		}
-
 		public void Add(string sender, object message) {
 			Senders.Add(sender);
 			Messages.Add(message);
@@ -40,13 +36,6 @@ namespace ExitGames.Client.Photon.Chat {
 		public void ClearMessages() {
 			Senders.Clear();
 			Messages.Clear();
-		}
-
-		public string ToStringMessages() {
-			System.Text.StringBuilder text = new System.Text.StringBuilder();
-			for (int i = 0; i < Messages.Count; i++)
-				text.AppendLine(string.Format("{0}: {1}", Senders[i], Messages[i]));
-			return text.ToString();
 		}
 	}
 }

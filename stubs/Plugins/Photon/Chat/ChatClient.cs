@@ -11,8 +11,6 @@ namespace ExitGames.Client.Photon.Chat {
 		public static string ServerAddress = "127.0.0.1:5055";
 
 		public string ChatRegion = "EU";
-		public string AppId { get; private set; }
-		public string AppVersion { get; private set; }
 		public string UserId { get; private set; }
 		public int MessageLimit;
 		public readonly Dictionary<string, ChatChannel> PublicChannels = new Dictionary<string, ChatChannel>();
@@ -43,8 +41,6 @@ namespace ExitGames.Client.Photon.Chat {
 		public bool Connect(string appId, string appVersion, string userId, object authValues) {
 			if (chatPeer != null && chatPeer.PeerState != PeerStateValue.Disconnected)
 				return false;
-			AppId = appId;
-			AppVersion = appVersion;
 			UserId = userId;
 			chatPeer = new PhotonPeer(this, ConnectionProtocol.Tcp);
 			if (!chatPeer.Connect(ServerAddress, appId))

@@ -1,8 +1,0 @@
-// Stand-in of Unity's FilterMode.
-namespace UnityEngine {
-	public enum FilterMode {
-		Point = 0,
-		Bilinear = 1,
-		Trilinear = 2
-	}
-}

@@ -1,9 +1,0 @@
-// Stand-in of Unity's ForceMode.
-namespace UnityEngine {
-	public enum ForceMode {
-		Force = 0,
-		Acceleration = 5,
-		Impulse = 1,
-		VelocityChange = 2
-	}
-}

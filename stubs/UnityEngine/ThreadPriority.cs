@@ -1,9 +1,0 @@
-// Stand-in of Unity's ThreadPriority.
-namespace UnityEngine {
-	public enum ThreadPriority {
-		Low = 0,
-		BelowNormal = 1,
-		Normal = 2,
-		High = 4
-	}
-}
