@@ -1,4 +1,3 @@
-#define CODE_STAGE_ANTI_CHEAT
 using UnityEngine;
 using System;
 using System.Runtime.Serialization;
