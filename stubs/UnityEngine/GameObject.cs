@@ -8,6 +8,8 @@ namespace UnityEngine {
 		internal Transform m_Transform;
 		internal bool m_ActiveSelf = true;
 		internal bool m_IsAsset;
+		// Scene or prefab art that isn't written: asked for a game or NGUI script it lacks, it gets it (Lifecycle.Supply).
+		internal bool m_Placeholder;
 		internal bool m_DontDestroyOnLoad;
 		string m_Tag = "Untagged";
 
@@ -60,7 +62,8 @@ namespace UnityEngine {
 			return AddComponent(t);
 		}
 
-		public Component GetComponent(Type type) {
+		public Component GetComponent(Type type) { return Own(type) ?? Lifecycle.Supply(this, type); }
+		internal Component Own(Type type) {
 			foreach (Component c in m_Components) if (!c.m_Destroyed && type.IsInstanceOfType(c)) return c;
 			return null;
 		}
@@ -81,11 +84,16 @@ namespace UnityEngine {
 		}
 		public Component GetComponentInChildren(Type type) { return GetComponentInChildren(type, false); }
 		public Component GetComponentInChildren(Type type, bool includeInactive) {
+			Component c = OwnInChildren(type, includeInactive);
+			if (c == null && Lifecycle.Supply(this, type) != null) c = OwnInChildren(type, includeInactive);
+			return c;
+		}
+		Component OwnInChildren(Type type, bool includeInactive) {
 			if (!includeInactive && !activeInHierarchy) return null;
-			Component c = GetComponent(type);
+			Component c = Own(type);
 			if (c != null) return c;
 			foreach (Transform t in m_Transform.m_Children) {
-				c = t.gameObject.GetComponentInChildren(type, includeInactive);
+				c = t.gameObject.OwnInChildren(type, includeInactive);
 				if (c != null) return c;
 			}
 			return null;

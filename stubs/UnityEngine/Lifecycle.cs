@@ -200,8 +200,8 @@ namespace UnityEngine {
 		// ---- components and activation
 
 		static Type Concrete(Type t) {
-			if (!t.IsAbstract) return t;
 			if (t == typeof(Collider)) return typeof(BoxCollider);
+			if (!t.IsAbstract) return t;
 			if (t == typeof(Renderer)) return typeof(MeshRenderer);
 			return null;
 		}
@@ -213,7 +213,7 @@ namespace UnityEngine {
 			if (concrete == null) { Debug.LogError("AddComponent: cannot add abstract " + type.Name); return null; }
 			foreach (RequireComponent rc in concrete.GetCustomAttributes(typeof(RequireComponent), true))
 				foreach (Type req in new Type[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
-					if (req != null && go.GetComponent(req) == null) AddComponent(go, req, lifecycle);
+					if (req != null && go.Own(req) == null) AddComponent(go, req, lifecycle);
 			Component c = (Component)Activator.CreateInstance(concrete, true);
 			c.m_GameObject = go;
 			go.m_Components.Add(c);
@@ -221,6 +221,16 @@ namespace UnityEngine {
 				s_Behaviours.Add(mb);
 				if (lifecycle && !go.m_IsAsset && go.activeInHierarchy) Awaken(mb);
 			}
+			return c;
+		}
+
+		// A placeholder asked for a component it lacks: the art would carry it, so it gets it,
+		// wired like the host's managers, awake when the object is active.
+		internal static Component Supply(GameObject go, Type type) {
+			if (!go.m_Placeholder || go.m_Destroyed || !typeof(Component).IsAssignableFrom(type) || Concrete(type) == null) return null;
+			Component c = AddComponent(go, type, false);
+			Wire(c, 0, new List<Type> { type });
+			if (!go.m_IsAsset && go.activeInHierarchy) foreach (MonoBehaviour mb in Behaviours(go)) Awaken(mb);
 			return c;
 		}
 
@@ -476,6 +486,7 @@ namespace UnityEngine {
 		static GameObject CloneNode(GameObject src, Transform parent, Dictionary<object, object> map, List<KeyValuePair<Component, Component>> clones) {
 			GameObject g = new GameObject(src.name);
 			g.m_ActiveSelf = src.m_ActiveSelf;
+			g.m_Placeholder = src.m_Placeholder;
 			g.layer = src.layer;
 			g.tag = src.tag;
 			Transform t = g.m_Transform;
@@ -577,6 +588,18 @@ namespace UnityEngine {
 					if (!IsSerialized(f)) continue;
 					Type ft = f.FieldType;
 					object v = f.GetValue(owner);
+					if (v is Array entries && ft.IsArray && ft.GetArrayRank() == 1) {
+						// A sized array's empty entries are art too: each gets a placeholder, named after the field and index.
+						Type et = ft.GetElementType();
+						bool go = et == typeof(GameObject);
+						if (!go && (!typeof(Component).IsAssignableFrom(et) || depth >= 3 || path.Contains(et) || Concrete(et) == null)) continue;
+						for (int i = 0; i < entries.Length; i++) {
+							if (entries.GetValue(i) != null) continue;
+							GameObject child = Placeholder(owner, f.Name + "[" + i + "]", go ? null : et, depth, path);
+							entries.SetValue(go ? child : et == typeof(Transform) ? child.m_Transform : child.Own(et), i);
+						}
+						continue;
+					}
 					if (v != null) continue;
 					if (ft == typeof(string)) { f.SetValue(owner, ""); continue; }
 					if (ft.IsArray && ft.GetArrayRank() == 1) { f.SetValue(owner, Array.CreateInstance(ft.GetElementType(), 0)); continue; }
@@ -585,7 +608,7 @@ namespace UnityEngine {
 					if (typeof(Component).IsAssignableFrom(ft)) {
 						if (depth >= 3 || path.Contains(ft) || Concrete(ft) == null) continue;
 						GameObject child = Placeholder(owner, f.Name, ft, depth, path);
-						f.SetValue(owner, ft == typeof(Transform) ? child.m_Transform : child.GetComponent(ft));
+						f.SetValue(owner, ft == typeof(Transform) ? child.m_Transform : child.Own(ft));
 					}
 				}
 			}
@@ -597,6 +620,7 @@ namespace UnityEngine {
 			GameObject child = new GameObject(name);
 			s_CreatingAsset = asset;
 			child.m_ActiveSelf = false;
+			child.m_Placeholder = true;
 			child.layer = owner.m_GameObject.layer;
 			child.m_Transform.SetParent(owner.m_GameObject.m_Transform, false);
 			if (type != null && type != typeof(Transform)) {

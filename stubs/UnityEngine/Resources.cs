@@ -59,7 +59,7 @@ namespace UnityEngine {
 			bool asset = Lifecycle.s_CreatingAsset;
 			Lifecycle.s_CreatingAsset = true;
 			try {
-				return new GameObject(name);
+				return new GameObject(name) { m_Placeholder = true };
 			} finally {
 				Lifecycle.s_CreatingAsset = asset;
 			}

@@ -17,6 +17,20 @@ public class Commands
 		}
 		string[] words = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
 		string rest = line.Substring(words[0].Length).Trim();
+		try
+		{
+			return Run(words, rest);
+		}
+		catch (Exception e)
+		{
+			// As in Unity, a handler's exception is logged and the frames go on.
+			Debug.LogException(e is TargetInvocationException && e.InnerException != null ? e.InnerException : e);
+			return true;
+		}
+	}
+
+	bool Run(string[] words, string rest)
+	{
 		switch (words[0])
 		{
 		case "quit":
@@ -93,7 +107,7 @@ public class Commands
 	public static void Type(string path, string text)
 	{
 		GameObject go = Find(path);
-		UIInput input = go != null ? go.GetComponent<UIInput>() : null;
+		UIInput input = go != null ? go.GetComponents<UIInput>().FirstOrDefault() : null;
 		if (input == null)
 		{
 			Console.WriteLine("no UIInput at " + path);
@@ -133,7 +147,7 @@ public class Commands
 		Console.WriteLine("no method " + method + " on " + path);
 	}
 
-	/// The active labels, sprites and buttons of the scene, by path.
+	/// The active labels and sprites that show something, and the buttons, of the scene, by path.
 	public static void Show()
 	{
 		foreach (GameObject go in Engine.AllObjects.ToList())
@@ -142,17 +156,18 @@ public class Commands
 			{
 				continue;
 			}
-			UILabel label = go.GetComponent<UILabel>();
-			if (label != null)
+			// What the object holds; asking with GetComponent would give a placeholder the script.
+			UILabel label = go.GetComponents<UILabel>().FirstOrDefault();
+			if (label != null && !string.IsNullOrEmpty(label.text))
 			{
 				Console.WriteLine("label  " + PathOf(go) + " = " + label.text);
 			}
-			UISprite sprite = go.GetComponent<UISprite>();
-			if (sprite != null)
+			UISprite sprite = go.GetComponents<UISprite>().FirstOrDefault();
+			if (sprite != null && !string.IsNullOrEmpty(sprite.spriteName))
 			{
 				Console.WriteLine("sprite " + PathOf(go) + " = " + sprite.spriteName);
 			}
-			if (go.GetComponent<UIButton>() != null || go.GetComponent<UIButtonMessage>() != null)
+			if (go.GetComponents<UIButton>().Length > 0 || go.GetComponents<UIButtonMessage>().Length > 0)
 			{
 				Console.WriteLine("button " + PathOf(go));
 			}

@@ -65,8 +65,8 @@ public static class NGUIMath {
 		if (content == null) return;
 		if (!considerInactive && !content.gameObject.activeInHierarchy) return;
 		// A panel below the root clips its own content, which is not measured here.
-		if (!isRoot && content.GetComponent<UIPanel>() != null) return;
-		UIWidget w = content.GetComponent<UIWidget>();
+		if (!isRoot && content.GetComponents<UIPanel>().Length > 0) return;
+		UIWidget w = content.GetComponents<UIWidget>().Length > 0 ? content.GetComponents<UIWidget>()[0] : null;
 		if (w != null && (w.enabled || considerInactive)) {
 			Vector3[] corners = w.worldCorners;
 			for (int j = 0; j < 4; ++j) {

@@ -2,7 +2,7 @@
 using UnityEngine;
 
 public class UIAtlas : MonoBehaviour {
-	Material material;
+	[SerializeField] Material material = new Material(Shader.Find("Unlit/Transparent Colored"));
 
 	public Material spriteMaterial {
 		get { return material; }
