@@ -173,7 +173,7 @@ public class UIInputUserNicknameMgr : MonoBehaviour
             Util.NSL("유저 이름 결정"),
             string.Format(Util.NSL("유저 이름을 [b]{0}[/b]{1}\n결정하시겠습니까?"), 
                 inputUserNickname.value,
-                Util.JOSA(inputUserNickname.value, "으로")),
+                Util.JOSA(inputUserNickname.value, "으로", false)),
             this.gameObject,
             "OnClicked_InputUserNickname_Ok",
             "OnClicked_CloseMessage"

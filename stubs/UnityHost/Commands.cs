@@ -167,7 +167,8 @@ public class Commands
 			{
 				Console.WriteLine("sprite " + PathOf(go) + " = " + sprite.spriteName);
 			}
-			if (go.GetComponents<UIButton>().Length > 0 || go.GetComponents<UIButtonMessage>().Length > 0)
+			// A button: what a touch reaches, a script with OnClick (NGUI's camera sends it to any).
+			if (go.GetComponents<MonoBehaviour>().Any(mb => mb.GetType().GetMethod("OnClick", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, System.Type.EmptyTypes, null) != null))
 			{
 				Console.WriteLine("button " + PathOf(go));
 			}
