@@ -15,6 +15,8 @@ namespace UnityEngine {
 		internal static readonly List<PendingDestroy> s_Destroys = new List<PendingDestroy>();
 		internal static bool s_InEndOfFrame;
 
+		// How deep placeholders wire placeholders: deeper component fields stay null.
+		const int kWireDepth = 4;
 		const BindingFlags kAll = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 		static readonly Dictionary<Type, Dictionary<string, MethodInfo[]>> s_Methods = new Dictionary<Type, Dictionary<string, MethodInfo[]>>();
 
@@ -592,7 +594,7 @@ namespace UnityEngine {
 						// A sized array's empty entries are art too: each gets a placeholder, named after the field and index.
 						Type et = ft.GetElementType();
 						bool go = et == typeof(GameObject);
-						if (!go && (!typeof(Component).IsAssignableFrom(et) || depth >= 3 || path.Contains(et) || Concrete(et) == null)) continue;
+						if (!go && (!typeof(Component).IsAssignableFrom(et) || depth >= kWireDepth || path.Contains(et) || Concrete(et) == null)) continue;
 						for (int i = 0; i < entries.Length; i++) {
 							if (entries.GetValue(i) != null) continue;
 							GameObject child = Placeholder(owner, f.Name + "[" + i + "]", go ? null : et, depth, path);
@@ -606,7 +608,7 @@ namespace UnityEngine {
 					if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) { f.SetValue(owner, Activator.CreateInstance(ft)); continue; }
 					if (ft == typeof(GameObject)) { f.SetValue(owner, Placeholder(owner, f.Name, null, depth, path)); continue; }
 					if (typeof(Component).IsAssignableFrom(ft)) {
-						if (depth >= 3 || path.Contains(ft) || Concrete(ft) == null) continue;
+						if (depth >= kWireDepth || path.Contains(ft) || Concrete(ft) == null) continue;
 						GameObject child = Placeholder(owner, f.Name, ft, depth, path);
 						f.SetValue(owner, ft == typeof(Transform) ? child.m_Transform : child.Own(ft));
 					}

@@ -27,6 +27,7 @@ namespace Game.Tests
 		public void LoginSceneSignsInAsGuestLoadsTheAccountAndGoesToTheMainScene()
 		{
 			Engine.Reset();
+			Engine.PersistentDataPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "p3game-tests-" + Guid.NewGuid().ToString("N"));
 			Program.StartServer();
 			try
 			{
