@@ -602,7 +602,8 @@ namespace UnityEngine {
 						}
 						continue;
 					}
-					if (v != null) continue;
+					// A script made with new belongs to no object: Unity's serialized reference replaces it.
+					if (v != null && !(v is Component made && (object)made.m_GameObject == null)) continue;
 					if (ft == typeof(string)) { f.SetValue(owner, ""); continue; }
 					if (ft.IsArray && ft.GetArrayRank() == 1) { f.SetValue(owner, Array.CreateInstance(ft.GetElementType(), 0)); continue; }
 					if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) { f.SetValue(owner, Activator.CreateInstance(ft)); continue; }
