@@ -1,6 +1,7 @@
 // Stand-in of the game's patch file server: serves each asset bundle over HTTP on 127.0.0.1, as a zip
 // of the data files of the same-named folder under the game's Resources (DataTable.assetBundle: the
-// Resources/DataTable files); a bundle with no folder is an empty zip (its art is not here).
+// Resources/DataTable files); a bundle with no folder is an empty zip (its art is not here). A .json file
+// asked for is the version file: this server's address and the bundles it holds, at version 1.
 using System;
 using System.IO;
 using System.IO.Compression;
@@ -24,7 +25,7 @@ namespace GameServer {
 			s_Listener.Prefixes.Add(prefix);
 			s_Listener.Start();
 			HttpListener listener = s_Listener;
-			Thread thread = new Thread(() => Serve(listener, resourcesPath));
+			Thread thread = new Thread(() => Serve(listener, resourcesPath, prefix));
 			thread.IsBackground = true;
 			thread.Name = "PatchServer";
 			thread.Start();
@@ -38,7 +39,7 @@ namespace GameServer {
 			}
 		}
 
-		static void Serve(HttpListener listener, string resourcesPath) {
+		static void Serve(HttpListener listener, string resourcesPath, string prefix) {
 			while (listener.IsListening) {
 				HttpListenerContext context;
 				try {
@@ -46,12 +47,21 @@ namespace GameServer {
 				} catch (Exception) {
 					return;
 				}
-				string bundle = Path.GetFileNameWithoutExtension(context.Request.Url.AbsolutePath);
-				byte[] body = Zip(Path.Combine(resourcesPath, bundle));
+				string file = Path.GetFileName(context.Request.Url.AbsolutePath);
+				byte[] body = file.EndsWith(".json") ? VersionFile(resourcesPath, prefix) : Zip(Path.Combine(resourcesPath, file.Split('.')[0]));
 				context.Response.ContentLength64 = body.Length;
 				context.Response.OutputStream.Write(body, 0, body.Length);
 				context.Response.Close();
 			}
+		}
+
+		static byte[] VersionFile(string resourcesPath, string prefix) {
+			string files = "";
+			foreach (string folder in Directory.GetDirectories(resourcesPath)) {
+				string name = Path.GetFileName(folder) + ".assetBundle";
+				files += (files.Length > 0 ? "," : "") + "\"" + name + "\":{\"name\":\"" + name + "\",\"ver\":1}";
+			}
+			return System.Text.Encoding.UTF8.GetBytes("{\"baseURL\":\"" + prefix + "P3/\",\"dicFileInfos\":{" + files + "}}");
 		}
 
 		static byte[] Zip(string folder) {

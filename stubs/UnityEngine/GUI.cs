@@ -1,5 +1,6 @@
 // Stand-in of Unity's immediate-mode GUI: nothing is drawn; a Button reports pressed once when the host's
-// Engine.PressGui named its text; text fields give back their text; windows run their function.
+// Engine.PressGui named its text; text fields give back their text, or the text typed for them ("LABEL=TEXT"
+// pressed, LABEL the nearest label drawn right of the field on its line); windows run their function.
 using System.Collections.Generic;
 
 namespace UnityEngine {
@@ -7,6 +8,8 @@ namespace UnityEngine {
 		public delegate void WindowFunction(int id);
 
 		static HashSet<string> s_Presses = new HashSet<string>();
+		static List<KeyValuePair<Rect, string>> s_Labels = new List<KeyValuePair<Rect, string>>();
+		static List<KeyValuePair<Rect, string>> s_LastLabels = new List<KeyValuePair<Rect, string>>();
 
 		public static Color color { get; set; } = Color.white;
 		public static Color backgroundColor { get; set; } = Color.white;
@@ -17,6 +20,8 @@ namespace UnityEngine {
 
 		internal static void BeginPass(HashSet<string> presses) {
 			s_Presses = presses;
+			s_LastLabels = s_Labels;
+			s_Labels = new List<KeyValuePair<Rect, string>>();
 			Event.s_Current = new Event { type = EventType.Repaint };
 		}
 		internal static void BeginBehaviour() {
@@ -38,7 +43,19 @@ namespace UnityEngine {
 			return true;
 		}
 
-		public static void Label(Rect position, string text) { }
+		// The text typed for the field at position, from the labels of the last pass.
+		static string Typed(Rect position, string text) {
+			string label = null;
+			float x = float.MaxValue;
+			foreach (KeyValuePair<Rect, string> l in s_LastLabels)
+				if (l.Key.y == position.y && l.Key.x >= position.x + position.width && l.Key.x < x) { x = l.Key.x; label = l.Value; }
+			foreach (string p in s_Presses) {
+				if (label != null && p.StartsWith(label + "=")) { s_Presses.Remove(p); return p.Substring(label.Length + 1); }
+			}
+			return text;
+		}
+
+		public static void Label(Rect position, string text) { s_Labels.Add(new KeyValuePair<Rect, string>(position, text)); }
 		public static void Label(Rect position, string text, GUIStyle style) { }
 		public static void Label(Rect position, GUIContent content) { }
 		public static void Label(Rect position, GUIContent content, GUIStyle style) { }
@@ -52,10 +69,10 @@ namespace UnityEngine {
 		public static bool Button(Rect position, GUIContent content, GUIStyle style) { return Pressed(content == null ? null : content.text); }
 		public static bool Button(Rect position, Texture image) { return Pressed(image == null ? null : image.name); }
 		public static bool Button(Rect position, Texture image, GUIStyle style) { return Pressed(image == null ? null : image.name); }
-		public static string TextField(Rect position, string text) { return text; }
-		public static string TextField(Rect position, string text, int maxLength) { return text; }
-		public static string TextField(Rect position, string text, GUIStyle style) { return text; }
-		public static string TextField(Rect position, string text, int maxLength, GUIStyle style) { return text; }
+		public static string TextField(Rect position, string text) { return Typed(position, text); }
+		public static string TextField(Rect position, string text, int maxLength) { return Typed(position, text); }
+		public static string TextField(Rect position, string text, GUIStyle style) { return Typed(position, text); }
+		public static string TextField(Rect position, string text, int maxLength, GUIStyle style) { return Typed(position, text); }
 		public static bool Toggle(Rect position, bool value, string text) { return Pressed(text) ? !value : value; }
 		public static bool Toggle(Rect position, bool value, string text, GUIStyle style) { return Pressed(text) ? !value : value; }
 		public static bool Toggle(Rect position, bool value, GUIContent content) { return Pressed(content == null ? null : content.text) ? !value : value; }

@@ -23,6 +23,9 @@ namespace UnityEngine {
 
 		public string url { get; private set; }
 
+		/// <summary>Address settings the host fills: a url starting with a key is fetched from its value instead.</summary>
+		public static readonly Dictionary<string, string> AddressMap = new Dictionary<string, string>();
+
 		public WWW(string url) : this(url, null, (Dictionary<string, string>)null) { }
 		public WWW(string url, byte[] postData) : this(url, postData, (Dictionary<string, string>)null) { }
 		public WWW(string url, WWWForm form) : this(url, form == null ? null : form.data, form == null ? null : form.headers) { }
@@ -30,7 +33,11 @@ namespace UnityEngine {
 		public WWW(string url, byte[] postData, Dictionary<string, string> headers) {
 			this.url = url;
 			m_Frame = Time.frameCount;
-			m_Task = Task.Run(() => Fetch(url, postData, headers));
+			string address = url;
+			foreach (KeyValuePair<string, string> m in AddressMap) {
+				if (address != null && address.StartsWith(m.Key, StringComparison.Ordinal)) { address = m.Value + address.Substring(m.Key.Length); break; }
+			}
+			m_Task = Task.Run(() => Fetch(address, postData, headers));
 		}
 
 		static Dictionary<string, string> ToDictionary(Hashtable h) {

@@ -1,4 +1,5 @@
-// The start's typed commands, the player's hands: click, call, type, gui, wait, show, quit.
+// The start's typed commands, the player's hands: click, call, type, gui, wait, show, quit; and load, the
+// engine's opening of a scene by name (Unity's build list or editor), for the scenes no code loads.
 using System;
 using System.Globalization;
 using System.Linq;
@@ -37,6 +38,10 @@ public class Commands
 			return false;
 		case "wait":
 			Engine.RunFor(float.Parse(rest, CultureInfo.InvariantCulture));
+			break;
+		case "load":
+			Engine.LoadScene(rest);
+			Engine.Frame();
 			break;
 		case "gui":
 			Engine.PressGui(rest);

@@ -62,6 +62,10 @@ public static class Program
 		int port = GameServer.GameServerHost.Start();
 		P3NetworkMgr.serverAddress = "127.0.0.1:" + port;
 		ExitGames.Client.Photon.Chat.ChatClient.ServerAddress = "127.0.0.1:" + port;
-		P3VersionFile.Instance.baseURL = GameServer.PatchServer.Start(Engine.ResourcesPath) + Application.platform + "/";
+		string patch = GameServer.PatchServer.Start(Engine.ResourcesPath);
+		P3VersionFile.Instance.baseURL = patch + Application.platform + "/";
+		// The patch scene's and the patch test's fixed addresses.
+		WWW.AddressMap["http://192.168.0.7/"] = patch;
+		WWW.AddressMap["http://203.0.113.7/"] = patch;
 	}
 }

@@ -21,6 +21,8 @@ public static class Scenes
 		{ "CastleScene", new[] { "SystemMsgMgr", "CastleTotalMgr" } },
 		{ "TestHeroSwapTexture", new[] { "TestHeroSwapTextureMgr" } },
 		{ "TestMonsterSwapTexture", new[] { "TestMonsterSwapTextureMgr" } },
+		{ "PatchSceneMgr", new[] { "SystemMsgMgr", "PatchSceneMgr" } },
+		{ "Login", new[] { "Login" } },
 	};
 
 	/// Points the engine's scene loading at this table.
@@ -49,7 +51,14 @@ public static class Scenes
 			}
 			GameObject go = new GameObject(name);
 			go.SetActive(false);
-			Engine.Wire(go.AddComponent(type));
+			Component c = go.AddComponent(type);
+			Engine.Wire(c);
+			// The protocol test client's server setting, as its scene holds it: the server stand-in.
+			if (c is Login)
+			{
+				((Login)c).ServerAddress = P3NetworkMgr.serverAddress;
+				((Login)c).ApplicationName = P3NetworkMgr.applicationName;
+			}
 			go.SetActive(true);
 		}
 		return true;

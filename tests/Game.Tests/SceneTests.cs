@@ -1,0 +1,103 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Threading;
+using GameServer;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	/// The scenes no code loads, each opened by name as the host's load command does.
+	public class SceneTests : IDisposable
+	{
+		readonly TextWriter m_Out = Console.Out;
+		readonly StringWriter m_Log = new StringWriter();
+
+		public SceneTests()
+		{
+			Engine.Reset();
+			Program.StartServer();
+			Scenes.Install();
+			Console.SetOut(m_Log);
+		}
+
+		public void Dispose()
+		{
+			Console.SetOut(m_Out);
+			PatchServer.Stop();
+			GameServerHost.Stop();
+		}
+
+		/// <summary>Runs frames until the condition holds, giving the loopback servers real time.</summary>
+		static bool Pump(Func<bool> condition, double seconds = 10)
+		{
+			Stopwatch watch = Stopwatch.StartNew();
+			while (!condition())
+			{
+				if (watch.Elapsed.TotalSeconds > seconds)
+					return false;
+				Engine.Frame();
+				Thread.Sleep(1);
+			}
+			return true;
+		}
+
+		/// <summary>An OnGUI button or text field used, as the host's gui command does.</summary>
+		static void Gui(string label)
+		{
+			Engine.PressGui(label);
+			Engine.Frame();
+		}
+
+		static string Label(string path)
+		{
+			return Commands.Find(path).GetComponent<UILabel>().text;
+		}
+
+		[Fact]
+		public void PatchSceneDownloadsTheVersionFileAndBundlesThenGoesToTheLoginScene()
+		{
+			Engine.LoadScene("PatchSceneMgr");
+			Assert.True(Pump(() => Label("PatchSceneMgr/labelStatus") == "Done"));
+			Assert.Equal("Patch complete.", Label("PatchSceneMgr/labelTitle"));
+			Assert.Contains("DataTable.assetBundle", P3VersionFile.Instance.dicFileInfos.Keys);
+			Assert.Contains("Patch complete : DataTable.assetBundle", m_Log.ToString());
+
+			Commands.Click("SystemMsgMgr/prefSystemMessage(Clone)/groupButtons/buttonClose");
+			Assert.True(Pump(() => Application.loadedLevelName == "LoginScene"));
+		}
+
+		[Fact]
+		public void ProtocolTestClientLogsInAndEachStateHasItsRequestAnswered()
+		{
+			Engine.LoadScene("Login");
+			Login login = Commands.Find("Login").GetComponent<Login>();
+			Gui("Connect");
+			Assert.True(Pump(() => login.status == Login.Status.Connected));
+			Gui("ID=tester");
+			Gui("PW=1234");
+			Gui("ReqCreateUser");
+			Assert.True(Pump(() => m_Log.ToString().Contains("RES_CREATE_USER result =[SUCCESS]")));
+			Gui("Login");
+			Assert.True(Pump(() => login.status == Login.Status.Login));
+
+			string[,] requests = {
+				{ "InShop", "ReqShopList", "RES_SHOP_LIST" }, { "InBag", "ReqInventoryList", "RES_INVENTORY_LIST" },
+				{ "InDungeon", "ReqDungeonFloorList", "RES_DUNGEON_FLOOR_LIST" }, { "InHero", "ReqHeroList", "RES_HERO_LIST" },
+				{ "InForge", "ReqCraft", "RES_CRAFT" }, { "InEnchant", "ReqHeroElementEnchant", "RES_HERO_ELEMENT_ENCHANT" },
+				{ "InTransfer", "ReqHeroEnchant", "RES_HERO_ENCHANT" }, { "InSummon", "ReqElementSummon", "RES_ELEMENT_SUMMON" },
+				{ "InFriend", "ReqFriendList", "RES_FRIEND_LIST" }, { "InPostBox", "ReqPostCount", "RES_POST_COUNT" },
+				{ "InBoss", "ReqBossList", "RES_BOSS_LIST" },
+			};
+			for (int i = 0; i < requests.GetLength(0); i++)
+			{
+				Gui(requests[i, 0]);
+				Gui(requests[i, 1]);
+				Assert.True(Pump(() => m_Log.ToString().Contains(requests[i, 2] + " result")), requests[i, 1]);
+				Gui("GotoBack");
+			}
+			Assert.Contains("HeroSN[1001]", m_Log.ToString());
+		}
+	}
+}
