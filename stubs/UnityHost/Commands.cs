@@ -1,5 +1,6 @@
 // The start's typed commands, the player's hands: click, call, type, gui, wait, show, quit; and load, the
-// engine's opening of a scene by name (Unity's build list or editor), for the scenes no code loads.
+// engine's opening of a scene by name (Unity's build list or editor), for the scenes no code loads; mouse X Y,
+// where the finger or pointer is on the screen.
 using System;
 using System.Globalization;
 using System.Linq;
@@ -42,6 +43,9 @@ public class Commands
 		case "load":
 			Engine.LoadScene(rest);
 			Engine.Frame();
+			break;
+		case "mouse":
+			Input.mousePosition = new Vector3(float.Parse(words[1], CultureInfo.InvariantCulture), float.Parse(words[2], CultureInfo.InvariantCulture), 0);
 			break;
 		case "gui":
 			Engine.PressGui(rest);

@@ -23,6 +23,8 @@ public static class Scenes
 		{ "TestMonsterSwapTexture", new[] { "TestMonsterSwapTextureMgr" } },
 		{ "PatchSceneMgr", new[] { "SystemMsgMgr", "PatchSceneMgr" } },
 		{ "Login", new[] { "Login" } },
+		{ "GameMain", new[] { "GameMain" } },
+		{ "StageController", new[] { "StageController" } },
 	};
 
 	/// Points the engine's scene loading at this table.

@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using GameServer;
 using UnityEngine;
@@ -98,6 +99,36 @@ namespace Game.Tests
 				Gui("GotoBack");
 			}
 			Assert.Contains("HeroSN[1001]", m_Log.ToString());
+		}
+
+		[Fact]
+		public void SideScrollerMovesTheFloorAndSpawnsAMonsterAfterItsDistance()
+		{
+			Engine.LoadScene("GameMain");
+			Engine.RunFor(1);
+			Input.mousePosition = new Vector3(1000, 300, 0);
+			Commands.Call("GameMain", "OnPress", new[] { "True" });
+			for (int i = 0; i < 75; i++)
+				Engine.Frame();
+			Assert.Equal(72f, Commands.Find("GameMain").transform.localPosition.x);
+			Commands.Call("GameMain", "OnPress", new[] { "False" });
+
+			Monster monster = Engine.AllObjects.Select(go => go.GetComponents<Monster>().FirstOrDefault()).Single(m => m != null);
+			Assert.StartsWith("Floor", monster.transform.parent.name);
+		}
+
+		[Fact]
+		public void StagePrototypeRunsItsQueuedActionsAndShowsTheSkillName()
+		{
+			Engine.LoadScene("StageController");
+			Engine.Frame();
+			Commands.Call("StageController", "PlayWalkWithAddAction", new string[0]);
+			Engine.RunFor(1);
+			Assert.Equal(3, m_Log.ToString().Split('\n').Count(line => line.Trim() == "ShowExp"));
+			Assert.False(P3GlobalBattleDatas._stageview.IsRunning());
+
+			Commands.Call("StageController", "ShowSkillName", new[] { "Fire", "1", "Burns" });
+			Assert.Equal("Fire", Label("StageController/UIBattleBottomMgr/labelSkillName"));
 		}
 	}
 }
