@@ -48,7 +48,7 @@ public class Commands
 			Input.mousePosition = new Vector3(float.Parse(words[1], CultureInfo.InvariantCulture), float.Parse(words[2], CultureInfo.InvariantCulture), 0);
 			break;
 		case "gui":
-			Engine.PressGui(rest);
+			Engine.PressGui(rest.Replace("\\n", "\n"));
 			Engine.Frame();
 			break;
 		case "click":

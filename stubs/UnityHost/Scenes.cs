@@ -25,6 +25,12 @@ public static class Scenes
 		{ "Login", new[] { "Login" } },
 		{ "GameMain", new[] { "GameMain" } },
 		{ "StageController", new[] { "StageController" } },
+		{ "TestSceneMgr", new[] { "TestSceneMgr" } },
+		{ "TestNGUI", new[] { "TestNGUI" } },
+		{ "TestPatchMgr", new[] { "TestPatchMgr" } },
+		{ "ScenarioTestMgr", new[] { "ScenarioTestMgr" } },
+		{ "LetterTest", new[] { "LetterTest" } },
+		{ "TestUITextureTester", new[] { "TestUITextureTester" } },
 	};
 
 	/// Points the engine's scene loading at this table.

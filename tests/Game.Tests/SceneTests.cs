@@ -130,5 +130,83 @@ namespace Game.Tests
 			Commands.Call("StageController", "ShowSkillName", new[] { "Fire", "1", "Burns" });
 			Assert.Equal("Fire", Label("StageController/UIBattleBottomMgr/labelSkillName"));
 		}
+
+		[Fact]
+		public void TestSceneAddsAndRemovesCopiesOnBothPanelsAndSwitchesThem()
+		{
+			Engine.LoadScene("TestSceneMgr");
+			Engine.Frame();
+			TestSceneMgr mgr = Commands.Find("TestSceneMgr").GetComponent<TestSceneMgr>();
+			Gui("+\n(1)");
+			Gui("+\n(2)");
+			Gui("-\n(3)");
+			Assert.Equal(2, mgr.goPanel1.transform.childCount);
+			Assert.Equal(2, mgr.goPanel2.transform.childCount);
+
+			Gui("Material\nx15");
+			Assert.False(mgr.goPanel1.activeSelf);
+			Assert.True(mgr.goPanel2.activeSelf);
+		}
+
+		[Fact]
+		public void PatchTestLoadsTheVersionFileThenDownloadsItsBundles()
+		{
+			Engine.LoadScene("TestPatchMgr");
+			Gui("Load version file");
+			Assert.True(Pump(() => m_Log.ToString().Contains("Version File Load Complete")));
+			Gui("Check caching files\nand\ndownload new files");
+			Assert.True(Pump(() => Label("TestPatchMgr/labelStatus") == "Done"));
+			Assert.Equal("Patch complete.", Label("TestPatchMgr/labelTitle"));
+			Assert.Contains("Patch complete : DataTable.assetBundle", m_Log.ToString());
+		}
+
+		[Fact]
+		public void ScenarioTestStepsToTheNextCodeAndAnswersThatItHasNoSuchScenario()
+		{
+			Engine.LoadScene("ScenarioTestMgr");
+			Engine.Frame();
+			Commands.Call("ScenarioTestMgr", "OnClicked_RunScenario_Next", new string[0]);
+			Assert.Equal("#1-1", Commands.Find("ScenarioTestMgr").GetComponent<ScenarioTestMgr>().input.value);
+			Assert.Equal("시나리오를 찾을수 없습니다.\n\n#1-1", Label("_SystemMsgMgr/prefSystemMessage(Clone)/labelMessage_Full"));
+			Assert.False(PlayerPrefs.HasKey("ScenarioTest"));
+		}
+
+		[Fact]
+		public void LetterTestLogsWhichCharactersAreLettersOrDigits()
+		{
+			Engine.LoadScene("LetterTest");
+			Engine.Frame();
+			Assert.Equal("False False True True True True False False", string.Join(" ", m_Log.ToString().Split('\n').Select(l => l.Trim()).Where(l => l == "True" || l == "False")));
+		}
+
+		[Fact]
+		public void HeroSwapTextureTestAfterTheLoginShowsItsHeroAndRebuildsItForTheNextIndex()
+		{
+			// The login loads the tables the test scene reads: a first run, with saved data of its own.
+			string saved = Engine.PersistentDataPath;
+			Engine.PersistentDataPath = Path.Combine(saved, "scenes");
+			try
+			{
+				Engine.LoadScene("SplashScene");
+				Assert.True(Pump(() => PanelBorderMgr.Instance.goMessage.activeSelf));
+				Commands.Call("PanelBorderMgr", "OnClicked_MessageOk", new string[0]);
+				Assert.True(Pump(() => Application.loadedLevelName == "MainScene_New", 30));
+			}
+			finally
+			{
+				Engine.PersistentDataPath = saved;
+			}
+
+			Engine.LoadScene("TestHeroSwapTexture");
+			Engine.Frame();
+			TestHeroSwapTextureMgr mgr = Commands.Find("TestHeroSwapTextureMgr").GetComponent<TestHeroSwapTextureMgr>();
+			GameObject hero = mgr.aGoHero[0];
+			Assert.StartsWith("3 : 쿠로하", mgr.aLabelName[0].text);
+			Gui("HeroIndex +1");
+			Engine.Frame();
+			Assert.Equal(2, mgr.iJobIndex);
+			Assert.True(hero == null);
+			Assert.NotNull(mgr.aGoHero[0]);
+		}
 	}
 }
