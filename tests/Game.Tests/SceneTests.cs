@@ -44,11 +44,16 @@ namespace Game.Tests
 			return true;
 		}
 
-		/// <summary>An OnGUI button or text field used, as the host's gui command does.</summary>
+		/// <summary>A typed command of the host (load, mouse, gui...).</summary>
+		static void Run(string line)
+		{
+			new Commands().Run(line);
+		}
+
+		/// <summary>An OnGUI button pressed or text field typed into.</summary>
 		static void Gui(string label)
 		{
-			Engine.PressGui(label);
-			Engine.Frame();
+			Run("gui " + label);
 		}
 
 		static string Label(string path)
@@ -59,7 +64,7 @@ namespace Game.Tests
 		[Fact]
 		public void PatchSceneDownloadsTheVersionFileAndBundlesThenGoesToTheLoginScene()
 		{
-			Engine.LoadScene("PatchSceneMgr");
+			Run("load PatchSceneMgr");
 			Assert.True(Pump(() => Label("PatchSceneMgr/labelStatus") == "Done"));
 			Assert.Equal("Patch complete.", Label("PatchSceneMgr/labelTitle"));
 			Assert.Contains("DataTable.assetBundle", P3VersionFile.Instance.dicFileInfos.Keys);
@@ -72,7 +77,7 @@ namespace Game.Tests
 		[Fact]
 		public void ProtocolTestClientLogsInAndEachStateHasItsRequestAnswered()
 		{
-			Engine.LoadScene("Login");
+			Run("load Login");
 			Login login = Commands.Find("Login").GetComponent<Login>();
 			Gui("Connect");
 			Assert.True(Pump(() => login.status == Login.Status.Connected));
@@ -104,9 +109,9 @@ namespace Game.Tests
 		[Fact]
 		public void SideScrollerMovesTheFloorAndSpawnsAMonsterAfterItsDistance()
 		{
-			Engine.LoadScene("GameMain");
-			Engine.RunFor(1);
-			Input.mousePosition = new Vector3(1000, 300, 0);
+			Run("load GameMain");
+			Run("wait 1");
+			Run("mouse 1000 300");
 			Commands.Call("GameMain", "OnPress", new[] { "True" });
 			for (int i = 0; i < 75; i++)
 				Engine.Frame();
@@ -120,8 +125,7 @@ namespace Game.Tests
 		[Fact]
 		public void StagePrototypeRunsItsQueuedActionsAndShowsTheSkillName()
 		{
-			Engine.LoadScene("StageController");
-			Engine.Frame();
+			Run("load StageController");
 			Commands.Call("StageController", "PlayWalkWithAddAction", new string[0]);
 			Engine.RunFor(1);
 			Assert.Equal(3, m_Log.ToString().Split('\n').Count(line => line.Trim() == "ShowExp"));
@@ -134,8 +138,7 @@ namespace Game.Tests
 		[Fact]
 		public void TestSceneAddsAndRemovesCopiesOnBothPanelsAndSwitchesThem()
 		{
-			Engine.LoadScene("TestSceneMgr");
-			Engine.Frame();
+			Run("load TestSceneMgr");
 			TestSceneMgr mgr = Commands.Find("TestSceneMgr").GetComponent<TestSceneMgr>();
 			Gui("+\n(1)");
 			Gui("+\n(2)");
@@ -151,7 +154,7 @@ namespace Game.Tests
 		[Fact]
 		public void PatchTestLoadsTheVersionFileThenDownloadsItsBundles()
 		{
-			Engine.LoadScene("TestPatchMgr");
+			Run("load TestPatchMgr");
 			Gui("Load version file");
 			Assert.True(Pump(() => m_Log.ToString().Contains("Version File Load Complete")));
 			Gui("Check caching files\nand\ndownload new files");
@@ -163,8 +166,7 @@ namespace Game.Tests
 		[Fact]
 		public void ScenarioTestStepsToTheNextCodeAndAnswersThatItHasNoSuchScenario()
 		{
-			Engine.LoadScene("ScenarioTestMgr");
-			Engine.Frame();
+			Run("load ScenarioTestMgr");
 			Commands.Call("ScenarioTestMgr", "OnClicked_RunScenario_Next", new string[0]);
 			Assert.Equal("#1-1", Commands.Find("ScenarioTestMgr").GetComponent<ScenarioTestMgr>().input.value);
 			Assert.Equal("시나리오를 찾을수 없습니다.\n\n#1-1", Label("_SystemMsgMgr/prefSystemMessage(Clone)/labelMessage_Full"));
@@ -174,8 +176,7 @@ namespace Game.Tests
 		[Fact]
 		public void LetterTestLogsWhichCharactersAreLettersOrDigits()
 		{
-			Engine.LoadScene("LetterTest");
-			Engine.Frame();
+			Run("load LetterTest");
 			Assert.Equal("False False True True True True False False", string.Join(" ", m_Log.ToString().Split('\n').Select(l => l.Trim()).Where(l => l == "True" || l == "False")));
 		}
 
@@ -197,8 +198,7 @@ namespace Game.Tests
 				Engine.PersistentDataPath = saved;
 			}
 
-			Engine.LoadScene("TestHeroSwapTexture");
-			Engine.Frame();
+			Run("load TestHeroSwapTexture");
 			TestHeroSwapTextureMgr mgr = Commands.Find("TestHeroSwapTextureMgr").GetComponent<TestHeroSwapTextureMgr>();
 			GameObject hero = mgr.aGoHero[0];
 			Assert.StartsWith("3 : 쿠로하", mgr.aLabelName[0].text);
