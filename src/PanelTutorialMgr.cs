@@ -175,6 +175,7 @@ public partial class PanelTutorialMgr : MonoBehaviour
 			if(P3GameMgr.originalInstance == null)
 			{
 				P3GameMgr.ChangeInstanceForTutorialGroup1();
+				SetP3GameMgrForTutorial();
 			}
 		}
 		

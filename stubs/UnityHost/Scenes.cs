@@ -23,6 +23,12 @@ public static class Scenes
 		{ "TestMonsterSwapTexture", new[] { "TestMonsterSwapTextureMgr" } },
 	};
 
+	/// Scripts a manager's object carries beside it that no code asks for: a plug-in's message receiver.
+	static readonly Dictionary<string, string[]> Carried = new Dictionary<string, string[]>
+	{
+		{ "P3AdvEngineMgr", new[] { "P3AdvScenarioRecvMsg" } },
+	};
+
 	/// Points the engine's scene loading at this table.
 	public static void Install()
 	{
@@ -50,6 +56,14 @@ public static class Scenes
 			GameObject go = new GameObject(name);
 			go.SetActive(false);
 			Engine.Wire(go.AddComponent(type));
+			string[] carried;
+			if (Carried.TryGetValue(name, out carried))
+			{
+				foreach (string script in carried)
+				{
+					Engine.Wire(go.AddComponent(typeof(PanelBorderMgr).Assembly.GetType(script)));
+				}
+			}
 			go.SetActive(true);
 		}
 		return true;

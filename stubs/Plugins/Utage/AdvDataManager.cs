@@ -1,5 +1,6 @@
 // Stand-in of Utage's AdvDataManager: the settings and scenarios the engine booted with, scenarios found by label.
 using System.Collections.Generic;
+using UnityEngine;
 
 namespace Utage {
 	public class AdvDataManager {
@@ -14,7 +15,7 @@ namespace Utage {
 			foreach (AdvScenarioDataExported sheet in exported) {
 				if (sheet == null) continue;
 				AdvScenarioData current = null;
-				foreach (string row in sheet.rows) {
+				foreach (string row in Rows(sheet)) {
 					if (string.IsNullOrEmpty(row)) continue;
 					string[] cells = row.Split('\t');
 					if (cells[0].StartsWith("*")) {
@@ -25,6 +26,13 @@ namespace Utage {
 					}
 				}
 			}
+		}
+
+		// A sheet asset of the Scenario bundle holds the rows of its data file (Scenario/<name>.txt).
+		static IEnumerable<string> Rows(AdvScenarioDataExported sheet) {
+			if (sheet.rows.Count > 0) return sheet.rows;
+			TextAsset file = Resources.Load("Scenario/" + sheet.name, typeof(TextAsset)) as TextAsset;
+			return file != null ? file.text.Replace("\r", "").Split('\n') : new string[0];
 		}
 
 		public AdvScenarioData FindScenarioData(string label) {
