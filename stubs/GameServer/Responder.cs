@@ -25,6 +25,7 @@ namespace GameServer {
 			{ "BASE_TABLE", BaseTable },
 			{ "PARTY_INFO", PartyInfo },
 			{ "SET_PARTY", SetParty },
+			{ "TUTORIAL_REWARD", TutorialChanges.Reward },
 		};
 
 		/// <summary>Requests whose response lists the account's heroes, items or floors in full.</summary>

@@ -23,12 +23,6 @@ public static class Scenes
 		{ "TestMonsterSwapTexture", new[] { "TestMonsterSwapTextureMgr" } },
 	};
 
-	/// Scripts a manager's object carries beside it that no code asks for: a plug-in's message receiver.
-	static readonly Dictionary<string, string[]> Carried = new Dictionary<string, string[]>
-	{
-		{ "P3AdvEngineMgr", new[] { "P3AdvScenarioRecvMsg" } },
-	};
-
 	/// Points the engine's scene loading at this table.
 	public static void Install()
 	{
@@ -55,17 +49,23 @@ public static class Scenes
 			}
 			GameObject go = new GameObject(name);
 			go.SetActive(false);
-			Engine.Wire(go.AddComponent(type));
-			string[] carried;
-			if (Carried.TryGetValue(name, out carried))
-			{
-				foreach (string script in carried)
-				{
-					Engine.Wire(go.AddComponent(typeof(PanelBorderMgr).Assembly.GetType(script)));
-				}
-			}
+			Component manager = go.AddComponent(type);
+			Engine.Wire(manager);
+			Dress(manager);
 			go.SetActive(true);
 		}
 		return true;
+	}
+
+	/// What the scene's object holds beside its manager that no code asks for: the scenario engine's object
+	/// carries the receiver of the scenario's messages and keeps its booted engine for later plays.
+	static void Dress(Component manager)
+	{
+		P3AdvEngineMgr advEngineMgr = manager as P3AdvEngineMgr;
+		if (advEngineMgr != null)
+		{
+			Engine.Wire(advEngineMgr.gameObject.AddComponent<P3AdvScenarioRecvMsg>());
+			advEngineMgr.destroyAfterPlay = false;
+		}
 	}
 }
