@@ -59,16 +59,29 @@ public static class Scenes
 			}
 			GameObject go = new GameObject(name);
 			go.SetActive(false);
-			Component c = go.AddComponent(type);
-			Engine.Wire(c);
+			Component manager = go.AddComponent(type);
+			Engine.Wire(manager);
 			// The protocol test client's server setting, as its scene holds it: the server stand-in.
-			if (c is Login)
+			if (manager is Login)
 			{
-				((Login)c).ServerAddress = P3NetworkMgr.serverAddress;
-				((Login)c).ApplicationName = P3NetworkMgr.applicationName;
+				((Login)manager).ServerAddress = P3NetworkMgr.serverAddress;
+				((Login)manager).ApplicationName = P3NetworkMgr.applicationName;
 			}
+			Dress(manager);
 			go.SetActive(true);
 		}
 		return true;
+	}
+
+	/// What the scene's object holds beside its manager that no code asks for: the scenario engine's object
+	/// carries the receiver of the scenario's messages and keeps its booted engine for later plays.
+	static void Dress(Component manager)
+	{
+		P3AdvEngineMgr advEngineMgr = manager as P3AdvEngineMgr;
+		if (advEngineMgr != null)
+		{
+			Engine.Wire(advEngineMgr.gameObject.AddComponent<P3AdvScenarioRecvMsg>());
+			advEngineMgr.destroyAfterPlay = false;
+		}
 	}
 }
