@@ -26,6 +26,7 @@ namespace GameServer {
 			Set("exp", 0);
 			Set("max_party", 3);
 			Set("dp", 30);
+			Set("save_dp", 20);
 			Set("bp", 5);
 			Set("sp", 5);
 			Set("max_hero_slot", 50);
@@ -35,6 +36,7 @@ namespace GameServer {
 			Set("max_floor", 3);
 			Set("lastest_floor", 3);
 			Set("party_no", 1);
+			Set("tutorial_flag", (int)eTutorialType._End);
 			Set("channels", new List<string> { "P3Chat0", "P3Chat1" });
 
 			for (int i = 0; i < 3; i++)

@@ -16,7 +16,8 @@ namespace GameServer {
 			{ "CREATE_USER", SignIn },
 			{ "CHANGE_NICK", ChangeNick },
 			{ "ELEMENT_SUMMON", Summon },
-			{ "SHOP_BUY", ShopBuy },
+			{ "SHOP_BUY", ShopChanges.ShopBuy },
+			{ "RECHARGE_DP", ShopChanges.RechargeDP },
 			{ "SHOP_SELL", ShopSell },
 			{ "DUNGEON_FLOOR_RESULT", ClearFloor },
 			{ "DUNGEON_FLOOR_UP", ClearFloor },
@@ -169,15 +170,6 @@ namespace GameServer {
 		static bool IsFree(object request) {
 			object free;
 			return Filler.TryGetMember(request, "is_free", out free) && free is bool && (bool)free;
-		}
-
-		static void ShopBuy(object request, object response, Account account) {
-			int code = (int)Number(request, 1, "item_code", "code", "shop_index");
-			int count = (int)Math.Max(1, Number(request, 1, "count", "item_count"));
-			Dictionary<string, object> item = account.AddItem(code, count);
-			account.Add("gold", -100 * count);
-			account.Set("current_count", item["count"]);
-			FillRows(response, account, account.Items, new List<Dictionary<string, object>> { item });
 		}
 
 		static void ShopSell(object request, object response, Account account) {

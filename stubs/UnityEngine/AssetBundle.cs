@@ -9,6 +9,8 @@ using System.IO.Compression;
 namespace UnityEngine {
 	public sealed class AssetBundle : Object {
 		readonly Dictionary<string, byte[]> m_Files = new Dictionary<string, byte[]>();
+		// The sound bundles hold only audio clips: an asset of theirs loaded without its type is one.
+		static readonly string[] s_SoundBundles = { "SE", "BGM", "TutorialSound" };
 
 		public Object mainAsset { get { return Load(name); } }
 
@@ -34,6 +36,7 @@ namespace UnityEngine {
 		public Object Load(string name, Type type) {
 			byte[] bytes;
 			if (name != null && m_Files.TryGetValue(name, out bytes) && type.IsAssignableFrom(typeof(TextAsset))) return new TextAsset(bytes) { name = name };
+			if (type == typeof(Object) && Array.IndexOf(s_SoundBundles, this.name) >= 0) type = typeof(AudioClip);
 			return Resources.Load(name, type);
 		}
 		public AssetBundleRequest LoadAsync(string name, Type type) { return new AssetBundleRequest(Load(name, type)); }
