@@ -13,6 +13,8 @@ namespace GameServer {
 		public readonly List<Dictionary<string, object>> Heroes = new List<Dictionary<string, object>>();
 		public readonly List<Dictionary<string, object>> Items = new List<Dictionary<string, object>>();
 		public readonly List<Dictionary<string, object>> Floors = new List<Dictionary<string, object>>();
+		/// <summary>The letters in the letter box: sn, add_type (ePostAddType), add_code, add_count, message, sender_nick, expire_time.</summary>
+		public readonly List<Dictionary<string, object>> Posts = new List<Dictionary<string, object>>();
 		/// <summary>Each party's slots by party number: slot 0 unused, then one row (sn, ePartyFormation) a member.</summary>
 		public readonly Dictionary<int, List<Dictionary<string, object>>> Parties = new Dictionary<int, List<Dictionary<string, object>>>();
 		long _nextSn = 1000;
@@ -47,6 +49,9 @@ namespace GameServer {
 				AddFloor(floor, floor < 3);
 			for (int party = 0; party <= 3; party++)
 				Party(party);
+			AddPost(dralelor.ePostAddType.Gold, 0, 1000);
+			AddPost(dralelor.ePostAddType.Jewel, 0, 50);
+			AddPost(dralelor.ePostAddType.BP, 0, 3);
 		}
 
 		public void Set(string name, object value) {
@@ -145,6 +150,18 @@ namespace GameServer {
 			item["count"] = count;
 			Items.Add(item);
 			return item;
+		}
+
+		public Dictionary<string, object> AddPost(dralelor.ePostAddType type, int code, int count) {
+			Dictionary<string, object> post = Row("sn", NextSn());
+			post["add_type"] = (int)type;
+			post["add_code"] = code;
+			post["add_count"] = count;
+			post["message"] = "Welcome";
+			post["sender_nick"] = "GM";
+			post["expire_time"] = DateTime.Now.AddDays(7).Ticks;
+			Posts.Add(post);
+			return post;
 		}
 
 		/// <summary>Adds delta to a number value (gold, cash, exp …), never below zero.</summary>

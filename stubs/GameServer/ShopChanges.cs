@@ -61,5 +61,72 @@ namespace GameServer {
 			account.Add("dp", Convert.ToInt64(account.Get("save_dp") ?? 0));
 			account.Set("save_dp", 0);
 		}
+	
+		/// <summary>The account value a letter's attachment adds to.</summary>
+		static string PostGoods(ePostAddType type) {
+			switch (type) {
+			case ePostAddType.Gold: return "gold";
+			case ePostAddType.Jewel: return "cash";
+			case ePostAddType.DP: return "dp";
+			case ePostAddType.BP: return "bp";
+			case ePostAddType.SP: return "sp";
+			case ePostAddType.PP: return "pp";
+			}
+			return null;
+		}
+
+		/// <summary>The letters older than post_sn (all at first), count of them, newest first.</summary>
+		public static void PostList(object request, object response, Account account) {
+			ReqPostList req = (ReqPostList)request;
+			ResPostList res = (ResPostList)response;
+			for (int i = account.Posts.Count - 1; i >= 0 && res.post.Count < Math.Max(1, req.count); i--) {
+				if (req.post_sn == 0 || Convert.ToInt64(account.Posts[i]["sn"]) < req.post_sn)
+					res.post.Add((Post)Filler.Build(typeof(Post), account, account.Posts[i], 1));
+			}
+			res.total_count = account.Posts.Count;
+		}
+
+		/// <summary>The letter goes and its attachment is added; current_count is the new count of it.</summary>
+		static long TakePost(long sn, Account account, out Dictionary<string, object> post) {
+			post = account.Posts.Find(row => Convert.ToInt64(row["sn"]) == sn);
+			if (post == null)
+				return 0;
+			account.Posts.Remove(post);
+			string goods = PostGoods((ePostAddType)Convert.ToInt32(post["add_type"]));
+			long count = goods != null ? account.Add(goods, Convert.ToInt32(post["add_count"])) : 0;
+			account.Set("current_count", (int)count);
+			return count;
+		}
+
+		public static void PostTake(object request, object response, Account account) {
+			ResPostTake res = (ResPostTake)response;
+			Dictionary<string, object> post;
+			TakePost(((ReqPostTake)request).post_sn, account, out post);
+			if (post == null)
+				return;
+			res.type = (eLetterAttachType)Convert.ToInt32(post["add_type"]);
+			res.code = Convert.ToInt32(post["add_code"]);
+			res.count = Convert.ToInt32(post["add_count"]);
+		}
+
+		/// <summary>Each letter asked for is taken; the gains are summed by kind.</summary>
+		public static void PostTakeGroup(object request, object response, Account account) {
+			ResPostTakeGroup res = (ResPostTakeGroup)response;
+			foreach (long sn in ((ReqPostTakeGroup)request).post_sn) {
+				Dictionary<string, object> post;
+				TakePost(sn, account, out post);
+				if (post == null)
+					continue;
+				int count = Convert.ToInt32(post["add_count"]);
+				switch (PostGoods((ePostAddType)Convert.ToInt32(post["add_type"]))) {
+				case "gold": res.gain_gold += count; break;
+				case "cash": res.gain_cash += count; break;
+				case "dp": res.gain_save_dp += count; break;
+				case "bp": res.gain_bp += count; break;
+				case "sp": res.gain_sp += count; break;
+				case "pp": res.gain_pvp_point += count; break;
+				}
+			}
+		}
 	}
 }

@@ -117,5 +117,38 @@ namespace Game.Tests
 				Stop();
 			}
 		}
+
+		[Fact]
+		public void LetterBoxListsTakesOneThenAllAndSaysWhenNothingIsLeft()
+		{
+			ToMainScene();
+			try
+			{
+				const string result = "MainSceneMgr/aGoPanels[15]/scriptSystemMessagePanelMgr/scriptSystemMsgRecvLetterResultMgr/labelMessage";
+				Commands.Call("MainSceneMgr", "ProcMenuButton", new[] { "LetterBox" });
+				Wait(2);
+				Assert.Equal(3, P3GameMgr.Instance.letterBoxMgr.dicLetters.Count);
+
+				Commands.Call("MainSceneMgr/aGoPanels[15]", "RecvFirstLetter", new string[0]);
+				Wait(2);
+				Assert.Equal("1개의 편지를 받았습니다.", Label(result));
+				Assert.Equal(2, GameServerHost.Account.Posts.Count);
+
+				Commands.Call("MainSceneMgr/aGoPanels[15]", "OnClicked_RecvAll", new string[0]);
+				Wait(2);
+				Assert.Equal("2개의 편지를 받았습니다.", Label(result));
+				Assert.Equal("11,000", Label("UIMainTopInfoMgr/labelGold"));
+				Assert.Equal("550", Label("UIMainTopInfoMgr/labelJewel"));
+				Assert.Empty(GameServerHost.Account.Posts);
+
+				Commands.Call("MainSceneMgr/aGoPanels[15]", "OnClicked_RecvAll", new string[0]);
+				Wait(2);
+				Assert.Equal("모두 받기로 받을 수 있는 편지가 없습니다.", Label("SystemMsgMgr/prefSystemMessage(Clone)/labelMessage_Full"));
+			}
+			finally
+			{
+				Stop();
+			}
+		}
 	}
 }
