@@ -26,7 +26,7 @@ public class PanelFriendMgr : MonoBehaviour
 	public GameObject[] aGoTabButtons = new GameObject[5];
 	public UISprite[] aScriptTabButtonSprites = new UISprite[5];
 	public UILabel[] aScriptTabButtonLabels = new UILabel[5];
-	public GameObject[] aGoTabRoot;
+	public GameObject[] aGoTabRoot = new GameObject[5];
 	public PanelFriendTabFriendListMgr scriptPanelFriendTabFriendListMgr;
 	public PanelFriendTabFriendAddMgr scriptPanelFriendTabFriendAddMgr;
 	public PanelFriendTabKakaoFriendListMgr scriptPanelFriendTabKakaoFriendListMgr;

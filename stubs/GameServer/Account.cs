@@ -15,6 +15,10 @@ namespace GameServer {
 		public readonly List<Dictionary<string, object>> Floors = new List<Dictionary<string, object>>();
 		/// <summary>Each party's slots by party number: slot 0 unused, then one row (sn, ePartyFormation) a member.</summary>
 		public readonly Dictionary<int, List<Dictionary<string, object>>> Parties = new Dictionary<int, List<Dictionary<string, object>>>();
+		/// <summary>Other players as friend rows (friend_sn, nick, level …): the friends, the requests to this account, and the others to find.</summary>
+		public readonly List<Dictionary<string, object>> Friends = new List<Dictionary<string, object>>();
+		public readonly List<Dictionary<string, object>> FriendRequests = new List<Dictionary<string, object>>();
+		public readonly List<Dictionary<string, object>> OtherUsers = new List<Dictionary<string, object>>();
 		long _nextSn = 1000;
 
 		public Account() {
@@ -45,6 +49,11 @@ namespace GameServer {
 				AddFloor(floor, floor < 3);
 			for (int party = 0; party <= 3; party++)
 				Party(party);
+			Friends.Add(User(501, "Aria", 12));
+			Friends.Add(User(502, "Bran", 8));
+			FriendRequests.Add(User(503, "Cyra", 5));
+			OtherUsers.Add(User(504, "Dorin", 3));
+			OtherUsers.Add(User(505, "Elna", 7));
 		}
 
 		public void Set(string name, object value) {
@@ -151,6 +160,14 @@ namespace GameServer {
 			object old = Get(name);
 			Set(name, old is int ? (object)(int)value : value);
 			return value;
+		}
+
+		static Dictionary<string, object> User(long sn, string nick, int level) {
+			Dictionary<string, object> user = Row("friend_sn", sn);
+			user["nick"] = nick;
+			user["level"] = level;
+			user["lastest_login_time"] = DateTime.Now.Ticks;
+			return user;
 		}
 
 		static Dictionary<string, object> Row(string key, object value) {

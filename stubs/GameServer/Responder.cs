@@ -25,6 +25,16 @@ namespace GameServer {
 			{ "BASE_TABLE", BaseTable },
 			{ "PARTY_INFO", PartyInfo },
 			{ "SET_PARTY", SetParty },
+			{ "FRIEND_LIST", FriendChanges.List },
+			{ "FIND_FRIEND", FriendChanges.Find },
+			{ "ADD_FRIEND", FriendChanges.Add },
+			{ "FRIEND_ACCEPT", FriendChanges.Accept },
+			{ "FRIEND_REJECT", FriendChanges.Reject },
+			{ "DEL_FRIEND", FriendChanges.Delete },
+			{ "FRIEND_SEND_DP", FriendChanges.SendDP },
+			{ "FRIEND_VISIT", FriendChanges.Visit },
+			{ "FRIEND_PARTY_INFO", FriendChanges.PartyInfo },
+			{ "FRIEND_HERO_INFO", FriendChanges.HeroInfo },
 		};
 
 		/// <summary>Requests whose response lists the account's heroes, items or floors in full.</summary>

@@ -27,6 +27,21 @@ public static class Scenes
 	public static void Install()
 	{
 		Engine.SceneLoader = Load;
+		Engine.LayOut = LayOut;
+	}
+
+	/// The list views' cells are art: a placeholder's infinite scroll view lists one column of cells
+	/// 50 high, so its panel's clip (NGUI's 300 x 200) shows four and one more is kept.
+	static void LayOut(Component c)
+	{
+		UIScrollViewInfinite list = c as UIScrollViewInfinite;
+		if (list != null)
+		{
+			list.gridArrangement = UIGrid.Arrangement.Vertical;
+			list.columnLimit = 1;
+			list.cellWidth = 300;
+			list.cellHeight = 50;
+		}
 	}
 
 	/// Creates the scene's managers: each on a root object named after it, its serialized references
