@@ -36,6 +36,8 @@ namespace GameServer {
 			Set("lastest_floor", 3);
 			Set("party_no", 1);
 			Set("channels", new List<string> { "P3Chat0", "P3Chat1" });
+			// The tutorial step the account has reached: 0 for a new player; P3_TUTORIAL_FLAG names another (9999: all done).
+			Set("tutorial_flag", int.Parse(Environment.GetEnvironmentVariable("P3_TUTORIAL_FLAG") ?? "0"));
 
 			for (int i = 0; i < 3; i++)
 				AddHero(i);
@@ -45,6 +47,9 @@ namespace GameServer {
 				AddFloor(floor, floor < 3);
 			for (int party = 0; party <= 3; party++)
 				Party(party);
+			// Heroes out of the parties, which the hero panels may use up (level up, evolution, release).
+			for (int i = 3; i < 8; i++)
+				AddHero(i);
 		}
 
 		public void Set(string name, object value) {

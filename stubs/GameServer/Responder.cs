@@ -25,6 +25,16 @@ namespace GameServer {
 			{ "BASE_TABLE", BaseTable },
 			{ "PARTY_INFO", PartyInfo },
 			{ "SET_PARTY", SetParty },
+			{ "HERO_LEVEL_UP", HeroChanges.LevelUp },
+			{ "HERO_EVOLUTION", HeroChanges.Evolution },
+			{ "HERO_ENCHANT", HeroChanges.Enchant },
+			{ "HERO_WAKE_UP", HeroChanges.WakeUp },
+			{ "HERO_ELEMENT_ENCHANT", HeroChanges.ElementEnchant },
+			{ "OPEN_EQUIP_SLOT", HeroChanges.OpenEquipSlot },
+			{ "ETHER_CONVERTION", HeroChanges.EtherConvertion },
+			{ "CHANGE_ETHER_ELEMENT", HeroChanges.ChangeEtherElement },
+			{ "HERO_OUT", HeroChanges.Out },
+			{ "HERO_OUT_GROUP", HeroChanges.OutGroup },
 		};
 
 		/// <summary>Requests whose response lists the account's heroes, items or floors in full.</summary>

@@ -2,6 +2,7 @@
 // the host creates the game's manager component(s) at its root, as the scene would hold them.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 public static class Scenes
@@ -27,6 +28,37 @@ public static class Scenes
 	public static void Install()
 	{
 		Engine.SceneLoader = Load;
+		Engine.Placed = Layout;
+	}
+
+	/// The layout values a list's art holds: rows of cells scrolled down, cell size and cells a row (the
+	/// panel's clip is NGUI's default).
+	static void Layout(Component c)
+	{
+		UIScrollViewInfinite list = c as UIScrollViewInfinite;
+		if (list != null)
+		{
+			list.gridArrangement = UIGrid.Arrangement.Vertical;
+			list.cellWidth = 100;
+			list.cellHeight = 100;
+			list.columnLimit = 5;
+		}
+		// The hero panel's parts (level up, enchant, evolution, awaken) show their hero in the panel's own hero view.
+		System.Reflection.FieldInfo heroView = c.GetType().GetField("scriptHeroInfoMgr");
+		PanelMainHeroMgr heroPanel = c.transform.parent != null ? c.transform.parent.gameObject.GetComponents<PanelMainHeroMgr>().FirstOrDefault() : null;
+		if (heroView != null && heroPanel != null && !(c is PanelMainHeroMgr))
+		{
+			heroView.SetValue(c, heroPanel.scriptHeroInfoMgr);
+		}
+		// Their effects report back to the part that holds them.
+		if (c is MainHeroExpComposeEffectMgr)
+		{
+			((MainHeroExpComposeEffectMgr)c).goPanelMainHeroExpCompose = c.transform.parent.gameObject;
+		}
+		if (c is MainHeroEvolutionEffectMgr)
+		{
+			((MainHeroEvolutionEffectMgr)c).goPanelMainHeroEvolution = c.transform.parent.gameObject;
+		}
 	}
 
 	/// Creates the scene's managers: each on a root object named after it, its serialized references
