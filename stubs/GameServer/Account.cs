@@ -42,8 +42,9 @@ namespace GameServer {
 			Set("max_floor", 3);
 			Set("lastest_floor", 3);
 			Set("party_no", 1);
-			Set("tutorial_flag", (int)eTutorialType._End);
 			Set("channels", new List<string> { "P3Chat0", "P3Chat1" });
+			// The tutorial step the account has reached: 0 for a new player; P3_TUTORIAL_FLAG names another (9999: all done).
+			Set("tutorial_flag", int.Parse(Environment.GetEnvironmentVariable("P3_TUTORIAL_FLAG") ?? "0"));
 
 			for (int i = 0; i < 3; i++)
 				AddHero(i);
@@ -61,6 +62,9 @@ namespace GameServer {
 			FriendRequests.Add(User(503, "Cyra", 5));
 			OtherUsers.Add(User(504, "Dorin", 3));
 			OtherUsers.Add(User(505, "Elna", 7));
+			// Heroes out of the parties, which the hero panels may use up (level up, evolution, release).
+			for (int i = 3; i < 8; i++)
+				AddHero(i);
 		}
 
 		public void Set(string name, object value) {
