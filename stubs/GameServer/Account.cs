@@ -36,6 +36,9 @@ namespace GameServer {
 			Set("lastest_floor", 3);
 			Set("party_no", 1);
 			Set("channels", new List<string> { "P3Chat0", "P3Chat1" });
+			Set("element", new List<int> { 0, 5, 5, 5, 5, 5, 5 });
+			// A returning player's account is past the tutorial; a new one (REQ_CREATE_USER) starts it.
+			Set("tutorial_flag", (int)eTutorialType._End);
 
 			for (int i = 0; i < 3; i++)
 				AddHero(i);

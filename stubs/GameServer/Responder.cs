@@ -98,6 +98,8 @@ namespace GameServer {
 			string id = Text(request, "id", "user_id");
 			if (id != null)
 				account.Set("id", id);
+			if (request is dralelor.ReqCreateUser)
+				account.Set("tutorial_flag", 0);
 		}
 
 		static void ChangeNick(object request, object response, Account account) {
@@ -109,7 +111,7 @@ namespace GameServer {
 			account.Set("nick_name", nick);
 		}
 
-		/// <summary>One new hero of each element asked for; the response lists only the new heroes.</summary>
+		/// <summary>One new hero of each element asked for, at the client's price (cash, or the element's crystals) unless free; the response lists only the new heroes.</summary>
 		static void Summon(object request, object response, Account account) {
 			object elements;
 			Filler.TryGetMember(request, "element", out elements);
@@ -118,9 +120,16 @@ namespace GameServer {
 				foreach (object element in (IEnumerable)elements)
 					summoned.Add(account.AddHero(account.Heroes.Count));
 			}
-			if (summoned.Count > 0 && !IsFree(request))
-				account.Add("cash", -summoned.Count);
-			FillRows(response, account, account.Heroes, summoned);
+			int kind = summoned.Count > 0 ? Convert.ToInt32(((IList)elements)[0]) : 0;
+			if (IsFree(request))
+				SetMember(response, "free_time", DateTime.Now.AddSeconds(kind == 0 ? P3Constant.FREE_SUMMON_REMAIN_TIME_FOR_JEWEL : P3Constant.FREE_SUMMON_REMAIN_TIME_FOR_ELEMENT).Ticks);
+			else if (kind == 0)
+				SetMember(response, "current_element_count", (int)account.Add("cash", -P3Constant.DEFAULT_JEWEL_COUNT_FOR_SUMMON * summoned.Count));
+			else if (account.Get("element") is List<int> crystals && kind < crystals.Count) {
+				crystals[kind] = Math.Max(0, crystals[kind] - P3Constant.DEFAULT_ELEMENT_COUNT_FOR_SUMMON * summoned.Count);
+				SetMember(response, "current_element_count", crystals[kind]);
+			}
+			SetRows(response, "hero", account, summoned);
 			SetMember(response, "element_count", summoned.Count);
 		}
 

@@ -10,7 +10,7 @@ namespace UnityEngine {
 	public sealed class AssetBundle : Object {
 		readonly Dictionary<string, byte[]> m_Files = new Dictionary<string, byte[]>();
 
-		public Object mainAsset { get { return Load(name); } }
+		public Object mainAsset { get { return Load(name, typeof(Object)); } }
 
 		internal static AssetBundle FromBytes(string name, byte[] binary) {
 			AssetBundle bundle = new AssetBundle { name = name };
@@ -30,7 +30,8 @@ namespace UnityEngine {
 		public static AssetBundle CreateFromFile(string path) { return FromBytes(Path.GetFileNameWithoutExtension(path), File.Exists(path) ? File.ReadAllBytes(path) : null); }
 
 		public bool Contains(string name) { return !string.IsNullOrEmpty(name); }
-		public Object Load(string name) { return Load(name, typeof(Object)); }
+		// Untyped (the sound players' form): an asset the bundle doesn't hold is null, as in Unity; no placeholder of a guessed type.
+		public Object Load(string name) { return name != null && m_Files.ContainsKey(name) ? Load(name, typeof(Object)) : null; }
 		public Object Load(string name, Type type) {
 			byte[] bytes;
 			if (name != null && m_Files.TryGetValue(name, out bytes) && type.IsAssignableFrom(typeof(TextAsset))) return new TextAsset(bytes) { name = name };

@@ -614,6 +614,17 @@ namespace UnityEngine {
 			}
 		}
 
+		internal static Transform PlaceholderChild(GameObject parent, string name) {
+			bool asset = s_CreatingAsset;
+			s_CreatingAsset = parent.m_IsAsset;
+			GameObject child = new GameObject(name);
+			s_CreatingAsset = asset;
+			child.m_Placeholder = true;
+			child.layer = parent.layer;
+			child.m_Transform.SetParent(parent.m_Transform, false);
+			return child.m_Transform;
+		}
+
 		static GameObject Placeholder(Component owner, string name, Type type, int depth, List<Type> path) {
 			bool asset = s_CreatingAsset;
 			s_CreatingAsset = owner.m_GameObject.m_IsAsset;

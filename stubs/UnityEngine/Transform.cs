@@ -88,6 +88,8 @@ namespace UnityEngine {
 				if (part.Length == 0) continue;
 				Transform found = null;
 				foreach (Transform c in t.m_Children) if (c.gameObject.name == part) { found = c; break; }
+				// A placeholder's named child is art too: asked for, it is there, a placeholder itself.
+				if ((object)found == null && t.gameObject.m_Placeholder && !t.gameObject.m_Destroyed) found = Lifecycle.PlaceholderChild(t.gameObject, part);
 				if ((object)found == null) return null;
 				t = found;
 			}
