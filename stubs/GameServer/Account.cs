@@ -43,8 +43,9 @@ namespace GameServer {
 			Set("lastest_floor", 3);
 			Set("party_no", 1);
 			Set("channels", new List<string> { "P3Chat0", "P3Chat1" });
-			// The tutorial step the account has reached: 0 for a new player; P3_TUTORIAL_FLAG names another (9999: all done).
-			Set("tutorial_flag", int.Parse(Environment.GetEnvironmentVariable("P3_TUTORIAL_FLAG") ?? "0"));
+			Set("element", new List<int> { 0, 5, 5, 5, 5, 5, 5 });
+			// A returning player's account is past the tutorial; a new one (REQ_CREATE_USER) starts it.
+			Set("tutorial_flag", (int)eTutorialType._End);
 
 			for (int i = 0; i < 3; i++)
 				AddHero(i);
