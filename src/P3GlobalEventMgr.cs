@@ -756,7 +756,49 @@ public class P3GlobalEventMgr : MonoBehaviour
 				}
 			}
 			break;
+
+		case RES_GAME_PROTOCOL.RES_SET_PARTY:
+			{
+				ResSetParty res = P3ProtoBufSerializer.Deserialize<ResSetParty>(stream);
+				Debug.Log("RES_SET_PARTY result =[" + res.result + "]");
+				if (res.result == 0)
+				{
+					NProc_SetParty(res);
+				}
+				else
+				{
+					ShowNetworkErrorMessage(Util.NSL("파티 설정 실패", string.Empty), Util.NSL("알려지지 않은 문제가 발생했습니다.", string.Empty));
+				}
+			}
+			break;
 		}
+	}
+
+	/// <summary>
+	/// Every ReqSetParty is sent for the current party: it takes the members and rows of the answer
+	/// (entry 0 is the unused slot), then the panel in front finishes its change.
+	/// </summary>
+	void NProc_SetParty(ResSetParty res)
+	{
+		P3PartyMgr partyMgr = P3GameMgr.Instance.partyListMgr.currentPartyMgr;
+		for (int i = 1; i <= P3Define.iPartyMemberMax; i++)
+			partyMgr.RemoveMemberBySlotIndex(i);
+		for (int i = 1; i <= P3Define.iPartyMemberMax && i < res.info.Count; i++)
+		{
+			P3Character character;
+			P3GameMgr.Instance.dicCharacters.TryGetValue(res.info[i].sn.ToString(), out character);
+			partyMgr.UpdateMember(i, character);
+			partyMgr.Formation[i] = res.info[i].ePartyFormation == ePartyFormation.Front;
+		}
+
+		MainSceneMgr mainSceneMgr = P3GlobalDatas.scriptMainSceneMgr;
+		if (mainSceneMgr == null)
+			return;
+		GameObject goPanel = mainSceneMgr.aGoPanels[(int)mainSceneMgr.currentMainSceneMode];
+		if (goPanel == null)
+			return;
+		goPanel.SendMessage("ChangePartyMemberComplete", SendMessageOptions.DontRequireReceiver);
+		goPanel.SendMessage("PartyExitComplete", SendMessageOptions.DontRequireReceiver);
 	}
 
 	/// <summary>

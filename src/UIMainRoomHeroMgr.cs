@@ -282,6 +282,8 @@ public class UIMainRoomHeroMgr : MonoBehaviour
 
 	public void Init(P3PartyMgr partyMgr, int iPartySlotIndex, P3Character character, bool bShowHeroInfo = false)
 	{
+		iPartyMemberSlotIndex = iPartySlotIndex;
+
 		// For the same non-null character, the model and labels are refreshed without the
 		// teleport-in effect.
 		if ((_character == character) && character != null)

@@ -36,6 +36,8 @@ namespace GameServer {
 			Set("lastest_floor", 3);
 			Set("party_no", 1);
 			Set("channels", new List<string> { "P3Chat0", "P3Chat1" });
+			// Past the first tutorial (eTutorialType._End): the game's own state, not a tutorial copy, is shown and changed.
+			Set("tutorial_flag", 9999);
 
 			for (int i = 0; i < 3; i++)
 				AddHero(i);
@@ -45,6 +47,8 @@ namespace GameServer {
 				AddFloor(floor, floor < 3);
 			for (int party = 0; party <= 3; party++)
 				Party(party);
+			// A hero of the second kind, in no party, to put into one.
+			AddHero(1);
 		}
 
 		public void Set(string name, object value) {

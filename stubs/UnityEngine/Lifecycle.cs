@@ -606,12 +606,22 @@ namespace UnityEngine {
 					if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) { f.SetValue(owner, Activator.CreateInstance(ft)); continue; }
 					if (ft == typeof(GameObject)) { f.SetValue(owner, Placeholder(owner, f.Name, null, depth, path)); continue; }
 					if (typeof(Component).IsAssignableFrom(ft)) {
-						if (depth >= 3 || path.Contains(ft) || Concrete(ft) == null) continue;
+						// A reference back to the type of an object above is, in the art, that object (a part's owner).
+						if (path.Contains(ft)) { f.SetValue(owner, Above(owner, ft)); continue; }
+						if (depth >= 3 || Concrete(ft) == null) continue;
 						GameObject child = Placeholder(owner, f.Name, ft, depth, path);
 						f.SetValue(owner, ft == typeof(Transform) ? child.m_Transform : child.Own(ft));
 					}
 				}
 			}
+		}
+
+		static Component Above(Component owner, Type type) {
+			for (Transform t = owner.m_GameObject.m_Transform.m_Parent; (object)t != null; t = t.m_Parent) {
+				Component c = t.gameObject.Own(type);
+				if (c != null) return c;
+			}
+			return null;
 		}
 
 		static GameObject Placeholder(Component owner, string name, Type type, int depth, List<Type> path) {

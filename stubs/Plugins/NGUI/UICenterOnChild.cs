@@ -20,7 +20,9 @@ public class UICenterOnChild : MonoBehaviour {
 	/// <summary>Finds the scroll view above and listens to its drags (once).</summary>
 	bool FindScrollView() {
 		if (mScrollView != null) return true;
-		mScrollView = NGUITools.FindInParents<UIScrollView>(gameObject);
+		// The scroll view the art puts above it: one an object holds (none is supplied to a placeholder here).
+		for (Transform t = transform; t != null && mScrollView == null; t = t.parent)
+			if (t.gameObject.GetComponents<UIScrollView>().Length > 0) mScrollView = t.gameObject.GetComponents<UIScrollView>()[0];
 		if (mScrollView == null) return false;
 		mScrollView.onDragFinished += OnDragFinished;
 		return true;
