@@ -45,10 +45,11 @@ namespace GameServer {
 			AddItem(2, 3);
 			for (int floor = 1; floor <= 3; floor++)
 				AddFloor(floor, floor < 3);
+			// A fourth member with skills that can be enchanted, and one more hero in no party, to put into one.
+			AddHero(3);
 			for (int party = 0; party <= 3; party++)
 				Party(party);
-			// A hero of the second kind, in no party, to put into one.
-			AddHero(1);
+			AddHero(4);
 		}
 
 		public void Set(string name, object value) {

@@ -25,6 +25,9 @@ namespace GameServer {
 			{ "BASE_TABLE", BaseTable },
 			{ "PARTY_INFO", PartyInfo },
 			{ "SET_PARTY", SetParty },
+			{ "SKILL_ENCHANT", SkillChanges.Enchant },
+			{ "SKILL_RETRY_ENCHANT", SkillChanges.RetryEnchant },
+			{ "SKILL_LEARN", SkillChanges.Learn },
 		};
 
 		/// <summary>Requests whose response lists the account's heroes, items or floors in full.</summary>

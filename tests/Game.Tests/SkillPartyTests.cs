@@ -45,6 +45,13 @@ namespace Game.Tests
 			return room == null || !room.gameObject.activeInHierarchy ? null : room.aScriptUIMainPartyListObjMgr[1].aScriptUIMainRoomHeroMgrs[slot];
 		}
 
+		/// <summary>The text of the active label at that path, as show prints it.</summary>
+		static string Label(string path)
+		{
+			GameObject go = Commands.Find(path);
+			return go == null ? null : go.GetComponents<UILabel>()[0].text;
+		}
+
 		static void Stop()
 		{
 			PatchServer.Stop();
@@ -67,6 +74,31 @@ namespace Game.Tests
 				Assert.True(Pump(() => RoomHero(2) != null && RoomHero(2).labelName.text != ""));
 				Assert.Equal("방어s", RoomHero(2).labelFormation.text);
 				Assert.Equal("공격s", RoomHero(1).labelFormation.text);
+			}
+			finally
+			{
+				Stop();
+			}
+		}
+		[Fact]
+		public void SkillPanelEnchantsTheSkillOfARoomHeroAndThenAsksForTheHeroLevel()
+		{
+			EnterRoom();
+			try
+			{
+				Commands.Click("MainSceneMgr/aGoPanels[1]/aScriptUIMainPartyListObjMgr[1]/aScriptUIMainRoomHeroMgrs[4]");
+				Assert.True(Pump(() => P3GlobalDatas.scriptPanelMainHeroMgr != null));
+				Commands.Click("MainSceneMgr/aGoPanels[5]/aUISkillIconMgr[1]");
+				Assert.True(Pump(() => P3GlobalDatas.scriptPanelSkillMgr != null));
+				Commands.Call("MainSceneMgr/aGoPanels[11]", "OnClicked_TabButton_1", new string[0]);
+				Commands.Call("MainSceneMgr/aGoPanels[11]/scriptUISkillEnchantMgr", "OnClicked_SkillEnchant", new string[0]);
+				PanelSkillMgr panel = P3GlobalDatas.scriptPanelSkillMgr;
+				Assert.True(Pump(() => panel.scriptUISkillCardMgr.scriptUISkillIconMgr.labelSkillEnchantLevel.text == "+1"));
+				Assert.Equal(1, Convert.ToInt32(((System.Collections.Generic.Dictionary<string, object>)GameServerHost.Account.Heroes[3]["skill1"])["enchant_level"]));
+
+				// The hero's level (1) caps the skill's enchant level.
+				Commands.Call("MainSceneMgr/aGoPanels[11]/scriptUISkillEnchantMgr", "OnClicked_SkillEnchant", new string[0]);
+				Assert.Equal("스킬을 강화하기 위한 영웅레벨이 부족합니다.", Label("SystemMsgMgr/prefSystemMessage(Clone)/labelMessage_Full"));
 			}
 			finally
 			{
