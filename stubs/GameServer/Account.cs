@@ -53,6 +53,8 @@ namespace GameServer {
 			AddItem(2, 3);
 			for (int floor = 1; floor <= 3; floor++)
 				AddFloor(floor, floor < 3);
+			// A fourth member with skills that can be enchanted, and one more hero in no party, to put into one.
+			AddHero(3);
 			for (int party = 0; party <= 3; party++)
 				Party(party);
 			AddPost(dralelor.ePostAddType.Gold, 0, 1000);
@@ -64,7 +66,7 @@ namespace GameServer {
 			OtherUsers.Add(User(504, "Dorin", 3));
 			OtherUsers.Add(User(505, "Elna", 7));
 			// Heroes out of the parties, which the hero panels may use up (level up, evolution, release).
-			for (int i = 3; i < 8; i++)
+			for (int i = 4; i < 8; i++)
 				AddHero(i);
 		}
 

@@ -50,6 +50,9 @@ namespace GameServer {
 			{ "CHANGE_ETHER_ELEMENT", HeroChanges.ChangeEtherElement },
 			{ "HERO_OUT", HeroChanges.Out },
 			{ "HERO_OUT_GROUP", HeroChanges.OutGroup },
+			{ "SKILL_ENCHANT", SkillChanges.Enchant },
+			{ "SKILL_RETRY_ENCHANT", SkillChanges.RetryEnchant },
+			{ "SKILL_LEARN", SkillChanges.Learn },
 		};
 
 		/// <summary>Requests whose response lists the account's heroes, items or floors in full.</summary>
