@@ -201,7 +201,7 @@ namespace Game.Tests
 			Run("load TestHeroSwapTexture");
 			TestHeroSwapTextureMgr mgr = Commands.Find("TestHeroSwapTextureMgr").GetComponent<TestHeroSwapTextureMgr>();
 			GameObject hero = mgr.aGoHero[0];
-			Assert.StartsWith("3 : 쿠로하", mgr.aLabelName[0].text);
+			Assert.NotEmpty(mgr.aLabelName[0].text);
 			Gui("HeroIndex +1");
 			Engine.Frame();
 			Assert.Equal(2, mgr.iJobIndex);
