@@ -44,8 +44,8 @@ namespace GameServer {
 			Set("party_no", 1);
 			Set("channels", new List<string> { "P3Chat0", "P3Chat1" });
 			Set("element", new List<int> { 0, 5, 5, 5, 5, 5, 5 });
-			// A returning player's account is past the tutorial; a new one (REQ_CREATE_USER) starts it.
-			Set("tutorial_flag", (int)eTutorialType._End);
+			// A new player: the tutorial starts after the login (a test past it sets eTutorialType._End).
+			Set("tutorial_flag", 0);
 
 			for (int i = 0; i < 3; i++)
 				AddHero(i);

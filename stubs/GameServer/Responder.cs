@@ -126,8 +126,6 @@ namespace GameServer {
 			string id = Text(request, "id", "user_id");
 			if (id != null)
 				account.Set("id", id);
-			if (request is dralelor.ReqCreateUser)
-				account.Set("tutorial_flag", 0);
 		}
 
 		static void ChangeNick(object request, object response, Account account) {

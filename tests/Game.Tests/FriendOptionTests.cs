@@ -44,6 +44,7 @@ namespace Game.Tests
 			P3GameMgr.ResetInstance();
 			Assert.NotNull(P3PrefabMemoryPoolMgr.Instance);
 			Program.StartServer();
+			GameServerHost.Account.Set("tutorial_flag", (int)eTutorialType._End);
 			Scenes.Install();
 			Engine.LoadScene("SplashScene");
 			Assert.True(Pump(() => Application.loadedLevelName == "MainScene_New" || (PanelBorderMgr.Instance != null && PanelBorderMgr.Instance.goMessage.activeSelf), 20));

@@ -19,6 +19,7 @@ namespace Game.Tests
 		{
 			Engine.Reset();
 			Program.StartServer();
+			GameServerHost.Account.Set("tutorial_flag", (int)eTutorialType._End);
 			Scenes.Install();
 			Console.SetOut(m_Log);
 		}

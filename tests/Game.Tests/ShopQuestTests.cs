@@ -41,6 +41,7 @@ namespace Game.Tests
 		{
 			Engine.Reset();
 			Program.StartServer();
+			GameServerHost.Account.Set("tutorial_flag", (int)eTutorialType._End);
 			Scenes.Install();
 			Engine.LoadScene("SplashScene");
 			Assert.True(Pump(() => Application.loadedLevelName == "MainScene_New" || (PanelBorderMgr.Instance != null && PanelBorderMgr.Instance.goMessage.activeSelf), 30));

@@ -32,6 +32,7 @@ namespace Game.Tests
 			Engine.PersistentDataPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "p3game-tests-" + Guid.NewGuid().ToString("N"));
 			Engine.Reset();
 			Program.StartServer();
+			GameServerHost.Account.Set("tutorial_flag", (int)eTutorialType._End);
 			Scenes.Install();
 			Engine.LoadScene("SplashScene");
 			Assert.True(Pump(() => PanelBorderMgr.Instance.goMessage.activeSelf, 10));

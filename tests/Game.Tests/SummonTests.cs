@@ -37,6 +37,7 @@ namespace Game.Tests
 			_savedDataPath = Engine.PersistentDataPath;
 			Engine.PersistentDataPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "p3game-tests-" + Guid.NewGuid().ToString("N"));
 			Program.StartServer();
+			GameServerHost.Account.Set("tutorial_flag", (int)eTutorialType._End);
 			P3GameMgr.ResetInstance();
 			PlayerPrefs.SetString(LoginSceneMgr.KEY_GUEST_ID, "guest_summon");
 			Scenes.Install();
