@@ -9,7 +9,7 @@ public class P3FloorClearMission
 	public const int MAX_MISSION_SLOT = 3;
 
 	public P3TIDungeon tiDungeon = null;
-	public P3TIItemDrop[] aTiItemDrop = new P3TIItemDrop[MAX_MISSION_SLOT + 1];	// index = slot(1~3), null = no mission
+	public P3TIItemDrop[] aTiItemDrop = new P3TIItemDrop[MAX_MISSION_SLOT + 2];	// index = slot(1~3), null = no mission (slot 4: the floor's last mission icon, never a mission)
 	public P3TIItemDrop tiItemDrop_Reward = null;									// 전체 클리어 보상
 	public bool[] aClearFlags = new bool[MAX_MISSION_SLOT + 1];
 	public bool[] aNewClearFlags = new bool[MAX_MISSION_SLOT + 1];					// 클리어 연출 전

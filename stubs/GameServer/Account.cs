@@ -36,6 +36,10 @@ namespace GameServer {
 			Set("lastest_floor", 3);
 			Set("party_no", 1);
 			Set("channels", new List<string> { "P3Chat0", "P3Chat1" });
+			// A returning player's tutorial step when the start names one (P3_TUTORIAL_FLAG=9999: past the tutorial).
+			int tutorialFlag;
+			if (int.TryParse(Environment.GetEnvironmentVariable("P3_TUTORIAL_FLAG"), out tutorialFlag))
+				Set("tutorial_flag", tutorialFlag);
 
 			for (int i = 0; i < 3; i++)
 				AddHero(i);

@@ -76,6 +76,9 @@ namespace Assets.Handlers
 			if (response.Parameters.TryGetValue((byte)CustomKeyCode.protobufId, out protocol) && protocol is int)
 			{
 				((P3NetworkController)controller).ReceivedResPacketForLastRequest((dralelor.RES_GAME_PROTOCOL)(int)protocol);
+				// Each request raised the networking count; its response lowers it (the screens that
+				// lower it themselves only reach zero sooner).
+				PanelBorderMgr.Instance.DecreaseNetworkingEventCount();
 				RecvChat((dralelor.RES_GAME_PROTOCOL)(int)protocol, response);
 			}
 
