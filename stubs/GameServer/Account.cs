@@ -46,6 +46,10 @@ namespace GameServer {
 			Set("element", new List<int> { 0, 5, 5, 5, 5, 5, 5 });
 			// A new player: the tutorial starts after the login (a test past it sets eTutorialType._End).
 			Set("tutorial_flag", 0);
+			// A returning player's tutorial step when the start names one (P3_TUTORIAL_FLAG=9999: past the tutorial).
+			int tutorialFlag;
+			if (int.TryParse(Environment.GetEnvironmentVariable("P3_TUTORIAL_FLAG"), out tutorialFlag))
+				Set("tutorial_flag", tutorialFlag);
 
 			for (int i = 0; i < 3; i++)
 				AddHero(i);
