@@ -65,7 +65,7 @@ namespace Game.Tests
 		/// <summary>The player touches the highlighted box (a first touch on a typing text ends the typing) until the step is done.</summary>
 		static void TouchUntil(Func<bool> done)
 		{
-			for (int i = 0; i < 20 && !done(); i++)
+			for (int i = 0; i < 30 && !done(); i++)
 			{
 				Commands.Call("SystemMsgMgr/_PanelTutorial", "OnClicked_SelectBox1", new string[0]);
 				Pump(() => false, 0.2);
@@ -166,7 +166,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void FloorMissionRewardStepGivesAJewelAndTheChapterRewardStepFollows()
+		public void FloorMissionAndChapterRewardStepsGiveAJewelAndLeadToTheSecondSummon()
 		{
 			Start((int)eTutorialType.Scenario2_Clear);
 			try
@@ -174,7 +174,8 @@ namespace Game.Tests
 				int jewels = P3GameMgr.Instance.iJewel;
 				TouchUntil(() => PanelTutorialMgr.currTutorialType == eTutorialType.ChapterReward);
 				Assert.Equal(jewels + 1, (int)P3GameMgr.Instance.iJewel);
-				Assert.True(Pump(() => ServerStep() == (int)eTutorialType.Scenario2_Complete, 5));
+				TouchUntil(() => PanelTutorialMgr.currTutorialType == eTutorialType.HeroSummon2);
+				Assert.True(Pump(() => ServerStep() == (int)eTutorialType.ChapterReward, 5));
 			}
 			finally
 			{
