@@ -12,6 +12,7 @@ public static class Scenes
 	{
 		{ "SplashScene", new[] { "PanelBorderMgr", "SplashSceneMgr" } },
 		{ "LoginScene", new[] { "SystemMsgMgr", "LoginSceneMgr" } },
+		{ "ScenarioSceneMgr", new[] { "PanelBorderMgr", "ScenarioSceneMgr" } },
 		{ "MainScene_New", new[] { "SystemMsgMgr", "P3AdvEngineMgr", "UIMainTopInfoMgr", "UIMainRoomTopInfoMgr", "UIUserInfoMgr", "UIPartyMgr", "MainSceneMgr" } },
 		{ "DungeonTacticsScene", Battle },
 		{ "WaveScene", Battle },
@@ -49,20 +50,19 @@ public static class Scenes
 			}
 			GameObject go = new GameObject(name);
 			go.SetActive(false);
-			Component manager = go.AddComponent(type);
-			Engine.Wire(manager);
-			Dress(manager);
+			Engine.Wire(go.AddComponent(type));
 			go.SetActive(true);
 		}
+		Dress();
 		return true;
 	}
 
 	/// What the scene's object holds beside its manager that no code asks for: the scenario engine's object
 	/// carries the receiver of the scenario's messages and keeps its booted engine for later plays.
-	static void Dress(Component manager)
+	static void Dress()
 	{
-		P3AdvEngineMgr advEngineMgr = manager as P3AdvEngineMgr;
-		if (advEngineMgr != null)
+		P3AdvEngineMgr advEngineMgr = UnityEngine.Object.FindObjectOfType(typeof(P3AdvEngineMgr)) as P3AdvEngineMgr;
+		if (advEngineMgr != null && advEngineMgr.GetComponent<P3AdvScenarioRecvMsg>() == null)
 		{
 			Engine.Wire(advEngineMgr.gameObject.AddComponent<P3AdvScenarioRecvMsg>());
 			advEngineMgr.destroyAfterPlay = false;

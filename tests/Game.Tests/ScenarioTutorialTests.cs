@@ -218,25 +218,48 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void ScenarioViewerListsThePrologueAndReplaysItToItsEnd()
+		public void ScenarioViewerPlaysAChapterSeenWithItsTitleToItsEnd()
 		{
-			StringWriter log = Start(0);
+			StringWriter log = Start((int)eTutorialType.Scenario1_Clear);
 			try
 			{
 				Commands.Call("MainSceneMgr", "OnClicked_MenuButton_ScenarioViewer", new string[0]);
 				Engine.RunFor(1f);
-				GameObject prologue = Commands.Find("FloorObj001_000");
-				Assert.Equal("프롤로그", prologue.GetComponent<UIMapScenarioMgr>().labelScenarioName.text);
-				Assert.True(prologue.GetComponent<UIMapScenarioMgr>().goButton01.activeSelf);
+				UIMapScenarioMgr chapter = Commands.Find("FloorObj002_001").GetComponent<UIMapScenarioMgr>();
+				Assert.Equal("시나리오 1", chapter.labelScenarioIndex.text);
+				Assert.True(chapter.goButton01.GetComponent<UIButton>().isEnabled);
 
-				int played = log.ToString().Length;
-				Commands.Call("FloorObj001_000", "OnClicked_Button01", new string[0]);
+				chapter.OnClicked_Button01();
 				Assert.True(P3AdvEngineMgr.IsPlaying);
-				Engine.RunFor(5f);
+				Assert.True(Pump(() => P3AdvEngineMgr.Instance.goScenario.activeSelf, 5));
+				Assert.StartsWith("제 1 화", P3AdvEngineMgr.Instance.textScenarioName.text);
+				Engine.RunFor(12f);
 				Assert.False(P3AdvEngineMgr.IsPlaying);
-				string replay = log.ToString().Substring(played);
-				Assert.Contains("이야기가 시작됩니다.", replay);
-				Assert.Contains("Scenario End : #0", replay);
+				Assert.Contains("제 1 화 전편", log.ToString());
+				Assert.Contains("Scenario End : #1-1", log.ToString());
+			}
+			finally
+			{
+				Stop();
+			}
+		}
+
+		[Fact]
+		public void ScenarioSceneLoadsTheGameTablesFromTheBundles()
+		{
+			Engine.Reset();
+			s_SavedDataPath = Engine.PersistentDataPath;
+			Engine.PersistentDataPath = Path.Combine(Path.GetTempPath(), "p3game-tests-" + Guid.NewGuid().ToString("N"));
+			Program.StartServer();
+			try
+			{
+				Scenes.Install();
+				Engine.LoadScene("ScenarioSceneMgr");
+				// The first run asks before the data download; the player confirms.
+				Assert.True(Pump(() => PanelBorderMgr.Instance.goMessage.activeSelf, 10));
+				Commands.Call("PanelBorderMgr", "OnClicked_MessageOk", new string[0]);
+				Assert.True(Pump(() => P3TableMgr.Instance.isLoadSucc, 30));
+				Assert.Equal("숲 1", ((P3TIDungeon)P3TableMgr.Instance.GetData(eTableType.Dungeon, 1)).NSL_scenario_name());
 			}
 			finally
 			{
