@@ -25,6 +25,9 @@ namespace Game.Tests
 			return true;
 		}
 
+		static string s_SavedDataPath;
+		static TextWriter s_Out;
+
 		/// <summary>
 		/// A fresh start of the game, as a new player (step 0) or a returning one whose account has
 		/// reached the given tutorial step, to the main scene's first tutorial; the output is kept.
@@ -37,6 +40,7 @@ namespace Game.Tests
 			P3GameMgr.ResetInstance();
 			PanelTutorialMgr.Clear();
 			StringWriter log = new StringWriter();
+			s_Out = Console.Out;
 			Console.SetOut(TextWriter.Synchronized(log));
 			Program.StartServer();
 			if (tutorialFlag > 0)
@@ -52,12 +56,10 @@ namespace Game.Tests
 			return log;
 		}
 
-		static string s_SavedDataPath;
-
 		static void Stop()
 		{
 			Engine.PersistentDataPath = s_SavedDataPath;
-			Console.SetOut(new StreamWriter(Console.OpenStandardOutput()) { AutoFlush = true });
+			Console.SetOut(s_Out);
 			PatchServer.Stop();
 			GameServerHost.Stop();
 		}
@@ -203,6 +205,22 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ThirdScenarioCompleteStepReturnsToTheMainSceneForTheHeroExpStep()
+		{
+			StringWriter log = Start((int)eTutorialType.Scenario3_Clear);
+			try
+			{
+				Assert.Contains("ShowTutorial : Scenario3_Complete", log.ToString());
+				Assert.Equal(eTutorialType.HeroExp, PanelTutorialMgr.currTutorialType);
+				Assert.Equal(eMainMode.Room, P3GlobalDatas.scriptMainSceneMgr.currentMainSceneMode);
+			}
+			finally
+			{
+				Stop();
+			}
+		}
+
+		[Fact]
 		public void RewardStepAsksTheServerForTheRewardAndSaysItCame()
 		{
 			Start((int)eTutorialType.RecvAchievementReward);
@@ -249,6 +267,7 @@ namespace Game.Tests
 		{
 			Engine.Reset();
 			s_SavedDataPath = Engine.PersistentDataPath;
+			s_Out = Console.Out;
 			Engine.PersistentDataPath = Path.Combine(Path.GetTempPath(), "p3game-tests-" + Guid.NewGuid().ToString("N"));
 			Program.StartServer();
 			try
