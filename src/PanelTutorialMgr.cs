@@ -165,8 +165,9 @@ public partial class PanelTutorialMgr : MonoBehaviour
 		}
 		
 		// Steps numbered below 299 belong to the first group; when no original instance has been
-		// saved yet, the game manager is swapped for a tutorial-only one so those steps can be
-		// replayed even if the last segment was never finished.
+		// saved yet, the game manager is swapped for a tutorial-only one, given the offline rewards
+		// up to the saved step, so those steps can be replayed even if the last segment was never
+		// finished.
 		if((int)tutorialType < 299)
 		{
 			// 시간 순으로 Tutorial을 진행 할 경우, 마지막 seg(299번 3scene)을 마치지 못할 경우 계속 진행 할 수 없음

@@ -129,6 +129,8 @@ namespace Game.Tests
 				TouchUntil(() => Application.loadedLevelName == "DungeonTacticsScene");
 				Assert.Equal("Hero1", (string)P3GameMgr.originalInstance.account.userNickName);
 				Assert.Equal(1, P3GlobalDatas.currTowerDungeonTableIndex);
+				// The first floor's battle runs as the puzzle tutorial.
+				Assert.True(PuzzleTutorialMgr.Instance.IsPuzzleTutorial());
 			}
 			finally
 			{
