@@ -13,6 +13,7 @@ public static class Scenes
 	{
 		{ "SplashScene", new[] { "P3SDKInitMgr", "PanelBorderMgr", "SplashSceneMgr" } },
 		{ "LoginScene", new[] { "SystemMsgMgr", "LoginSceneMgr" } },
+		{ "ScenarioSceneMgr", new[] { "PanelBorderMgr", "ScenarioSceneMgr" } },
 		{ "MainScene_New", new[] { "SystemMsgMgr", "P3AdvEngineMgr", "UIMainTopInfoMgr", "UIMainRoomTopInfoMgr", "UIUserInfoMgr", "UIPartyMgr", "MainSceneEffectMgr", "MainSceneMgr" } },
 		{ "DungeonTacticsScene", Battle },
 		{ "WaveScene", Battle },
@@ -99,18 +100,18 @@ public static class Scenes
 				((Login)manager).ServerAddress = P3NetworkMgr.serverAddress;
 				((Login)manager).ApplicationName = P3NetworkMgr.applicationName;
 			}
-			Dress(manager);
 			go.SetActive(true);
 		}
+		Dress();
 		return true;
 	}
 
 	/// What the scene's object holds beside its manager that no code asks for: the scenario engine's object
 	/// carries the receiver of the scenario's messages and keeps its booted engine for later plays.
-	static void Dress(Component manager)
+	static void Dress()
 	{
-		P3AdvEngineMgr advEngineMgr = manager as P3AdvEngineMgr;
-		if (advEngineMgr != null)
+		P3AdvEngineMgr advEngineMgr = UnityEngine.Object.FindObjectOfType(typeof(P3AdvEngineMgr)) as P3AdvEngineMgr;
+		if (advEngineMgr != null && advEngineMgr.GetComponent<P3AdvScenarioRecvMsg>() == null)
 		{
 			Engine.Wire(advEngineMgr.gameObject.AddComponent<P3AdvScenarioRecvMsg>());
 			advEngineMgr.destroyAfterPlay = false;

@@ -25,6 +25,9 @@ namespace Game.Tests
 			return true;
 		}
 
+		static string s_SavedDataPath;
+		static TextWriter s_Out;
+
 		/// <summary>
 		/// A fresh start of the game, as a new player (step 0) or a returning one whose account has
 		/// reached the given tutorial step, to the main scene's first tutorial; the output is kept.
@@ -37,6 +40,7 @@ namespace Game.Tests
 			P3GameMgr.ResetInstance();
 			PanelTutorialMgr.Clear();
 			StringWriter log = new StringWriter();
+			s_Out = Console.Out;
 			Console.SetOut(TextWriter.Synchronized(log));
 			Program.StartServer();
 			if (tutorialFlag > 0)
@@ -52,12 +56,10 @@ namespace Game.Tests
 			return log;
 		}
 
-		static string s_SavedDataPath;
-
 		static void Stop()
 		{
 			Engine.PersistentDataPath = s_SavedDataPath;
-			Console.SetOut(new StreamWriter(Console.OpenStandardOutput()) { AutoFlush = true });
+			Console.SetOut(s_Out);
 			PatchServer.Stop();
 			GameServerHost.Stop();
 		}
@@ -65,7 +67,7 @@ namespace Game.Tests
 		/// <summary>The player touches the highlighted box (a first touch on a typing text ends the typing) until the step is done.</summary>
 		static void TouchUntil(Func<bool> done)
 		{
-			for (int i = 0; i < 20 && !done(); i++)
+			for (int i = 0; i < 30 && !done(); i++)
 			{
 				Commands.Call("SystemMsgMgr/_PanelTutorial", "OnClicked_SelectBox1", new string[0]);
 				Pump(() => false, 0.2);
@@ -127,6 +129,8 @@ namespace Game.Tests
 				TouchUntil(() => Application.loadedLevelName == "DungeonTacticsScene");
 				Assert.Equal("Hero1", (string)P3GameMgr.originalInstance.account.userNickName);
 				Assert.Equal(1, P3GlobalDatas.currTowerDungeonTableIndex);
+				// The first floor's battle runs as the puzzle tutorial.
+				Assert.True(PuzzleTutorialMgr.Instance.IsPuzzleTutorial());
 			}
 			finally
 			{
@@ -166,7 +170,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void FloorMissionRewardStepGivesAJewelAndTheChapterRewardStepFollows()
+		public void FloorMissionAndChapterRewardStepsGiveAJewelAndLeadToTheSecondSummon()
 		{
 			Start((int)eTutorialType.Scenario2_Clear);
 			try
@@ -174,7 +178,8 @@ namespace Game.Tests
 				int jewels = P3GameMgr.Instance.iJewel;
 				TouchUntil(() => PanelTutorialMgr.currTutorialType == eTutorialType.ChapterReward);
 				Assert.Equal(jewels + 1, (int)P3GameMgr.Instance.iJewel);
-				Assert.True(Pump(() => ServerStep() == (int)eTutorialType.Scenario2_Complete, 5));
+				TouchUntil(() => PanelTutorialMgr.currTutorialType == eTutorialType.HeroSummon2);
+				Assert.True(Pump(() => ServerStep() == (int)eTutorialType.ChapterReward, 5));
 			}
 			finally
 			{
@@ -202,6 +207,22 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ThirdScenarioCompleteStepReturnsToTheMainSceneForTheHeroExpStep()
+		{
+			StringWriter log = Start((int)eTutorialType.Scenario3_Clear);
+			try
+			{
+				Assert.Contains("ShowTutorial : Scenario3_Complete", log.ToString());
+				Assert.Equal(eTutorialType.HeroExp, PanelTutorialMgr.currTutorialType);
+				Assert.Equal(eMainMode.Room, P3GlobalDatas.scriptMainSceneMgr.currentMainSceneMode);
+			}
+			finally
+			{
+				Stop();
+			}
+		}
+
+		[Fact]
 		public void RewardStepAsksTheServerForTheRewardAndSaysItCame()
 		{
 			Start((int)eTutorialType.RecvAchievementReward);
@@ -217,25 +238,49 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void ScenarioViewerListsThePrologueAndReplaysItToItsEnd()
+		public void ScenarioViewerPlaysAChapterSeenWithItsTitleToItsEnd()
 		{
-			StringWriter log = Start(0);
+			StringWriter log = Start((int)eTutorialType.Scenario1_Clear);
 			try
 			{
 				Commands.Call("MainSceneMgr", "OnClicked_MenuButton_ScenarioViewer", new string[0]);
 				Engine.RunFor(1f);
-				GameObject prologue = Commands.Find("FloorObj001_000");
-				Assert.Equal("프롤로그", prologue.GetComponent<UIMapScenarioMgr>().labelScenarioName.text);
-				Assert.True(prologue.GetComponent<UIMapScenarioMgr>().goButton01.activeSelf);
+				UIMapScenarioMgr chapter = Commands.Find("FloorObj002_001").GetComponent<UIMapScenarioMgr>();
+				Assert.Equal("시나리오 1", chapter.labelScenarioIndex.text);
+				Assert.True(chapter.goButton01.GetComponent<UIButton>().isEnabled);
 
-				int played = log.ToString().Length;
-				Commands.Call("FloorObj001_000", "OnClicked_Button01", new string[0]);
+				chapter.OnClicked_Button01();
 				Assert.True(P3AdvEngineMgr.IsPlaying);
-				Engine.RunFor(5f);
+				Assert.True(Pump(() => P3AdvEngineMgr.Instance.goScenario.activeSelf, 5));
+				Assert.StartsWith("제 1 화", P3AdvEngineMgr.Instance.textScenarioName.text);
+				Engine.RunFor(12f);
 				Assert.False(P3AdvEngineMgr.IsPlaying);
-				string replay = log.ToString().Substring(played);
-				Assert.Contains("이야기가 시작됩니다.", replay);
-				Assert.Contains("Scenario End : #0", replay);
+				Assert.Contains("제 1 화 전편", log.ToString());
+				Assert.Contains("Scenario End : #1-1", log.ToString());
+			}
+			finally
+			{
+				Stop();
+			}
+		}
+
+		[Fact]
+		public void ScenarioSceneLoadsTheGameTablesFromTheBundles()
+		{
+			Engine.Reset();
+			s_SavedDataPath = Engine.PersistentDataPath;
+			s_Out = Console.Out;
+			Engine.PersistentDataPath = Path.Combine(Path.GetTempPath(), "p3game-tests-" + Guid.NewGuid().ToString("N"));
+			Program.StartServer();
+			try
+			{
+				Scenes.Install();
+				Engine.LoadScene("ScenarioSceneMgr");
+				// The first run asks before the data download; the player confirms.
+				Assert.True(Pump(() => PanelBorderMgr.Instance.goMessage.activeSelf, 10));
+				Commands.Call("PanelBorderMgr", "OnClicked_MessageOk", new string[0]);
+				Assert.True(Pump(() => P3TableMgr.Instance.isLoadSucc, 30));
+				Assert.Equal("숲 1", ((P3TIDungeon)P3TableMgr.Instance.GetData(eTableType.Dungeon, 1)).NSL_scenario_name());
 			}
 			finally
 			{
