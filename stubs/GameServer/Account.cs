@@ -44,6 +44,8 @@ namespace GameServer {
 				AddHero(i);
 			AddItem(1, 5);
 			AddItem(2, 3);
+			for (int code = 3; code <= 6; code++)
+				AddItem(code, 1);
 			for (int floor = 1; floor <= 3; floor++)
 				AddFloor(floor, floor < 3);
 			for (int party = 0; party <= 3; party++)

@@ -30,7 +30,9 @@ namespace GameServer {
 				object value;
 
 				if (name == "result" && type.IsEnum) {
-					SetValue(target, member, Success(type));
+					// A result the change set stays (a contract whose client reads another success code, or a failure).
+					if (Convert.ToInt64(GetValue(target, member)) == 0)
+						SetValue(target, member, Success(type));
 					continue;
 				}
 				if (row != null && row.TryGetValue(name, out value)) {

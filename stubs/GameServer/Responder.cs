@@ -17,7 +17,9 @@ namespace GameServer {
 			{ "CHANGE_NICK", ChangeNick },
 			{ "ELEMENT_SUMMON", Summon },
 			{ "SHOP_BUY", ShopBuy },
-			{ "SHOP_SELL", ShopSell },
+			{ "SHOP_SELL", ItemChanges.Sell },
+			{ "ITEM_EQUIP", ItemChanges.Equip },
+			{ "ITEM_UNEQUIP", ItemChanges.UnEquip },
 			{ "DUNGEON_FLOOR_RESULT", ClearFloor },
 			{ "DUNGEON_FLOOR_UP", ClearFloor },
 			{ "CHAT_CHANNEL_JOIN", JoinChannel },
@@ -187,12 +189,6 @@ namespace GameServer {
 			account.Add("gold", -100 * count);
 			account.Set("current_count", item["count"]);
 			FillRows(response, account, account.Items, new List<Dictionary<string, object>> { item });
-		}
-
-		static void ShopSell(object request, object response, Account account) {
-			long sn = Number(request, 0, "item_sn", "sn");
-			account.Items.RemoveAll(row => Convert.ToInt64(row["sn"]) == sn);
-			account.Add("gold", 50);
 		}
 
 		/// <summary>The highest floor counts as cleared and the next one opens.</summary>

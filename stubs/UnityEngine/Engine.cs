@@ -7,6 +7,8 @@ namespace UnityEngine {
 	public static class Engine {
 		public static float FrameTime = 1f / 30f;
 		public static Func<string, bool> SceneLoader;
+		// The scene art the start holds for a component a placeholder gets (a list's cell layout); null: none.
+		public static Action<Component> PlaceholderArt;
 		public static event Action<string> SceneLoaded;
 
 		static string s_PendingScene;

@@ -230,6 +230,7 @@ namespace UnityEngine {
 			if (!go.m_Placeholder || go.m_Destroyed || !typeof(Component).IsAssignableFrom(type) || Concrete(type) == null) return null;
 			Component c = AddComponent(go, type, false);
 			Wire(c, 0, new List<Type> { type });
+			Engine.PlaceholderArt?.Invoke(c);
 			if (!go.m_IsAsset && go.activeInHierarchy) foreach (MonoBehaviour mb in Behaviours(go)) Awaken(mb);
 			return c;
 		}
@@ -639,6 +640,7 @@ namespace UnityEngine {
 				path.Add(type);
 				Wire(c, depth + 1, path);
 				path.RemoveAt(path.Count - 1);
+				Engine.PlaceholderArt?.Invoke(c);
 			}
 			child.SetActive(true);
 			return child;

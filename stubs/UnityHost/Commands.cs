@@ -49,6 +49,13 @@ public class Commands
 			Type(words.Length > 1 ? words[1] : "", rest.Substring(Math.Min(rest.Length, words[1].Length)).Trim());
 			break;
 		case "call":
+			if (rest.StartsWith("\"") && rest.IndexOf('"', 1) > 0)
+			{
+				// A path with spaces (a list's "item index:0") is quoted.
+				string[] after = rest.Substring(rest.IndexOf('"', 1) + 1).Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+				Call(rest.Substring(1, rest.IndexOf('"', 1) - 1), after.Length > 0 ? after[0] : "", after.Skip(1).ToArray());
+				break;
+			}
 			Call(words.Length > 1 ? words[1] : "", words.Length > 2 ? words[2] : "", words.Skip(3).ToArray());
 			break;
 		case "show":

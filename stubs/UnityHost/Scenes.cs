@@ -27,6 +27,22 @@ public static class Scenes
 	public static void Install()
 	{
 		Engine.SceneLoader = Load;
+		Engine.PlaceholderArt = Layout;
+	}
+
+	/// A list's layout numbers are scene art: a placeholder list shows one column of 100-high rows, ten to its clip.
+	static void Layout(Component component)
+	{
+		UIScrollViewInfinite list = component as UIScrollViewInfinite;
+		if (list == null)
+		{
+			return;
+		}
+		list.gridArrangement = UIGrid.Arrangement.Vertical;
+		list.columnLimit = 1;
+		list.cellWidth = 100f;
+		list.cellHeight = 100f;
+		list.panel.baseClipRegion = new Vector4(0f, 0f, 100f, 1000f);
 	}
 
 	/// Creates the scene's managers: each on a root object named after it, its serialized references

@@ -38,6 +38,7 @@ namespace Game.Tests
 			Engine.PersistentDataPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "p3game-tests-" + Guid.NewGuid().ToString("N"));
 			Program.StartServer();
 			P3GameMgr.ResetInstance();
+			P3PrefabMemoryPoolMgr.Instance.Init(); // the list rows' pool, made once a process, anew after the reset
 			PlayerPrefs.SetString(LoginSceneMgr.KEY_GUEST_ID, "guest_summon");
 			Scenes.Install();
 			Engine.LoadScene("SplashScene");
@@ -87,6 +88,37 @@ namespace Game.Tests
 			Call(panel, "OnClicked_SummonGo");
 			Assert.Equal(heroes + 2, P3GameMgr.Instance.dicCharacters.Count);
 			Assert.Contains("정수가 부족합니다", Label("SystemMsgMgr/prefSystemMessage(Clone)/labelMessage_Full"));
+		}
+			const string Bag = "MainSceneMgr/aGoPanels[7]";
+		const string Message = "SystemMsgMgr/prefSystemMessage(Clone)";
+
+		static void OpenBag()
+		{
+			Call("MainSceneMgr", "ProcMenuButton", "HeroAndBag");
+			Call(Bag, "OnClicked_TabButton_Bag");
+		}
+
+		[Fact]
+		public void BagListsTheAccountsItemsWithTheirNames()
+		{
+			OpenBag();
+			Assert.Equal(GameServerHost.Account.Items.Count.ToString(), Label(Bag + "/labelCount1"));
+			Assert.Equal("초보자의 반지", Label(Bag + "/aScriptScrollView[2]/item index:3/labelEquipName"));
+			Assert.Equal("x5", Label(Bag + "/aScriptScrollView[2]/item index:1/scriptItemIconMgr/labelItemOpt"));
+		}
+
+		[Fact]
+		public void SellingARingGivesItsPriceAndTakesItFromTheBag()
+		{
+			OpenBag();
+			int gold = P3GameMgr.Instance.iGold;
+			Call(Bag + "/aScriptScrollView[2]/item index:3", "OnClicked_Button");
+			Assert.Equal("100", Label(Message + "/groupItem/labelPrice"));
+			Commands.Click(Message + "/groupButtons/buttonOK");
+			Wait(2);
+			Assert.Equal(gold + 100, (int)P3GameMgr.Instance.iGold);
+			Assert.Equal("5", Label(Bag + "/labelCount1"));
+			Assert.DoesNotContain(GameServerHost.Account.Items, row => (int)row["code"] == 3);
 		}
 	}
 }

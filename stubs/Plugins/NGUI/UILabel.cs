@@ -22,6 +22,9 @@ public class UILabel : UIWidget {
 		set {
 			if (value == null) value = "";
 			if (mText != value) { mText = value; MarkAsChanged(); }
+			// Grows to the height its lines take, as NGUI's ResizeHeight overflow that the message labels use.
+			int lines = mText.Split('\n').Length;
+			if (lines * mFontSize > height) height = lines * mFontSize;
 		}
 	}
 

@@ -1,0 +1,93 @@
+// Stand-in of the game's server, its item part: sale, equip and unequip, enchant and transfer change the account's items and heroes in the plainest way.
+using System;
+using System.Collections.Generic;
+using Newtonsoft.Json.Linq;
+
+namespace GameServer {
+	public static class ItemChanges {
+		/// <summary>A hero's equipment slots by the client's slot number (eEquipSlotType), as the Hero contract names them.</summary>
+		static readonly string[] s_Slots = { null, "relic", "ear_ring1", "ear_ring2", "ring1", "ring2" };
+
+		/// <summary>The items sold leave the account for the item table's sell_gold each; the response lists the item's row as left.</summary>
+		public static void Sell(object request, object response, Account account) {
+			Dictionary<string, object> item = Find(account.Items, Number(request, "item_sn"));
+			if (item == null)
+				return;
+			int count = (int)Math.Min(Math.Max(1, Number(request, "item_count")), Convert.ToInt64(item["count"]));
+			item["count"] = Convert.ToInt32(item["count"]) - count;
+			if (Convert.ToInt32(item["count"]) <= 0)
+				account.Items.Remove(item);
+			int gold = ItemValue(Convert.ToInt32(item["code"]), "sell_gold") * count;
+			account.Add("gold", gold);
+			Set(response, "gain_gold", gold);
+			Set(response, "item", new List<object> { Filler.Build(typeof(dralelor.Item), account, item, 1) });
+			Set(response, "result", dralelor.ResShopSell.ResultCode.Success);
+		}
+
+		/// <summary>The item leaves the bag for the hero's slot; what the slot held goes back to the bag.</summary>
+		public static void Equip(object request, object response, Account account) {
+			Dictionary<string, object> hero = Find(account.Heroes, Number(request, "hero_sn"));
+			Dictionary<string, object> item = Find(account.Items, Number(request, "item_sn"));
+			string slot = SlotName(Number(request, "slot"));
+			if (hero == null || item == null || slot == null)
+				return;
+			UnEquip(hero, slot, account);
+			account.Items.Remove(item);
+			hero[slot] = item;
+			Set(response, "equip_item_sn", (int)Convert.ToInt64(item["sn"]));
+		}
+
+		public static void UnEquip(object request, object response, Account account) {
+			Dictionary<string, object> hero = Find(account.Heroes, Number(request, "hero_sn"));
+			string slot = SlotName(Number(request, "slot"));
+			if (hero == null || slot == null)
+				return;
+			Dictionary<string, object> item = UnEquip(hero, slot, account);
+			if (item != null)
+				Set(response, "unequip_item_sn", Convert.ToInt64(item["sn"]));
+			Set(response, "result", dralelor.ResItemUnEquip.ResultCode.Success);
+		}
+
+		static Dictionary<string, object> UnEquip(Dictionary<string, object> hero, string slot, Account account) {
+			object worn;
+			if (!hero.TryGetValue(slot, out worn) || !(worn is Dictionary<string, object>))
+				return null;
+			hero.Remove(slot);
+			account.Items.Add((Dictionary<string, object>)worn);
+			return (Dictionary<string, object>)worn;
+		}
+
+		static string SlotName(long slot) {
+			return slot > 0 && slot < s_Slots.Length ? s_Slots[slot] : null;
+		}
+
+		static Dictionary<string, object> Find(List<Dictionary<string, object>> rows, long sn) {
+			foreach (Dictionary<string, object> row in rows)
+				if (Convert.ToInt64(row["sn"]) == sn)
+					return row;
+			return null;
+		}
+
+		static long Number(object message, string name) {
+			object value;
+			return Filler.TryGetMember(message, name, out value) && value is IConvertible ? Convert.ToInt64(value) : 0;
+		}
+
+		static void Set(object message, string name, object value) {
+			foreach (System.Reflection.MemberInfo member in Filler.Members(message.GetType()))
+				if (member.Name == name)
+					Filler.TrySet(message, member, value);
+		}
+
+		/// <summary>A value of the item's row in the game's item table (DataTable/13.json under the engine's Resources); 0 without one.</summary>
+		static int ItemValue(int code, string name) {
+			string file = System.IO.Path.Combine(UnityEngine.Engine.ResourcesPath, "DataTable", (int)eTableType.Item + ".json");
+			if (!System.IO.File.Exists(file))
+				return 0;
+			foreach (JToken row in JArray.Parse(System.IO.File.ReadAllText(file)))
+				if ((int)row["index"] == code)
+					return (int?)row[name] ?? 0;
+			return 0;
+		}
+	}
+}
