@@ -120,5 +120,56 @@ namespace Game.Tests
 			Assert.Equal("5", Label(Bag + "/labelCount1"));
 			Assert.DoesNotContain(GameServerHost.Account.Items, row => (int)row["code"] == 3);
 		}
+			const string Equip = "MainSceneMgr/aGoPanels[10]";
+
+		/// <summary>The first hero's ring slot from its detail: the slot sets the slot type, the sub menu opens the item panel.</summary>
+		static P3Character OpenRingSlot(bool fromBag = true)
+		{
+			if (fromBag)
+			{
+				Call("MainSceneMgr", "ProcMenuButton", "HeroAndBag");
+				Call(Bag, "OnClicked_TabButton_Hero");
+				Wait(1);
+				Commands.Click(Bag + "/aScriptScrollView[1]/item index:0");
+				Wait(1);
+			}
+			Call("MainSceneMgr/aGoPanels[5]/scriptHeroInfoMgr", "OnClicked_EquipSlot", "Ring");
+			Call("MainSceneMgr", "OnClicked_SubMenuButton_ItemEquip");
+			Wait(3);
+			return P3GlobalDatas.currSelectedCharacter;
+		}
+
+		static void EquipRing()
+		{
+			Call(Equip + "/scriptUIItemEquipMgr/scriptScrollView/item index:1", "OnClicked_Button");
+			Commands.Click(Message + "/groupButtons/buttonOK");
+			Wait(3);
+		}
+
+		[Fact]
+		public void EquippingARingPutsItOnTheHeroAndTakesItFromTheBag()
+		{
+			P3Character hero = OpenRingSlot();
+			Assert.Equal("초보자의 반지", Label(Equip + "/scriptUIItemEquipMgr/scriptScrollView/item index:1/labelEquipName"));
+			EquipRing();
+			Assert.Equal(3, (int)hero.aEquipSlots[(int)eEquipSlotType.Ring].iIndex);
+			Assert.Null(P3GameMgr.Instance.invenMgr.GetItem(hero.aEquipSlots[(int)eEquipSlotType.Ring].iSN));
+			Assert.DoesNotContain(GameServerHost.Account.Items, row => (int)row["code"] == 3);
+		}
+
+		[Fact]
+		public void UnequippingTheRingPutsItBackInTheBag()
+		{
+			P3Character hero = OpenRingSlot();
+			EquipRing();
+			OpenRingSlot(false); // the equip went back to the hero's detail
+			Assert.Equal("초보자의 반지", Label(Equip + "/scriptCurrentItemListObjMgr/labelEquipName"));
+			long sn = hero.aEquipSlots[(int)eEquipSlotType.Ring].iSN;
+			Call(Equip, "OnClicked_UnEquipOK");
+			Wait(2);
+			Assert.Null(hero.aEquipSlots[(int)eEquipSlotType.Ring]);
+			Assert.NotNull(P3GameMgr.Instance.invenMgr.GetItem(sn));
+			Assert.Contains(GameServerHost.Account.Items, row => (int)row["code"] == 3);
+		}
 	}
 }
