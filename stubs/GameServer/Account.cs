@@ -44,7 +44,7 @@ namespace GameServer {
 				AddHero(i);
 			AddItem(1, 5);
 			AddItem(2, 3);
-			for (int code = 3; code <= 6; code++)
+			for (int code = 3; code <= 7; code++)
 				AddItem(code, 1);
 			for (int floor = 1; floor <= 3; floor++)
 				AddFloor(floor, floor < 3);

@@ -57,6 +57,31 @@ namespace GameServer {
 			return (Dictionary<string, object>)worn;
 		}
 
+		/// <summary>The worn item goes up one level, for the enchant table's price of its grade; the material is used up.</summary>
+		public static void Enchant(object request, object response, Account account) {
+			Dictionary<string, object> item = Worn(account, Number(request, "item_sn"));
+			Dictionary<string, object> material = Find(account.Items, Number(request, "resource_item_sn"));
+			if (item == null || material == null)
+				return;
+			int level = item.ContainsKey("enchant_level") ? Convert.ToInt32(item["enchant_level"]) : 0;
+			JToken price = Row((int)eTableType.ItemEnchant, ItemValue(Convert.ToInt32(item["code"]), "grade"));
+			if (price != null)
+				account.Add("gold", -((int)price["item_enchant_default_cost"] + (int)price["item_enchant_add_cost"] * level));
+			account.Items.Remove(material);
+			item["enchant_level"] = level + 1;
+			Set(response, "is_succ", true);
+			Set(response, "level", level + 1);
+		}
+
+		/// <summary>An item a hero wears, by its sn.</summary>
+		static Dictionary<string, object> Worn(Account account, long sn) {
+			foreach (Dictionary<string, object> hero in account.Heroes)
+				foreach (string slot in s_Slots)
+					if (slot != null && hero.ContainsKey(slot) && hero[slot] is Dictionary<string, object> && Convert.ToInt64(((Dictionary<string, object>)hero[slot])["sn"]) == sn)
+						return (Dictionary<string, object>)hero[slot];
+			return null;
+		}
+
 		static string SlotName(long slot) {
 			return slot > 0 && slot < s_Slots.Length ? s_Slots[slot] : null;
 		}
@@ -79,15 +104,21 @@ namespace GameServer {
 					Filler.TrySet(message, member, value);
 		}
 
-		/// <summary>A value of the item's row in the game's item table (DataTable/13.json under the engine's Resources); 0 without one.</summary>
+		/// <summary>A value of the item's row in the game's item table; 0 without one.</summary>
 		static int ItemValue(int code, string name) {
-			string file = System.IO.Path.Combine(UnityEngine.Engine.ResourcesPath, "DataTable", (int)eTableType.Item + ".json");
+			JToken row = Row((int)eTableType.Item, code);
+			return row != null ? (int?)row[name] ?? 0 : 0;
+		}
+
+		/// <summary>The row of that index of a game table (DataTable/N.json under the engine's Resources).</summary>
+		static JToken Row(int table, int index) {
+			string file = System.IO.Path.Combine(UnityEngine.Engine.ResourcesPath, "DataTable", table + ".json");
 			if (!System.IO.File.Exists(file))
-				return 0;
+				return null;
 			foreach (JToken row in JArray.Parse(System.IO.File.ReadAllText(file)))
-				if ((int)row["index"] == code)
-					return (int?)row[name] ?? 0;
-			return 0;
+				if ((int)row["index"] == index)
+					return row;
+			return null;
 		}
 	}
 }

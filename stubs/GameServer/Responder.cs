@@ -20,6 +20,7 @@ namespace GameServer {
 			{ "SHOP_SELL", ItemChanges.Sell },
 			{ "ITEM_EQUIP", ItemChanges.Equip },
 			{ "ITEM_UNEQUIP", ItemChanges.UnEquip },
+			{ "ITEM_ENCHANT", ItemChanges.Enchant },
 			{ "DUNGEON_FLOOR_RESULT", ClearFloor },
 			{ "DUNGEON_FLOOR_UP", ClearFloor },
 			{ "CHAT_CHANNEL_JOIN", JoinChannel },

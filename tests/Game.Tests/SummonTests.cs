@@ -112,12 +112,13 @@ namespace Game.Tests
 		{
 			OpenBag();
 			int gold = P3GameMgr.Instance.iGold;
+			int items = GameServerHost.Account.Items.Count;
 			Call(Bag + "/aScriptScrollView[2]/item index:3", "OnClicked_Button");
 			Assert.Equal("100", Label(Message + "/groupItem/labelPrice"));
 			Commands.Click(Message + "/groupButtons/buttonOK");
 			Wait(2);
 			Assert.Equal(gold + 100, (int)P3GameMgr.Instance.iGold);
-			Assert.Equal("5", Label(Bag + "/labelCount1"));
+			Assert.Equal((items - 1).ToString(), Label(Bag + "/labelCount1"));
 			Assert.DoesNotContain(GameServerHost.Account.Items, row => (int)row["code"] == 3);
 		}
 			const string Equip = "MainSceneMgr/aGoPanels[10]";
@@ -170,6 +171,26 @@ namespace Game.Tests
 			Assert.Null(hero.aEquipSlots[(int)eEquipSlotType.Ring]);
 			Assert.NotNull(P3GameMgr.Instance.invenMgr.GetItem(sn));
 			Assert.Contains(GameServerHost.Account.Items, row => (int)row["code"] == 3);
+		}
+			[Fact]
+		public void EnchantingTheWornRingWithASwordRaisesItsLevelForItsPrice()
+		{
+			P3Character hero = OpenRingSlot();
+			EquipRing();
+			OpenRingSlot(false);
+			Call(Equip, "OnClicked_CloseMessage"); // the worn item's note the slot showed
+			Call(Equip, "OnClicked_TabButton_ItemEnchant");
+			Wait(1);
+			Commands.Click(Equip + "/scriptUIItemEnchantMgr/scriptScrollView/item index:0");
+			Call(Equip + "/scriptUIItemEnchantMgr", "OnClicked_ItemEnchant");
+			Assert.Equal("100%", Label("SystemMsgMgr/prefSystemMsgItemEnchant(Clone)/labelSuccRate"));
+			int gold = P3GameMgr.Instance.iGold;
+			Commands.Click("SystemMsgMgr/prefSystemMsgItemEnchant(Clone)/goButtonOk");
+			Wait(2);
+			Assert.Equal(1, (int)hero.aEquipSlots[(int)eEquipSlotType.Ring].iEnchantLevel);
+			Assert.Equal(gold - 100, (int)P3GameMgr.Instance.iGold);
+			Assert.Equal("초보자의 반지+1", Label("SystemMsgMgr/prefSystemMsgItemEnchantComplete(Clone)/labelItemName"));
+			Assert.DoesNotContain(GameServerHost.Account.Items, row => (int)row["code"] == 7);
 		}
 	}
 }
