@@ -1,15 +1,15 @@
 namespace dralelor {
 	// Protocol enum carried in messages.
 	public enum eEquipSlot {
-		Equipment = 0,
-		Equipment2 = 1,
-		Equipment3 = 2,
-		Equipment4 = 3,
-		Equipment5 = 4,
-		Equipment6 = 5,
-		Equipment7 = 6,
-		Equipment8 = 7,
-		Equipment9 = 8,
-		Equipment10 = 9,
+		Equipment = 1,
+		Equipment2 = 2,
+		Equipment3 = 3,
+		Equipment4 = 4,
+		Equipment5 = 5,
+		Equipment6 = 6,
+		Equipment7 = 7,
+		Equipment8 = 8,
+		Equipment9 = 9,
+		Equipment10 = 10,
 	}
 }

@@ -73,6 +73,19 @@ namespace GameServer {
 			Set(response, "level", level + 1);
 		}
 
+		/// <summary>The worn item moves to the other hero's slot, replacing what that slot held, for the client's transfer price in gold.</summary>
+		public static void Forward(object request, object response, Account account) {
+			Dictionary<string, object> source = Find(account.Heroes, Number(request, "source_hero_sn"));
+			Dictionary<string, object> target = Find(account.Heroes, Number(request, "target_hero_sn"));
+			string slot = SlotName(Number(request, "slot"));
+			string targetSlot = SlotName(Number(request, "target_slot"));
+			if (source == null || target == null || slot == null || targetSlot == null || !source.ContainsKey(slot))
+				return;
+			target[targetSlot] = source[slot];
+			source.Remove(slot);
+			account.Add("gold", -P3Constant.ITEM_TRANSFER__GOLD);
+		}
+
 		/// <summary>An item a hero wears, by its sn.</summary>
 		static Dictionary<string, object> Worn(Account account, long sn) {
 			foreach (Dictionary<string, object> hero in account.Heroes)

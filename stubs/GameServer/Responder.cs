@@ -21,6 +21,7 @@ namespace GameServer {
 			{ "ITEM_EQUIP", ItemChanges.Equip },
 			{ "ITEM_UNEQUIP", ItemChanges.UnEquip },
 			{ "ITEM_ENCHANT", ItemChanges.Enchant },
+			{ "ITEM_FORWARD", ItemChanges.Forward },
 			{ "DUNGEON_FLOOR_RESULT", ClearFloor },
 			{ "DUNGEON_FLOOR_UP", ClearFloor },
 			{ "CHAT_CHANNEL_JOIN", JoinChannel },

@@ -12,7 +12,7 @@ public static class Scenes
 	{
 		{ "SplashScene", new[] { "PanelBorderMgr", "SplashSceneMgr" } },
 		{ "LoginScene", new[] { "SystemMsgMgr", "LoginSceneMgr" } },
-		{ "MainScene_New", new[] { "SystemMsgMgr", "P3AdvEngineMgr", "UIMainTopInfoMgr", "UIMainRoomTopInfoMgr", "UIUserInfoMgr", "UIPartyMgr", "MainSceneMgr" } },
+		{ "MainScene_New", new[] { "SystemMsgMgr", "P3AdvEngineMgr", "UIMainTopInfoMgr", "UIMainRoomTopInfoMgr", "UIUserInfoMgr", "UIPartyMgr", "MainSceneEffectMgr", "MainSceneMgr" } },
 		{ "DungeonTacticsScene", Battle },
 		{ "WaveScene", Battle },
 		{ "GaintBossScene", Battle },

@@ -192,5 +192,25 @@ namespace Game.Tests
 			Assert.Equal("초보자의 반지+1", Label("SystemMsgMgr/prefSystemMsgItemEnchantComplete(Clone)/labelItemName"));
 			Assert.DoesNotContain(GameServerHost.Account.Items, row => (int)row["code"] == 7);
 		}
+			[Fact]
+		public void TransferringTheWornRingMovesItToTheOtherHeroForTheGoldPrice()
+		{
+			P3Character hero = OpenRingSlot();
+			EquipRing();
+			OpenRingSlot(false);
+			Call(Equip, "OnClicked_CloseMessage"); // the worn item's note the slot showed
+			Call(Equip, "OnClicked_TabButton_ItemTransfer");
+			Wait(1);
+			const string row = Equip + "/scriptUIItemTransferMgr/scriptScrollView/item index:0";
+			P3Character target = Commands.Find(row).GetComponent<UIHeroListObjForItemTransferMgr>().GetCharacter();
+			Call(row, "OnClicked_ItemIcon", "Ring");
+			Call(Equip + "/scriptUIItemTransferMgr", "OnClicked_Transfer");
+			Commands.Click(Message + "/groupButtons/buttonOK");
+			Wait(5);
+			Assert.Null(hero.aEquipSlots[(int)eEquipSlotType.Ring]);
+			Assert.Equal(3, (int)target.aEquipSlots[(int)eEquipSlotType.Ring].iIndex);
+			Assert.Equal(0, (int)P3GameMgr.Instance.iGold);
+			Assert.Equal("초보자의 반지 장비 전달 완료!", Label(Message + "/labelTitle"));
+		}
 	}
 }
