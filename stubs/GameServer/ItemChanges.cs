@@ -1,4 +1,4 @@
-// Stand-in of the game's server, its item part: sale, equip and unequip, enchant and transfer change the account's items and heroes in the plainest way.
+// Stand-in of the game's server, its item part: sale, equip and unequip, enchant and transfer change the account's items and heroes in the plainest way; no event summon runs.
 using System;
 using System.Collections.Generic;
 using Newtonsoft.Json.Linq;
@@ -84,6 +84,11 @@ namespace GameServer {
 			target[targetSlot] = source[slot];
 			source.Remove(slot);
 			account.Add("gold", -P3Constant.ITEM_TRANSFER__GOLD);
+		}
+
+		/// <summary>The account runs no event summon: the summon panel hides its event tab.</summary>
+		public static void EventSummonInfo(object request, object response, Account account) {
+			Set(response, "result", dralelor.ResEventSummonInfo.ResultCode.FAIL_EVENT_SUMMON_INFO);
 		}
 
 		/// <summary>An item a hero wears, by its sn.</summary>

@@ -22,6 +22,7 @@ namespace GameServer {
 			{ "ITEM_UNEQUIP", ItemChanges.UnEquip },
 			{ "ITEM_ENCHANT", ItemChanges.Enchant },
 			{ "ITEM_FORWARD", ItemChanges.Forward },
+			{ "EVENT_SUMMON_INFO", ItemChanges.EventSummonInfo },
 			{ "DUNGEON_FLOOR_RESULT", ClearFloor },
 			{ "DUNGEON_FLOOR_UP", ClearFloor },
 			{ "CHAT_CHANNEL_JOIN", JoinChannel },
