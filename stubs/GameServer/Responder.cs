@@ -21,7 +21,12 @@ namespace GameServer {
 			{ "POST_LIST", ShopChanges.PostList },
 			{ "POST_TAKE", ShopChanges.PostTake },
 			{ "POST_TAKE_GROUP", ShopChanges.PostTakeGroup },
-			{ "SHOP_SELL", ShopSell },
+			{ "SHOP_SELL", ItemChanges.Sell },
+			{ "ITEM_EQUIP", ItemChanges.Equip },
+			{ "ITEM_UNEQUIP", ItemChanges.UnEquip },
+			{ "ITEM_ENCHANT", ItemChanges.Enchant },
+			{ "ITEM_FORWARD", ItemChanges.Forward },
+			{ "EVENT_SUMMON_INFO", ItemChanges.EventSummonInfo },
 			{ "DUNGEON_FLOOR_RESULT", ClearFloor },
 			{ "DUNGEON_FLOOR_UP", ClearFloor },
 			{ "CHAT_CHANNEL_JOIN", JoinChannel },
@@ -204,12 +209,6 @@ namespace GameServer {
 		static bool IsFree(object request) {
 			object free;
 			return Filler.TryGetMember(request, "is_free", out free) && free is bool && (bool)free;
-		}
-
-		static void ShopSell(object request, object response, Account account) {
-			long sn = Number(request, 0, "item_sn", "sn");
-			account.Items.RemoveAll(row => Convert.ToInt64(row["sn"]) == sn);
-			account.Add("gold", 50);
 		}
 
 		/// <summary>The highest floor counts as cleared and the next one opens.</summary>

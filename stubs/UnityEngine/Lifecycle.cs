@@ -231,8 +231,8 @@ namespace UnityEngine {
 		internal static Component Supply(GameObject go, Type type) {
 			if (!go.m_Placeholder || go.m_Destroyed || !typeof(Component).IsAssignableFrom(type) || Concrete(type) == null) return null;
 			Component c = AddComponent(go, type, false);
-			if (Engine.LayOut != null) Engine.LayOut(c);
 			Wire(c, 0, new List<Type> { type });
+			if (Engine.LayOut != null) Engine.LayOut(c);
 			if (!go.m_IsAsset && go.activeInHierarchy) foreach (MonoBehaviour mb in Behaviours(go)) Awaken(mb);
 			return c;
 		}
@@ -650,10 +650,10 @@ namespace UnityEngine {
 			child.m_Transform.SetParent(owner.m_GameObject.m_Transform, false);
 			if (type != null && type != typeof(Transform)) {
 				Component c = AddComponent(child, type, false);
-				if (Engine.LayOut != null) Engine.LayOut(c);
 				path.Add(type);
 				Wire(c, depth + 1, path);
 				path.RemoveAt(path.Count - 1);
+				if (Engine.LayOut != null) Engine.LayOut(c);
 			}
 			child.SetActive(true);
 			return child;

@@ -42,17 +42,17 @@ public static class Scenes
 		Engine.LayOut = LayOut;
 	}
 
-	/// The layout values a list's art holds: rows of cells scrolled down, cell size and cells a row (the
-	/// panel's clip is NGUI's default).
+	/// The layout values a list's art holds: one column of 100-high rows scrolled down, ten to its clip.
 	static void LayOut(Component c)
 	{
 		UIScrollViewInfinite list = c as UIScrollViewInfinite;
 		if (list != null)
 		{
 			list.gridArrangement = UIGrid.Arrangement.Vertical;
-			list.cellWidth = 100;
-			list.cellHeight = 100;
-			list.columnLimit = 5;
+			list.columnLimit = 1;
+			list.cellWidth = 100f;
+			list.cellHeight = 100f;
+			list.panel.baseClipRegion = new Vector4(0f, 0f, 100f, 1000f);
 		}
 		// The hero panel's parts (level up, enchant, evolution, awaken) show their hero in the panel's own hero view.
 		System.Reflection.FieldInfo heroView = c.GetType().GetField("scriptHeroInfoMgr");
