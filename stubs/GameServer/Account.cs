@@ -19,6 +19,8 @@ namespace GameServer {
 		public readonly List<Dictionary<string, object>> Friends = new List<Dictionary<string, object>>();
 		public readonly List<Dictionary<string, object>> FriendRequests = new List<Dictionary<string, object>>();
 		public readonly List<Dictionary<string, object>> OtherUsers = new List<Dictionary<string, object>>();
+		/// <summary>The running events (sn, type, title …); the first one is noticed after the login.</summary>
+		public readonly List<Dictionary<string, object>> Events = new List<Dictionary<string, object>>();
 		long _nextSn = 1000;
 
 		public Account() {
@@ -54,6 +56,19 @@ namespace GameServer {
 			FriendRequests.Add(User(503, "Cyra", 5));
 			OtherUsers.Add(User(504, "Dorin", 3));
 			OtherUsers.Add(User(505, "Elna", 7));
+			Dictionary<string, object> tower = Row("sn", 1L);
+			tower["type"] = (int)dralelor.eEventType.RANDOM_BOSS;
+			tower["title"] = "Event Tower";
+			tower["custom_event_battle_count"] = 5;
+			tower["title_image"] = "";
+			tower["pt_image"] = "";
+			Events.Add(tower);
+			Dictionary<string, object> shop = Row("sn", 2L);
+			shop["type"] = (int)dralelor.eEventType.NPC_SHOP;
+			shop["title"] = "Event Shop";
+			shop["title_image"] = "";
+			shop["pt_image"] = "";
+			Events.Add(shop);
 		}
 
 		public void Set(string name, object value) {

@@ -1,4 +1,4 @@
-// Stand-in part of the game's server: the friend requests (list, find, add, accept, reject, delete, send stamina, visit), each making the plainest change to the account's friend rows.
+// Stand-in part of the game's server: the friend requests (list, find, add, accept, reject, delete, send stamina, visit) and the event, option and cheat requests, each making the plainest change to the account.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -69,6 +69,28 @@ namespace GameServer {
 			Dictionary<string, object> hero = account.Heroes.Find(row => Convert.ToInt64(row["sn"]) == Number(request, "friend_hero_sn"));
 			if (hero != null)
 				Set(response, "hero", Filler.Build(typeof(dralelor.Hero), account, hero, 1));
+		}
+
+		/// <summary>The account's events; the first one is the notice.</summary>
+		public static void EventList(object request, object response, Account account) {
+			Rows(response, "event_list", account, account.Events);
+			Dictionary<string, object> notice = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
+			notice["event_sn"] = account.Events.Count > 0 ? account.Events[0]["sn"] : 0L;
+			notice["title_image"] = "";
+			Set(response, "event_notice", Filler.Build(typeof(dralelor.EventNoticeInfo), account, notice, 1));
+		}
+
+		/// <summary>The player's state in the event: its prologue seen, the first floor open.</summary>
+		public static void EventUserInfo(object request, object response, Account account) {
+			Dictionary<string, object> user = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
+			user["prologue"] = true;
+			user["max_floor"] = 1;
+			Set(response, "event_user", Filler.Build(typeof(dralelor.EventUser), account, user, 1));
+		}
+
+		/// <summary>New letters and friend requests waiting.</summary>
+		public static void NewEventCount(object request, object response, Account account) {
+			Set(response, "add_friend_count", account.FriendRequests.Count);
 		}
 
 		static Dictionary<string, object> Take(List<Dictionary<string, object>> rows, long sn) {

@@ -35,6 +35,9 @@ namespace GameServer {
 			{ "FRIEND_VISIT", FriendChanges.Visit },
 			{ "FRIEND_PARTY_INFO", FriendChanges.PartyInfo },
 			{ "FRIEND_HERO_INFO", FriendChanges.HeroInfo },
+			{ "EVENT_LIST", FriendChanges.EventList },
+			{ "NEW_EVENT_COUNT", FriendChanges.NewEventCount },
+			{ "EVENT_USER_INFO", FriendChanges.EventUserInfo },
 		};
 
 		/// <summary>Requests whose response lists the account's heroes, items or floors in full.</summary>

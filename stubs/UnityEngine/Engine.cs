@@ -158,8 +158,10 @@ namespace UnityEngine {
 		public static void PressGui(string label) { s_GuiPresses.Add(label); }
 
 		public static void Reset() {
-			foreach (GameObject go in Lifecycle.LiveObjects())
-				if ((object)go.m_Transform.m_Parent == null && !go.m_Destroyed) Lifecycle.DestroyNow(go);
+			// Twice: an object made while the others are destroyed (a manager an OnDisable asks for) goes too.
+			for (int pass = 0; pass < 2; pass++)
+				foreach (GameObject go in Lifecycle.LiveObjects())
+					if ((object)go.m_Transform.m_Parent == null && !go.m_Destroyed) Lifecycle.DestroyNow(go);
 			Lifecycle.s_Objects.Clear();
 			Lifecycle.s_Behaviours.Clear();
 			Lifecycle.s_Coroutines.Clear();

@@ -172,6 +172,11 @@ public class Commands
 			{
 				Console.WriteLine("label  " + PathOf(go) + " = " + label.text);
 			}
+			UIToggle toggle = go.GetComponents<UIToggle>().FirstOrDefault();
+			if (toggle != null)
+			{
+				Console.WriteLine("toggle " + PathOf(go) + " = " + (toggle.value ? "on" : "off"));
+			}
 			UISprite sprite = go.GetComponents<UISprite>().FirstOrDefault();
 			if (sprite != null && !string.IsNullOrEmpty(sprite.spriteName))
 			{

@@ -35,13 +35,24 @@ namespace Game.Tests
 			Pump(() => false, seconds);
 		}
 
-		/// <summary>From the start to the main scene, confirming the data download on a first run.</summary>
+		readonly string _savedDataPath = Engine.PersistentDataPath;
+
 		public FriendOptionTests()
 		{
+			Start(true);
+		}
+
+		/// <summary>From the start to the main scene (as a new player, or with the data saved so far), confirming the data download on a first run.</summary>
+		static void Start(bool newPlayer)
+		{
 			Engine.Reset();
-			Engine.PersistentDataPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "p3game-tests-" + Guid.NewGuid().ToString("N"));
-			// A new run of the game: its data forgotten, its list item pool made anew (the earlier one is gone).
+			if (newPlayer)
+				Engine.PersistentDataPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "p3game-tests-" + Guid.NewGuid().ToString("N"));
+			// A new run of the game: its data and tutorial state forgotten (as a logout does), its list item pool made anew.
 			P3GameMgr.ResetInstance();
+			PanelTutorialMgr.Clear();
+			P3GlobalDatas.Clear();
+			P3GlobalDatas.bIsCheckAttendance = false;
 			Assert.NotNull(P3PrefabMemoryPoolMgr.Instance);
 			Program.StartServer();
 			Scenes.Install();
@@ -55,6 +66,7 @@ namespace Game.Tests
 
 		public void Dispose()
 		{
+			Engine.PersistentDataPath = _savedDataPath;
 			PatchServer.Stop();
 			GameServerHost.Stop();
 		}
@@ -139,6 +151,51 @@ namespace Game.Tests
 			Assert.Null(Commands.Find(SearchList + "1"));
 			Run("call " + SearchList + "0 OnClicked_Request");
 			Assert.DoesNotContain(GameServerHost.Account.OtherUsers, row => (string)row["nick"] == "Dorin");
+		}
+
+		[Fact]
+		public void OptionsAreSavedAndReadBackOnTheNextStart()
+		{
+			const string Option = "MainSceneMgr/aGoPanels[20]";
+			Run("call MainSceneMgr ProcMenuButton Option");
+			Assert.True(Commands.Find(Option + "/toggleBGM_ON").GetComponent<UIToggle>().value);
+			Run("click " + Option + "/toggleBGM_OFF");
+			Run("call " + Option + " OnClicked_BGM_OFF");
+			Run("click " + Option + "/toggleSound_OFF");
+			Run("call " + Option + " OnClicked_Sound_OFF");
+
+			Start(false);
+			Run("call MainSceneMgr ProcMenuButton Option");
+			Assert.True(Commands.Find(Option + "/toggleBGM_OFF").GetComponent<UIToggle>().value);
+			Assert.False(Commands.Find(Option + "/toggleBGM_ON").GetComponent<UIToggle>().value);
+			Assert.True(Commands.Find(Option + "/toggleSound_OFF").GetComponent<UIToggle>().value);
+			Assert.False(P3MusicPlayer.Instance.IsOn());
+		}
+
+		[Fact]
+		public void AlarmOptionIsSavedAndReadBackOnTheNextStart()
+		{
+			const string Alarm = "MainSceneMgr/aGoPanels[21]";
+			Run("call MainSceneMgr ProcMenuButton Alarm");
+			Run("click " + Alarm + "/toggleAlarm_DP_OFF");
+			Run("call " + Alarm + " OnClicked_Alarm_DP_OFF");
+
+			Start(false);
+			Run("call MainSceneMgr ProcMenuButton Alarm");
+			Assert.True(Commands.Find(Alarm + "/toggleAlarm_DP_OFF").GetComponent<UIToggle>().value);
+			Assert.False(Commands.Find(Alarm + "/toggleAlarm_DP_ON").GetComponent<UIToggle>().value);
+			Assert.True(Commands.Find(Alarm + "/toggleAlarm_BP_ON").GetComponent<UIToggle>().value);
+		}
+
+		[Fact]
+		public void TheEventsOfTheServerAreListedAfterTheLogin()
+		{
+			Assert.Equal("Event Tower", Label("MainSceneMgr/scriptUIEventMgr/Event000/labelTitle"));
+			Assert.Equal("Event Shop", Label("MainSceneMgr/scriptUIEventMgr/Event001/labelTitle"));
+			Assert.Equal("Event Tower", Label("MainSceneMgr/scriptUIEventMgr/lableEventName"));
+			// The event use panel shows the noticed event, the first one.
+			Assert.Equal("5", Label("MainSceneMgr/scriptUIEventUseMgr/Event000/labelBattleCount"));
+			Assert.Equal(1L, (long)P3GlobalDatas._currNoticeEvent);
 		}
 	}
 }
