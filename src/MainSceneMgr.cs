@@ -1718,6 +1718,7 @@ public class MainSceneMgr : MonoBehaviour
 			goPanel.GetComponent<PanelSummonListMgr>().Init();
 			break;
 		case eMainMode.Cheat:
+			goPanel.GetComponent<PanelCheatMgr>().Init();
 			break;
 		// Room and any mode without its own case land here. goPanel must be non-null, so every
 		// such mode needs a panel in aGoPanels, or this throws. PanelRoomMgr is used when the

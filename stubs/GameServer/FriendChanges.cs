@@ -93,6 +93,26 @@ namespace GameServer {
 			Set(response, "add_friend_count", account.FriendRequests.Count);
 		}
 
+		/// <summary>The cheat adds (or takes) the value to the account's amount of its kind and answers the new amount.</summary>
+		public static void Cheat(object request, object response, Account account) {
+			object type;
+			Filler.TryGetMember(request, "type", out type);
+			string name = null;
+			switch (type is dralelor.eCheat ? (dralelor.eCheat)type : dralelor.eCheat.eCheat_Element) {
+			case dralelor.eCheat.eCheat_Gold: name = "gold"; break;
+			case dralelor.eCheat.eCheat_Jewel: name = "cash"; break;
+			case dralelor.eCheat.eCheat_BP: name = "bp"; break;
+			case dralelor.eCheat.eCheat_DP: name = "dp"; break;
+			}
+			long value = Number(request, "value");
+			object isAdd;
+			Filler.TryGetMember(request, "is_add", out isAdd);
+			if (name != null)
+				value = account.Add(name, isAdd is bool && (bool)isAdd ? value : -value);
+			// The response echoes the request's members, so the request carries the new amount.
+			Set(request, "value", (int)value);
+		}
+
 		static Dictionary<string, object> Take(List<Dictionary<string, object>> rows, long sn) {
 			Dictionary<string, object> user = rows.Find(row => Convert.ToInt64(row["friend_sn"]) == sn);
 			if (user != null)

@@ -38,6 +38,7 @@ namespace GameServer {
 			{ "EVENT_LIST", FriendChanges.EventList },
 			{ "NEW_EVENT_COUNT", FriendChanges.NewEventCount },
 			{ "EVENT_USER_INFO", FriendChanges.EventUserInfo },
+			{ "CHEAT", FriendChanges.Cheat },
 		};
 
 		/// <summary>Requests whose response lists the account's heroes, items or floors in full.</summary>

@@ -197,5 +197,41 @@ namespace Game.Tests
 			Assert.Equal("5", Label("MainSceneMgr/scriptUIEventUseMgr/Event000/labelBattleCount"));
 			Assert.Equal(1L, (long)P3GlobalDatas._currNoticeEvent);
 		}
+
+		[Fact]
+		public void ChatFromTheMainSceneSendsALineThroughTheRelayAndChangesTheChannel()
+		{
+			// A returning player past the raid tutorial (the chat is closed before it) enters the main scene.
+			GameServerHost.Account.Set("tutorial_flag", (int)P3TutorialMgr.TutorialType.END_RAID_GL);
+			PhotonClient._chatClient = null;
+			PhotonClient.chat_string_list.Clear();
+			PhotonClient.chat_channel_list.Clear();
+			Start(false);
+			PhotonChat chat = PhotonChat.Instance;
+			Assert.True(Pump(() => chat.chatClient != null && chat.chatClient.PublicChannels.ContainsKey("P3Chat0"), 10));
+
+			Run("type SystemMsgMgr/_P3PanelChat/input hello");
+			Run("call SystemMsgMgr/_P3PanelChat OnSubmit");
+			Assert.True(Pump(() => chat.chatClient.PublicChannels["P3Chat0"].Messages.Contains("hello"), 10));
+			Assert.Contains("hello", chat.text.text);
+
+			Run("call SystemMsgMgr/_P3PanelChat OnClickChannel");
+			Assert.Equal(new[] { "P3Chat0", "P3Chat1" }, Engine.AllObjects.Where(go => go.activeInHierarchy && Commands.PathOf(go).StartsWith("SystemMsgMgr/_P3PanelChat/channel_list/"))
+				.SelectMany(go => go.GetComponents<UILabel>()).Select(label => label.text));
+			Run("call SystemMsgMgr/_P3PanelChat ClickChangeChannel P3Chat1");
+			Assert.True(Pump(() => chat.chatClient.PublicChannels.ContainsKey("P3Chat1"), 10));
+			Assert.Equal("P3Chat1", chat.selectedChannelName);
+		}
+
+		[Fact]
+		public void TheCheatPanelSendsACheatAndShowsTheNewAmount()
+		{
+			Run("call MainSceneMgr OnClicked_MenuButton_Cheat");
+			Assert.Equal("골드 +10000", Label("MainSceneMgr/aGoPanels[39]/buttonCheat(Clone)"));
+			Run("call MainSceneMgr/aGoPanels[39] goldPlus");
+			Assert.Equal("골드의 값이 변경되었습니다.\n\n현재 : 20000", Label("SystemMsgMgr/prefSystemMessage(Clone)/labelMessage_Full"));
+			Assert.Equal("20,000", Label("UIMainTopInfoMgr/labelGold"));
+			Assert.Equal(20000L, Convert.ToInt64(GameServerHost.Account.Get("gold")));
+		}
 	}
 }
