@@ -28,6 +28,7 @@ namespace GameServer {
 			Set("nick", "Guest");
 			Set("gold", 10000);
 			Set("cash", 500);
+			Set("free_cash", 500);
 			Set("user_level", 1);
 			Set("exp", 0);
 			Set("max_party", 3);

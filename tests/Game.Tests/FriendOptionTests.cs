@@ -233,5 +233,56 @@ namespace Game.Tests
 			Assert.Equal("20,000", Label("UIMainTopInfoMgr/labelGold"));
 			Assert.Equal(20000L, Convert.ToInt64(GameServerHost.Account.Get("gold")));
 		}
+
+		[Fact]
+		public void VisitingAFriendsRoomShowsTheFriendAndAHeroOfTheFriendsParty()
+		{
+			// A returning player (past the first tutorial, which plays on a copy of the game data).
+			GameServerHost.Account.Set("tutorial_flag", (int)P3TutorialMgr.TutorialType.END_RAID_GL);
+			Start(false);
+			Run("call MainSceneMgr ProcMenuButton Friend");
+			Run("call " + FriendList + "0 OnClicked_VisitFriendRoom");
+			Wait(1);
+			Assert.Equal("Aria", Label("UIMainRoomTopInfoMgr/labelUserNickName"));
+			Assert.Equal("Lv 12", Label("UIMainRoomTopInfoMgr/labelUserLevel"));
+			Assert.Equal(3, P3GlobalDatas.currSelectedFriend.partyListMgr.iPartyCount);
+			Assert.Equal("모리아", Label("MainSceneMgr/aGoPanels[1]/aScriptUIMainPartyListObjMgr[1]/aScriptUIMainRoomHeroMgrs[2]/labelName"));
+			Run("click MainSceneMgr/aGoPanels[1]/aScriptUIMainPartyListObjMgr[1]/aScriptUIMainRoomHeroMgrs[2]");
+			Assert.Equal("모리아", Label("SystemMsgMgr/prefSystemMsgHeroInfo(Clone)/scriptHeroInfoMgr/labelHeroName"));
+		}
+
+		[Fact]
+		public void HelpShowsTheJewelsOfTheAccount()
+		{
+			Run("call MainSceneMgr ProcMenuButton Help");
+			Run("call MainSceneMgr/aGoPanels[22] OnClicked_Tab2");
+			Assert.Equal("다이아 내역 확인", Label("MainSceneMgr/aGoPanels[23]/labelTitle"));
+			Assert.Equal("유료 보석 0개\n무료 보석 500개\n\n보석은 무료보석 부터 사용됩니다.", Label("MainSceneMgr/aGoPanels[23]/labelHelpInfo"));
+		}
+
+		[Fact]
+		public void DeviceChangeChecksThePasswordAndSendsTheRequest()
+		{
+			const string Device = "MainSceneMgr/aGoPanels[37]";
+			System.Collections.Generic.List<string> log = new System.Collections.Generic.List<string>();
+			Action<string> serverLog = GameServerHost.Log;
+			GameServerHost.Log = line => { lock (log) log.Add(line); };
+			try
+			{
+				Run("call MainSceneMgr ProcMenuButton Option");
+				Run("call MainSceneMgr/aGoPanels[20] OnClicked_DeviceChange");
+				Run("call " + Device + " OnClicked_DeviceChange");
+				Assert.Equal("입력된 정보가 정확하지 않습니다.입력 정보를 확인해 주세요.", Label("SystemMsgMgr/prefSystemMessage(Clone)/labelMessage_Full"));
+				Run("click SystemMsgMgr/prefSystemMessage(Clone)/groupButtons/buttonClose");
+				Run("type " + Device + "/InputPassword abcd1234");
+				Run("type " + Device + "/InputPasswordCheck abcd1234");
+				Run("call " + Device + " OnClicked_DeviceChange");
+				lock (log) Assert.Contains(log, line => line.StartsWith("REQ_CHANGE_DEVICE_START -> RES_CHANGE_DEVICE_START"));
+			}
+			finally
+			{
+				GameServerHost.Log = serverLog;
+			}
+		}
 	}
 }
