@@ -88,6 +88,18 @@ namespace GameServer {
 			Set(response, "event_user", Filler.Build(typeof(dralelor.EventUser), account, user, 1));
 		}
 
+		/// <summary>The event tower's floors: two, on the first two dungeon setups.</summary>
+		public static void EventDungeonList(object request, object response, Account account) {
+			List<Dictionary<string, object>> floors = new List<Dictionary<string, object>>();
+			for (int floorNo = 1; floorNo <= 2; floorNo++) {
+				Dictionary<string, object> floor = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
+				floor["floor"] = floorNo;
+				floor["dungeon_setup_index"] = floorNo;
+				floors.Add(floor);
+			}
+			Rows(response, "dungeon_list", account, floors);
+		}
+
 		/// <summary>New letters and friend requests waiting.</summary>
 		public static void NewEventCount(object request, object response, Account account) {
 			Set(response, "add_friend_count", account.FriendRequests.Count);

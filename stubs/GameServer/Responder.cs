@@ -38,6 +38,7 @@ namespace GameServer {
 			{ "EVENT_LIST", FriendChanges.EventList },
 			{ "NEW_EVENT_COUNT", FriendChanges.NewEventCount },
 			{ "EVENT_USER_INFO", FriendChanges.EventUserInfo },
+			{ "EVENT_DUNGEON_LIST", FriendChanges.EventDungeonList },
 			{ "CHEAT", FriendChanges.Cheat },
 		};
 

@@ -71,6 +71,13 @@ namespace Game.Tests
 			GameServerHost.Stop();
 		}
 
+		/// <summary>Starts again as a returning player, past the first tutorial (which plays on a copy of the game data, without the chat).</summary>
+		static void StartAsReturningPlayer()
+		{
+			GameServerHost.Account.Set("tutorial_flag", (int)P3TutorialMgr.TutorialType.END_RAID_GL);
+			Start(false);
+		}
+
 		static void Run(string line)
 		{
 			new Commands().Run(line);
@@ -199,14 +206,22 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheNoticedEventOpensTheEventTowerWithItsFloors()
+		{
+			StartAsReturningPlayer();
+			Run("call MainSceneMgr OnClicked_GoEvent");
+			Wait(1);
+			Assert.Equal("1", Label("MainSceneMgr/aGoPanels[33]/FloorObj001_001/labelFloorIndex"));
+			Assert.True(P3GameMgr.Instance.eventDungeonMgr.IsReceviedEventFloorList());
+		}
+
+		[Fact]
 		public void ChatFromTheMainSceneSendsALineThroughTheRelayAndChangesTheChannel()
 		{
-			// A returning player past the raid tutorial (the chat is closed before it) enters the main scene.
-			GameServerHost.Account.Set("tutorial_flag", (int)P3TutorialMgr.TutorialType.END_RAID_GL);
 			PhotonClient._chatClient = null;
 			PhotonClient.chat_string_list.Clear();
 			PhotonClient.chat_channel_list.Clear();
-			Start(false);
+			StartAsReturningPlayer();
 			PhotonChat chat = PhotonChat.Instance;
 			Assert.True(Pump(() => chat.chatClient != null && chat.chatClient.PublicChannels.ContainsKey("P3Chat0"), 10));
 
@@ -237,9 +252,7 @@ namespace Game.Tests
 		[Fact]
 		public void VisitingAFriendsRoomShowsTheFriendAndAHeroOfTheFriendsParty()
 		{
-			// A returning player (past the first tutorial, which plays on a copy of the game data).
-			GameServerHost.Account.Set("tutorial_flag", (int)P3TutorialMgr.TutorialType.END_RAID_GL);
-			Start(false);
+			StartAsReturningPlayer();
 			Run("call MainSceneMgr ProcMenuButton Friend");
 			Run("call " + FriendList + "0 OnClicked_VisitFriendRoom");
 			Wait(1);
