@@ -10,7 +10,7 @@ public static class Scenes
 
 	public static readonly Dictionary<string, string[]> Managers = new Dictionary<string, string[]>
 	{
-		{ "SplashScene", new[] { "PanelBorderMgr", "SplashSceneMgr" } },
+		{ "SplashScene", new[] { "P3SDKInitMgr", "PanelBorderMgr", "SplashSceneMgr" } },
 		{ "LoginScene", new[] { "SystemMsgMgr", "LoginSceneMgr" } },
 		{ "MainScene_New", new[] { "SystemMsgMgr", "P3AdvEngineMgr", "UIMainTopInfoMgr", "UIMainRoomTopInfoMgr", "UIUserInfoMgr", "UIPartyMgr", "MainSceneMgr" } },
 		{ "DungeonTacticsScene", Battle },
