@@ -21,6 +21,8 @@ namespace GameServer {
 		public readonly List<Dictionary<string, object>> Friends = new List<Dictionary<string, object>>();
 		public readonly List<Dictionary<string, object>> FriendRequests = new List<Dictionary<string, object>>();
 		public readonly List<Dictionary<string, object>> OtherUsers = new List<Dictionary<string, object>>();
+		/// <summary>The running events (sn, type, title …); the first one is noticed after the login.</summary>
+		public readonly List<Dictionary<string, object>> Events = new List<Dictionary<string, object>>();
 		long _nextSn = 1000;
 
 		public Account() {
@@ -28,6 +30,7 @@ namespace GameServer {
 			Set("nick", "Guest");
 			Set("gold", 10000);
 			Set("cash", 500);
+			Set("free_cash", 500);
 			Set("user_level", 1);
 			Set("exp", 0);
 			Set("max_party", 3);
@@ -74,6 +77,19 @@ namespace GameServer {
 			// Heroes out of the parties, which the hero panels may use up (level up, evolution, release).
 			for (int i = 4; i < 8; i++)
 				AddHero(i);
+			Dictionary<string, object> tower = Row("sn", 1L);
+			tower["type"] = (int)dralelor.eEventType.RANDOM_BOSS;
+			tower["title"] = "Event Tower";
+			tower["custom_event_battle_count"] = 5;
+			tower["title_image"] = "";
+			tower["pt_image"] = "";
+			Events.Add(tower);
+			Dictionary<string, object> shop = Row("sn", 2L);
+			shop["type"] = (int)dralelor.eEventType.NPC_SHOP;
+			shop["title"] = "Event Shop";
+			shop["title_image"] = "";
+			shop["pt_image"] = "";
+			Events.Add(shop);
 		}
 
 		public void Set(string name, object value) {

@@ -58,6 +58,11 @@ namespace GameServer {
 			{ "SKILL_ENCHANT", SkillChanges.Enchant },
 			{ "SKILL_RETRY_ENCHANT", SkillChanges.RetryEnchant },
 			{ "SKILL_LEARN", SkillChanges.Learn },
+			{ "EVENT_LIST", FriendChanges.EventList },
+			{ "NEW_EVENT_COUNT", FriendChanges.NewEventCount },
+			{ "EVENT_USER_INFO", FriendChanges.EventUserInfo },
+			{ "EVENT_DUNGEON_LIST", FriendChanges.EventDungeonList },
+			{ "CHEAT", FriendChanges.Cheat },
 		};
 
 		/// <summary>Requests whose response lists the account's heroes, items or floors in full.</summary>
