@@ -673,6 +673,19 @@ public class P3GlobalEventMgr : MonoBehaviour
 			}
 			break;
 
+		case RES_GAME_PROTOCOL.RES_QUEST_COMPLETE:
+			{
+				ResQuestComplete res = P3ProtoBufSerializer.Deserialize<ResQuestComplete>(stream);
+				Debug.Log("RES_QUEST_COMPLETE result =[" + res.result + "]");
+				P3Quest quest = P3GameMgr.Instance.questMgr.GetQuestByGroupInfo(res.quest_sn, res.quest_seq);
+				if (res.result == ResQuestComplete.ResultCode.SUCCESS && quest != null && quest.ChangeState(eQuestState.Complete))
+				{
+					SystemMsgMgr.Instance.ShowNotiQuest(quest);
+					P3GlobalDatas.UpdateRewardCount();
+				}
+			}
+			break;
+
 		case RES_GAME_PROTOCOL.RES_QUEST_REWARD:
 			{
 				ResQuestReward res = P3ProtoBufSerializer.Deserialize<ResQuestReward>(stream);

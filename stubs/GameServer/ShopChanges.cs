@@ -128,5 +128,47 @@ namespace GameServer {
 				}
 			}
 		}
+	
+		/// <summary>A quest or an achievement reported complete is kept until its reward is taken.</summary>
+		static void Complete(Account account, string kind, long sn, int seq) {
+			Dictionary<string, object> row = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
+			row["kind"] = kind;
+			row["sn"] = sn;
+			row["seq"] = seq;
+			account.Completed.Add(row);
+		}
+
+		/// <summary>
+		/// The rewards (gold, jewels) of the completed ones of the groups asked for (seq 0: every seq).
+		/// No list of quests comes from the server, so the client numbers its groups -1, -2 … and a
+		/// group's table rows are those of group_index -sn.
+		/// </summary>
+		static void Reward(Account account, string kind, eTableType table, long sn, int seq) {
+			foreach (Dictionary<string, object> row in account.Completed.FindAll(c => (string)c["kind"] == kind && (long)c["sn"] == sn && (seq == 0 || (int)c["seq"] == seq))) {
+				account.Completed.Remove(row);
+				for (int index = 1; TableRow(table, index) != null; index++) {
+					JToken tableRow = TableRow(table, index);
+					if ((int)tableRow["group_index"] != -sn || (int)tableRow["group_seq"] != (int)row["seq"])
+						continue;
+					account.Add("gold", (int)tableRow["reward_gold"]);
+					account.Add("cash", (int)tableRow["reward_jewel"]);
+				}
+			}
+		}
+
+		public static void QuestComplete(object request, object response, Account account) {
+			ReqQuestComplete req = (ReqQuestComplete)request;
+			Complete(account, "quest", req.quest_sn, req.quest_seq);
+		}
+
+		public static void QuestReward(object request, object response, Account account) {
+			ReqQuestReward req = (ReqQuestReward)request;
+			Reward(account, "quest", eTableType.Quest, req.quest_sn, req.quest_seq);
+		}
+
+		public static void QuestRewardGroup(object request, object response, Account account) {
+			foreach (long sn in ((ReqQuestRewardGroup)request).quest_sn)
+				Reward(account, "quest", eTableType.Quest, sn, 0);
+		}
 	}
 }

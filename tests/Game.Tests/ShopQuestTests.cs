@@ -36,16 +36,19 @@ namespace Game.Tests
 			return go != null ? go.GetComponents<UILabel>().First().text : null;
 		}
 
-		/// <summary>The start, signed in as a guest, up to the main scene's room.</summary>
+		static string s_SavedDataPath;
+
+		/// <summary>The start, signed in as a new guest (its own saved data), up to the main scene's room.</summary>
 		static void ToMainScene()
 		{
+			s_SavedDataPath = Engine.PersistentDataPath;
+			Engine.PersistentDataPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "p3game-tests-" + Guid.NewGuid().ToString("N"));
 			Engine.Reset();
 			Program.StartServer();
 			Scenes.Install();
 			Engine.LoadScene("SplashScene");
-			Assert.True(Pump(() => Application.loadedLevelName == "MainScene_New" || (PanelBorderMgr.Instance != null && PanelBorderMgr.Instance.goMessage.activeSelf), 30));
-			if (Application.loadedLevelName != "MainScene_New")
-				Commands.Call("PanelBorderMgr", "OnClicked_MessageOk", new string[0]);
+			Assert.True(Pump(() => PanelBorderMgr.Instance.goMessage.activeSelf, 10));
+			Commands.Call("PanelBorderMgr", "OnClicked_MessageOk", new string[0]);
 			Assert.True(Pump(() => Application.loadedLevelName == "MainScene_New", 30));
 			Wait(3);
 		}
@@ -54,14 +57,15 @@ namespace Game.Tests
 		{
 			PatchServer.Stop();
 			GameServerHost.Stop();
+			Engine.PersistentDataPath = s_SavedDataPath;
 		}
 
 		[Fact]
 		public void ShopBuysGoldWithJewelsAndShowsTheNewBalance()
 		{
-			ToMainScene();
 			try
 			{
+				ToMainScene();
 				Commands.Call("MainSceneMgr", "ProcMenuButton", new[] { "Shop" });
 				Commands.Call("MainSceneMgr/aGoPanels[13]", "OnClicked_TabButton02", new string[0]);
 				Wait(1);
@@ -92,9 +96,9 @@ namespace Game.Tests
 		[Fact]
 		public void ShopRealMoneyPurchaseGoesToBillingWhichAnswersUnpaid()
 		{
-			ToMainScene();
 			try
 			{
+				ToMainScene();
 				Commands.Call("MainSceneMgr", "ProcMenuButton", new[] { "Shop" });
 				Wait(1);
 				Commands.Call("MainSceneMgr/aGoPanels[13]/goGrid/ShopListObj000_1", "OnClicked_Button", new string[0]);
@@ -121,9 +125,9 @@ namespace Game.Tests
 		[Fact]
 		public void LetterBoxListsTakesOneThenAllAndSaysWhenNothingIsLeft()
 		{
-			ToMainScene();
 			try
 			{
+				ToMainScene();
 				const string result = "MainSceneMgr/aGoPanels[15]/scriptSystemMessagePanelMgr/scriptSystemMsgRecvLetterResultMgr/labelMessage";
 				Commands.Call("MainSceneMgr", "ProcMenuButton", new[] { "LetterBox" });
 				Wait(2);
@@ -144,6 +148,33 @@ namespace Game.Tests
 				Commands.Call("MainSceneMgr/aGoPanels[15]", "OnClicked_RecvAll", new string[0]);
 				Wait(2);
 				Assert.Equal("모두 받기로 받을 수 있는 편지가 없습니다.", Label("SystemMsgMgr/prefSystemMessage(Clone)/labelMessage_Full"));
+			}
+			finally
+			{
+				Stop();
+			}
+		}
+
+		[Fact]
+		public void QuestsListedAFinishedOneIsCompletedAndItsRewardTaken()
+		{
+			try
+			{
+				ToMainScene();
+				Commands.Call("MainSceneMgr", "ProcMenuButton", new[] { "Quest" });
+				Wait(1);
+				Commands.Call("MainSceneMgr/aGoPanels[16]", "OnClicked_ToggleOpen", new string[0]);
+				Wait(2);
+				// The login quest's goal is met: the server is told and the game shows it complete.
+				Assert.Equal(eQuestState.Complete, P3GameMgr.Instance.questMgr.GetQuestByQuestID(1).state);
+				Assert.Equal(eQuestState.Open, P3GameMgr.Instance.questMgr.GetQuestByQuestID(2).state);
+
+				Commands.Call("MainSceneMgr/aGoPanels[16]", "OnClicked_ToggleOpen", new string[0]);
+				Commands.Call("MainSceneMgr/aGoPanels[16]", "OnClicked_RewardAllRecv", new string[0]);
+				Wait(2);
+				Assert.Equal(eQuestState.RewardComplete, P3GameMgr.Instance.questMgr.GetQuestByQuestID(1).state);
+				Assert.Equal("10,500", Label("UIMainTopInfoMgr/labelGold"));
+				Assert.Equal(10500, Convert.ToInt32(GameServerHost.Account.Get("gold")));
 			}
 			finally
 			{
