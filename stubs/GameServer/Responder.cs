@@ -24,6 +24,7 @@ namespace GameServer {
 			{ "QUEST_COMPLETE", ShopChanges.QuestComplete },
 			{ "QUEST_REWARD", ShopChanges.QuestReward },
 			{ "QUEST_REWARD_GROUP", ShopChanges.QuestRewardGroup },
+			{ "ATTENDANCE_LIST", ShopChanges.AttendanceList },
 			{ "SHOP_SELL", ShopSell },
 			{ "DUNGEON_FLOOR_RESULT", ClearFloor },
 			{ "DUNGEON_FLOOR_UP", ClearFloor },

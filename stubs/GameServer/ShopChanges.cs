@@ -170,5 +170,25 @@ namespace GameServer {
 			foreach (long sn in ((ReqQuestRewardGroup)request).quest_sn)
 				Reward(account, "quest", eTableType.Quest, sn, 0);
 		}
+	
+		/// <summary>
+		/// The first list of a session counts a day of attendance: the day's reward (the first step
+		/// of its row of the attendance table) goes to the letter box; the days so far are the logs.
+		/// </summary>
+		public static void AttendanceList(object request, object response, Account account) {
+			ResAttendanceList res = (ResAttendanceList)response;
+			bool first = account.Get("is_receive_reward") == null;
+			int days = (int)(first ? account.Add("attendance_count", 1) : Convert.ToInt64(account.Get("attendance_count")));
+			account.Set("is_receive_reward", first);
+			if (first) {
+				for (int index = 1; TableRow(eTableType.Attendance, index) != null; index++) {
+					JToken row = TableRow(eTableType.Attendance, index);
+					if ((int)row["day"] == days && (int)row["step"] == 1)
+						account.AddPost(ePostAddType.Gold, 0, (int)row["reward_gold"]);
+				}
+			}
+			for (int day = 1; day <= days; day++)
+				res.logs.Add(new AttendanceLogSimple { day = day });
+		}
 	}
 }

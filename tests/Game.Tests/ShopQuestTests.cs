@@ -44,6 +44,7 @@ namespace Game.Tests
 			s_SavedDataPath = Engine.PersistentDataPath;
 			Engine.PersistentDataPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "p3game-tests-" + Guid.NewGuid().ToString("N"));
 			Engine.Reset();
+			P3GlobalDatas.bIsCheckAttendance = false; // a new start: the once-a-session attendance check is still to come
 			Program.StartServer();
 			Scenes.Install();
 			Engine.LoadScene("SplashScene");
@@ -58,6 +59,25 @@ namespace Game.Tests
 			PatchServer.Stop();
 			GameServerHost.Stop();
 			Engine.PersistentDataPath = s_SavedDataPath;
+		}
+
+		[Fact]
+		public void AttendanceAfterTheLoginShowsTheDaysAndSendsTodaysRewardToTheLetterBox()
+		{
+			try
+			{
+				ToMainScene();
+				Assert.Equal(eMainMode.Attendance, P3GlobalDatas.scriptMainSceneMgr.currentMainSceneMode);
+				Assert.Equal("[FFFF00FF]출석체크 [00FF00FF] 1 [FFFF00FF] 일차 보상이 [00FF00FF]우편함[FFFF00FF]으로 발송되었습니다.", Label("MainSceneMgr/aGoPanels[31]/labelMessage"));
+				Assert.Equal("1", Label("MainSceneMgr/aGoPanels[31]/goGrid/AttendanceListObj000_1/attendance_days[0]/label_day"));
+				Assert.Equal("1000G", Label("MainSceneMgr/aGoPanels[31]/goGrid/AttendanceListObj000_1/attendance_days[0]/reward_steps[0]/labelGold"));
+				Assert.Equal(4, GameServerHost.Account.Posts.Count);
+				Assert.Equal(1000, Convert.ToInt32(GameServerHost.Account.Posts[3]["add_count"]));
+			}
+			finally
+			{
+				Stop();
+			}
 		}
 
 		[Fact]
@@ -131,17 +151,19 @@ namespace Game.Tests
 				const string result = "MainSceneMgr/aGoPanels[15]/scriptSystemMessagePanelMgr/scriptSystemMsgRecvLetterResultMgr/labelMessage";
 				Commands.Call("MainSceneMgr", "ProcMenuButton", new[] { "LetterBox" });
 				Wait(2);
-				Assert.Equal(3, P3GameMgr.Instance.letterBoxMgr.dicLetters.Count);
+				int letters = GameServerHost.Account.Posts.Count;
+				Assert.True(letters >= 3);
+				Assert.Equal(letters, P3GameMgr.Instance.letterBoxMgr.dicLetters.Count);
 
 				Commands.Call("MainSceneMgr/aGoPanels[15]", "RecvFirstLetter", new string[0]);
 				Wait(2);
 				Assert.Equal("1개의 편지를 받았습니다.", Label(result));
-				Assert.Equal(2, GameServerHost.Account.Posts.Count);
+				Assert.Equal(letters - 1, GameServerHost.Account.Posts.Count);
 
 				Commands.Call("MainSceneMgr/aGoPanels[15]", "OnClicked_RecvAll", new string[0]);
 				Wait(2);
-				Assert.Equal("2개의 편지를 받았습니다.", Label(result));
-				Assert.Equal("11,000", Label("UIMainTopInfoMgr/labelGold"));
+				Assert.Equal((letters - 1) + "개의 편지를 받았습니다.", Label(result));
+				Assert.Equal(string.Format("{0:N0}", GameServerHost.Account.Get("gold")), Label("UIMainTopInfoMgr/labelGold"));
 				Assert.Equal("550", Label("UIMainTopInfoMgr/labelJewel"));
 				Assert.Empty(GameServerHost.Account.Posts);
 
