@@ -25,6 +25,7 @@ namespace GameServer {
 			{ "QUEST_REWARD", ShopChanges.QuestReward },
 			{ "QUEST_REWARD_GROUP", ShopChanges.QuestRewardGroup },
 			{ "ATTENDANCE_LIST", ShopChanges.AttendanceList },
+			{ "LOGIN_EVENT_LIST", ShopChanges.LoginEventList },
 			{ "SHOP_SELL", ShopSell },
 			{ "DUNGEON_FLOOR_RESULT", ClearFloor },
 			{ "DUNGEON_FLOOR_UP", ClearFloor },

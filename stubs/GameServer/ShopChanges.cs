@@ -190,5 +190,27 @@ namespace GameServer {
 			for (int day = 1; day <= days; day++)
 				res.logs.Add(new AttendanceLogSimple { day = day });
 		}
+	
+		/// <summary>
+		/// The login event: three days of gold; the first list of a session receives the next day,
+		/// whose gold goes to the letter box.
+		/// </summary>
+		public static void LoginEventList(object request, object response, Account account) {
+			ResLoginEventList res = (ResLoginEventList)response;
+			bool first = account.Get("login_event_today") == null;
+			long received = first ? account.Add("login_event_day", 1) : Convert.ToInt64(account.Get("login_event_day"));
+			account.Set("login_event_today", true);
+			res.title = "출석 이벤트";
+			res.title_image = "";
+			res.backgroud_image = "";
+			for (int day = 1; day <= 3; day++) {
+				LoginEventInfo info = new LoginEventInfo { value = day, item_type = (int)ePostAddType.GOLD, item_count = 500 * day, is_receive = day <= received };
+				if (info.is_receive)
+					info.receive_time = DateTime.Now.Ticks;
+				res.list.Add(info);
+				if (first && day == received)
+					account.AddPost(ePostAddType.Gold, 0, info.item_count);
+			}
+		}
 	}
 }
