@@ -94,7 +94,7 @@ namespace Game.Tests
 			try
 			{
 				ToMainScene();
-				Commands.Call("MainSceneMgr", "ProcMenuButton", new[] { "Shop" });
+				Commands.Call("MainSceneMgr", "OnClicked_MenuButton_Shop", new string[0]);
 				Commands.Call("MainSceneMgr/aGoPanels[13]", "OnClicked_TabButton02", new string[0]);
 				Wait(1);
 				Commands.Call("MainSceneMgr/aGoPanels[13]/goGrid/ShopListObj000_2", "OnClicked_Button", new string[0]);
@@ -114,6 +114,14 @@ namespace Game.Tests
 				Wait(1);
 				Assert.StartsWith("보석이 부족합니다.", Label("SystemMsgMgr/prefSystemMessage(Clone)/labelMessage_Full"));
 				Assert.Equal(490, Convert.ToInt32(GameServerHost.Account.Get("cash")));
+
+				// The DP shop's first card recharges the DP from the saved DP.
+				Commands.Call("UIMainTopInfoMgr", "OnClicked_ShopDP", new string[0]);
+				Wait(1);
+				Commands.Call("MainSceneMgr/aGoPanels[13]/goGrid/ShopListObj000_1", "OnClicked_Button", new string[0]);
+				Wait(2);
+				Assert.Equal("50/21", Label("UIMainTopInfoMgr/labelDPPoint"));
+				Assert.Equal(0, Convert.ToInt32(GameServerHost.Account.Get("save_dp")));
 			}
 			finally
 			{
@@ -127,7 +135,7 @@ namespace Game.Tests
 			try
 			{
 				ToMainScene();
-				Commands.Call("MainSceneMgr", "ProcMenuButton", new[] { "Shop" });
+				Commands.Call("MainSceneMgr", "OnClicked_MenuButton_Shop", new string[0]);
 				Wait(1);
 				Commands.Call("MainSceneMgr/aGoPanels[13]/goGrid/ShopListObj000_1", "OnClicked_Button", new string[0]);
 				Wait(1);
