@@ -15,7 +15,7 @@ namespace GameServer {
 		public readonly List<Dictionary<string, object>> Floors = new List<Dictionary<string, object>>();
 		/// <summary>The letters in the letter box: sn, add_type (ePostAddType), add_code, add_count, message, sender_nick, expire_time.</summary>
 		public readonly List<Dictionary<string, object>> Posts = new List<Dictionary<string, object>>();
-		/// <summary>The quests and achievements reported complete and not yet rewarded: kind ("quest", "achieve"), sn (group), seq.</summary>
+		/// <summary>The quests reported complete and not yet rewarded: sn (of the quest group), seq.</summary>
 		public readonly List<Dictionary<string, object>> Completed = new List<Dictionary<string, object>>();
 		/// <summary>Each party's slots by party number: slot 0 unused, then one row (sn, ePartyFormation) a member.</summary>
 		public readonly Dictionary<int, List<Dictionary<string, object>>> Parties = new Dictionary<int, List<Dictionary<string, object>>>();

@@ -1,4 +1,4 @@
-// Stand-in of the game's server: the account changes of the shop, the letter box, quests, achievements and attendance, each the plainest one.
+// Stand-in of the game's server: the account changes of the shop, the letter box, quests and attendance, each the plainest one.
 using System;
 using System.Collections.Generic;
 using dralelor;
@@ -6,15 +6,10 @@ using Newtonsoft.Json.Linq;
 
 namespace GameServer {
 	public static class ShopChanges {
-		/// <summary>A row of the game's data table (DataTable/n.json under the engine's Resources) by its index, or null.</summary>
-		static JToken TableRow(eTableType table, int index) {
+		/// <summary>The rows of the game's data table (DataTable/n.json under the engine's Resources).</summary>
+		static JArray Table(eTableType table) {
 			string file = System.IO.Path.Combine(UnityEngine.Engine.ResourcesPath, "DataTable", (int)table + ".json");
-			if (!System.IO.File.Exists(file))
-				return null;
-			foreach (JToken row in JArray.Parse(System.IO.File.ReadAllText(file)))
-				if ((int)row["index"] == index)
-					return row;
-			return null;
+			return System.IO.File.Exists(file) ? JArray.Parse(System.IO.File.ReadAllText(file)) : new JArray();
 		}
 
 		/// <summary>The account value a shop currency or product type stands for.</summary>
@@ -32,7 +27,11 @@ namespace GameServer {
 
 		/// <summary>The row's price is spent and its goods added (a currency, an item or a hero); current_count is the goods' new count.</summary>
 		public static void ShopBuy(object request, object response, Account account) {
-			JToken row = TableRow(eTableType.Shop, ((ReqShopBuy)request).shop_index);
+			int shopIndex = ((ReqShopBuy)request).shop_index;
+			JToken row = null;
+			foreach (JToken each in Table(eTableType.Shop))
+				if ((int)each["index"] == shopIndex)
+					row = each;
 			if (row == null)
 				return;
 			ResShopBuy res = (ResShopBuy)response;
@@ -61,7 +60,7 @@ namespace GameServer {
 			account.Add("dp", Convert.ToInt64(account.Get("save_dp") ?? 0));
 			account.Set("save_dp", 0);
 		}
-	
+
 		/// <summary>The account value a letter's attachment adds to.</summary>
 		static string PostGoods(ePostAddType type) {
 			switch (type) {
@@ -87,15 +86,13 @@ namespace GameServer {
 		}
 
 		/// <summary>The letter goes and its attachment is added; current_count is the new count of it.</summary>
-		static long TakePost(long sn, Account account, out Dictionary<string, object> post) {
+		static void TakePost(long sn, Account account, out Dictionary<string, object> post) {
 			post = account.Posts.Find(row => Convert.ToInt64(row["sn"]) == sn);
 			if (post == null)
-				return 0;
+				return;
 			account.Posts.Remove(post);
 			string goods = PostGoods((ePostAddType)Convert.ToInt32(post["add_type"]));
-			long count = goods != null ? account.Add(goods, Convert.ToInt32(post["add_count"])) : 0;
-			account.Set("current_count", (int)count);
-			return count;
+			account.Set("current_count", goods != null ? (int)account.Add(goods, Convert.ToInt32(post["add_count"])) : 0);
 		}
 
 		public static void PostTake(object request, object response, Account account) {
@@ -128,26 +125,25 @@ namespace GameServer {
 				}
 			}
 		}
-	
-		/// <summary>A quest or an achievement reported complete is kept until its reward is taken.</summary>
-		static void Complete(Account account, string kind, long sn, int seq) {
+
+		/// <summary>A quest reported complete is kept until its reward is taken.</summary>
+		public static void QuestComplete(object request, object response, Account account) {
+			ReqQuestComplete req = (ReqQuestComplete)request;
 			Dictionary<string, object> row = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
-			row["kind"] = kind;
-			row["sn"] = sn;
-			row["seq"] = seq;
+			row["sn"] = req.quest_sn;
+			row["seq"] = req.quest_seq;
 			account.Completed.Add(row);
 		}
 
 		/// <summary>
-		/// The rewards (gold, jewels) of the completed ones of the groups asked for (seq 0: every seq).
+		/// The rewards (gold, jewels) of the completed quests of the group asked for (seq 0: every seq).
 		/// No list of quests comes from the server, so the client numbers its groups -1, -2 … and a
 		/// group's table rows are those of group_index -sn.
 		/// </summary>
-		static void Reward(Account account, string kind, eTableType table, long sn, int seq) {
-			foreach (Dictionary<string, object> row in account.Completed.FindAll(c => (string)c["kind"] == kind && (long)c["sn"] == sn && (seq == 0 || (int)c["seq"] == seq))) {
+		static void Reward(Account account, long sn, int seq) {
+			foreach (Dictionary<string, object> row in account.Completed.FindAll(c => (long)c["sn"] == sn && (seq == 0 || (int)c["seq"] == seq))) {
 				account.Completed.Remove(row);
-				for (int index = 1; TableRow(table, index) != null; index++) {
-					JToken tableRow = TableRow(table, index);
+				foreach (JToken tableRow in Table(eTableType.Quest)) {
 					if ((int)tableRow["group_index"] != -sn || (int)tableRow["group_seq"] != (int)row["seq"])
 						continue;
 					account.Add("gold", (int)tableRow["reward_gold"]);
@@ -156,21 +152,16 @@ namespace GameServer {
 			}
 		}
 
-		public static void QuestComplete(object request, object response, Account account) {
-			ReqQuestComplete req = (ReqQuestComplete)request;
-			Complete(account, "quest", req.quest_sn, req.quest_seq);
-		}
-
 		public static void QuestReward(object request, object response, Account account) {
 			ReqQuestReward req = (ReqQuestReward)request;
-			Reward(account, "quest", eTableType.Quest, req.quest_sn, req.quest_seq);
+			Reward(account, req.quest_sn, req.quest_seq);
 		}
 
 		public static void QuestRewardGroup(object request, object response, Account account) {
 			foreach (long sn in ((ReqQuestRewardGroup)request).quest_sn)
-				Reward(account, "quest", eTableType.Quest, sn, 0);
+				Reward(account, sn, 0);
 		}
-	
+
 		/// <summary>
 		/// The first list of a session counts a day of attendance: the day's reward (the first step
 		/// of its row of the attendance table) goes to the letter box; the days so far are the logs.
@@ -181,8 +172,7 @@ namespace GameServer {
 			int days = (int)(first ? account.Add("attendance_count", 1) : Convert.ToInt64(account.Get("attendance_count")));
 			account.Set("is_receive_reward", first);
 			if (first) {
-				for (int index = 1; TableRow(eTableType.Attendance, index) != null; index++) {
-					JToken row = TableRow(eTableType.Attendance, index);
+				foreach (JToken row in Table(eTableType.Attendance)) {
 					if ((int)row["day"] == days && (int)row["step"] == 1)
 						account.AddPost(ePostAddType.Gold, 0, (int)row["reward_gold"]);
 				}
@@ -190,7 +180,7 @@ namespace GameServer {
 			for (int day = 1; day <= days; day++)
 				res.logs.Add(new AttendanceLogSimple { day = day });
 		}
-	
+
 		/// <summary>
 		/// The login event: three days of gold; the first list of a session receives the next day,
 		/// whose gold goes to the letter box.
