@@ -58,6 +58,8 @@ namespace Game.Tests
 		{
 			PatchServer.Stop();
 			GameServerHost.Stop();
+			if (System.IO.Directory.Exists(Engine.PersistentDataPath))
+				System.IO.Directory.Delete(Engine.PersistentDataPath, true);
 			Engine.PersistentDataPath = s_SavedDataPath;
 		}
 
