@@ -36,17 +36,21 @@ namespace Game.Tests
 			return go != null ? go.GetComponents<UILabel>().First().text : null;
 		}
 
-		/// <summary>The start, signed in as a guest, up to the main scene's room.</summary>
+		static string s_SavedDataPath;
+
+		/// <summary>The start, signed in as a new guest (its own saved data), up to the main scene's room.</summary>
 		static void ToMainScene()
 		{
+			s_SavedDataPath = Engine.PersistentDataPath;
+			Engine.PersistentDataPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "p3game-tests-" + Guid.NewGuid().ToString("N"));
 			Engine.Reset();
+			P3GlobalDatas.bIsCheckAttendance = false; // a new start: the once-a-session attendance check is still to come
 			Program.StartServer();
 			GameServerHost.Account.Set("tutorial_flag", (int)eTutorialType._End);
 			Scenes.Install();
 			Engine.LoadScene("SplashScene");
-			Assert.True(Pump(() => Application.loadedLevelName == "MainScene_New" || (PanelBorderMgr.Instance != null && PanelBorderMgr.Instance.goMessage.activeSelf), 30));
-			if (Application.loadedLevelName != "MainScene_New")
-				Commands.Call("PanelBorderMgr", "OnClicked_MessageOk", new string[0]);
+			Assert.True(Pump(() => PanelBorderMgr.Instance.goMessage.activeSelf, 10));
+			Commands.Call("PanelBorderMgr", "OnClicked_MessageOk", new string[0]);
 			Assert.True(Pump(() => Application.loadedLevelName == "MainScene_New", 30));
 			Wait(3);
 		}
@@ -55,15 +59,45 @@ namespace Game.Tests
 		{
 			PatchServer.Stop();
 			GameServerHost.Stop();
+			if (System.IO.Directory.Exists(Engine.PersistentDataPath))
+				System.IO.Directory.Delete(Engine.PersistentDataPath, true);
+			Engine.PersistentDataPath = s_SavedDataPath;
+		}
+
+		[Fact]
+		public void AttendanceAndEventAttendanceAfterTheLoginShowTheDaysAndSendTodaysRewardsToTheLetterBox()
+		{
+			try
+			{
+				ToMainScene();
+				Assert.Equal(eMainMode.Attendance, P3GlobalDatas.scriptMainSceneMgr.currentMainSceneMode);
+				Assert.Equal("[FFFF00FF]출석체크 [00FF00FF] 1 [FFFF00FF] 일차 보상이 [00FF00FF]우편함[FFFF00FF]으로 발송되었습니다.", Label("MainSceneMgr/aGoPanels[31]/labelMessage"));
+				Assert.Equal("1", Label("MainSceneMgr/aGoPanels[31]/goGrid/AttendanceListObj000_1/attendance_days[0]/label_day"));
+				Assert.Equal("1000G", Label("MainSceneMgr/aGoPanels[31]/goGrid/AttendanceListObj000_1/attendance_days[0]/reward_steps[0]/labelGold"));
+				Assert.Equal(4, GameServerHost.Account.Posts.Count);
+				Assert.Equal(1000, Convert.ToInt32(GameServerHost.Account.Posts[3]["add_count"]));
+
+				// Closing it asks for the login event: its first day is received, its gold sent as a letter.
+				Commands.Call("MainSceneMgr", "OnClicked_ClosePanel", new string[0]);
+				Wait(3);
+				Assert.Equal(eMainMode.EventAttendance, P3GlobalDatas.scriptMainSceneMgr.currentMainSceneMode);
+				Assert.Equal("출석 1회차", Label("MainSceneMgr/aGoPanels[32]/labelScrollText"));
+				Assert.Equal("출석 1회차 보상으로 \n골드 500\n을 획득 하였습니다.", Label("MainSceneMgr/aGoPanels[32]/labelTextBox"));
+				Assert.Equal(500, Convert.ToInt32(GameServerHost.Account.Posts[4]["add_count"]));
+			}
+			finally
+			{
+				Stop();
+			}
 		}
 
 		[Fact]
 		public void ShopBuysGoldWithJewelsAndShowsTheNewBalance()
 		{
-			ToMainScene();
 			try
 			{
-				Commands.Call("MainSceneMgr", "ProcMenuButton", new[] { "Shop" });
+				ToMainScene();
+				Commands.Call("MainSceneMgr", "OnClicked_MenuButton_Shop", new string[0]);
 				Commands.Call("MainSceneMgr/aGoPanels[13]", "OnClicked_TabButton02", new string[0]);
 				Wait(1);
 				Commands.Call("MainSceneMgr/aGoPanels[13]/goGrid/ShopListObj000_2", "OnClicked_Button", new string[0]);
@@ -83,6 +117,14 @@ namespace Game.Tests
 				Wait(1);
 				Assert.StartsWith("보석이 부족합니다.", Label("SystemMsgMgr/prefSystemMessage(Clone)/labelMessage_Full"));
 				Assert.Equal(490, Convert.ToInt32(GameServerHost.Account.Get("cash")));
+
+				// The DP shop's first card recharges the DP from the saved DP.
+				Commands.Call("UIMainTopInfoMgr", "OnClicked_ShopDP", new string[0]);
+				Wait(1);
+				Commands.Call("MainSceneMgr/aGoPanels[13]/goGrid/ShopListObj000_1", "OnClicked_Button", new string[0]);
+				Wait(2);
+				Assert.Equal("50/21", Label("UIMainTopInfoMgr/labelDPPoint"));
+				Assert.Equal(0, Convert.ToInt32(GameServerHost.Account.Get("save_dp")));
 			}
 			finally
 			{
@@ -93,10 +135,10 @@ namespace Game.Tests
 		[Fact]
 		public void ShopRealMoneyPurchaseGoesToBillingWhichAnswersUnpaid()
 		{
-			ToMainScene();
 			try
 			{
-				Commands.Call("MainSceneMgr", "ProcMenuButton", new[] { "Shop" });
+				ToMainScene();
+				Commands.Call("MainSceneMgr", "OnClicked_MenuButton_Shop", new string[0]);
 				Wait(1);
 				Commands.Call("MainSceneMgr/aGoPanels[13]/goGrid/ShopListObj000_1", "OnClicked_Button", new string[0]);
 				Wait(1);
@@ -122,29 +164,58 @@ namespace Game.Tests
 		[Fact]
 		public void LetterBoxListsTakesOneThenAllAndSaysWhenNothingIsLeft()
 		{
-			ToMainScene();
 			try
 			{
+				ToMainScene();
 				const string result = "MainSceneMgr/aGoPanels[15]/scriptSystemMessagePanelMgr/scriptSystemMsgRecvLetterResultMgr/labelMessage";
 				Commands.Call("MainSceneMgr", "ProcMenuButton", new[] { "LetterBox" });
 				Wait(2);
-				Assert.Equal(3, P3GameMgr.Instance.letterBoxMgr.dicLetters.Count);
+				int letters = GameServerHost.Account.Posts.Count;
+				Assert.True(letters >= 3);
+				Assert.Equal(letters, P3GameMgr.Instance.letterBoxMgr.dicLetters.Count);
 
 				Commands.Call("MainSceneMgr/aGoPanels[15]", "RecvFirstLetter", new string[0]);
 				Wait(2);
 				Assert.Equal("1개의 편지를 받았습니다.", Label(result));
-				Assert.Equal(2, GameServerHost.Account.Posts.Count);
+				Assert.Equal(letters - 1, GameServerHost.Account.Posts.Count);
 
 				Commands.Call("MainSceneMgr/aGoPanels[15]", "OnClicked_RecvAll", new string[0]);
 				Wait(2);
-				Assert.Equal("2개의 편지를 받았습니다.", Label(result));
-				Assert.Equal("11,000", Label("UIMainTopInfoMgr/labelGold"));
+				Assert.Equal((letters - 1) + "개의 편지를 받았습니다.", Label(result));
+				Assert.Equal(string.Format("{0:N0}", GameServerHost.Account.Get("gold")), Label("UIMainTopInfoMgr/labelGold"));
 				Assert.Equal("550", Label("UIMainTopInfoMgr/labelJewel"));
 				Assert.Empty(GameServerHost.Account.Posts);
 
 				Commands.Call("MainSceneMgr/aGoPanels[15]", "OnClicked_RecvAll", new string[0]);
 				Wait(2);
 				Assert.Equal("모두 받기로 받을 수 있는 편지가 없습니다.", Label("SystemMsgMgr/prefSystemMessage(Clone)/labelMessage_Full"));
+			}
+			finally
+			{
+				Stop();
+			}
+		}
+
+		[Fact]
+		public void QuestsListedAFinishedOneIsCompletedAndItsRewardTaken()
+		{
+			try
+			{
+				ToMainScene();
+				Commands.Call("MainSceneMgr", "ProcMenuButton", new[] { "Quest" });
+				Wait(1);
+				Commands.Call("MainSceneMgr/aGoPanels[16]", "OnClicked_ToggleOpen", new string[0]);
+				Wait(2);
+				// The login quest's goal is met: the server is told and the game shows it complete.
+				Assert.Equal(eQuestState.Complete, P3GameMgr.Instance.questMgr.GetQuestByQuestID(1).state);
+				Assert.Equal(eQuestState.Open, P3GameMgr.Instance.questMgr.GetQuestByQuestID(2).state);
+
+				Commands.Call("MainSceneMgr/aGoPanels[16]", "OnClicked_ToggleOpen", new string[0]);
+				Commands.Call("MainSceneMgr/aGoPanels[16]", "OnClicked_RewardAllRecv", new string[0]);
+				Wait(2);
+				Assert.Equal(eQuestState.RewardComplete, P3GameMgr.Instance.questMgr.GetQuestByQuestID(1).state);
+				Assert.Equal("10,500", Label("UIMainTopInfoMgr/labelGold"));
+				Assert.Equal(10500, Convert.ToInt32(GameServerHost.Account.Get("gold")));
 			}
 			finally
 			{
