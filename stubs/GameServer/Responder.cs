@@ -28,6 +28,8 @@ namespace GameServer {
 			{ "SKILL_ENCHANT", SkillChanges.Enchant },
 			{ "SKILL_RETRY_ENCHANT", SkillChanges.RetryEnchant },
 			{ "SKILL_LEARN", SkillChanges.Learn },
+			{ "USER_SKILL_ADD", SkillChanges.UserSkillAdd },
+			{ "USER_SKILL_RESET", SkillChanges.UserSkillReset },
 		};
 
 		/// <summary>Requests whose response lists the account's heroes, items or floors in full.</summary>

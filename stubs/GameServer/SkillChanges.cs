@@ -1,4 +1,4 @@
-// Stand-in of the game's server: the skill requests' changes to the account (a hero skill's level), in the plainest way.
+// Stand-in of the game's server: the skill requests' changes to the account (a hero skill's level, a user skill's points), in the plainest way.
 using System;
 using System.Collections.Generic;
 
@@ -60,6 +60,27 @@ namespace GameServer {
 			account.Heroes.RemoveAll(hero => Convert.ToInt64(hero["sn"]) == materialSn);
 			SetMember(response, "learn_skill_index", skill["learn_skill_index"]);
 			SetMember(response, "skill_enchant_level", Level(skill));
+		}
+		/// <summary>The user skill of that code (user_skill_CODE in the account) takes one point more.</summary>
+		public static void UserSkillAdd(object request, object response, Account account) {
+			string key = "user_skill_" + Number(request, "code");
+			long count = account.Add(key, 1);
+			SetMember(response, "count", (int)count);
+		}
+
+		/// <summary>Every user skill goes back to no points, for the price the game shows (1,000 gold a point).</summary>
+		public static void UserSkillReset(object request, object response, Account account) {
+			List<string> keys = new List<string>();
+			long points = 0;
+			foreach (KeyValuePair<string, object> pair in account.Values)
+				if (pair.Key.StartsWith("user_skill_")) {
+					keys.Add(pair.Key);
+					points += Convert.ToInt64(pair.Value);
+				}
+			foreach (string key in keys)
+				account.Values.Remove(key);
+			SetMember(response, "spend_gold", (int)(points * 1000));
+			SetMember(response, "current_gold", (int)account.Add("gold", -points * 1000));
 		}
 	}
 }

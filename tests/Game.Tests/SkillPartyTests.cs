@@ -105,5 +105,34 @@ namespace Game.Tests
 				Stop();
 			}
 		}
+		[Fact]
+		public void UserSkillTakesAPointUntilNoneIsLeftAndTheResetGivesItBackForGold()
+		{
+			EnterRoom();
+			try
+			{
+				Commands.Call("MainSceneMgr", "OnClicked_MenuButton_UserSkill", new string[0]);
+				string icons = "MainSceneMgr/aGoPanels[12]/goUIUserSkillFloor01/aUserSkillIconMgr";
+				Commands.Click(icons + "[1]");
+				Commands.Click("MainSceneMgr/aGoPanels[12]/userSkillMessageMgr/btnModeBuy_Ok");
+				Assert.True(Pump(() => Label(icons + "[1]/labelUserSkillLevel") == "1/3"));
+				Assert.Equal("0/1", Label("MainSceneMgr/aGoPanels[12]/labelUserSkillPoint"));
+				Assert.Equal(1L, Convert.ToInt64(GameServerHost.Account.Get("user_skill_1011")));
+
+				// The only point of level 1 is spent.
+				Commands.Click(icons + "[2]");
+				Assert.Equal("[c][ff0000]유저 스킬 포인트가 부족합니다.[-][/c]", Label("MainSceneMgr/aGoPanels[12]/userSkillMessageMgr/labelMessage"));
+
+				Commands.Call("MainSceneMgr/aGoPanels[12]", "OnClicked_Reset", new string[0]);
+				Commands.Call("MainSceneMgr/aGoPanels[12]", "OnClicked_ResetOK", new string[0]);
+				Assert.True(Pump(() => Label(icons + "[1]/labelUserSkillLevel") == "0/3"));
+				Assert.Equal("1/1", Label("MainSceneMgr/aGoPanels[12]/labelUserSkillPoint"));
+				Assert.Equal(9000, (int)P3GameMgr.Instance.iGold);
+			}
+			finally
+			{
+				Stop();
+			}
+		}
 	}
 }
