@@ -8,6 +8,8 @@ namespace UnityEngine {
 		public static float FrameTime = 1f / 30f;
 		public static Func<string, bool> SceneLoader;
 		public static event Action<string> SceneLoaded;
+		/// <summary>Set by the host: gives a script put on a placeholder the values its art would hold.</summary>
+		public static Action<Component> PlaceholderArt;
 
 		static string s_PendingScene;
 		static AsyncOperation s_PendingOp;

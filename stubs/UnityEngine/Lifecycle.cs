@@ -230,6 +230,7 @@ namespace UnityEngine {
 			if (!go.m_Placeholder || go.m_Destroyed || !typeof(Component).IsAssignableFrom(type) || Concrete(type) == null) return null;
 			Component c = AddComponent(go, type, false);
 			Wire(c, 0, new List<Type> { type });
+			if (Engine.PlaceholderArt != null) Engine.PlaceholderArt(c);
 			if (!go.m_IsAsset && go.activeInHierarchy) foreach (MonoBehaviour mb in Behaviours(go)) Awaken(mb);
 			return c;
 		}
@@ -638,6 +639,7 @@ namespace UnityEngine {
 				path.Add(type);
 				Wire(c, depth + 1, path);
 				path.RemoveAt(path.Count - 1);
+				if (Engine.PlaceholderArt != null) Engine.PlaceholderArt(c);
 			}
 			child.SetActive(true);
 			return child;

@@ -49,7 +49,8 @@ public class Commands
 			Type(words.Length > 1 ? words[1] : "", rest.Substring(Math.Min(rest.Length, words[1].Length)).Trim());
 			break;
 		case "call":
-			Call(words.Length > 1 ? words[1] : "", words.Length > 2 ? words[2] : "", words.Skip(3).ToArray());
+			int n = PathWords(words);
+			Call(words.Length > 1 ? string.Join(" ", words, 1, n) : "", words.Length > 1 + n ? words[1 + n] : "", words.Skip(2 + n).ToArray());
 			break;
 		case "show":
 			Show();
@@ -80,6 +81,21 @@ public class Commands
 		}
 		Console.WriteLine("no active object: " + path);
 		return null;
+	}
+
+	/// How many words after "call" the path takes: the most that name an active object (a list row's
+	/// name holds a space, "item index:0"), else one.
+	static int PathWords(string[] words)
+	{
+		for (int n = words.Length - 2; n > 1; n--)
+		{
+			string path = string.Join(" ", words, 1, n);
+			if (Engine.AllObjects.Any(go => go.activeInHierarchy && PathOf(go) == path))
+			{
+				return n;
+			}
+		}
+		return 1;
 	}
 
 	public static string PathOf(GameObject go)

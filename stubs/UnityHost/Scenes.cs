@@ -27,6 +27,23 @@ public static class Scenes
 	public static void Install()
 	{
 		Engine.SceneLoader = Load;
+		Engine.PlaceholderArt = Art;
+	}
+
+	/// The values a scene's list holds in its art (cell size, columns, clip): without them a
+	/// UIScrollViewInfinite shows no row.
+	static void Art(Component c)
+	{
+		UIScrollViewInfinite list = c as UIScrollViewInfinite;
+		if (list == null)
+		{
+			return;
+		}
+		list.gridArrangement = UIGrid.Arrangement.Vertical;
+		list.cellWidth = 100;
+		list.cellHeight = 100;
+		list.columnLimit = 4;
+		list.GetComponent<UIPanel>().baseClipRegion = new Vector4(0, 0, 400, 400);
 	}
 
 	/// Creates the scene's managers: each on a root object named after it, its serialized references

@@ -134,5 +134,29 @@ namespace Game.Tests
 				Stop();
 			}
 		}
+		[Fact]
+		public void RoomSlotTakesTheHeroChosenInTheHeroListAndBattleReadyKeepsTheLeader()
+		{
+			EnterRoom();
+			try
+			{
+				Assert.Equal("리안", RoomHero(4).labelName.text);
+				Commands.Call("MainSceneMgr/aGoPanels[1]", "OnClicked_PartySlot4", new string[0]);
+				Assert.True(Pump(() => PanelBorderMgr.Instance.IsInputAble() && Label("MainSceneMgr/aGoPanels[6]/scriptScrollView/item index:0/labelName") == "세나"));
+				Commands.Call("MainSceneMgr/aGoPanels[6]/scriptScrollView/item index:0", "OnClicked_Button", new string[0]);
+				Assert.True(Pump(() => RoomHero(4) != null && RoomHero(4).labelName.text == "세나"));
+				Assert.Equal(GameServerHost.Account.Heroes[4]["sn"], GameServerHost.Account.Party(1)[4]["sn"]);
+
+				// The first member of the first party can only be replaced.
+				Commands.Call("MainSceneMgr", "OnClicked_SubMenuButton_BattleReady", new string[0]);
+				Assert.True(Pump(() => P3GlobalDatas.scriptPanelBattleReadyMgr != null));
+				Commands.Call("MainSceneMgr/aGoPanels[4]", "OnClicked_RemoveHero1", new string[0]);
+				Assert.StartsWith("1번 파티의 첫번째 슬롯 멤버는", Label("SystemMsgMgr/prefSystemMessage(Clone)/labelMessage_Full"));
+			}
+			finally
+			{
+				Stop();
+			}
+		}
 	}
 }
