@@ -30,6 +30,7 @@ namespace GameServer {
 			{ "SKILL_LEARN", SkillChanges.Learn },
 			{ "USER_SKILL_ADD", SkillChanges.UserSkillAdd },
 			{ "USER_SKILL_RESET", SkillChanges.UserSkillReset },
+			{ "ASSIST_LIST", SkillChanges.AssistList },
 		};
 
 		/// <summary>Requests whose response lists the account's heroes, items or floors in full.</summary>

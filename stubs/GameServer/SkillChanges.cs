@@ -1,4 +1,4 @@
-// Stand-in of the game's server: the skill requests' changes to the account (a hero skill's level, a user skill's points), in the plainest way.
+// Stand-in of the game's server: the skill requests' changes to the account (a hero skill's level, a user skill's points), and the assist list, in the plainest way.
 using System;
 using System.Collections.Generic;
 
@@ -81,6 +81,17 @@ namespace GameServer {
 				account.Values.Remove(key);
 			SetMember(response, "spend_gold", (int)(points * 1000));
 			SetMember(response, "current_gold", (int)account.Add("gold", -points * 1000));
+		}
+		/// <summary>One friend ("Friend") offers a hero of the second kind as assist.</summary>
+		public static void AssistList(object request, object response, Account account) {
+			int[] kind = Account.Kinds[1 % Account.Kinds.Length];
+			dralelor.AssistHeroSimple hero = new dralelor.AssistHeroSimple {
+				hero_sn = 9001, job_index = kind[0], job_level = 1, hp = 100, att = 10, def = 5, attack_speed = 100, cri = 5, evade = 5,
+				skill1 = new dralelor.Skill { index = kind[1] }, skill2 = new dralelor.Skill { index = kind[2] },
+			};
+			dralelor.AssistSimple friend = new dralelor.AssistSimple { user_sn = 2, nick = "Friend", power = 100 };
+			friend.assist_hero.Add(hero);
+			((dralelor.ResAssistList)response).assist.Add(friend);
 		}
 	}
 }
