@@ -31,6 +31,8 @@ namespace Game.Tests
 			s_SavedDataPath = Engine.PersistentDataPath;
 			Engine.PersistentDataPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "p3game-tests-" + Guid.NewGuid().ToString("N"));
 			Engine.Reset();
+			// The game's row pool is made once a process, as in a player; an earlier test's reset destroyed it.
+			Assert.NotNull(P3PrefabMemoryPoolMgr.Instance);
 			Program.StartServer();
 			Scenes.Install();
 			Engine.LoadScene("SplashScene");
