@@ -39,11 +39,12 @@ namespace GameServer {
 			SetMember(response, "skill_enchant_level", skill["enchant_level"]);
 		}
 
-		/// <summary>The enchanted skill keeps its level; its bonus is drawn again as the first grade.</summary>
+		/// <summary>The enchanted skill keeps its level; its bonus is drawn again as the first grade, for the jewels the game's constant asks (10 a level).</summary>
 		public static void RetryEnchant(object request, object response, Account account) {
 			Dictionary<string, object> skill = Skill(account, Number(request, "hero_sn"), Number(request, "skill_slot"));
 			if (skill == null)
 				return;
+			account.Add("cash", -10 * Level(skill));
 			SetMember(response, "skill_enchant_level", Level(skill));
 			SetMember(response, "skill_enchant_bonus_grade", 1);
 		}

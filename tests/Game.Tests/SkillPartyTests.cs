@@ -184,5 +184,36 @@ namespace Game.Tests
 				Stop();
 			}
 		}
+		[Fact]
+		public void SkillLearnsTheOtherEffectOfAMaterialHeroAfterAskingForTheMaterial()
+		{
+			EnterRoom();
+			try
+			{
+				Commands.Click("MainSceneMgr/aGoPanels[1]/aScriptUIMainPartyListObjMgr[1]/aScriptUIMainRoomHeroMgrs[4]");
+				Assert.True(Pump(() => P3GlobalDatas.scriptPanelMainHeroMgr != null));
+				Commands.Click("MainSceneMgr/aGoPanels[5]/aUISkillIconMgr[1]");
+				Assert.True(Pump(() => P3GlobalDatas.scriptPanelSkillMgr != null));
+				Commands.Call("MainSceneMgr/aGoPanels[11]", "OnClicked_TabButton_3", new string[0]);
+				string learn = "MainSceneMgr/aGoPanels[11]/scriptUISkillLearnMgr";
+				Commands.Call(learn, "OnClicked_SkillLearn", new string[0]);
+				Assert.Equal("재료 영웅을 선택하세요.", Label("SystemMsgMgr/prefSystemMessage(Clone)/labelMessage_Full"));
+				Commands.Call("SystemMsgMgr", "CloseMessage", new string[0]);
+
+				// The material (세나, in no party) offers its second skill, of another effect.
+				Commands.Click(learn + "/scriptScrollView/item index:0/aScriptSkillCardMiniMgr[2]");
+				Assert.Equal("재료 선택s : 1/1", Label(learn + "/labelMaterialSelectInfo"));
+				Commands.Call(learn, "OnClicked_SkillLearn", new string[0]);
+				Commands.Call(learn, "OnClicked_SkillLearnOk", new string[0]);
+				PanelSkillMgr panel = P3GlobalDatas.scriptPanelSkillMgr;
+				Assert.True(Pump(() => panel.scriptUISkillCardMgr.scriptUISkillIconMgr.spriteLearnSkillEffectIcon.spriteName == "Icon_SkillEffectType002"));
+				Assert.Equal(4, Convert.ToInt32(((System.Collections.Generic.Dictionary<string, object>)GameServerHost.Account.Heroes[3]["skill1"])["learn_skill_index"]));
+				Assert.Equal(4, GameServerHost.Account.Heroes.Count);
+			}
+			finally
+			{
+				Stop();
+			}
+		}
 	}
 }
