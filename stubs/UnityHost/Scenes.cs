@@ -34,6 +34,15 @@ public static class Scenes
 	/// UIScrollViewInfinite shows no row.
 	static void Art(Component c)
 	{
+		UIPartyMgr bar = c as UIPartyMgr;
+		if (bar != null)
+		{
+			PartyPages(bar.scriptUIDraggablePanel, bar.goGrid, bar.aScriptPartyInfoMgr);
+			UICenterOnChild2 center = bar.goGrid.AddComponent<UICenterOnChild2>();
+			center.eventReceiver = bar.gameObject;
+			UnityEngine.Object.Destroy(bar.scriptUICenterOnChild.gameObject);
+			bar.scriptUICenterOnChild = center;
+		}
 		UIScrollViewInfinite list = c as UIScrollViewInfinite;
 		if (list == null)
 		{
@@ -44,6 +53,21 @@ public static class Scenes
 		list.cellHeight = 100;
 		list.columnLimit = 4;
 		list.GetComponent<UIPanel>().baseClipRegion = new Vector4(0, 0, 400, 400);
+	}
+
+	/// A party bar's pages, one scroll view page wide, in the grid that the bar's scroll view moves
+	/// and that centres on one of them.
+	static void PartyPages(UIScrollView scrollView, GameObject grid, Component[] pages)
+	{
+		grid.transform.SetParent(scrollView.transform, false);
+		grid.GetComponent<UIGrid>().cellWidth = scrollView.GetComponent<UIPanel>().baseClipRegion.z;
+		foreach (Component page in pages)
+		{
+			if (page != null)
+			{
+				page.transform.SetParent(grid.transform, false);
+			}
+		}
 	}
 
 	/// Creates the scene's managers: each on a root object named after it, its serialized references
@@ -66,7 +90,9 @@ public static class Scenes
 			}
 			GameObject go = new GameObject(name);
 			go.SetActive(false);
-			Engine.Wire(go.AddComponent(type));
+			Component manager = go.AddComponent(type);
+			Engine.Wire(manager);
+			Art(manager);
 			go.SetActive(true);
 		}
 		return true;

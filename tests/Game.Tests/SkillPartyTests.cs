@@ -215,5 +215,22 @@ namespace Game.Tests
 				Stop();
 			}
 		}
+		[Fact]
+		public void PartyBarChoosesTheNextParty()
+		{
+			EnterRoom();
+			try
+			{
+				Assert.Equal(1, P3GameMgr.Instance.partyListMgr.iCurrentPartyIndex);
+				Commands.Call("UIPartyMgr", "OnClicked_Next", new string[0]);
+				Assert.True(Pump(() => P3GameMgr.Instance.partyListMgr.iCurrentPartyIndex == 2));
+				Assert.Equal("UI_PartyIndex02_01", Commands.Find("UIPartyMgr/aGoPartyIndex[2]").GetComponents<UISprite>()[0].spriteName);
+				Assert.Equal("UI_PartyIndex01_00", Commands.Find("UIPartyMgr/aGoPartyIndex[1]").GetComponents<UISprite>()[0].spriteName);
+			}
+			finally
+			{
+				Stop();
+			}
+		}
 	}
 }

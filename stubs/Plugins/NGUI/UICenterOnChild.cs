@@ -11,6 +11,7 @@ public class UICenterOnChild : MonoBehaviour {
 	UIScrollView mScrollView;
 	GameObject mCenteredObject;
 
+	void OnEnable() { FindScrollView(); }
 	void Start() { Recenter(); }
 
 	void OnDragFinished() {
