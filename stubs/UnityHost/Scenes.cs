@@ -43,6 +43,13 @@ public static class Scenes
 			UnityEngine.Object.Destroy(bar.scriptUICenterOnChild.gameObject);
 			bar.scriptUICenterOnChild = center;
 		}
+		PanelMainRoomMgr room = c as PanelMainRoomMgr;
+		if (room != null)
+		{
+			PartyPages(room.scriptUIScrollPanel, room.goPartyListGrid, room.aScriptUIMainPartyListObjMgr);
+			UnityEngine.Object.Destroy(room.scriptUICenterOnChild.gameObject);
+			room.scriptUICenterOnChild = room.goPartyListGrid.AddComponent<UICenterOnChild>();
+		}
 		UIScrollViewInfinite list = c as UIScrollViewInfinite;
 		if (list == null)
 		{
@@ -55,12 +62,14 @@ public static class Scenes
 		list.GetComponent<UIPanel>().baseClipRegion = new Vector4(0, 0, 400, 400);
 	}
 
-	/// A party bar's pages, one scroll view page wide, in the grid that the bar's scroll view moves
-	/// and that centres on one of them.
+	/// A party bar's pages, one clipped scroll view wide, in the grid that the bar's scroll view
+	/// moves and that centres on one of them.
 	static void PartyPages(UIScrollView scrollView, GameObject grid, Component[] pages)
 	{
+		UIPanel panel = scrollView.GetComponent<UIPanel>();
+		panel.clipping = UIPanel.Clipping.SoftClip;
 		grid.transform.SetParent(scrollView.transform, false);
-		grid.GetComponent<UIGrid>().cellWidth = scrollView.GetComponent<UIPanel>().baseClipRegion.z;
+		grid.GetComponent<UIGrid>().cellWidth = panel.baseClipRegion.z;
 		foreach (Component page in pages)
 		{
 			if (page != null)

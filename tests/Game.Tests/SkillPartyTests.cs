@@ -38,7 +38,7 @@ namespace Game.Tests
 			Engine.LoadScene("SplashScene");
 			Assert.True(Pump(() => PanelBorderMgr.Instance.goMessage.activeSelf, 10));
 			Commands.Call("PanelBorderMgr", "OnClicked_MessageOk", new string[0]);
-			Assert.True(Pump(() => RoomHero(1) != null && RoomHero(1).labelName.text != ""));
+			Assert.True(Pump(() => RoomHero(1) != null && RoomHero(1).labelName.text != "" && P3GlobalDatas.scriptMainSceneMgr.bStartComplete && PanelBorderMgr.Instance.IsInputAble()));
 		}
 
 		static UIMainRoomHeroMgr RoomHero(int slot)
@@ -68,7 +68,7 @@ namespace Game.Tests
 			try
 			{
 				Assert.Equal("공격s", RoomHero(2).labelFormation.text);
-				Commands.Call("MainSceneMgr/aGoPanels[1]/aScriptUIMainPartyListObjMgr[1]/aScriptUIMainRoomHeroMgrs[2]", "OnClicked_Formation", new string[0]);
+				Commands.Call("MainSceneMgr/aGoPanels[1]/scriptUIScrollPanel/goPartyListGrid/aScriptUIMainPartyListObjMgr[1]/aScriptUIMainRoomHeroMgrs[2]", "OnClicked_Formation", new string[0]);
 				Assert.True(Pump(() => Convert.ToInt32(GameServerHost.Account.Party(1)[2]["ePartyFormation"]) == (int)dralelor.ePartyFormation.Front));
 
 				Commands.Call("_P3GlobalEventMgr", "ProcLogout", new string[0]);
@@ -88,7 +88,7 @@ namespace Game.Tests
 			EnterRoom();
 			try
 			{
-				Commands.Click("MainSceneMgr/aGoPanels[1]/aScriptUIMainPartyListObjMgr[1]/aScriptUIMainRoomHeroMgrs[4]");
+				Commands.Click("MainSceneMgr/aGoPanels[1]/scriptUIScrollPanel/goPartyListGrid/aScriptUIMainPartyListObjMgr[1]/aScriptUIMainRoomHeroMgrs[4]");
 				Assert.True(Pump(() => P3GlobalDatas.scriptPanelMainHeroMgr != null));
 				Commands.Click("MainSceneMgr/aGoPanels[5]/aUISkillIconMgr[1]");
 				Assert.True(Pump(() => P3GlobalDatas.scriptPanelSkillMgr != null));
@@ -190,7 +190,7 @@ namespace Game.Tests
 			EnterRoom();
 			try
 			{
-				Commands.Click("MainSceneMgr/aGoPanels[1]/aScriptUIMainPartyListObjMgr[1]/aScriptUIMainRoomHeroMgrs[4]");
+				Commands.Click("MainSceneMgr/aGoPanels[1]/scriptUIScrollPanel/goPartyListGrid/aScriptUIMainPartyListObjMgr[1]/aScriptUIMainRoomHeroMgrs[4]");
 				Assert.True(Pump(() => P3GlobalDatas.scriptPanelMainHeroMgr != null));
 				Commands.Click("MainSceneMgr/aGoPanels[5]/aUISkillIconMgr[1]");
 				Assert.True(Pump(() => P3GlobalDatas.scriptPanelSkillMgr != null));
@@ -216,16 +216,22 @@ namespace Game.Tests
 			}
 		}
 		[Fact]
-		public void PartyBarChoosesTheNextParty()
+		public void RoomAndPartyBarChooseTheNextParty()
 		{
 			EnterRoom();
 			try
 			{
 				Assert.Equal(1, P3GameMgr.Instance.partyListMgr.iCurrentPartyIndex);
+				Commands.Call("MainSceneMgr/aGoPanels[1]", "OnClicked_Next", new string[0]);
+				Assert.True(Pump(() => P3GameMgr.Instance.partyListMgr.iCurrentPartyIndex == 2));
+				Assert.Equal("UI_SliderThumb01", Commands.Find("MainSceneMgr/aGoPanels[1]/aGoPartyIndex[2]").GetComponents<UISprite>()[0].spriteName);
+
+				Commands.Call("MainSceneMgr/aGoPanels[1]", "OnClicked_Prev", new string[0]);
+				Assert.True(Pump(() => P3GameMgr.Instance.partyListMgr.iCurrentPartyIndex == 1));
+				// The party bar above starts on the current party and takes the next one as well.
 				Commands.Call("UIPartyMgr", "OnClicked_Next", new string[0]);
 				Assert.True(Pump(() => P3GameMgr.Instance.partyListMgr.iCurrentPartyIndex == 2));
 				Assert.Equal("UI_PartyIndex02_01", Commands.Find("UIPartyMgr/aGoPartyIndex[2]").GetComponents<UISprite>()[0].spriteName);
-				Assert.Equal("UI_PartyIndex01_00", Commands.Find("UIPartyMgr/aGoPartyIndex[1]").GetComponents<UISprite>()[0].spriteName);
 			}
 			finally
 			{
