@@ -30,8 +30,10 @@ public static class Scenes
 		Engine.PlaceholderArt = Art;
 	}
 
-	/// The values a scene's list holds in its art (cell size, columns, clip): without them a
-	/// UIScrollViewInfinite shows no row.
+	/// What the art of a scene or prefab holds for a manager put on a placeholder and that the code
+	/// takes as given: the party bars' pages in a grid centred in their scroll view (the pages'
+	/// paths pass through scroll view and grid), and a list's cell size, columns and clip, without
+	/// which a UIScrollViewInfinite shows no row.
 	static void Art(Component c)
 	{
 		UIPartyMgr bar = c as UIPartyMgr;
