@@ -68,6 +68,9 @@ namespace GameServer {
 			{ "EVENT_USER_INFO", FriendChanges.EventUserInfo },
 			{ "EVENT_DUNGEON_LIST", FriendChanges.EventDungeonList },
 			{ "CHEAT", FriendChanges.Cheat },
+			{ "USER_SKILL_ADD", SkillChanges.UserSkillAdd },
+			{ "USER_SKILL_RESET", SkillChanges.UserSkillReset },
+			{ "ASSIST_LIST", SkillChanges.AssistList },
 		};
 
 		/// <summary>Requests whose response lists the account's heroes, items or floors in full.</summary>

@@ -1,4 +1,4 @@
-// Stand-in of the game's server: the skill requests' changes to the account (a hero skill's level), in the plainest way.
+// Stand-in of the game's server: the skill requests' changes to the account (a hero skill's level, a user skill's points), and the assist list, in the plainest way.
 using System;
 using System.Collections.Generic;
 
@@ -39,11 +39,12 @@ namespace GameServer {
 			SetMember(response, "skill_enchant_level", skill["enchant_level"]);
 		}
 
-		/// <summary>The enchanted skill keeps its level; its bonus is drawn again as the first grade.</summary>
+		/// <summary>The enchanted skill keeps its level; its bonus is drawn again as the first grade, for the jewels the game's constant asks (10 a level).</summary>
 		public static void RetryEnchant(object request, object response, Account account) {
 			Dictionary<string, object> skill = Skill(account, Number(request, "hero_sn"), Number(request, "skill_slot"));
 			if (skill == null)
 				return;
+			account.Add("cash", -10 * Level(skill));
 			SetMember(response, "skill_enchant_level", Level(skill));
 			SetMember(response, "skill_enchant_bonus_grade", 1);
 		}
@@ -60,6 +61,38 @@ namespace GameServer {
 			account.Heroes.RemoveAll(hero => Convert.ToInt64(hero["sn"]) == materialSn);
 			SetMember(response, "learn_skill_index", skill["learn_skill_index"]);
 			SetMember(response, "skill_enchant_level", Level(skill));
+		}
+		/// <summary>The user skill of that code (user_skill_CODE in the account) takes one point more.</summary>
+		public static void UserSkillAdd(object request, object response, Account account) {
+			string key = "user_skill_" + Number(request, "code");
+			long count = account.Add(key, 1);
+			SetMember(response, "count", (int)count);
+		}
+
+		/// <summary>Every user skill goes back to no points, for the price the game shows (1,000 gold a point).</summary>
+		public static void UserSkillReset(object request, object response, Account account) {
+			List<string> keys = new List<string>();
+			long points = 0;
+			foreach (KeyValuePair<string, object> pair in account.Values)
+				if (pair.Key.StartsWith("user_skill_")) {
+					keys.Add(pair.Key);
+					points += Convert.ToInt64(pair.Value);
+				}
+			foreach (string key in keys)
+				account.Values.Remove(key);
+			SetMember(response, "spend_gold", (int)(points * 1000));
+			SetMember(response, "current_gold", (int)account.Add("gold", -points * 1000));
+		}
+		/// <summary>One friend ("Friend") offers a hero of the second kind as assist.</summary>
+		public static void AssistList(object request, object response, Account account) {
+			int[] kind = Account.Kinds[1 % Account.Kinds.Length];
+			dralelor.AssistHeroSimple hero = new dralelor.AssistHeroSimple {
+				hero_sn = 9001, job_index = kind[0], job_level = 1, hp = 100, att = 10, def = 5, attack_speed = 100, cri = 5, evade = 5,
+				skill1 = new dralelor.Skill { index = kind[1] }, skill2 = new dralelor.Skill { index = kind[2] },
+			};
+			dralelor.AssistSimple friend = new dralelor.AssistSimple { user_sn = 2, nick = "Friend", power = 100 };
+			friend.assist_hero.Add(hero);
+			((dralelor.ResAssistList)response).assist.Add(friend);
 		}
 	}
 }

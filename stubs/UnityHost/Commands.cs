@@ -65,17 +65,9 @@ public class Commands
 				Call(rest.Substring(1, rest.IndexOf('"', 1) - 1), after.Length > 0 ? after[0] : "", after.Skip(1).ToArray());
 				break;
 			}
-			// A path may hold spaces (a list item's "item index:0"): the fewest leading words that name an object.
-			int count = 1;
-			while (count < words.Length - 2 && !Engine.AllObjects.Any(go => go.activeInHierarchy && PathOf(go) == string.Join(" ", words, 1, count)))
-			{
-				count++;
-			}
-			if (!Engine.AllObjects.Any(go => go.activeInHierarchy && PathOf(go) == string.Join(" ", words, 1, count)))
-			{
-				count = 1;
-			}
-			Call(string.Join(" ", words, 1, count), words.Length > count + 1 ? words[count + 1] : "", words.Skip(count + 2).ToArray());
+			// A path may hold spaces (a list item's "item index:0"): the most leading words that name an object.
+			int n = PathWords(words);
+			Call(words.Length > 1 ? string.Join(" ", words, 1, n) : "", words.Length > 1 + n ? words[1 + n] : "", words.Skip(2 + n).ToArray());
 			break;
 		case "show":
 			Show();
@@ -106,6 +98,21 @@ public class Commands
 		}
 		Console.WriteLine("no active object: " + path);
 		return null;
+	}
+
+	/// How many words after "call" the path takes: the most that name an active object (a list row's
+	/// name holds a space, "item index:0"), else one.
+	static int PathWords(string[] words)
+	{
+		for (int n = words.Length - 2; n > 1; n--)
+		{
+			string path = string.Join(" ", words, 1, n);
+			if (Engine.AllObjects.Any(go => go.activeInHierarchy && PathOf(go) == path))
+			{
+				return n;
+			}
+		}
+		return 1;
 	}
 
 	public static string PathOf(GameObject go)

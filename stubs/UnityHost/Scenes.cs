@@ -42,9 +42,29 @@ public static class Scenes
 		Engine.LayOut = LayOut;
 	}
 
-	/// The layout values a list's art holds: one column of 100-high rows scrolled down, ten to its clip.
+	/// What the art of a scene or prefab holds for a script put on a placeholder and that the code
+	/// takes as given: the party bars' pages in a grid centred in their scroll view (the pages'
+	/// paths pass through scroll view and grid); a list's cell size, columns and clip (one column of
+	/// 100-high rows, ten to its clip), without which a UIScrollViewInfinite shows no row; the hero
+	/// panel's parts showing their hero in the panel's own hero view.
 	static void LayOut(Component c)
 	{
+		UIPartyMgr bar = c as UIPartyMgr;
+		if (bar != null)
+		{
+			PartyPages(bar.scriptUIDraggablePanel, bar.goGrid, bar.aScriptPartyInfoMgr);
+			UICenterOnChild2 center = bar.goGrid.AddComponent<UICenterOnChild2>();
+			center.eventReceiver = bar.gameObject;
+			UnityEngine.Object.Destroy(bar.scriptUICenterOnChild.gameObject);
+			bar.scriptUICenterOnChild = center;
+		}
+		PanelMainRoomMgr room = c as PanelMainRoomMgr;
+		if (room != null)
+		{
+			PartyPages(room.scriptUIScrollPanel, room.goPartyListGrid, room.aScriptUIMainPartyListObjMgr);
+			UnityEngine.Object.Destroy(room.scriptUICenterOnChild.gameObject);
+			room.scriptUICenterOnChild = room.goPartyListGrid.AddComponent<UICenterOnChild>();
+		}
 		UIScrollViewInfinite list = c as UIScrollViewInfinite;
 		if (list != null)
 		{
@@ -54,7 +74,6 @@ public static class Scenes
 			list.cellHeight = 100f;
 			list.panel.baseClipRegion = new Vector4(0f, 0f, 100f, 1000f);
 		}
-		// The hero panel's parts (level up, enchant, evolution, awaken) show their hero in the panel's own hero view.
 		System.Reflection.FieldInfo heroView = c.GetType().GetField("scriptHeroInfoMgr");
 		PanelMainHeroMgr heroPanel = c.transform.parent != null ? c.transform.parent.gameObject.GetComponents<PanelMainHeroMgr>().FirstOrDefault() : null;
 		if (heroView != null && heroPanel != null && !(c is PanelMainHeroMgr))
@@ -69,6 +88,23 @@ public static class Scenes
 		if (c is MainHeroEvolutionEffectMgr)
 		{
 			((MainHeroEvolutionEffectMgr)c).goPanelMainHeroEvolution = c.transform.parent.gameObject;
+		}
+	}
+
+	/// A party bar's pages, one clipped scroll view wide, in the grid that the bar's scroll view
+	/// moves and that centres on one of them.
+	static void PartyPages(UIScrollView scrollView, GameObject grid, Component[] pages)
+	{
+		UIPanel panel = scrollView.GetComponent<UIPanel>();
+		panel.clipping = UIPanel.Clipping.SoftClip;
+		grid.transform.SetParent(scrollView.transform, false);
+		grid.GetComponent<UIGrid>().cellWidth = panel.baseClipRegion.z;
+		foreach (Component page in pages)
+		{
+			if (page != null)
+			{
+				page.transform.SetParent(grid.transform, false);
+			}
 		}
 	}
 
@@ -100,6 +136,7 @@ public static class Scenes
 				((Login)manager).ServerAddress = P3NetworkMgr.serverAddress;
 				((Login)manager).ApplicationName = P3NetworkMgr.applicationName;
 			}
+			LayOut(manager);
 			go.SetActive(true);
 		}
 		Dress();

@@ -31,13 +31,15 @@ namespace Game.Tests
 			s_SavedDataPath = Engine.PersistentDataPath;
 			Engine.PersistentDataPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "p3game-tests-" + Guid.NewGuid().ToString("N"));
 			Engine.Reset();
+			// The game's row pool is made once a process, as in a player; an earlier test's reset destroyed it.
+			Assert.NotNull(P3PrefabMemoryPoolMgr.Instance);
 			Program.StartServer();
 			GameServerHost.Account.Set("tutorial_flag", (int)eTutorialType._End);
 			Scenes.Install();
 			Engine.LoadScene("SplashScene");
 			Assert.True(Pump(() => PanelBorderMgr.Instance.goMessage.activeSelf, 10));
 			Commands.Call("PanelBorderMgr", "OnClicked_MessageOk", new string[0]);
-			Assert.True(Pump(() => RoomHero(1) != null && RoomHero(1).labelName.text != ""));
+			Assert.True(Pump(() => RoomHero(1) != null && RoomHero(1).labelName.text != "" && P3GlobalDatas.scriptMainSceneMgr.bStartComplete && PanelBorderMgr.Instance.IsInputAble()));
 		}
 
 		static UIMainRoomHeroMgr RoomHero(int slot)
@@ -67,7 +69,7 @@ namespace Game.Tests
 			try
 			{
 				Assert.Equal("공격s", RoomHero(2).labelFormation.text);
-				Commands.Call("MainSceneMgr/aGoPanels[1]/aScriptUIMainPartyListObjMgr[1]/aScriptUIMainRoomHeroMgrs[2]", "OnClicked_Formation", new string[0]);
+				Commands.Call("MainSceneMgr/aGoPanels[1]/scriptUIScrollPanel/goPartyListGrid/aScriptUIMainPartyListObjMgr[1]/aScriptUIMainRoomHeroMgrs[2]", "OnClicked_Formation", new string[0]);
 				Assert.True(Pump(() => Convert.ToInt32(GameServerHost.Account.Party(1)[2]["ePartyFormation"]) == (int)dralelor.ePartyFormation.Front));
 
 				Commands.Call("_P3GlobalEventMgr", "ProcLogout", new string[0]);
@@ -87,7 +89,7 @@ namespace Game.Tests
 			EnterRoom();
 			try
 			{
-				Commands.Click("MainSceneMgr/aGoPanels[1]/aScriptUIMainPartyListObjMgr[1]/aScriptUIMainRoomHeroMgrs[4]");
+				Commands.Click("MainSceneMgr/aGoPanels[1]/scriptUIScrollPanel/goPartyListGrid/aScriptUIMainPartyListObjMgr[1]/aScriptUIMainRoomHeroMgrs[4]");
 				Assert.True(Pump(() => P3GlobalDatas.scriptPanelMainHeroMgr != null));
 				Commands.Click("MainSceneMgr/aGoPanels[5]/aUISkillIconMgr[1]");
 				Assert.True(Pump(() => P3GlobalDatas.scriptPanelSkillMgr != null));
@@ -100,6 +102,137 @@ namespace Game.Tests
 				// The hero's level (1) caps the skill's enchant level.
 				Commands.Call("MainSceneMgr/aGoPanels[11]/scriptUISkillEnchantMgr", "OnClicked_SkillEnchant", new string[0]);
 				Assert.Equal("스킬을 강화하기 위한 영웅레벨이 부족합니다.", Label("SystemMsgMgr/prefSystemMessage(Clone)/labelMessage_Full"));
+			}
+			finally
+			{
+				Stop();
+			}
+		}
+		[Fact]
+		public void UserSkillTakesAPointUntilNoneIsLeftAndTheResetGivesItBackForGold()
+		{
+			EnterRoom();
+			try
+			{
+				Commands.Call("MainSceneMgr", "OnClicked_MenuButton_UserSkill", new string[0]);
+				string icons = "MainSceneMgr/aGoPanels[12]/goUIUserSkillFloor01/aUserSkillIconMgr";
+				Commands.Click(icons + "[1]");
+				Commands.Click("MainSceneMgr/aGoPanels[12]/userSkillMessageMgr/btnModeBuy_Ok");
+				Assert.True(Pump(() => Label(icons + "[1]/labelUserSkillLevel") == "1/3"));
+				Assert.Equal("0/1", Label("MainSceneMgr/aGoPanels[12]/labelUserSkillPoint"));
+				Assert.Equal(1L, Convert.ToInt64(GameServerHost.Account.Get("user_skill_1011")));
+
+				// The only point of level 1 is spent.
+				Commands.Click(icons + "[2]");
+				Assert.Equal("[c][ff0000]유저 스킬 포인트가 부족합니다.[-][/c]", Label("MainSceneMgr/aGoPanels[12]/userSkillMessageMgr/labelMessage"));
+
+				Commands.Call("MainSceneMgr/aGoPanels[12]", "OnClicked_Reset", new string[0]);
+				Commands.Call("MainSceneMgr/aGoPanels[12]", "OnClicked_ResetOK", new string[0]);
+				Assert.True(Pump(() => Label(icons + "[1]/labelUserSkillLevel") == "0/3"));
+				Assert.Equal("1/1", Label("MainSceneMgr/aGoPanels[12]/labelUserSkillPoint"));
+				Assert.Equal(9000, (int)P3GameMgr.Instance.iGold);
+			}
+			finally
+			{
+				Stop();
+			}
+		}
+		[Fact]
+		public void RoomSlotTakesTheHeroChosenInTheHeroListAndBattleReadyKeepsTheLeader()
+		{
+			EnterRoom();
+			try
+			{
+				Assert.Equal("리안", RoomHero(4).labelName.text);
+				Commands.Call("MainSceneMgr/aGoPanels[1]", "OnClicked_PartySlot4", new string[0]);
+				Assert.True(Pump(() => PanelBorderMgr.Instance.IsInputAble() && Label("MainSceneMgr/aGoPanels[6]/scriptScrollView/item index:0/labelName") == "세나"));
+				Commands.Call("MainSceneMgr/aGoPanels[6]/scriptScrollView/item index:0", "OnClicked_Button", new string[0]);
+				Assert.True(Pump(() => RoomHero(4) != null && RoomHero(4).labelName.text == "세나"));
+				Assert.Equal(GameServerHost.Account.Heroes[4]["sn"], GameServerHost.Account.Party(1)[4]["sn"]);
+
+				// The first member of the first party can only be replaced.
+				Commands.Call("MainSceneMgr", "OnClicked_SubMenuButton_BattleReady", new string[0]);
+				Assert.True(Pump(() => P3GlobalDatas.scriptPanelBattleReadyMgr != null));
+				Commands.Call("MainSceneMgr/aGoPanels[4]", "OnClicked_RemoveHero1", new string[0]);
+				Assert.StartsWith("1번 파티의 첫번째 슬롯 멤버는", Label("SystemMsgMgr/prefSystemMessage(Clone)/labelMessage_Full"));
+			}
+			finally
+			{
+				Stop();
+			}
+		}
+		[Fact]
+		public void FriendsHeroChosenInTheAssistListJoinsTheBattleReadyParty()
+		{
+			EnterRoom();
+			try
+			{
+				Commands.Call("MainSceneMgr", "OnClicked_SubMenuButton_BattleReady", new string[0]);
+				Assert.True(Pump(() => P3GlobalDatas.scriptPanelBattleReadyMgr != null && PanelBorderMgr.Instance.IsInputAble()));
+				Assert.Equal("용병s", Label("MainSceneMgr/aGoPanels[4]/buttonAssistRemove"));
+				Commands.Call("MainSceneMgr/aGoPanels[4]", "OnClicked_Assist", new string[0]);
+				string row = "MainSceneMgr/aGoPanels[19]/scriptScrollView/item index:0";
+				Assert.True(Pump(() => Label(row + "/labelUserName") == "Friend"));
+				Engine.RunFor(2);
+				Assert.Equal("모리아", Label(row + "/labelHeroName"));
+				Commands.Call(row, "OnClicked_Button", new string[0]);
+				Assert.True(Pump(() => Label("MainSceneMgr/aGoPanels[4]/buttonAssistRemove") == "제거"));
+				Assert.Equal("Friend", P3GlobalDatas.currAssist.strUserName);
+				Assert.Equal("Icon_Face002", Commands.Find("MainSceneMgr/aGoPanels[4]/scriptAssistHeroCard/spriteFace").GetComponents<UISprite>()[0].spriteName);
+			}
+			finally
+			{
+				Stop();
+			}
+		}
+		[Fact]
+		public void SkillLearnsTheOtherEffectOfAMaterialHeroAfterAskingForTheMaterial()
+		{
+			EnterRoom();
+			try
+			{
+				Commands.Click("MainSceneMgr/aGoPanels[1]/scriptUIScrollPanel/goPartyListGrid/aScriptUIMainPartyListObjMgr[1]/aScriptUIMainRoomHeroMgrs[4]");
+				Assert.True(Pump(() => P3GlobalDatas.scriptPanelMainHeroMgr != null));
+				Commands.Click("MainSceneMgr/aGoPanels[5]/aUISkillIconMgr[1]");
+				Assert.True(Pump(() => P3GlobalDatas.scriptPanelSkillMgr != null));
+				Commands.Call("MainSceneMgr/aGoPanels[11]", "OnClicked_TabButton_3", new string[0]);
+				string learn = "MainSceneMgr/aGoPanels[11]/scriptUISkillLearnMgr";
+				Commands.Call(learn, "OnClicked_SkillLearn", new string[0]);
+				Assert.Equal("재료 영웅을 선택하세요.", Label("SystemMsgMgr/prefSystemMessage(Clone)/labelMessage_Full"));
+				Commands.Call("SystemMsgMgr", "CloseMessage", new string[0]);
+
+				// The material (세나, in no party) offers its second skill, of another effect.
+				Commands.Click(learn + "/scriptScrollView/item index:0/aScriptSkillCardMiniMgr[2]");
+				Assert.Equal("재료 선택s : 1/1", Label(learn + "/labelMaterialSelectInfo"));
+				Commands.Call(learn, "OnClicked_SkillLearn", new string[0]);
+				Commands.Call(learn, "OnClicked_SkillLearnOk", new string[0]);
+				PanelSkillMgr panel = P3GlobalDatas.scriptPanelSkillMgr;
+				Assert.True(Pump(() => panel.scriptUISkillCardMgr.scriptUISkillIconMgr.spriteLearnSkillEffectIcon.spriteName == "Icon_SkillEffectType002"));
+				Assert.Equal(4, Convert.ToInt32(((System.Collections.Generic.Dictionary<string, object>)GameServerHost.Account.Heroes[3]["skill1"])["learn_skill_index"]));
+				Assert.Equal(4, GameServerHost.Account.Heroes.Count);
+			}
+			finally
+			{
+				Stop();
+			}
+		}
+		[Fact]
+		public void RoomAndPartyBarChooseTheNextParty()
+		{
+			EnterRoom();
+			try
+			{
+				Assert.Equal(1, P3GameMgr.Instance.partyListMgr.iCurrentPartyIndex);
+				Commands.Call("MainSceneMgr/aGoPanels[1]", "OnClicked_Next", new string[0]);
+				Assert.True(Pump(() => P3GameMgr.Instance.partyListMgr.iCurrentPartyIndex == 2));
+				Assert.Equal("UI_SliderThumb01", Commands.Find("MainSceneMgr/aGoPanels[1]/aGoPartyIndex[2]").GetComponents<UISprite>()[0].spriteName);
+
+				Commands.Call("MainSceneMgr/aGoPanels[1]", "OnClicked_Prev", new string[0]);
+				Assert.True(Pump(() => P3GameMgr.Instance.partyListMgr.iCurrentPartyIndex == 1));
+				// The party bar above starts on the current party and takes the next one as well.
+				Commands.Call("UIPartyMgr", "OnClicked_Next", new string[0]);
+				Assert.True(Pump(() => P3GameMgr.Instance.partyListMgr.iCurrentPartyIndex == 2));
+				Assert.Equal("UI_PartyIndex02_01", Commands.Find("UIPartyMgr/aGoPartyIndex[2]").GetComponents<UISprite>()[0].spriteName);
 			}
 			finally
 			{
