@@ -25,6 +25,7 @@ namespace GameServer {
 			{ "BASE_TABLE", BaseTable },
 			{ "PARTY_INFO", PartyInfo },
 			{ "SET_PARTY", SetParty },
+			{ "DUNGEON_FLOOR_IN_NEW", DungeonChanges.FloorInNew },
 		};
 
 		/// <summary>Requests whose response lists the account's heroes, items or floors in full.</summary>

@@ -86,7 +86,20 @@ namespace UnityEngine {
 		public Component GetComponentInChildren(Type type, bool includeInactive) {
 			Component c = OwnInChildren(type, includeInactive);
 			if (c == null && Lifecycle.Supply(this, type) != null) c = OwnInChildren(type, includeInactive);
+			// An object the game made, holding a prefab's copy: the copy's art carries the script.
+			GameObject art = c == null && !m_Placeholder ? PlaceholderInChildren(includeInactive) : null;
+			if (art != null && Lifecycle.Supply(art, type) != null) c = OwnInChildren(type, includeInactive);
 			return c;
+		}
+		GameObject PlaceholderInChildren(bool includeInactive) {
+			foreach (Transform t in m_Transform.m_Children) {
+				GameObject go = t.gameObject;
+				if (!includeInactive && !go.activeInHierarchy) continue;
+				if (go.m_Placeholder) return go;
+				go = go.PlaceholderInChildren(includeInactive);
+				if (go != null) return go;
+			}
+			return null;
 		}
 		Component OwnInChildren(Type type, bool includeInactive) {
 			if (!includeInactive && !activeInHierarchy) return null;

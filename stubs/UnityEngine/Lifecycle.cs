@@ -592,7 +592,7 @@ namespace UnityEngine {
 						// A sized array's empty entries are art too: each gets a placeholder, named after the field and index.
 						Type et = ft.GetElementType();
 						bool go = et == typeof(GameObject);
-						if (!go && (!typeof(Component).IsAssignableFrom(et) || depth >= 3 || path.Contains(et) || Concrete(et) == null)) continue;
+						if (!go && (!typeof(Component).IsAssignableFrom(et) || depth >= 4 || path.Contains(et) || Concrete(et) == null)) continue;
 						for (int i = 0; i < entries.Length; i++) {
 							if (entries.GetValue(i) != null) continue;
 							GameObject child = Placeholder(owner, f.Name + "[" + i + "]", go ? null : et, depth, path);
@@ -605,8 +605,10 @@ namespace UnityEngine {
 					if (ft.IsArray && ft.GetArrayRank() == 1) { f.SetValue(owner, Array.CreateInstance(ft.GetElementType(), 0)); continue; }
 					if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) { f.SetValue(owner, Activator.CreateInstance(ft)); continue; }
 					if (ft == typeof(GameObject)) { f.SetValue(owner, Placeholder(owner, f.Name, null, depth, path)); continue; }
+					// An asset reference (an atlas…) gets a blank asset of its type.
+					if (typeof(ScriptableObject).IsAssignableFrom(ft) && !ft.IsAbstract) { f.SetValue(owner, ScriptableObject.CreateInstance(ft)); continue; }
 					if (typeof(Component).IsAssignableFrom(ft)) {
-						if (depth >= 3 || path.Contains(ft) || Concrete(ft) == null) continue;
+						if (depth >= 4 || path.Contains(ft) || Concrete(ft) == null) continue;
 						GameObject child = Placeholder(owner, f.Name, ft, depth, path);
 						f.SetValue(owner, ft == typeof(Transform) ? child.m_Transform : child.Own(ft));
 					}

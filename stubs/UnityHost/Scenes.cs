@@ -2,6 +2,7 @@
 // the host creates the game's manager component(s) at its root, as the scene would hold them.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 public static class Scenes
@@ -13,7 +14,7 @@ public static class Scenes
 		{ "SplashScene", new[] { "PanelBorderMgr", "SplashSceneMgr" } },
 		{ "LoginScene", new[] { "SystemMsgMgr", "LoginSceneMgr" } },
 		{ "MainScene_New", new[] { "SystemMsgMgr", "P3AdvEngineMgr", "UIMainTopInfoMgr", "UIMainRoomTopInfoMgr", "UIUserInfoMgr", "UIPartyMgr", "MainSceneMgr" } },
-		{ "DungeonTacticsScene", Battle },
+		{ "DungeonTacticsScene", new[] { "SystemMsgMgr", "StageController", "NewBattleManager", "PuzzleUI/PuzzleCamera/PuzzleController" } },
 		{ "WaveScene", Battle },
 		{ "GaintBossScene", Battle },
 		{ "SuperBossScene", Battle },
@@ -39,15 +40,26 @@ public static class Scenes
 			Debug.LogError("Unknown scene: " + sceneName);
 			return false;
 		}
-		foreach (string name in names)
+		foreach (string entry in names)
 		{
+			// "Parent/Child/Manager": the manager sits under objects of those names (its board
+			// reaches up to them).
+			string name = entry.Substring(entry.LastIndexOf('/') + 1);
 			Type type = typeof(PanelBorderMgr).Assembly.GetType(name);
 			if (type == null)
 			{
 				Debug.LogWarning("Scene " + sceneName + ": " + name + " is not in the build");
 				continue;
 			}
+			Transform parent = null;
+			foreach (string level in entry.Split('/').Take(entry.Split('/').Length - 1))
+			{
+				Transform t = new GameObject(level).transform;
+				t.parent = parent;
+				parent = t;
+			}
 			GameObject go = new GameObject(name);
+			go.transform.parent = parent;
 			go.SetActive(false);
 			Engine.Wire(go.AddComponent(type));
 			go.SetActive(true);
