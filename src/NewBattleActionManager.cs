@@ -189,7 +189,11 @@ public class NewBattleActionManager : MonoBehaviour
 			case eBattleActionType.INIT_LEADER_BEGIN_ACTION:	AddSingle(info, eBattleActionState.INIT_LEADER_PING); break;
 			case eBattleActionType.INIT_LEADER_END_ACTION:		AddSingle(info, eBattleActionState.INIT_LEADER_PONG); break;
 			case eBattleActionType.LEADER_PUZZLE_COMEBACK:		AddSingle(info, eBattleActionState.LEADER_IN_PUZZLE); break;
-			case eBattleActionType.INIT_FORMATION:				AddSingle(info, eBattleActionState.INIT_FORMATION); break;
+			case eBattleActionType.INIT_FORMATION:
+				// The fighting starts once the opening formation is set (nothing else queues START_GAME).
+				AddSingle(info, eBattleActionState.INIT_FORMATION);
+				AddSingle(info, eBattleActionState.START_GAME);
+				break;
 			case eBattleActionType.CHANGE_FORMATION:			AddSingle(info, eBattleActionState.MOVE_FORMATION); break;
 			case eBattleActionType.CHANGE_FORMATION_FORSKILL:	AddSingle(info, eBattleActionState.MOVE_FORMATION_FROM_SKILL); break;
 			case eBattleActionType.CALL_FRIEND:

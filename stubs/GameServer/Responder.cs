@@ -26,6 +26,7 @@ namespace GameServer {
 			{ "PARTY_INFO", PartyInfo },
 			{ "SET_PARTY", SetParty },
 			{ "DUNGEON_FLOOR_IN_NEW", DungeonChanges.FloorInNew },
+			{ "DUNGEON_BATTLE_START", DungeonChanges.BattleStart },
 		};
 
 		/// <summary>Requests whose response lists the account's heroes, items or floors in full.</summary>

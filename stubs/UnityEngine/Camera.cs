@@ -17,7 +17,7 @@ namespace UnityEngine {
 					Camera c = (Camera)o;
 					if (c.enabled && c.gameObject.CompareTag("MainCamera")) return c;
 				}
-				GameObject go = new GameObject("Main Camera");
+				GameObject go = new GameObject("Main Camera") { m_Placeholder = true };
 				go.tag = "MainCamera";
 				return go.AddComponent<Camera>();
 			}

@@ -95,9 +95,10 @@ namespace UnityEngine {
 			foreach (Transform t in m_Transform.m_Children) {
 				GameObject go = t.gameObject;
 				if (!includeInactive && !go.activeInHierarchy) continue;
+				// The innermost copy: a prefab's copy placed inside another's holds the art.
+				GameObject inner = go.PlaceholderInChildren(includeInactive);
+				if (inner != null) return inner;
 				if (go.m_Placeholder) return go;
-				go = go.PlaceholderInChildren(includeInactive);
-				if (go != null) return go;
 			}
 			return null;
 		}

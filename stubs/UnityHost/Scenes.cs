@@ -7,14 +7,15 @@ using UnityEngine;
 
 public static class Scenes
 {
-	static readonly string[] Battle = { "SystemMsgMgr", "NewBattleManager" };
+	// The battle manager reads its scene kind from its child SceneDefine.
+	static readonly string[] Battle = { "SystemMsgMgr", "ActionTextMgr", "NewBattleManager/SceneDefine:BattleSceneDefine", "NewBattleManager" };
 
 	public static readonly Dictionary<string, string[]> Managers = new Dictionary<string, string[]>
 	{
 		{ "SplashScene", new[] { "PanelBorderMgr", "SplashSceneMgr" } },
 		{ "LoginScene", new[] { "SystemMsgMgr", "LoginSceneMgr" } },
 		{ "MainScene_New", new[] { "SystemMsgMgr", "P3AdvEngineMgr", "UIMainTopInfoMgr", "UIMainRoomTopInfoMgr", "UIUserInfoMgr", "UIPartyMgr", "MainSceneMgr" } },
-		{ "DungeonTacticsScene", new[] { "SystemMsgMgr", "StageController", "NewBattleManager", "PuzzleUI/PuzzleCamera/PuzzleController" } },
+		{ "DungeonTacticsScene", new[] { "SystemMsgMgr", "ActionTextMgr", "StageController", "NewBattleManager/SceneDefine:BattleSceneDefine", "NewBattleManager", "PuzzleUI/PuzzleCamera/PuzzleController" } },
 		{ "WaveScene", Battle },
 		{ "GaintBossScene", Battle },
 		{ "SuperBossScene", Battle },
@@ -40,26 +41,35 @@ public static class Scenes
 			Debug.LogError("Unknown scene: " + sceneName);
 			return false;
 		}
+		Dictionary<string, GameObject> made = new Dictionary<string, GameObject>();
 		foreach (string entry in names)
 		{
-			// "Parent/Child/Manager": the manager sits under objects of those names (its board
-			// reaches up to them).
-			string name = entry.Substring(entry.LastIndexOf('/') + 1);
+			// "Parent/Child/Manager": the manager sits under objects of those names (one made
+			// before is reused); "Name:Manager" names its object other than after its class.
+			string[] levels = entry.Split('/');
+			string[] last = levels[levels.Length - 1].Split(':');
+			string name = last[last.Length - 1];
 			Type type = typeof(PanelBorderMgr).Assembly.GetType(name);
 			if (type == null)
 			{
 				Debug.LogWarning("Scene " + sceneName + ": " + name + " is not in the build");
 				continue;
 			}
-			Transform parent = null;
-			foreach (string level in entry.Split('/').Take(entry.Split('/').Length - 1))
+			levels[levels.Length - 1] = last[0];
+			GameObject go = null;
+			string path = "";
+			foreach (string level in levels)
 			{
-				Transform t = new GameObject(level).transform;
-				t.parent = parent;
-				parent = t;
+				path += "/" + level;
+				GameObject next;
+				if (!made.TryGetValue(path, out next))
+				{
+					next = new GameObject(level);
+					next.transform.parent = go != null ? go.transform : null;
+					made[path] = next;
+				}
+				go = next;
 			}
-			GameObject go = new GameObject(name);
-			go.transform.parent = parent;
 			go.SetActive(false);
 			Engine.Wire(go.AddComponent(type));
 			go.SetActive(true);

@@ -125,7 +125,8 @@ namespace SmoothMoves {
 			m_Current = s;
 		}
 
-		// The state of a clip. A clip the data lacks (its art is not here) is made on first use: 30 frames at 30 fps, played by the wrap mode (once by default).
+		// The state of a clip. A clip the data lacks (its art is not here) is made on first use: 30 frames at 30 fps, played by the wrap mode (once by default);
+		// each of its frames raises a user trigger of no bone, so the game's own trigger data (AnimTriggerMgr) says which frames act.
 		public AnimationStateSM this[string name] {
 			get {
 				Own();
@@ -138,6 +139,7 @@ namespace SmoothMoves {
 				} else {
 					clip = new AnimationClipSM_Lite();
 					clip.animationName = name;
+					for (int f = 0; f < clip.frameCount; f++) clip.keyframes.Add(new KeyframeSM { boneDataIndex = -1, frame = f, userTriggerCallback = true });
 					List<AnimationClipSM_Lite> clips = new List<AnimationClipSM_Lite>(mAnimationClips);
 					clips.Add(clip);
 					mAnimationClips = clips.ToArray();
