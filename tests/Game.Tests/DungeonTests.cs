@@ -37,17 +37,43 @@ namespace Game.Tests
 			Pump(() => false, 1);
 		}
 
-		[Fact]
-		public void TowerListsTheFloorsAndTheChosenFloorsBattleReadyLoadsTheDungeonScene()
+		/// <summary>Runs a job from the start with saved data of its own (the data this run downloads does not show in another test's).</summary>
+		static void FromStart(string name, Action job)
 		{
 			string saved = Engine.PersistentDataPath;
-			// Saved data of its own: the downloaded data of this run does not show in another test's.
-			Engine.PersistentDataPath = System.IO.Path.Combine(saved, "dungeon");
+			Engine.PersistentDataPath = System.IO.Path.Combine(saved, name);
 			Engine.Reset();
 			Program.StartServer();
 			try
 			{
 				ToMainScene();
+				job();
+			}
+			finally
+			{
+				PatchServer.Stop();
+				GameServerHost.Stop();
+				Engine.PersistentDataPath = saved;
+			}
+		}
+
+		/// <summary>The tower's floor chosen and its battle ready's start: the dungeon scene loads.</summary>
+		static void EnterFloor(int floor)
+		{
+			Commands.Call("MainSceneMgr", "OnClicked_MenuButton_Tower", new string[0]);
+			Assert.True(Pump(() => P3GameMgr.Instance.floorClearMissionMgr.bReceivedElementFloorList, 10));
+			Pump(() => false, 3);
+			Commands.Call("MainSceneMgr/aGoPanels[3]", "OnClicked_Floor", new[] { floor.ToString() });
+			Assert.True(Pump(() => P3GlobalDatas.scriptMainSceneMgr.currentMainSceneMode == eMainMode.BattleReady, 5));
+			Pump(() => PanelBorderMgr.Instance.IsInputAble(), 5);
+			Commands.Call("MainSceneMgr/aGoPanels[" + (int)eMainMode.BattleReady + "]", "OnClicked_BattleGo", new string[0]);
+			Assert.True(Pump(() => Application.loadedLevelName == "DungeonTacticsScene", 10));
+		}
+
+		[Fact]
+		public void TowerListsTheFloorsAndTheChosenFloorsBattleReadyLoadsTheDungeonScene()
+		{
+			FromStart("floors", () => {
 				Commands.Call("MainSceneMgr", "OnClicked_MenuButton_Tower", new string[0]);
 				Assert.True(Pump(() => GameObject.Find("FloorObj003_003") != null && P3GameMgr.Instance.floorClearMissionMgr.bReceivedElementFloorList, 10));
 				Pump(() => false, 3);
@@ -62,13 +88,32 @@ namespace Game.Tests
 				Pump(() => PanelBorderMgr.Instance.IsInputAble(), 5);
 				Commands.Call("MainSceneMgr/aGoPanels[" + (int)eMainMode.BattleReady + "]", "OnClicked_BattleGo", new string[0]);
 				Assert.True(Pump(() => Application.loadedLevelName == "DungeonTacticsScene", 10));
-			}
-			finally
-			{
-				PatchServer.Stop();
-				GameServerHost.Stop();
-				Engine.PersistentDataPath = saved;
-			}
+			});
+		}
+
+		[Fact]
+		public void AMonstersTileStartsTheBattleAndTheHeroesHitsOnTheirTriggerFramesKillIt()
+		{
+			FromStart("battle", () => {
+				EnterFloor(3);
+				Assert.True(Pump(() => P3GlobalBattleDatas._puzzleController != null && !P3GlobalBattleDatas._puzzleController.clicklock, 15));
+				PuzzleLogic logic = P3GlobalBattleDatas._puzzlelogic;
+				Assert.Equal(13, logic.naviPos);
+				Assert.Equal(30, (int)logic.TotalMoveCounter);
+
+				// The monster on block 16 (the server stand-in's weaker one): a touch starts its battle.
+				BlockInterface monsterTile = logic.GetBlock(DungeonChanges.MonsterBlocks[0]);
+				Assert.True(monsterTile.IsMonster());
+				Commands.Click(Commands.PathOf(monsterTile.gameObject));
+				Assert.True(Pump(() => NewBattleManager.Instance.IsBattle, 10));
+				NewBattleBase monster = NewBattleManager.Instance.m_EnemyList[0];
+				Assert.Equal(DungeonChanges.MonsterHp[0], (int)monster.hp);
+
+				// The heroes attack; their hits land on the attack clip's trigger frame and the monster dies.
+				Assert.True(Pump(() => NewBattleManager.Instance.m_EnemyLiveList.Count == 0, 30));
+				Assert.True(monster.hp <= 0);
+				Assert.Equal(3, NewBattleManager.Instance.m_CharsLiveList.Count);
+			});
 		}
 	}
 }

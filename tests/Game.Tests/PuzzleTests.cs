@@ -12,39 +12,6 @@ namespace Game.Tests
 			Engine.Reset();
 		}
 
-		// The board's tile prefab: the tile component with its ground, footprint and door (the
-		// other parts are wired when a tile is placed).
-		static GameObject TilePrefab()
-		{
-			GameObject prefab = Resources.Load<GameObject>("PuzzleTests/tinytile");
-			if (prefab.GetComponent<BlockInterface>() == null)
-			{
-				BlockInterface tile = prefab.AddComponent<BlockInterface>();
-				tile.spriteBG = Part<SmoothMoves.Sprite>(prefab, "BG");
-				tile.footPrint = Part<SmoothMoves.Sprite>(prefab, "FootPrint");
-				tile.boneani_door = Part<SmoothMoves.BoneAnimation>(prefab, "Door");
-			}
-			return prefab;
-		}
-
-		// A drawn part of a prefab: its component on a child with a mesh renderer.
-		static T Part<T>(GameObject prefab, string name) where T : Component
-		{
-			GameObject part = new GameObject(name);
-			part.transform.parent = prefab.transform;
-			part.AddComponent<MeshRenderer>().material = new Material(Shader.Find("Diffuse"));
-			return part.AddComponent<T>();
-		}
-
-		// A prefab under Resources with its component, as the game's prefabs carry theirs.
-		static GameObject Prefab<T>(string path) where T : Component
-		{
-			GameObject prefab = Resources.Load<GameObject>(path);
-			if (prefab.GetComponent<T>() == null)
-				prefab.AddComponent<T>();
-			return prefab;
-		}
-
 		// One floor as the server's floor-in reply gives it: plain closed tiles, the start tile.
 		static ClientResDungeonFloorIn Floor()
 		{
@@ -66,8 +33,6 @@ namespace Game.Tests
 			P3GlobalDatas.bPuzzleObjectPool = false;
 			P3GlobalDatas.bDungeonNaviOpen = true;
 			Assert.True(P3TableMgr.Instance.InitTablesFromFile());
-			Prefab<SystemMsgMgr>("System/prefSystemMsgMgr");
-			Prefab<P3AdvEngineMgr>("System/prefP3AdvEngineMgr");
 			// The floor's opening scenario was seen before.
 			P3GameMgr.Instance.iLastScenarioPrologue = 1;
 			// The battle's bundles as the patch scene leaves them.
@@ -93,7 +58,8 @@ namespace Game.Tests
 			logic.navi_tile = new GameObject("navi_tile");
 			new GameObject("StandingCharacter").transform.parent = logic.navi_tile.transform;
 			logic.navi_tile.transform.parent = puzzleGo.transform;
-			logic.tinytileObj = TilePrefab();
+			// The board's tile prefab: its scripts come by the prefab rule when the board asks for them.
+			logic.tinytileObj = Resources.Load<GameObject>("PuzzleTests/tinytile");
 			// The board's tile root sits four levels under the puzzle's UI root (the map
 			// backgrounds go to its ancestors).
 			Transform parent = puzzleGo.transform;
@@ -107,17 +73,7 @@ namespace Game.Tests
 			Engine.Wire(logic);
 			Engine.Wire(controller);
 			Engine.Wire(view);
-			Engine.Wire(logic.goPanel_UI_Battle_Bottom.AddComponent<PanelUIBattleBottomMgr>());
-			Engine.Wire(logic.TileBackground.AddComponent<TileBackMgr>());
-			Engine.Wire(logic.goPanel_UI_Battle_Top.AddComponent<PanelUIBattleTopMgr>());
-			Engine.Wire(logic.SpriteBlockBG.AddComponent<UISprite>());
-			logic.uiStartDungeon.gameObject.AddComponent<UIPanel>();
-			logic.spriteTileMap1.atlas = ScriptableObject.CreateInstance<SmoothMoves.TextureAtlas>();
 			puzzleGo.SetActive(true);
-			// The battle background of the floor's element (in the battle bundle).
-			GameObject background = Prefab<SmoothMoves.BoneAnimation>(string.Format("d_{0:D02}", (int)P3GlobalDatas.currTowerFloorElementType));
-			if (background.GetComponent<MeshRenderer>() == null)
-				background.AddComponent<MeshRenderer>().material = new Material(Shader.Find("Diffuse"));
 
 			// The floor comes in as BattleNetworkLogic hands it to the board.
 			logic.ResDungeonFloorIn(Floor());
