@@ -12,8 +12,14 @@ public partial class NewBattleManager : MonoBehaviour
 			return;
 
 		// One attack at a time; a side with no one left ends the fighting.
-		if (!IsActionReady() || IsAllDead())
+		if (!IsActionReady())
 			return;
+		if (IsAllDead())
+		{
+			if (P3GlobalDatas.BattleSceneType == BattleSceneDefine.cSceneType.eDungeon)
+				EndDungeonBattle();
+			return;
+		}
 
 		if (AttackQueue.Count == 0)
 		{
@@ -38,5 +44,26 @@ public partial class NewBattleManager : MonoBehaviour
 		Attacker.NowTurnAttackCount = 1;
 		Attacker.SetTarget(defender);
 		ActionEvent(Attacker, defender, 1);
+	}
+
+	bool _bBattleEndSent;
+
+	// A dungeon battle's end goes to the server once; its answer (BattleWinProcessForServer) sets
+	// the state: a won battle ends and the party goes back to the board.
+	void EndDungeonBattle()
+	{
+		if (m_eBattleState == eState.MonserAllDead)
+		{
+			_bBattleEndSent = false;
+			m_eBattleState = eState.Ready;
+			NewGameState = (int)GAME_STATE.Idle;
+			m_CharsLiveList[0].BattleAction.AddAction(eBattleActionState.SET_BATTLE_END, null);
+			GotoPuzzleScene();
+		}
+		else if (!_bBattleEndSent)
+		{
+			_bBattleEndSent = true;
+			P3GlobalBattleDatas._puzzlelogic.SendPacketEndBattle(IsEnemyAllDead());
+		}
 	}
 }

@@ -92,7 +92,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void AMonstersTileStartsTheBattleAndTheHeroesHitsOnTheirTriggerFramesKillIt()
+		public void AMonstersTileStartsTheBattleTheHeroesTriggerFrameHitsKillItAndTheBattleEndsBackOnTheBoard()
 		{
 			FromStart("battle", () => {
 				EnterFloor(3);
@@ -113,6 +113,11 @@ namespace Game.Tests
 				Assert.True(Pump(() => NewBattleManager.Instance.m_EnemyLiveList.Count == 0, 30));
 				Assert.True(monster.hp <= 0);
 				Assert.Equal(3, NewBattleManager.Instance.m_CharsLiveList.Count);
+
+				// The won battle's end is told to the server (DungeonBattleEnd); the party is back on the board, the monster gone.
+				Assert.True(Pump(() => !NewBattleManager.Instance.IsBattle, 10));
+				Assert.False(monsterTile.IsMonster());
+				Assert.False(NewBattleManager.Instance.IsBattleStart);
 			});
 		}
 	}
