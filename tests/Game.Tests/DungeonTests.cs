@@ -120,5 +120,21 @@ namespace Game.Tests
 				Assert.False(NewBattleManager.Instance.IsBattleStart);
 			});
 		}
+
+		[Fact]
+		public void GivingUpTheFloorLeavesItAndTheWayBackLeadsToTheMainScene()
+		{
+			FromStart("giveup", () => {
+				EnterFloor(3);
+				Assert.True(Pump(() => P3GlobalBattleDatas._puzzleController != null && !P3GlobalBattleDatas._puzzleController.clicklock, 15));
+
+				// The player gives up (DungeonBattleGiveUp): the server's gold stands, then the floor is left (DungeonFloorOut).
+				P3GameMgr.Instance.iGold = 0;
+				Commands.Call("NewBattleManager", "OnGiveUp", new string[0]);
+				Assert.True(Pump(() => (int)P3GameMgr.Instance.iGold == 10000, 5));
+				Commands.Call("NewBattleManager", "GoToMainScene", new string[0]);
+				Assert.True(Pump(() => Application.loadedLevelName == "MainScene_New", 10));
+			});
+		}
 	}
 }
