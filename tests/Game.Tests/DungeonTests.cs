@@ -101,6 +101,11 @@ namespace Game.Tests
 				Assert.Equal(13, logic.naviPos);
 				Assert.Equal(30, (int)logic.TotalMoveCounter);
 
+				// Battle speed: the top panel's button doubles it and tells the server (DungeonBattleSpeed).
+				Commands.Call("PuzzleUI/PuzzleCamera/PuzzleController/_puzzlelogic/goPanel_UI_Battle_Top", "ClickGameSpeedButton", new string[0]);
+				Assert.Equal(eBattleTurboMode.x2, P3GlobalDatas.GetBattleTurboMode());
+				Assert.Equal("speedx2", logic.goPanel_UI_Battle_Top.GetComponent<PanelUIBattleTopMgr>().buttonGameSpeed.spriteName);
+
 				// The monster on block 16 (the server stand-in's weaker one): a touch starts its battle.
 				BlockInterface monsterTile = logic.GetBlock(DungeonChanges.MonsterBlocks[0]);
 				Assert.True(monsterTile.IsMonster());
