@@ -58,6 +58,11 @@ public partial class NewBattleManager : MonoBehaviour
 			m_eBattleState = eState.Ready;
 			NewGameState = (int)GAME_STATE.Idle;
 			m_CharsLiveList[0].BattleAction.AddAction(eBattleActionState.SET_BATTLE_END, null);
+			// The board comes back as HidePuzzle took it away.
+			BattleBackGroundsData.SetBgActive(false);
+			P3GlobalBattleDatas._puzzlelogic.HideAllBlockOnTest(true);
+			P3GlobalBattleDatas._puzzlelogic.HideBreakBlockOnTest(true);
+			P3GlobalBattleDatas._puzzlelogic.HideDecorationOnTest(true);
 			GotoPuzzleScene();
 		}
 		else if (!_bBattleEndSent)
