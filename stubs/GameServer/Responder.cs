@@ -71,6 +71,8 @@ namespace GameServer {
 			{ "USER_SKILL_ADD", SkillChanges.UserSkillAdd },
 			{ "USER_SKILL_RESET", SkillChanges.UserSkillReset },
 			{ "ASSIST_LIST", SkillChanges.AssistList },
+			{ "DUNGEON_FLOOR_IN_NEW", DungeonChanges.FloorInNew },
+			{ "DUNGEON_BATTLE_START", DungeonChanges.BattleStart },
 		};
 
 		/// <summary>Requests whose response lists the account's heroes, items or floors in full.</summary>

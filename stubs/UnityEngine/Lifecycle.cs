@@ -609,6 +609,8 @@ namespace UnityEngine {
 					if (ft.IsArray && ft.GetArrayRank() == 1) { f.SetValue(owner, Array.CreateInstance(ft.GetElementType(), 0)); continue; }
 					if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) { f.SetValue(owner, Activator.CreateInstance(ft)); continue; }
 					if (ft == typeof(GameObject)) { f.SetValue(owner, Placeholder(owner, f.Name, null, depth, path)); continue; }
+					// An asset reference (an atlas…) gets a blank asset of its type.
+					if (typeof(ScriptableObject).IsAssignableFrom(ft) && !ft.IsAbstract) { f.SetValue(owner, ScriptableObject.CreateInstance(ft)); continue; }
 					if (typeof(Component).IsAssignableFrom(ft)) {
 						// A reference back to the type of an object above is, in the art, that object (a part's owner).
 						if (path.Contains(ft)) { f.SetValue(owner, Above(owner, ft)); continue; }

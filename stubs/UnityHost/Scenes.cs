@@ -7,7 +7,8 @@ using UnityEngine;
 
 public static class Scenes
 {
-	static readonly string[] Battle = { "SystemMsgMgr", "NewBattleManager" };
+	// The battle manager reads its scene kind from its child SceneDefine.
+	static readonly string[] Battle = { "SystemMsgMgr", "ActionTextMgr", "NewBattleManager/SceneDefine:BattleSceneDefine", "NewBattleManager" };
 
 	public static readonly Dictionary<string, string[]> Managers = new Dictionary<string, string[]>
 	{
@@ -15,7 +16,7 @@ public static class Scenes
 		{ "LoginScene", new[] { "SystemMsgMgr", "LoginSceneMgr" } },
 		{ "ScenarioSceneMgr", new[] { "PanelBorderMgr", "ScenarioSceneMgr" } },
 		{ "MainScene_New", new[] { "SystemMsgMgr", "P3AdvEngineMgr", "UIMainTopInfoMgr", "UIMainRoomTopInfoMgr", "UIUserInfoMgr", "UIPartyMgr", "MainSceneEffectMgr", "MainSceneMgr" } },
-		{ "DungeonTacticsScene", Battle },
+		{ "DungeonTacticsScene", new[] { "SystemMsgMgr", "ActionTextMgr", "StageController", "NewBattleManager/SceneDefine:BattleSceneDefine", "NewBattleManager", "PuzzleUI/PuzzleCamera/PuzzleController" } },
 		{ "WaveScene", Battle },
 		{ "GaintBossScene", Battle },
 		{ "SuperBossScene", Battle },
@@ -118,15 +119,35 @@ public static class Scenes
 			Debug.LogError("Unknown scene: " + sceneName);
 			return false;
 		}
-		foreach (string name in names)
+		Dictionary<string, GameObject> made = new Dictionary<string, GameObject>();
+		foreach (string entry in names)
 		{
+			// "Parent/Child/Manager": the manager sits under objects of those names (one made
+			// before is reused); "Name:Manager" names its object other than after its class.
+			string[] levels = entry.Split('/');
+			string[] last = levels[levels.Length - 1].Split(':');
+			string name = last[last.Length - 1];
 			Type type = typeof(PanelBorderMgr).Assembly.GetType(name);
 			if (type == null)
 			{
 				Debug.LogWarning("Scene " + sceneName + ": " + name + " is not in the build");
 				continue;
 			}
-			GameObject go = new GameObject(name);
+			levels[levels.Length - 1] = last[0];
+			GameObject go = null;
+			string path = "";
+			foreach (string level in levels)
+			{
+				path += "/" + level;
+				GameObject next;
+				if (!made.TryGetValue(path, out next))
+				{
+					next = new GameObject(level);
+					next.transform.parent = go != null ? go.transform : null;
+					made[path] = next;
+				}
+				go = next;
+			}
 			go.SetActive(false);
 			Component manager = go.AddComponent(type);
 			Engine.Wire(manager);
