@@ -8,8 +8,8 @@ namespace UnityEngine {
 		public static float FrameTime = 1f / 30f;
 		public static Func<string, bool> SceneLoader;
 		public static event Action<string> SceneLoaded;
-		/// <summary>Called with each script a placeholder gets: the host gives it the values its art would hold.</summary>
-		public static Action<Component> Placed;
+		/// <summary>Sets the layout values (art) of a script a placeholder gets; the host names them.</summary>
+		public static Action<Component> LayOut;
 
 		static string s_PendingScene;
 		static AsyncOperation s_PendingOp;

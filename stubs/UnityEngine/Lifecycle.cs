@@ -229,7 +229,7 @@ namespace UnityEngine {
 		internal static Component Supply(GameObject go, Type type) {
 			if (!go.m_Placeholder || go.m_Destroyed || !typeof(Component).IsAssignableFrom(type) || Concrete(type) == null) return null;
 			Component c = AddComponent(go, type, false);
-			if (Engine.Placed != null) Engine.Placed(c);
+			if (Engine.LayOut != null) Engine.LayOut(c);
 			Wire(c, 0, new List<Type> { type });
 			if (!go.m_IsAsset && go.activeInHierarchy) foreach (MonoBehaviour mb in Behaviours(go)) Awaken(mb);
 			return c;
@@ -626,7 +626,7 @@ namespace UnityEngine {
 			child.m_Transform.SetParent(owner.m_GameObject.m_Transform, false);
 			if (type != null && type != typeof(Transform)) {
 				Component c = AddComponent(child, type, false);
-				if (Engine.Placed != null) Engine.Placed(c);
+				if (Engine.LayOut != null) Engine.LayOut(c);
 				path.Add(type);
 				Wire(c, depth + 1, path);
 				path.RemoveAt(path.Count - 1);

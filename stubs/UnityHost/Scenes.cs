@@ -13,7 +13,7 @@ public static class Scenes
 	{
 		{ "SplashScene", new[] { "PanelBorderMgr", "SplashSceneMgr" } },
 		{ "LoginScene", new[] { "SystemMsgMgr", "LoginSceneMgr" } },
-		{ "MainScene_New", new[] { "SystemMsgMgr", "P3AdvEngineMgr", "UIMainTopInfoMgr", "UIMainRoomTopInfoMgr", "UIUserInfoMgr", "UIPartyMgr", "MainSceneMgr" } },
+		{ "MainScene_New", new[] { "SystemMsgMgr", "P3AdvEngineMgr", "UIMainTopInfoMgr", "UIMainRoomTopInfoMgr", "UIUserInfoMgr", "UIPartyMgr", "MainSceneEffectMgr", "MainSceneMgr" } },
 		{ "DungeonTacticsScene", Battle },
 		{ "WaveScene", Battle },
 		{ "GaintBossScene", Battle },
@@ -28,20 +28,20 @@ public static class Scenes
 	public static void Install()
 	{
 		Engine.SceneLoader = Load;
-		Engine.Placed = Layout;
+		Engine.LayOut = LayOut;
 	}
 
-	/// The layout values a list's art holds: rows of cells scrolled down, cell size and cells a row (the
-	/// panel's clip is NGUI's default).
-	static void Layout(Component c)
+	/// The list views' cells are art: a placeholder's infinite scroll view lists one column of cells
+	/// 50 high, so its panel's clip (NGUI's 300 x 200) shows four and one more is kept.
+	static void LayOut(Component c)
 	{
 		UIScrollViewInfinite list = c as UIScrollViewInfinite;
 		if (list != null)
 		{
 			list.gridArrangement = UIGrid.Arrangement.Vertical;
-			list.cellWidth = 100;
-			list.cellHeight = 100;
-			list.columnLimit = 5;
+			list.columnLimit = 1;
+			list.cellWidth = 300;
+			list.cellHeight = 50;
 		}
 		// The hero panel's parts (level up, enchant, evolution, awaken) show their hero in the panel's own hero view.
 		System.Reflection.FieldInfo heroView = c.GetType().GetField("scriptHeroInfoMgr");
@@ -49,6 +49,13 @@ public static class Scenes
 		if (heroView != null && heroPanel != null && !(c is PanelMainHeroMgr))
 		{
 			heroView.SetValue(c, heroPanel.scriptHeroInfoMgr);
+		}
+		// An enchant stone's button picks its stone in the enchant part.
+		UIEnchantStoneButtonMgr stone = c.transform.parent != null ? c.transform.parent.gameObject.GetComponents<UIEnchantStoneButtonMgr>().FirstOrDefault() : null;
+		UIHeroEnchantMgr enchant = stone != null && stone.transform.parent != null ? stone.transform.parent.gameObject.GetComponents<UIHeroEnchantMgr>().FirstOrDefault() : null;
+		if (c is UIButton && enchant != null)
+		{
+			((UIButton)c).onClick.Add(new EventDelegate(() => enchant.OnClicked_HeroEnchantStone(stone.tiCharacterEnchant)));
 		}
 		// Their effects report back to the part that holds them.
 		if (c is MainHeroExpComposeEffectMgr)

@@ -77,8 +77,9 @@ namespace Game.Tests
 				int heroes = GameServerHost.Account.Heroes.Count;
 				Assert.Equal(heroes.ToString(), Text("MainSceneMgr/aGoPanels[7]/labelCount1"));
 				UIScrollViewInfinite list = Commands.Find(List.TrimEnd('/')).GetComponents<UIScrollViewInfinite>()[0];
-				Assert.Equal(GameServerHost.Account.Heroes.Select(row => Convert.ToInt64(row["sn"])).OrderBy(sn => sn),
-					list.GetObjList().Select(item => item.goTarget.GetComponents<UIHeroCard01Mgr>()[0].GetCharacter().iSN).OrderBy(sn => sn));
+				long[] listed = list.GetObjList().Select(item => item.goTarget.GetComponents<UIHeroCard01Mgr>()[0].GetCharacter().iSN).ToArray();
+				Assert.NotEmpty(listed);
+				Assert.Subset(GameServerHost.Account.Heroes.Select(row => Convert.ToInt64(row["sn"])).ToHashSet(), listed.ToHashSet());
 
 				Commands.Click(List + "item index:0");
 				Wait(2);
@@ -114,6 +115,38 @@ namespace Game.Tests
 				Assert.Equal(heroes - 2, P3GameMgr.Instance.dicCharacters.Count);
 				Assert.Equal(heroes - 2, GameServerHost.Account.Heroes.Count);
 				Assert.Equal(2, GameServerHost.Account.Heroes.Find(row => Convert.ToInt64(row["sn"]) == sn)["job_level"]);
+			});
+		}
+	
+		[Fact]
+		public void EnchantWithoutStonesSaysSoAndWithStonesRaisesTheEnchantLevel()
+		{
+			Run(() =>
+			{
+				Commands.Click(List + "item index:1");
+				Wait(1);
+				P3Character hero = P3GlobalDatas.currSelectedCharacter;
+				int grade = (int)hero.tiCharacter.grade;
+				string stone = Detail + "/scriptHeroEnchantMgr/aScriptEnchantStoneButtonMgr[" + grade + "]/button";
+				Commands.Call(Detail, "OnClicked_TabButton_HeroEnchant", new string[0]);
+				Wait(1);
+				Commands.Click(stone);
+				Commands.Call(Detail + "/scriptHeroEnchantMgr", "OnClicked_Ok", new string[0]);
+				Assert.Equal("영웅 강화에 필요한 강화석이 부족합니다.", Text("SystemMsgMgr/prefSystemMessage(Clone)/labelMessage_Full"));
+				Commands.Click("SystemMsgMgr/prefSystemMessage(Clone)/groupButtons/buttonClose");
+
+				// The stones a dungeon floor would have given, on both sides.
+				P3GameMgr.Instance.aHeroEnchantStones[grade] = 5;
+				GameServerHost.Account.Set("enchant_stone_" + Util.GetItemIndexByHeroEnchantStoneGrade(grade), 5);
+				Commands.Call(Detail + "/scriptHeroEnchantMgr", "OnClicked_Ok", new string[0]);
+				Commands.Click("SystemMsgMgr/prefSystemMessage(Clone)/groupButtons/buttonOK");
+				Assert.True(Pump(() => hero.iEnchantLevel == 1));
+				Wait(3);
+
+				Assert.Equal("영웅 강화가 완료되었습니다.", Text("SystemMsgMgr/prefSystemMessage(Clone)/labelMessage_Full"));
+				Assert.Equal("[b]+1[-]", Text(Detail + "/scriptHeroInfoMgr/labelHeroEnchantLevel"));
+				Assert.Equal(4, (int)P3GameMgr.Instance.aHeroEnchantStones[grade]);
+				Assert.Equal("9,900", Text("UIMainTopInfoMgr/labelGold"));
 			});
 		}
 	}
