@@ -50,6 +50,10 @@ namespace GameServer {
 			// Heroes out of the parties, which the hero panels may use up (level up, evolution, release).
 			for (int i = 3; i < 8; i++)
 				AddHero(i);
+			// One of the first kind at the level and enchant level an evolution asks for.
+			Dictionary<string, object> grown = AddHero(0);
+			grown["job_level"] = 30;
+			grown["enchant_level"] = 5;
 		}
 
 		public void Set(string name, object value) {

@@ -149,5 +149,34 @@ namespace Game.Tests
 				Assert.Equal("9,900", Text("UIMainTopInfoMgr/labelGold"));
 			});
 		}
+
+		[Fact]
+		public void EvolutionWithoutMaterialSaysSoAndWithOneGivesTheHeroOfTheNextGrade()
+		{
+			Run(() =>
+			{
+				// The account's hero at level 30 and enchant +5.
+				Commands.Click(List + "item index:2");
+				Wait(1);
+				long sn = P3GlobalDatas.currSelectedCharacter.iSN;
+				Commands.Call(Detail, "OnClicked_TabButton_HeroEvolution", new string[0]);
+				Wait(1);
+				Commands.Call(Detail + "/scriptHeroEvolutionMgr", "OnClicked_GoEvolution", new string[0]);
+				Assert.Equal("진화에 필요한 재료 영웅이 부족합니다.", Text("SystemMsgMgr/prefSystemMessage(Clone)/labelMessage_Full"));
+				Commands.Click("SystemMsgMgr/prefSystemMessage(Clone)/groupButtons/buttonClose");
+
+				Commands.Click(Detail + "/scriptHeroEvolutionMgr/scriptScrollView/item index:0");
+				Commands.Call(Detail + "/scriptHeroEvolutionMgr", "OnClicked_GoEvolution", new string[0]);
+				Commands.Click(Detail + "/scriptHeroEvolutionMgr/systemMessagePanelMgr/scriptSystemMsgHeroEvoReadyMgr/buttonOk");
+				Assert.True(Pump(() => !P3GameMgr.Instance.dicCharacters.ContainsKey(sn.ToString())));
+				Wait(3);
+
+				Assert.Equal("영웅 진화가 완료되었습니다.", Text("SystemMsgMgr/prefSystemMsgHeroEvoResult(Clone)/labelMessage"));
+				Assert.Equal("쿠로하", Text(Detail + "/scriptHeroInfoMgr/labelHeroName"));
+				Assert.Equal((int)eCharacterGrade.Two, (int)P3GlobalDatas.currSelectedCharacter.tiCharacter.grade);
+				Assert.Equal("9,900", Text("UIMainTopInfoMgr/labelGold"));
+				Assert.Equal(P3GameMgr.Instance.dicCharacters.Count, GameServerHost.Account.Heroes.Count);
+			});
+		}
 	}
 }
