@@ -1,6 +1,6 @@
 // Stand-in of Unity's AssetBundle: its bytes are a zip of the bundle's data files (as the patch server
-// stand-in sends them); a file of the asked name is a TextAsset, any other asset a blank placeholder as
-// Resources gives.
+// stand-in sends them); a file of the asked name is a TextAsset, any other asset of a named type a blank
+// placeholder as Resources gives.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -10,7 +10,7 @@ namespace UnityEngine {
 	public sealed class AssetBundle : Object {
 		readonly Dictionary<string, byte[]> m_Files = new Dictionary<string, byte[]>();
 
-		public Object mainAsset { get { return Load(name); } }
+		public Object mainAsset { get { return Load(name, typeof(GameObject)); } }
 
 		internal static AssetBundle FromBytes(string name, byte[] binary) {
 			AssetBundle bundle = new AssetBundle { name = name };
@@ -34,6 +34,8 @@ namespace UnityEngine {
 		public Object Load(string name, Type type) {
 			byte[] bytes;
 			if (name != null && m_Files.TryGetValue(name, out bytes) && type.IsAssignableFrom(typeof(TextAsset))) return new TextAsset(bytes) { name = name };
+			// An asset asked for without its type (a sound) is art whose kind is unknown here: not in the bundle.
+			if (type == typeof(Object)) return null;
 			return Resources.Load(name, type);
 		}
 		public AssetBundleRequest LoadAsync(string name, Type type) { return new AssetBundleRequest(Load(name, type)); }

@@ -39,6 +39,23 @@ namespace Game.Tests
 			return Commands.Find(path).GetComponents<UILabel>()[0].text;
 		}
 
+		/// <summary>The list's card of the first hero listed that the condition picks.</summary>
+		static string Card(Func<P3Character, bool> pick)
+		{
+			return List + Cards().First(card => pick(card.GetCharacter())).name;
+		}
+
+		static UIHeroCard01Mgr[] Cards()
+		{
+			UIScrollViewInfinite list = Commands.Find(List.TrimEnd('/')).GetComponents<UIScrollViewInfinite>()[0];
+			return list.GetObjList().Select(item => item.goTarget.GetComponents<UIHeroCard01Mgr>()[0]).ToArray();
+		}
+
+		static P3Character[] Listed()
+		{
+			return Cards().Select(card => card.GetCharacter()).ToArray();
+		}
+
 		/// <summary>A returning player (tutorial done) signs in and opens the hero list; run ends with the servers stopped.</summary>
 		static void Run(Action job)
 		{
@@ -76,8 +93,7 @@ namespace Game.Tests
 			{
 				int heroes = GameServerHost.Account.Heroes.Count;
 				Assert.Equal(heroes.ToString(), Text("MainSceneMgr/aGoPanels[7]/labelCount1"));
-				UIScrollViewInfinite list = Commands.Find(List.TrimEnd('/')).GetComponents<UIScrollViewInfinite>()[0];
-				long[] listed = list.GetObjList().Select(item => item.goTarget.GetComponents<UIHeroCard01Mgr>()[0].GetCharacter().iSN).ToArray();
+				long[] listed = Listed().Select(hero => hero.iSN).ToArray();
 				Assert.NotEmpty(listed);
 				Assert.Subset(GameServerHost.Account.Heroes.Select(row => Convert.ToInt64(row["sn"])).ToHashSet(), listed.ToHashSet());
 
@@ -176,6 +192,60 @@ namespace Game.Tests
 				Assert.Equal((int)eCharacterGrade.Two, (int)P3GlobalDatas.currSelectedCharacter.tiCharacter.grade);
 				Assert.Equal("9,900", Text("UIMainTopInfoMgr/labelGold"));
 				Assert.Equal(P3GameMgr.Instance.dicCharacters.Count, GameServerHost.Account.Heroes.Count);
+			});
+		}
+
+		[Fact]
+		public void ReleaseRefusesAPartyMemberAndReleasesAnotherForGold()
+		{
+			Run(() =>
+			{
+				Commands.Click(Card(hero => hero.IsPartyMember()));
+				Wait(1);
+				Commands.Call(Detail, "OnClicked_Unsummon", new string[0]);
+				Assert.Equal("파티 중인 영웅은 소환 해제할 수 없습니다.", Text("SystemMsgMgr/prefSystemMessage(Clone)/labelMessage_Full"));
+				Commands.Click("SystemMsgMgr/prefSystemMessage(Clone)/groupButtons/buttonClose");
+
+				Commands.Call("MainSceneMgr", "ProcMenuButton", new[] { "HeroAndBag" });
+				Wait(1);
+				Commands.Click(Card(hero => !hero.IsPartyMember()));
+				Wait(1);
+				long sn = P3GlobalDatas.currSelectedCharacter.iSN;
+				Commands.Call(Detail, "OnClicked_Unsummon", new string[0]);
+				Commands.Click("SystemMsgMgr/prefSystemMessage(Clone)/groupButtons/buttonOK");
+				Assert.True(Pump(() => !P3GameMgr.Instance.dicCharacters.ContainsKey(sn.ToString())));
+				Wait(1);
+
+				Assert.Equal("소환해제 완료", Text(Detail + "/systemMessagePanelMgr/scriptSystemMsgRewardMgr/labelTitle"));
+				Assert.Equal("100", Text(Detail + "/systemMessagePanelMgr/scriptSystemMsgRewardMgr/scriptUIBattleRewardListObjMgr/labelGold"));
+				Assert.Equal("10,100", Text("UIMainTopInfoMgr/labelGold"));
+				Assert.DoesNotContain(GameServerHost.Account.Heroes, row => Convert.ToInt64(row["sn"]) == sn);
+			});
+		}
+
+		[Fact]
+		public void GroupReleaseWithNoneChosenSaysSoAndReleasesTheChosenHeroes()
+		{
+			Run(() =>
+			{
+				string panel = "MainSceneMgr/aGoPanels[7]";
+				int heroes = GameServerHost.Account.Heroes.Count;
+				Commands.Call(panel, "OnClicked_UnsummonGroupMode", new string[0]);
+				Commands.Call(panel, "OnClicked_UnsummonGroup", new string[0]);
+				Assert.Equal("선택된 영웅이 없습니다.", Text("SystemMsgMgr/prefSystemMessage(Clone)/labelMessage_Full"));
+				Commands.Click("SystemMsgMgr/prefSystemMessage(Clone)/groupButtons/buttonClose");
+
+				foreach (long sn in Listed().Where(hero => !hero.IsPartyMember()).Take(2).Select(hero => hero.iSN).ToArray())
+					Commands.Click(Card(hero => hero.iSN == sn));
+				Commands.Call(panel, "OnClicked_UnsummonGroup", new string[0]);
+				Commands.Click("SystemMsgMgr/prefSystemMessage(Clone)/groupButtons/buttonOK");
+				Assert.True(Pump(() => P3GameMgr.Instance.dicCharacters.Count == heroes - 2));
+				Wait(1);
+
+				Assert.Equal("2명의 영웅을 소환 해제했습니다.", Text(panel + "/systemMessagePanelMgr/scriptSystemMsgRecvLetterResultMgr/labelMessage"));
+				Assert.Equal((heroes - 2).ToString(), Text(panel + "/labelCount1"));
+				Assert.Equal("10,200", Text("UIMainTopInfoMgr/labelGold"));
+				Assert.Equal(heroes - 2, GameServerHost.Account.Heroes.Count);
 			});
 		}
 	}
