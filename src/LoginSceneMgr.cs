@@ -415,12 +415,20 @@ public class LoginSceneMgr : MonoBehaviour
 				if (res.result == ResPartyInfo.ResultCode.SUCCESS)
 				{
 					P3GameMgr.Instance.partyListMgr.NProc_ResPartyInfo(res, P3GameMgr.Instance.dicCharacters);
-					LoginComplete();
+					_networkMgr.controller.ReqHeroCollection();
 				}
 				else
 				{
 					ShowLoginError(Util.NSL("파티 정보 받기 실패", string.Empty));
 				}
+			}
+			break;
+
+		case RES_GAME_PROTOCOL.RES_HERO_COLLECTION:
+			{
+				ResHeroCollection res = P3ProtoBufSerializer.Deserialize<ResHeroCollection>(stream);
+				P3GameMgr.Instance.collectionMgr.NProc_HeroCollection(res);
+				LoginComplete();
 			}
 			break;
 		}

@@ -48,8 +48,8 @@ namespace GameServer {
 			for (int party = 0; party <= 3; party++)
 				Party(party);
 			// Heroes out of the parties, which the hero panels may use up (level up, evolution, release).
-			for (int i = 3; i < 8; i++)
-				AddHero(i);
+			foreach (int n in new int[] { 0, 0, 1, 1, 2 })
+				AddHero(n);
 			// One of the first kind at the level and enchant level an evolution asks for.
 			Dictionary<string, object> grown = AddHero(0);
 			grown["job_level"] = 30;

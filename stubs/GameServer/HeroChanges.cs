@@ -86,7 +86,7 @@ namespace GameServer {
 			Remove(account, new List<long> { req.material_hero_sn });
 		}
 
-		/// <summary>The hero becomes one ether of its element.</summary>
+		/// <summary>The hero becomes one ether of its element, for gold.</summary>
 		public static void EtherConvertion(object request, object response, Account account) {
 			ReqEtherConvertion req = (ReqEtherConvertion)request;
 			ResEtherConvertion res = (ResEtherConvertion)response;
@@ -96,6 +96,7 @@ namespace GameServer {
 			res.gain_element_type = ElementOf(Convert.ToInt32(hero["job_index"]));
 			res.gain_element_count = 1;
 			res.current_element = GainElement(account, res.gain_element_type);
+			Spend(account, Cost);
 			Remove(account, new List<long> { req.hero_sn });
 		}
 
@@ -131,6 +132,15 @@ namespace GameServer {
 			int count = Remove(account, req.hero_sn);
 			res.gain_gold = Cost * count;
 			account.Add("gold", res.gain_gold);
+		}
+
+		/// <summary>The hero book: one character a row of the hero table, "1" for a kind the account holds, else "0".</summary>
+		public static void Collection(object request, object response, Account account) {
+			ResHeroCollection res = (ResHeroCollection)response;
+			System.Text.StringBuilder book = new System.Text.StringBuilder();
+			foreach (int[] kind in Account.Kinds)
+				book.Append(account.Heroes.Exists(row => Convert.ToInt32(row["job_index"]) == kind[0]) ? '1' : '0');
+			res.collection = book.ToString();
 		}
 
 		static Dictionary<string, object> Find(Account account, long sn) {

@@ -35,6 +35,7 @@ namespace GameServer {
 			{ "CHANGE_ETHER_ELEMENT", HeroChanges.ChangeEtherElement },
 			{ "HERO_OUT", HeroChanges.Out },
 			{ "HERO_OUT_GROUP", HeroChanges.OutGroup },
+			{ "HERO_COLLECTION", HeroChanges.Collection },
 		};
 
 		/// <summary>Requests whose response lists the account's heroes, items or floors in full.</summary>

@@ -248,5 +248,43 @@ namespace Game.Tests
 				Assert.Equal(heroes - 2, GameServerHost.Account.Heroes.Count);
 			});
 		}
+
+		[Fact]
+		public void EtherConvertTurnsAGrownHeroIntoEtherOfItsElement()
+		{
+			Run(() =>
+			{
+				Commands.Click(Card(hero => hero.iLevel == 30));
+				Wait(1);
+				long sn = P3GlobalDatas.currSelectedCharacter.iSN;
+				int element = (int)P3GlobalDatas.currSelectedCharacter.tiCharacter.element_type;
+				int ether = (int)P3GameMgr.Instance.aElements[element];
+				Commands.Call(Detail, "OnClicked_EtherConvert", new string[0]);
+				Commands.Click("MainSceneMgr/systemMessagePanelMgr/scriptSystemMsgHeroConvertMgr/buttonOk");
+				Assert.True(Pump(() => !P3GameMgr.Instance.dicCharacters.ContainsKey(sn.ToString())));
+				Wait(1);
+
+				string result = Detail + "/systemMessagePanelMgr/scriptSystemMsgRewardMgr/";
+				Assert.Equal("에테르 변환 완료", Text(result + "labelTitle"));
+				Assert.Equal("1", Text(result + "scriptUIBattleRewardListObjMgr/labelDefaultItemName"));
+				Assert.Equal(ether + 1, (int)P3GameMgr.Instance.aElements[element]);
+				Assert.Equal("9,900", Text("UIMainTopInfoMgr/labelGold"));
+			});
+		}
+
+		[Fact]
+		public void CollectionListsTheHeroTableWithTheUnownedOnesUnknown()
+		{
+			Run(() =>
+			{
+				Commands.Call("MainSceneMgr", "ProcMenuButton", new[] { "HeroCollection" });
+				Wait(2);
+				string list = "MainSceneMgr/aGoPanels[9]/scriptScrollView/";
+				// The first element's heroes of the table: the account's own and the ether hero it lacks.
+				Assert.Equal("에르시아", Text(list + "item index:0/labelLevel"));
+				Assert.Equal("?", Text(list + "item index:1/labelLevel"));
+				Assert.Equal(Color.black, Commands.Find(list + "item index:1/spriteFace").GetComponents<UISprite>()[0].color);
+			});
+		}
 	}
 }
