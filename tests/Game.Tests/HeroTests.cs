@@ -286,5 +286,33 @@ namespace Game.Tests
 				Assert.Equal(Color.black, Commands.Find(list + "item index:1/spriteFace").GetComponents<UISprite>()[0].color);
 			});
 		}
+
+		[Fact]
+		public void AwakenWithoutMaterialSaysSoAndWithOneRaisesTheMaxLevel()
+		{
+			Run(() =>
+			{
+				Commands.Click(Card(hero => hero.iLevel == 30));
+				Wait(1);
+				P3Character hero30 = P3GlobalDatas.currSelectedCharacter;
+				Commands.Call(Detail, "OnClicked_TabButton_HeroAwaken", new string[0]);
+				Wait(1);
+				Commands.Call(Detail + "/scriptHeroAwakenMgr", "OnClicked_GoHeroAwaken", new string[0]);
+				Assert.Equal("각성에 필요한 재료 영웅이 부족합니다.", Text("SystemMsgMgr/prefSystemMessage(Clone)/labelMessage_Full"));
+				Commands.Click("SystemMsgMgr/prefSystemMessage(Clone)/groupButtons/buttonClose");
+
+				Commands.Click(Detail + "/scriptHeroAwakenMgr/scriptScrollView/item index:0");
+				Commands.Call(Detail + "/scriptHeroAwakenMgr", "OnClicked_GoHeroAwaken", new string[0]);
+				Commands.Click("SystemMsgMgr/prefSystemMessage(Clone)/groupButtons/buttonOK");
+				Assert.True(Pump(() => hero30.iAwakenLevel == 1));
+				Wait(3);
+
+				Assert.Equal("영웅 각성 완료", Text("SystemMsgMgr/prefSystemMessage(Clone)/labelTitle"));
+				Assert.EndsWith("최대 레벨 : Lv 35", Text("SystemMsgMgr/prefSystemMessage(Clone)/labelMessage_Full"));
+				Assert.Equal("UI_MaxLevel35", Commands.Find(Detail + "/scriptHeroInfoMgr/spriteHeroMaxLevel").GetComponents<UISprite>()[0].spriteName);
+				Assert.Equal("9,900", Text("UIMainTopInfoMgr/labelGold"));
+				Assert.Equal(P3GameMgr.Instance.dicCharacters.Count, GameServerHost.Account.Heroes.Count);
+			});
+		}
 	}
 }
