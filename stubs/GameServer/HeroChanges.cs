@@ -69,7 +69,6 @@ namespace GameServer {
 			if (hero == null)
 				return;
 			res.hero_element_level = Up(hero, "element_level");
-			Spend(account, Cost);
 			Remove(account, new List<long> { req.material_hero_sn });
 		}
 

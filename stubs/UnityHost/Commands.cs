@@ -49,7 +49,17 @@ public class Commands
 			Type(words.Length > 1 ? words[1] : "", rest.Substring(Math.Min(rest.Length, words[1].Length)).Trim());
 			break;
 		case "call":
-			Call(words.Length > 1 ? words[1] : "", words.Length > 2 ? words[2] : "", words.Skip(3).ToArray());
+			// A path may hold spaces (a list item's "item index:0"): the fewest leading words that name an object.
+			int count = 1;
+			while (count < words.Length - 2 && !Engine.AllObjects.Any(go => go.activeInHierarchy && PathOf(go) == string.Join(" ", words, 1, count)))
+			{
+				count++;
+			}
+			if (!Engine.AllObjects.Any(go => go.activeInHierarchy && PathOf(go) == string.Join(" ", words, 1, count)))
+			{
+				count = 1;
+			}
+			Call(string.Join(" ", words, 1, count), words.Length > count + 1 ? words[count + 1] : "", words.Skip(count + 2).ToArray());
 			break;
 		case "show":
 			Show();

@@ -314,5 +314,28 @@ namespace Game.Tests
 				Assert.Equal(P3GameMgr.Instance.dicCharacters.Count, GameServerHost.Account.Heroes.Count);
 			});
 		}
+
+		[Fact]
+		public void ElementEnchantWithAHeroOfTheSameElementRaisesTheElementLevel()
+		{
+			Run(() =>
+			{
+				Commands.Click(Card(hero => !hero.IsPartyMember() && hero.iLevel == 1 && hero.tiCharacter.index == 1));
+				Wait(1);
+				P3Character target = P3GlobalDatas.currSelectedCharacter;
+				Commands.Call("MainSceneMgr", "OnClicked_SubMenuButton_HeroSelect_ElementLvUp", new string[0]);
+				Wait(2);
+				string select = "MainSceneMgr/aGoPanels[6]";
+				Assert.Equal("x1▶[0000FF]x2[-]", Text(select + "/scriptCurrentHeroListObjMgr/labelElementEnchant"));
+				Commands.Call(select + "/scriptScrollView/item index:0", "OnClicked_Button", new string[0]);
+				Commands.Click("SystemMsgMgr/prefSystemMessage(Clone)/groupButtons/buttonOK");
+				Assert.True(Pump(() => target.iElementLevel == 2));
+				Wait(1);
+
+				Assert.Equal("영웅 속성 레벨 업!", Text("SystemMsgMgr/prefSystemMessage(Clone)/labelTitle"));
+				Assert.Equal("x2▶[0000FF]x3[-]", Text(select + "/scriptCurrentHeroListObjMgr/labelElementEnchant"));
+				Assert.Equal(P3GameMgr.Instance.dicCharacters.Count, GameServerHost.Account.Heroes.Count);
+			});
+		}
 	}
 }
