@@ -5,9 +5,10 @@ namespace dralelor {
 	// Response message RES_INVENTORY_ITEM_USE, decoded from the bytes of a response.
 	[ProtoContract]
 	public class ResInventoryItemUse {
+		// Success is the success PanelMainHeroMgr tests; SUCCESS the name the server answers with.
 		public enum ResultCode {
 			SUCCESS = 0,
-			Success = 1,
+			Success = 0,
 			Fail_Exception = 2,
 			Fail_Invalide_Data = 3,
 			Fail_Not_For_Function = 4,

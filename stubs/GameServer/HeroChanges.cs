@@ -133,6 +133,22 @@ namespace GameServer {
 			account.Add("gold", res.gain_gold);
 		}
 
+		/// <summary>An item used on a hero: one a hero level gone, the hero's exp +10.</summary>
+		public static void ItemUse(object request, object response, Account account) {
+			ReqInventoryItemUse req = (ReqInventoryItemUse)request;
+			ResInventoryItemUse res = (ResInventoryItemUse)response;
+			Dictionary<string, object> item = account.Items.Find(row => Convert.ToInt64(row["sn"]) == req.item_sn);
+			Dictionary<string, object> hero = Find(account, req.hero_sn);
+			if (item == null || hero == null)
+				return;
+			item["count"] = Math.Max(0, Convert.ToInt32(item["count"]) - Convert.ToInt32(hero["job_level"]));
+			if (Convert.ToInt32(item["count"]) == 0)
+				account.Items.Remove(item);
+			hero["exp"] = Convert.ToInt32(hero["exp"]) + 10;
+			res.use_item.Add((dralelor.Item)Filler.Build(typeof(dralelor.Item), account, item, 1));
+			res.hero = (Hero)Filler.Build(typeof(Hero), account, hero, 1);
+		}
+
 		/// <summary>The hero book: one character a row of the hero table, "1" for a kind the account holds, else "0".</summary>
 		public static void Collection(object request, object response, Account account) {
 			ResHeroCollection res = (ResHeroCollection)response;

@@ -36,6 +36,7 @@ namespace GameServer {
 			{ "HERO_OUT", HeroChanges.Out },
 			{ "HERO_OUT_GROUP", HeroChanges.OutGroup },
 			{ "HERO_COLLECTION", HeroChanges.Collection },
+			{ "INVENTORY_ITEM_USE", HeroChanges.ItemUse },
 		};
 
 		/// <summary>Requests whose response lists the account's heroes, items or floors in full.</summary>

@@ -337,5 +337,33 @@ namespace Game.Tests
 				Assert.Equal(P3GameMgr.Instance.dicCharacters.Count, GameServerHost.Account.Heroes.Count);
 			});
 		}
+
+		[Fact]
+		public void ExpItemRefusesAHeroAtMaxLevelAndRaisesAnotherHerosExp()
+		{
+			Run(() =>
+			{
+				Commands.Click(Card(hero => hero.iLevel == 30));
+				Wait(1);
+				Commands.Call(Detail, "OnClicked_ExpUp", new string[0]);
+				Assert.Contains("(현재 영웅이 최대 레벨입니다.)", Text("SystemMsgMgr/prefSystemMessage(Clone)/labelMessage_Right"));
+				Commands.Click("SystemMsgMgr/prefSystemMessage(Clone)/groupButtons/buttonClose");
+
+				Commands.Call("MainSceneMgr", "ProcMenuButton", new[] { "HeroAndBag" });
+				Wait(1);
+				Commands.Click(Card(hero => hero.iLevel == 1));
+				Wait(1);
+				P3Character hero1 = P3GlobalDatas.currSelectedCharacter;
+				int potions = P3GameMgr.Instance.invenMgr.GetStackableItemTotalCount(1);
+				Commands.Call(Detail, "OnClicked_ExpUp", new string[0]);
+				Commands.Click("SystemMsgMgr/prefSystemMessage(Clone)/groupButtons/buttonOK");
+				Assert.True(Pump(() => hero1.iExp == 10));
+				Wait(1);
+
+				Assert.Equal("영웅 경험치 물약 사용 완료", Text("SystemMsgMgr/prefSystemMessage(Clone)/labelTitle"));
+				Assert.EndsWith("영웅의 경험치가 10 증가하였습니다.", Text("SystemMsgMgr/prefSystemMessage(Clone)/labelMessage_Full"));
+				Assert.Equal(potions - 1, P3GameMgr.Instance.invenMgr.GetStackableItemTotalCount(1));
+			});
+		}
 	}
 }

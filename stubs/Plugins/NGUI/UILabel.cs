@@ -21,7 +21,8 @@ public class UILabel : UIWidget {
 		get { return mText; }
 		set {
 			if (value == null) value = "";
-			if (mText != value) { mText = value; MarkAsChanged(); }
+			// The label grows to hold its lines (a line is fontSize high), as NGUI's resize-height labels do.
+			if (mText != value) { mText = value; height = Mathf.Max(height, value.Split('\n').Length * mFontSize); MarkAsChanged(); }
 		}
 	}
 
