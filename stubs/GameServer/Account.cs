@@ -54,6 +54,8 @@ namespace GameServer {
 			Dictionary<string, object> grown = AddHero(0);
 			grown["job_level"] = 30;
 			grown["enchant_level"] = 5;
+			// One of grade 5, whose second ring slot can be opened.
+			AddHero(4);
 		}
 
 		public void Set(string name, object value) {

@@ -111,7 +111,7 @@ namespace Game.Tests
 		{
 			Run(() =>
 			{
-				Commands.Click(List + "item index:1");
+				Commands.Click(Card(hero => (int)hero.tiCharacter.grade == 2));
 				Wait(2);
 				long sn = P3GlobalDatas.currSelectedCharacter.iSN;
 				int heroes = GameServerHost.Account.Heroes.Count;
@@ -139,7 +139,7 @@ namespace Game.Tests
 		{
 			Run(() =>
 			{
-				Commands.Click(List + "item index:1");
+				Commands.Click(Card(listed => (int)listed.tiCharacter.grade == 2));
 				Wait(1);
 				P3Character hero = P3GlobalDatas.currSelectedCharacter;
 				int grade = (int)hero.tiCharacter.grade;
@@ -172,7 +172,7 @@ namespace Game.Tests
 			Run(() =>
 			{
 				// The account's hero at level 30 and enchant +5.
-				Commands.Click(List + "item index:2");
+				Commands.Click(Card(hero => hero.iLevel == 30));
 				Wait(1);
 				long sn = P3GlobalDatas.currSelectedCharacter.iSN;
 				Commands.Call(Detail, "OnClicked_TabButton_HeroEvolution", new string[0]);
@@ -208,7 +208,7 @@ namespace Game.Tests
 
 				Commands.Call("MainSceneMgr", "ProcMenuButton", new[] { "HeroAndBag" });
 				Wait(1);
-				Commands.Click(Card(hero => !hero.IsPartyMember()));
+				Commands.Click(Card(hero => !hero.IsPartyMember() && (int)hero.tiCharacter.grade <= 3));
 				Wait(1);
 				long sn = P3GlobalDatas.currSelectedCharacter.iSN;
 				Commands.Call(Detail, "OnClicked_Unsummon", new string[0]);
@@ -235,7 +235,7 @@ namespace Game.Tests
 				Assert.Equal("선택된 영웅이 없습니다.", Text("SystemMsgMgr/prefSystemMessage(Clone)/labelMessage_Full"));
 				Commands.Click("SystemMsgMgr/prefSystemMessage(Clone)/groupButtons/buttonClose");
 
-				foreach (long sn in Listed().Where(hero => !hero.IsPartyMember()).Take(2).Select(hero => hero.iSN).ToArray())
+				foreach (long sn in Listed().Where(hero => !hero.IsPartyMember() && (int)hero.tiCharacter.grade <= 3).Take(2).Select(hero => hero.iSN).ToArray())
 					Commands.Click(Card(hero => hero.iSN == sn));
 				Commands.Call(panel, "OnClicked_UnsummonGroup", new string[0]);
 				Commands.Click("SystemMsgMgr/prefSystemMessage(Clone)/groupButtons/buttonOK");
@@ -363,6 +363,34 @@ namespace Game.Tests
 				Assert.Equal("영웅 경험치 물약 사용 완료", Text("SystemMsgMgr/prefSystemMessage(Clone)/labelTitle"));
 				Assert.EndsWith("영웅의 경험치가 10 증가하였습니다.", Text("SystemMsgMgr/prefSystemMessage(Clone)/labelMessage_Full"));
 				Assert.Equal(potions - 1, P3GameMgr.Instance.invenMgr.GetStackableItemTotalCount(1));
+			});
+		}
+
+		[Fact]
+		public void EquipSlotOpensOnlyOnAGradeFiveHeroForAnotherHero()
+		{
+			Run(() =>
+			{
+				Commands.Click(Card(hero => (int)hero.tiCharacter.grade < 5));
+				Wait(1);
+				Commands.Call(Detail, "OnClicked_EquipSlot", new[] { "Ring2" });
+				Assert.Equal("반지 슬롯 확장은 5성 이상의 영웅들만 가능합니다.", Text("SystemMsgMgr/prefSystemMessage(Clone)/labelMessage_Full"));
+				Commands.Click("SystemMsgMgr/prefSystemMessage(Clone)/groupButtons/buttonClose");
+
+				Commands.Call("MainSceneMgr", "ProcMenuButton", new[] { "HeroAndBag" });
+				Wait(1);
+				Commands.Click(Card(hero => (int)hero.tiCharacter.grade == 5));
+				Wait(1);
+				P3Character hero5 = P3GlobalDatas.currSelectedCharacter;
+				int heroes = P3GameMgr.Instance.dicCharacters.Count;
+				Commands.Call(Detail, "OnClicked_EquipSlot", new[] { "Ring2" });
+				Commands.Call(Detail + "/systemMessagePanelMgr/scriptUIEquipSlotOpenMgr", "OnClicked_Ok", new string[0]);
+				Assert.True(Pump(() => !hero5.aEquipSlotLock[(int)eEquipSlotType.Ring2]));
+				Wait(1);
+
+				Assert.Equal("Icon_Item000", Commands.Find(Detail + "/aEquipItems[5]/spriteItemIcon").GetComponents<UISprite>()[0].spriteName);
+				Assert.Equal(heroes - 1, P3GameMgr.Instance.dicCharacters.Count);
+				Assert.Equal("9,900", Text("UIMainTopInfoMgr/labelGold"));
 			});
 		}
 	}
