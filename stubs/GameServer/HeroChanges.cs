@@ -102,20 +102,6 @@ namespace GameServer {
 			Remove(account, new List<long> { req.hero_sn });
 		}
 
-		/// <summary>The hero becomes one ether of the element asked for; one change ticket is used.</summary>
-		public static void ChangeEtherElement(object request, object response, Account account) {
-			ReqChangeEtherElement req = (ReqChangeEtherElement)request;
-			ResChangeEtherElement res = (ResChangeEtherElement)response;
-			if (Find(account, req.hero_sn) == null)
-				return;
-			res.req_hero_sn = req.hero_sn;
-			res.gain_element_type = (int)req.element;
-			res.gain_element_count = 1;
-			res.current_element = GainElement(account, res.gain_element_type);
-			res.current_change_ether_ticket = (int)account.Add("change_ether_ticket", -1);
-			Remove(account, new List<long> { req.hero_sn });
-		}
-
 		/// <summary>The hero is gone, its gold given.</summary>
 		public static void Out(object request, object response, Account account) {
 			ReqHeroOut req = (ReqHeroOut)request;

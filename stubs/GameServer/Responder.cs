@@ -32,7 +32,6 @@ namespace GameServer {
 			{ "HERO_ELEMENT_ENCHANT", HeroChanges.ElementEnchant },
 			{ "OPEN_EQUIP_SLOT", HeroChanges.OpenEquipSlot },
 			{ "ETHER_CONVERTION", HeroChanges.EtherConvertion },
-			{ "CHANGE_ETHER_ELEMENT", HeroChanges.ChangeEtherElement },
 			{ "HERO_OUT", HeroChanges.Out },
 			{ "HERO_OUT_GROUP", HeroChanges.OutGroup },
 			{ "HERO_COLLECTION", HeroChanges.Collection },

@@ -57,12 +57,7 @@ public static class Scenes
 		{
 			((UIButton)c).onClick.Add(new EventDelegate(() => enchant.OnClicked_HeroEnchantStone(stone.tiCharacterEnchant)));
 		}
-		// A message panel's windows are prefabs of their own, wired whole however deep the panel sits.
-		if (c.transform.parent != null && c.transform.parent.gameObject.GetComponents<SystemMessagePanelMgr>().Length > 0)
-		{
-			Engine.Wire(c);
-		}
-		// Their effects report back to the part that holds them.
+		// The hero panel parts' effects report back to the part that holds them.
 		if (c is MainHeroExpComposeEffectMgr)
 		{
 			((MainHeroExpComposeEffectMgr)c).goPanelMainHeroExpCompose = c.transform.parent.gameObject;
@@ -70,6 +65,11 @@ public static class Scenes
 		if (c is MainHeroEvolutionEffectMgr)
 		{
 			((MainHeroEvolutionEffectMgr)c).goPanelMainHeroEvolution = c.transform.parent.gameObject;
+		}
+		// A message panel's windows are prefabs of their own, wired whole however deep the panel sits.
+		if (c.transform.parent != null && c.transform.parent.gameObject.GetComponents<SystemMessagePanelMgr>().Length > 0)
+		{
+			Engine.Wire(c);
 		}
 	}
 
