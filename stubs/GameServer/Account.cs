@@ -64,8 +64,8 @@ namespace GameServer {
 				AddItem(code, 1);
 			for (int floor = 1; floor <= 3; floor++)
 				AddFloor(floor, floor < 3);
-			// A fourth member with skills that can be enchanted, and one more hero in no party, to put into one.
-			AddHero(3);
+			// A fourth member (kind 6) with skills that can be enchanted.
+			AddHero(5);
 			for (int party = 0; party <= 3; party++)
 				Party(party);
 			AddPost(dralelor.ePostAddType.Gold, 0, 1000);
@@ -77,8 +77,16 @@ namespace GameServer {
 			OtherUsers.Add(User(504, "Dorin", 3));
 			OtherUsers.Add(User(505, "Elna", 7));
 			// Heroes out of the parties, which the hero panels may use up (level up, evolution, release).
-			for (int i = 4; i < 8; i++)
-				AddHero(i);
+			foreach (int n in new int[] { 0, 0, 1, 1, 2 })
+				AddHero(n);
+			// One of the first kind at the level and enchant level an evolution asks for.
+			Dictionary<string, object> grown = AddHero(0);
+			grown["job_level"] = 30;
+			grown["enchant_level"] = 5;
+			// One of grade 5, whose second ring slot can be opened.
+			AddHero(4);
+			// One more hero in no party (kind 7), whose skills a party member can learn.
+			AddHero(6);
 			Dictionary<string, object> tower = Row("sn", 1L);
 			tower["type"] = (int)dralelor.eEventType.RANDOM_BOSS;
 			tower["title"] = "Event Tower";

@@ -69,7 +69,6 @@ namespace GameServer {
 			if (hero == null)
 				return;
 			res.hero_element_level = Up(hero, "element_level");
-			Spend(account, Cost);
 			Remove(account, new List<long> { req.material_hero_sn });
 		}
 
@@ -80,13 +79,16 @@ namespace GameServer {
 			Dictionary<string, object> hero = Find(account, req.hero_sn);
 			if (hero == null)
 				return;
-			hero[req.slot.ToString().ToLowerInvariant().StartsWith("ear") ? "is_open_ear_ring" : "is_open_ring"] = true;
-			res.slot = (int)req.slot;
+			// The answer names the slot by the hero's slot number (Equipment5 is slot 5, the second ring; 3 the second earring).
+			int slot = (int)req.slot + 1;
+			hero[slot == (int)eEquipSlotType.Earring2 ? "is_open_ear_ring" : "is_open_ring"] = true;
+			req.slot = (eEquipSlot)slot;
+			res.slot = slot;
 			Spend(account, Cost);
 			Remove(account, new List<long> { req.material_hero_sn });
 		}
 
-		/// <summary>The hero becomes one ether of its element.</summary>
+		/// <summary>The hero becomes one ether of its element, for gold.</summary>
 		public static void EtherConvertion(object request, object response, Account account) {
 			ReqEtherConvertion req = (ReqEtherConvertion)request;
 			ResEtherConvertion res = (ResEtherConvertion)response;
@@ -96,20 +98,7 @@ namespace GameServer {
 			res.gain_element_type = ElementOf(Convert.ToInt32(hero["job_index"]));
 			res.gain_element_count = 1;
 			res.current_element = GainElement(account, res.gain_element_type);
-			Remove(account, new List<long> { req.hero_sn });
-		}
-
-		/// <summary>The hero becomes one ether of the element asked for; one change ticket is used.</summary>
-		public static void ChangeEtherElement(object request, object response, Account account) {
-			ReqChangeEtherElement req = (ReqChangeEtherElement)request;
-			ResChangeEtherElement res = (ResChangeEtherElement)response;
-			if (Find(account, req.hero_sn) == null)
-				return;
-			res.req_hero_sn = req.hero_sn;
-			res.gain_element_type = (int)req.element;
-			res.gain_element_count = 1;
-			res.current_element = GainElement(account, res.gain_element_type);
-			res.current_change_ether_ticket = (int)account.Add("change_ether_ticket", -1);
+			Spend(account, Cost);
 			Remove(account, new List<long> { req.hero_sn });
 		}
 
@@ -131,6 +120,31 @@ namespace GameServer {
 			int count = Remove(account, req.hero_sn);
 			res.gain_gold = Cost * count;
 			account.Add("gold", res.gain_gold);
+		}
+
+		/// <summary>An item used on a hero: one a hero level gone, the hero's exp +10.</summary>
+		public static void ItemUse(object request, object response, Account account) {
+			ReqInventoryItemUse req = (ReqInventoryItemUse)request;
+			ResInventoryItemUse res = (ResInventoryItemUse)response;
+			Dictionary<string, object> item = account.Items.Find(row => Convert.ToInt64(row["sn"]) == req.item_sn);
+			Dictionary<string, object> hero = Find(account, req.hero_sn);
+			if (item == null || hero == null)
+				return;
+			item["count"] = Math.Max(0, Convert.ToInt32(item["count"]) - Convert.ToInt32(hero["job_level"]));
+			if (Convert.ToInt32(item["count"]) == 0)
+				account.Items.Remove(item);
+			hero["exp"] = Convert.ToInt32(hero["exp"]) + 10;
+			res.use_item.Add((dralelor.Item)Filler.Build(typeof(dralelor.Item), account, item, 1));
+			res.hero = (Hero)Filler.Build(typeof(Hero), account, hero, 1);
+		}
+
+		/// <summary>The hero book: one character a row of the hero table, "1" for a kind the account holds, else "0".</summary>
+		public static void Collection(object request, object response, Account account) {
+			ResHeroCollection res = (ResHeroCollection)response;
+			System.Text.StringBuilder book = new System.Text.StringBuilder();
+			foreach (int[] kind in Account.Kinds)
+				book.Append(account.Heroes.Exists(row => Convert.ToInt32(row["job_index"]) == kind[0]) ? '1' : '0');
+			res.collection = book.ToString();
 		}
 
 		static Dictionary<string, object> Find(Account account, long sn) {

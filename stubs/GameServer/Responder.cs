@@ -57,7 +57,6 @@ namespace GameServer {
 			{ "HERO_ELEMENT_ENCHANT", HeroChanges.ElementEnchant },
 			{ "OPEN_EQUIP_SLOT", HeroChanges.OpenEquipSlot },
 			{ "ETHER_CONVERTION", HeroChanges.EtherConvertion },
-			{ "CHANGE_ETHER_ELEMENT", HeroChanges.ChangeEtherElement },
 			{ "HERO_OUT", HeroChanges.Out },
 			{ "HERO_OUT_GROUP", HeroChanges.OutGroup },
 			{ "SKILL_ENCHANT", SkillChanges.Enchant },
@@ -73,6 +72,8 @@ namespace GameServer {
 			{ "ASSIST_LIST", SkillChanges.AssistList },
 			{ "DUNGEON_FLOOR_IN_NEW", DungeonChanges.FloorInNew },
 			{ "DUNGEON_BATTLE_START", DungeonChanges.BattleStart },
+			{ "HERO_COLLECTION", HeroChanges.Collection },
+			{ "INVENTORY_ITEM_USE", HeroChanges.ItemUse },
 		};
 
 		/// <summary>Requests whose response lists the account's heroes, items or floors in full.</summary>

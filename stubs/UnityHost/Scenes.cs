@@ -81,7 +81,14 @@ public static class Scenes
 		{
 			heroView.SetValue(c, heroPanel.scriptHeroInfoMgr);
 		}
-		// Their effects report back to the part that holds them.
+		// An enchant stone's button picks its stone in the enchant part.
+		UIEnchantStoneButtonMgr stone = c.transform.parent != null ? c.transform.parent.gameObject.GetComponents<UIEnchantStoneButtonMgr>().FirstOrDefault() : null;
+		UIHeroEnchantMgr enchant = stone != null && stone.transform.parent != null ? stone.transform.parent.gameObject.GetComponents<UIHeroEnchantMgr>().FirstOrDefault() : null;
+		if (c is UIButton && enchant != null)
+		{
+			((UIButton)c).onClick.Add(new EventDelegate(() => enchant.OnClicked_HeroEnchantStone(stone.tiCharacterEnchant)));
+		}
+		// The hero panel parts' effects report back to the part that holds them.
 		if (c is MainHeroExpComposeEffectMgr)
 		{
 			((MainHeroExpComposeEffectMgr)c).goPanelMainHeroExpCompose = c.transform.parent.gameObject;
@@ -89,6 +96,11 @@ public static class Scenes
 		if (c is MainHeroEvolutionEffectMgr)
 		{
 			((MainHeroEvolutionEffectMgr)c).goPanelMainHeroEvolution = c.transform.parent.gameObject;
+		}
+		// A message panel's windows are prefabs of their own, wired whole however deep the panel sits.
+		if (c.transform.parent != null && c.transform.parent.gameObject.GetComponents<SystemMessagePanelMgr>().Length > 0)
+		{
+			Engine.Wire(c);
 		}
 	}
 
