@@ -12,17 +12,19 @@ namespace Game.Tests
 	{
 		const string NicknameInput = "MainSceneMgr/scriptUIInputUserNicknameMgr/inputUserNickname";
 
-		public MainSceneTests()
+		/// <summary>The start up to the main scene's room, for a player at the given tutorial step.</summary>
+		static void Login(int tutorialFlag)
 		{
 			Engine.Reset();
 			Engine.PersistentDataPath = Path.Combine(Path.GetTempPath(), "p3game-tests-" + Guid.NewGuid().ToString("N"));
 			Program.StartServer();
+			GameServerHost.Account.Set("tutorial_flag", tutorialFlag);
 			Scenes.Install();
 			Engine.LoadScene("SplashScene");
 			// A first run: it asks before the data download, and the player confirms.
 			Assert.True(Pump(() => PanelBorderMgr.Instance.goMessage.activeSelf, 10));
 			Commands.Call("PanelBorderMgr", "OnClicked_MessageOk", new string[0]);
-			Assert.True(Pump(() => P3GlobalDatas.scriptMainSceneMgr != null && P3GlobalDatas.scriptMainSceneMgr.currentMainSceneMode == eMainMode.Room, 30));
+			Assert.True(Pump(() => P3GlobalDatas.scriptMainSceneMgr != null && P3GlobalDatas.scriptMainSceneMgr.currentMainSceneMode != eMainMode._None, 30));
 		}
 
 		public void Dispose()
@@ -47,6 +49,7 @@ namespace Game.Tests
 		[Fact]
 		public void LoginOpensTheRoomPanelWithTheAccountsGoldInTheTopInfo()
 		{
+			Login((int)eTutorialType._End);
 			Assert.True(Pump(() => P3GlobalDatas.scriptUIMainTopInfoMgr.labelGold.text == "10,000", 5));
 			MainSceneMgr main = P3GlobalDatas.scriptMainSceneMgr;
 			GameObject room = main.aGoPanels[(int)eMainMode.Room];
@@ -58,6 +61,8 @@ namespace Game.Tests
 		[Fact]
 		public void NicknameOfWrongLengthIsRefusedAndAGoodOneIsSentAndShown()
 		{
+			// A new player is asked for a name in the first step of the tutorial.
+			Login(0);
 			UIInputUserNicknameMgr dialog = P3GlobalDatas.scriptMainSceneMgr.scriptUIInputUserNicknameMgr;
 			// A new account is asked for its name once the main scene is in.
 			Assert.True(Pump(() => dialog.labelMessage.text != "", 10));
