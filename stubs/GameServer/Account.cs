@@ -13,8 +13,14 @@ namespace GameServer {
 		public readonly List<Dictionary<string, object>> Heroes = new List<Dictionary<string, object>>();
 		public readonly List<Dictionary<string, object>> Items = new List<Dictionary<string, object>>();
 		public readonly List<Dictionary<string, object>> Floors = new List<Dictionary<string, object>>();
+		/// <summary>The letters in the letter box: sn, add_type (ePostAddType), add_code, add_count, message, sender_nick, expire_time.</summary>
+		public readonly List<Dictionary<string, object>> Posts = new List<Dictionary<string, object>>();
 		/// <summary>Each party's slots by party number: slot 0 unused, then one row (sn, ePartyFormation) a member.</summary>
 		public readonly Dictionary<int, List<Dictionary<string, object>>> Parties = new Dictionary<int, List<Dictionary<string, object>>>();
+		/// <summary>Other players as friend rows (friend_sn, nick, level …): the friends, the requests to this account, and the others to find.</summary>
+		public readonly List<Dictionary<string, object>> Friends = new List<Dictionary<string, object>>();
+		public readonly List<Dictionary<string, object>> FriendRequests = new List<Dictionary<string, object>>();
+		public readonly List<Dictionary<string, object>> OtherUsers = new List<Dictionary<string, object>>();
 		long _nextSn = 1000;
 
 		public Account() {
@@ -26,6 +32,7 @@ namespace GameServer {
 			Set("exp", 0);
 			Set("max_party", 3);
 			Set("dp", 30);
+			Set("save_dp", 20);
 			Set("bp", 5);
 			Set("sp", 5);
 			Set("max_hero_slot", 50);
@@ -36,6 +43,13 @@ namespace GameServer {
 			Set("lastest_floor", 3);
 			Set("party_no", 1);
 			Set("channels", new List<string> { "P3Chat0", "P3Chat1" });
+			Set("element", new List<int> { 0, 5, 5, 5, 5, 5, 5 });
+			// A new player: the tutorial starts after the login (a test past it sets eTutorialType._End).
+			Set("tutorial_flag", 0);
+			// A returning player's tutorial step when the start names one (P3_TUTORIAL_FLAG=9999: past the tutorial).
+			int tutorialFlag;
+			if (int.TryParse(Environment.GetEnvironmentVariable("P3_TUTORIAL_FLAG"), out tutorialFlag))
+				Set("tutorial_flag", tutorialFlag);
 
 			for (int i = 0; i < 3; i++)
 				AddHero(i);
@@ -43,8 +57,21 @@ namespace GameServer {
 			AddItem(2, 3);
 			for (int floor = 1; floor <= 3; floor++)
 				AddFloor(floor, floor < 3);
+			// A fourth member with skills that can be enchanted, and one more hero in no party, to put into one.
+			AddHero(3);
 			for (int party = 0; party <= 3; party++)
 				Party(party);
+			AddPost(dralelor.ePostAddType.Gold, 0, 1000);
+			AddPost(dralelor.ePostAddType.Jewel, 0, 50);
+			AddPost(dralelor.ePostAddType.BP, 0, 3);
+			Friends.Add(User(501, "Aria", 12));
+			Friends.Add(User(502, "Bran", 8));
+			FriendRequests.Add(User(503, "Cyra", 5));
+			OtherUsers.Add(User(504, "Dorin", 3));
+			OtherUsers.Add(User(505, "Elna", 7));
+			// Heroes out of the parties, which the hero panels may use up (level up, evolution, release).
+			for (int i = 4; i < 8; i++)
+				AddHero(i);
 		}
 
 		public void Set(string name, object value) {
@@ -145,12 +172,32 @@ namespace GameServer {
 			return item;
 		}
 
+		public Dictionary<string, object> AddPost(dralelor.ePostAddType type, int code, int count) {
+			Dictionary<string, object> post = Row("sn", NextSn());
+			post["add_type"] = (int)type;
+			post["add_code"] = code;
+			post["add_count"] = count;
+			post["message"] = "Welcome";
+			post["sender_nick"] = "GM";
+			post["expire_time"] = DateTime.Now.AddDays(7).Ticks;
+			Posts.Add(post);
+			return post;
+		}
+
 		/// <summary>Adds delta to a number value (gold, cash, exp …), never below zero.</summary>
 		public long Add(string name, long delta) {
 			long value = Math.Max(0, Convert.ToInt64(Get(name) ?? 0L) + delta);
 			object old = Get(name);
 			Set(name, old is int ? (object)(int)value : value);
 			return value;
+		}
+
+		static Dictionary<string, object> User(long sn, string nick, int level) {
+			Dictionary<string, object> user = Row("friend_sn", sn);
+			user["nick"] = nick;
+			user["level"] = level;
+			user["lastest_login_time"] = DateTime.Now.Ticks;
+			return user;
 		}
 
 		static Dictionary<string, object> Row(string key, object value) {

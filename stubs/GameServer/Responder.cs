@@ -16,7 +16,11 @@ namespace GameServer {
 			{ "CREATE_USER", SignIn },
 			{ "CHANGE_NICK", ChangeNick },
 			{ "ELEMENT_SUMMON", Summon },
-			{ "SHOP_BUY", ShopBuy },
+			{ "SHOP_BUY", ShopChanges.ShopBuy },
+			{ "RECHARGE_DP", ShopChanges.RechargeDP },
+			{ "POST_LIST", ShopChanges.PostList },
+			{ "POST_TAKE", ShopChanges.PostTake },
+			{ "POST_TAKE_GROUP", ShopChanges.PostTakeGroup },
 			{ "SHOP_SELL", ShopSell },
 			{ "DUNGEON_FLOOR_RESULT", ClearFloor },
 			{ "DUNGEON_FLOOR_UP", ClearFloor },
@@ -25,6 +29,30 @@ namespace GameServer {
 			{ "BASE_TABLE", BaseTable },
 			{ "PARTY_INFO", PartyInfo },
 			{ "SET_PARTY", SetParty },
+			{ "TUTORIAL_REWARD", TutorialChanges.Reward },
+			{ "FRIEND_LIST", FriendChanges.List },
+			{ "FIND_FRIEND", FriendChanges.Find },
+			{ "ADD_FRIEND", FriendChanges.Add },
+			{ "FRIEND_ACCEPT", FriendChanges.Accept },
+			{ "FRIEND_REJECT", FriendChanges.Reject },
+			{ "DEL_FRIEND", FriendChanges.Delete },
+			{ "FRIEND_SEND_DP", FriendChanges.SendDP },
+			{ "FRIEND_VISIT", FriendChanges.Visit },
+			{ "FRIEND_PARTY_INFO", FriendChanges.PartyInfo },
+			{ "FRIEND_HERO_INFO", FriendChanges.HeroInfo },
+			{ "HERO_LEVEL_UP", HeroChanges.LevelUp },
+			{ "HERO_EVOLUTION", HeroChanges.Evolution },
+			{ "HERO_ENCHANT", HeroChanges.Enchant },
+			{ "HERO_WAKE_UP", HeroChanges.WakeUp },
+			{ "HERO_ELEMENT_ENCHANT", HeroChanges.ElementEnchant },
+			{ "OPEN_EQUIP_SLOT", HeroChanges.OpenEquipSlot },
+			{ "ETHER_CONVERTION", HeroChanges.EtherConvertion },
+			{ "CHANGE_ETHER_ELEMENT", HeroChanges.ChangeEtherElement },
+			{ "HERO_OUT", HeroChanges.Out },
+			{ "HERO_OUT_GROUP", HeroChanges.OutGroup },
+			{ "SKILL_ENCHANT", SkillChanges.Enchant },
+			{ "SKILL_RETRY_ENCHANT", SkillChanges.RetryEnchant },
+			{ "SKILL_LEARN", SkillChanges.Learn },
 		};
 
 		/// <summary>Requests whose response lists the account's heroes, items or floors in full.</summary>
@@ -109,7 +137,7 @@ namespace GameServer {
 			account.Set("nick_name", nick);
 		}
 
-		/// <summary>One new hero of each element asked for; the response lists only the new heroes.</summary>
+		/// <summary>One new hero of each element asked for, at the client's price (cash, or the element's crystals) unless free; the response lists only the new heroes.</summary>
 		static void Summon(object request, object response, Account account) {
 			object elements;
 			Filler.TryGetMember(request, "element", out elements);
@@ -118,9 +146,16 @@ namespace GameServer {
 				foreach (object element in (IEnumerable)elements)
 					summoned.Add(account.AddHero(account.Heroes.Count));
 			}
-			if (summoned.Count > 0 && !IsFree(request))
-				account.Add("cash", -summoned.Count);
-			FillRows(response, account, account.Heroes, summoned);
+			int kind = summoned.Count > 0 ? Convert.ToInt32(((IList)elements)[0]) : 0;
+			if (IsFree(request))
+				SetMember(response, "free_time", DateTime.Now.AddSeconds(kind == 0 ? P3Constant.FREE_SUMMON_REMAIN_TIME_FOR_JEWEL : P3Constant.FREE_SUMMON_REMAIN_TIME_FOR_ELEMENT).Ticks);
+			else if (kind == 0)
+				SetMember(response, "current_element_count", (int)account.Add("cash", -P3Constant.DEFAULT_JEWEL_COUNT_FOR_SUMMON * summoned.Count));
+			else if (account.Get("element") is List<int> crystals && kind < crystals.Count) {
+				crystals[kind] = Math.Max(0, crystals[kind] - P3Constant.DEFAULT_ELEMENT_COUNT_FOR_SUMMON * summoned.Count);
+				SetMember(response, "current_element_count", crystals[kind]);
+			}
+			SetRows(response, "hero", account, summoned);
 			SetMember(response, "element_count", summoned.Count);
 		}
 
@@ -169,15 +204,6 @@ namespace GameServer {
 		static bool IsFree(object request) {
 			object free;
 			return Filler.TryGetMember(request, "is_free", out free) && free is bool && (bool)free;
-		}
-
-		static void ShopBuy(object request, object response, Account account) {
-			int code = (int)Number(request, 1, "item_code", "code", "shop_index");
-			int count = (int)Math.Max(1, Number(request, 1, "count", "item_count"));
-			Dictionary<string, object> item = account.AddItem(code, count);
-			account.Add("gold", -100 * count);
-			account.Set("current_count", item["count"]);
-			FillRows(response, account, account.Items, new List<Dictionary<string, object>> { item });
 		}
 
 		static void ShopSell(object request, object response, Account account) {

@@ -231,6 +231,7 @@ namespace UnityEngine {
 		internal static Component Supply(GameObject go, Type type) {
 			if (!go.m_Placeholder || go.m_Destroyed || !typeof(Component).IsAssignableFrom(type) || Concrete(type) == null) return null;
 			Component c = AddComponent(go, type, false);
+			if (Engine.LayOut != null) Engine.LayOut(c);
 			Wire(c, 0, new List<Type> { type });
 			if (!go.m_IsAsset && go.activeInHierarchy) foreach (MonoBehaviour mb in Behaviours(go)) Awaken(mb);
 			return c;
@@ -609,12 +610,33 @@ namespace UnityEngine {
 					if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) { f.SetValue(owner, Activator.CreateInstance(ft)); continue; }
 					if (ft == typeof(GameObject)) { f.SetValue(owner, Placeholder(owner, f.Name, null, depth, path)); continue; }
 					if (typeof(Component).IsAssignableFrom(ft)) {
-						if (depth >= kWireDepth || path.Contains(ft) || Concrete(ft) == null) continue;
+						// A reference back to the type of an object above is, in the art, that object (a part's owner).
+						if (path.Contains(ft)) { f.SetValue(owner, Above(owner, ft)); continue; }
+						if (depth >= kWireDepth || Concrete(ft) == null) continue;
 						GameObject child = Placeholder(owner, f.Name, ft, depth, path);
 						f.SetValue(owner, ft == typeof(Transform) ? child.m_Transform : child.Own(ft));
 					}
 				}
 			}
+		}
+
+		internal static Transform PlaceholderChild(GameObject parent, string name) {
+			bool asset = s_CreatingAsset;
+			s_CreatingAsset = parent.m_IsAsset;
+			GameObject child = new GameObject(name);
+			s_CreatingAsset = asset;
+			child.m_Placeholder = true;
+			child.layer = parent.layer;
+			child.m_Transform.SetParent(parent.m_Transform, false);
+			return child.m_Transform;
+		}
+
+		static Component Above(Component owner, Type type) {
+			for (Transform t = owner.m_GameObject.m_Transform.m_Parent; (object)t != null; t = t.m_Parent) {
+				Component c = t.gameObject.Own(type);
+				if (c != null) return c;
+			}
+			return null;
 		}
 
 		static GameObject Placeholder(Component owner, string name, Type type, int depth, List<Type> path) {
@@ -628,6 +650,7 @@ namespace UnityEngine {
 			child.m_Transform.SetParent(owner.m_GameObject.m_Transform, false);
 			if (type != null && type != typeof(Transform)) {
 				Component c = AddComponent(child, type, false);
+				if (Engine.LayOut != null) Engine.LayOut(c);
 				path.Add(type);
 				Wire(c, depth + 1, path);
 				path.RemoveAt(path.Count - 1);

@@ -1,4 +1,6 @@
-// The start's typed commands, the player's hands: click, call, type, gui, wait, show, quit.
+// The start's typed commands, the player's hands: click, call, type, gui, wait, show, quit; and load, the
+// engine's opening of a scene by name (Unity's build list or editor), for the scenes no code loads; mouse X Y,
+// where the finger or pointer is on the screen.
 using System;
 using System.Globalization;
 using System.Linq;
@@ -38,8 +40,15 @@ public class Commands
 		case "wait":
 			Engine.RunFor(float.Parse(rest, CultureInfo.InvariantCulture));
 			break;
+		case "load":
+			Engine.LoadScene(rest);
+			Engine.Frame();
+			break;
+		case "mouse":
+			Input.mousePosition = new Vector3(float.Parse(words[1], CultureInfo.InvariantCulture), float.Parse(words[2], CultureInfo.InvariantCulture), 0);
+			break;
 		case "gui":
-			Engine.PressGui(rest);
+			Engine.PressGui(rest.Replace("\\n", "\n"));
 			Engine.Frame();
 			break;
 		case "click":
@@ -49,7 +58,17 @@ public class Commands
 			Type(words.Length > 1 ? words[1] : "", rest.Substring(Math.Min(rest.Length, words[1].Length)).Trim());
 			break;
 		case "call":
-			Call(words.Length > 1 ? words[1] : "", words.Length > 2 ? words[2] : "", words.Skip(3).ToArray());
+			// A path may hold spaces (a list item's "item index:0"): the fewest leading words that name an object.
+			int count = 1;
+			while (count < words.Length - 2 && !Engine.AllObjects.Any(go => go.activeInHierarchy && PathOf(go) == string.Join(" ", words, 1, count)))
+			{
+				count++;
+			}
+			if (!Engine.AllObjects.Any(go => go.activeInHierarchy && PathOf(go) == string.Join(" ", words, 1, count)))
+			{
+				count = 1;
+			}
+			Call(string.Join(" ", words, 1, count), words.Length > count + 1 ? words[count + 1] : "", words.Skip(count + 2).ToArray());
 			break;
 		case "show":
 			Show();
