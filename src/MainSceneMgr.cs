@@ -2272,6 +2272,14 @@ public class MainSceneMgr : MonoBehaviour
 			}
 			break;
 
+		case (int)OperationCode.RES_GIANT_BOSS_INFO:
+			P3GameMgr.Instance.gaintBossMgr.NProc_SetGiantBossInfo( P3ProtoBufSerializer.Deserialize<ResGiantBossInfo>(stream) );
+			break;
+
+		case (int)OperationCode.RES_ABYSS_DUNGEON_INFO:
+			P3GameMgr.Instance.waveDungeonMgr.NProc_SetWaveInfo( P3ProtoBufSerializer.Deserialize<ResAbyssDungeonInfo>(stream).info );
+			break;
+
 		case (int)OperationCode.RES_EVENT_LIST:
 		{
 				var p = P3ProtoBufSerializer.Deserialize<ResEventList>(stream);

@@ -38,7 +38,7 @@ namespace GameServer {
 			Set("max_hero_slot", 50);
 			Set("max_item_slot", 100);
 			Set("cp", 0);
-			Set("boss_key", 0);
+			Set("boss_key", 3);
 			Set("max_floor", 3);
 			Set("lastest_floor", 3);
 			Set("party_no", 1);

@@ -53,6 +53,12 @@ namespace GameServer {
 			{ "SKILL_ENCHANT", SkillChanges.Enchant },
 			{ "SKILL_RETRY_ENCHANT", SkillChanges.RetryEnchant },
 			{ "SKILL_LEARN", SkillChanges.Learn },
+			{ "ABYSS_DUNGEON_INFO", BossChanges.AbyssDungeonInfo },
+			{ "GIANT_BOSS_INFO", BossChanges.GiantBossInfo },
+			{ "BOSS_LIST", BossChanges.BossList },
+			{ "PVP_MATCHING", BossChanges.PvPMatching },
+			{ "SUPER_BOSS_IN", BossChanges.SuperBossIn },
+			{ "SUPER_BOSS_BATTLE_START", BossChanges.SuperBossBattleStart },
 		};
 
 		/// <summary>Requests whose response lists the account's heroes, items or floors in full.</summary>

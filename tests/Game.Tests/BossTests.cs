@@ -1,0 +1,110 @@
+using System;
+using System.Diagnostics;
+using System.Threading;
+using GameServer;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	public class BossTests
+	{
+		/// <summary>Runs frames until the condition holds, giving the loopback servers real time.</summary>
+		static bool Pump(Func<bool> condition, double seconds)
+		{
+			Stopwatch watch = Stopwatch.StartNew();
+			while (!condition())
+			{
+				if (watch.Elapsed.TotalSeconds > seconds)
+					return false;
+				Engine.Frame();
+				Thread.Sleep(1);
+			}
+			return true;
+		}
+
+		static string Label(string path)
+		{
+			GameObject go = Commands.Find(path);
+			return go == null ? null : go.GetComponent<UILabel>().text;
+		}
+
+		/// <summary>A returning player (past the tutorial) signs in, reaches the main scene with party 1 chosen and opens the panel of the mode.</summary>
+		static void Run(string folder, eMainMode mode, Action job)
+		{
+			string saved = Engine.PersistentDataPath;
+			// Saved data of its own: the downloaded data of this run does not show in another test's.
+			Engine.PersistentDataPath = System.IO.Path.Combine(saved, folder);
+			Engine.Reset();
+			Program.StartServer();
+			try
+			{
+				GameServerHost.Account.Set("tutorial_flag", (int)eTutorialType._End);
+				Scenes.Install();
+				Engine.LoadScene("SplashScene");
+				Assert.True(Pump(() => PanelBorderMgr.Instance.goMessage.activeSelf, 10));
+				Commands.Call("PanelBorderMgr", "OnClicked_MessageOk", new string[0]);
+				Assert.True(Pump(() => Application.loadedLevelName == "MainScene_New", 30));
+				Pump(() => false, 3);
+				Commands.Call("MainSceneMgr/aGoPanels[1]", "ChangeCurrentParty", new[] { "1", "True" });
+				Pump(() => false, 1);
+				Commands.Call("MainSceneMgr", "ProcMenuButton", new[] { mode.ToString() });
+				Pump(() => false, 3);
+				job();
+			}
+			finally
+			{
+				PatchServer.Stop();
+				GameServerHost.Stop();
+				Engine.PersistentDataPath = saved;
+			}
+		}
+
+		static void BattleGo(string scene)
+		{
+			Pump(() => PanelBorderMgr.Instance.IsInputAble(), 5);
+			Commands.Call("MainSceneMgr/aGoPanels[" + (int)eMainMode.BattleReady + "]", "OnClicked_BattleGo", new string[0]);
+			Assert.True(Pump(() => Application.loadedLevelName == scene, 10));
+		}
+
+		[Fact]
+		public void WavePanelShowsTheTriesLeftAndItsBattleReadyLoadsTheWaveScene()
+		{
+			Run("wave", eMainMode.Wave, () =>
+			{
+				Assert.Equal("심연의 던전에 도전하기\n남은횟수 : 2", Label("MainSceneMgr/aGoPanels[30]/labelMessage1"));
+				Commands.Call("MainSceneMgr/aGoPanels[30]", "OnClicked_Ok", new string[0]);
+				Assert.True(Pump(() => Label("MainSceneMgr/aGoPanels[4]/labelTitle") == "심연 1", 5));
+				BattleGo("WaveScene");
+			});
+		}
+
+		[Fact]
+		public void GiantBossPanelShowsTheSeasonsBossAndItsBattleLoadsTheGiantBossScene()
+		{
+			Run("giant", eMainMode.GiantBoss, () =>
+			{
+				Assert.Equal("거대 골렘", Label("MainSceneMgr/aGoPanels[29]/labelName"));
+				Assert.Equal("3000/3000", Label("MainSceneMgr/aGoPanels[29]/labelHP"));
+				Commands.Call("MainSceneMgr/aGoPanels[29]", "OnClicked_Ok", new string[0]);
+				BattleGo("GaintBossScene");
+				Assert.True(Pump(() => Label("NewBattleManager/m_uiGiantBossHp/m_EnemyName") == "Lv 1 거대 골렘", 5));
+			});
+		}
+
+		[Fact]
+		public void WantedMonsterIsAttackedWithAKeyInTheSuperBossScene()
+		{
+			Run("superboss", eMainMode.SuperBoss, () =>
+			{
+				Assert.Equal("3/3", Label("MainSceneMgr/aGoPanels[28]/labelWantedMonKeyCount"));
+				Commands.Call("MainSceneMgr/aGoPanels[28]/scriptGrid/SuperBossListObj000_1", "OnClicked_GoKey", new string[0]);
+				Assert.True(Pump(() => Label("SystemMsgMgr/prefSystemMsgWantedMon(Clone)/labelMessage") == "추적기를 1개 사용해서 토끼단을 토벌합니다.", 5));
+				Commands.Click("SystemMsgMgr/prefSystemMsgWantedMon(Clone)/goButtonOk");
+				Assert.True(Pump(() => Application.loadedLevelName == "SuperBossScene", 10));
+				Assert.True(Pump(() => Convert.ToInt32(GameServerHost.Account.Get("boss_key")) == 2, 10));
+				Assert.Equal("<1Lv 현상수배 오우거>", Label("SuperBossBase/scriptPanelWantedMgr/wanted_enemy_party/labelPartyName"));
+			});
+		}
+	}
+}
