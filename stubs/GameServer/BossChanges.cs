@@ -67,6 +67,8 @@ namespace GameServer {
 			card.attack_speed = 100;
 			card.critical = 5;
 			card.evade = 5;
+			card.skill1 = new Skill { index = Convert.ToInt32(((Dictionary<string, object>)hero["skill1"])["index"]) };
+			card.skill2 = new Skill { index = Convert.ToInt32(((Dictionary<string, object>)hero["skill2"])["index"]) };
 			return card;
 		}
 

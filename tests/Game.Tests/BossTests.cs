@@ -106,5 +106,27 @@ namespace Game.Tests
 				Assert.Equal("<1Lv 현상수배 오우거>", Label("SuperBossBase/scriptPanelWantedMgr/wanted_enemy_party/labelPartyName"));
 			});
 		}
+
+		[Fact]
+		public void PvPAsksForAPartyThenMatchesAnOpponentAndLoadsThePvPScene()
+		{
+			Run("pvp", eMainMode.PVP, () =>
+			{
+				Assert.Equal("브론즈 리그 0", Label("MainSceneMgr/aGoPanels[24]/labelPVPLeagueName"));
+				Commands.Call("MainSceneMgr/aGoPanels[24]", "OnClicked_PVPMatchingStart", new string[0]);
+				Assert.Equal("PVP용 파티에 영웅이 하나도 없습니다. 진행할 수 없습니다.", Label("SystemMsgMgr/prefSystemMessage(Clone)/labelMessage_Full"));
+				Pump(() => false, 1);
+				Commands.Call("SystemMsgMgr", "CloseMessage", new string[0]);
+				Pump(() => false, 1);
+				Commands.Click("MainSceneMgr/aGoPanels[24]/scriptUIMainPartyListObjMgr/aScriptUIMainRoomHeroMgrs[1]");
+				Pump(() => false, 3);
+				Commands.Call("MainSceneMgr/aGoPanels[6]/scriptScrollView/item index:0", "OnClicked_Button", new string[0]);
+				Pump(() => false, 3);
+				Commands.Call("MainSceneMgr/aGoPanels[24]", "OnClicked_PVPMatchingStart", new string[0]);
+				Assert.True(Pump(() => Application.loadedLevelName == "PvPScene", 10));
+				Assert.Equal(4, Convert.ToInt32(GameServerHost.Account.Get("bp")));
+				Assert.True(Pump(() => Label("NewBattleManager/panel_battle_top_mgr/labelTowerInfo") == "대전", 5));
+			});
+		}
 	}
 }
