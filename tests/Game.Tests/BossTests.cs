@@ -128,5 +128,31 @@ namespace Game.Tests
 				Assert.True(Pump(() => Label("NewBattleManager/panel_battle_top_mgr/labelTowerInfo") == "대전", 5));
 			});
 		}
+
+		[Fact]
+		public void LeagueRewardPanelListsTheLeaguesByTheirRatingScore()
+		{
+			Run("league", eMainMode.PVPLeagueReward, () =>
+			{
+				Assert.Equal("골드 리그", Label("MainSceneMgr/aGoPanels[25]/scriptUIGridForPVP/PVPLeagueRewardListObj001__3_1/labelPVPLeagueName"));
+				Assert.Equal("2000", Label("MainSceneMgr/aGoPanels[25]/scriptUIGridForPVP/PVPLeagueRewardListObj001__3_1/labelPVPRatingScore"));
+				Assert.Equal("0", Label("MainSceneMgr/aGoPanels[25]/scriptUIGridForPVP/PVPLeagueRewardListObj005__1_1/labelPVPRatingScore"));
+			});
+		}
+
+		[Fact]
+		public void CastleShowsItsPartyAndItsAttackPanelAsksForASearchBeforeTheAttack()
+		{
+			Run("castle", eMainMode.Castle, () =>
+			{
+				Assert.Equal("Lv 1", Label("MainSceneMgr/aGoPanels[26]/labelCastleLv"));
+				Assert.Equal("690", Label("MainSceneMgr/aGoPanels[26]/CastlePartyObj001/labelTotalHp"));
+				Commands.Call("MainSceneMgr/aGoPanels[26]", "OnClickAttackReady", new string[0]);
+				Assert.True(Pump(() => P3GlobalDatas.scriptMainSceneMgr.currentMainSceneMode == eMainMode.CastleAttack, 5));
+				Pump(() => false, 2);
+				Commands.Call("MainSceneMgr/aGoPanels[27]", "OnClicked_Matching", new string[0]);
+				Assert.Equal("상대를 검색한 다음 공격 할 수 있습니다.", Label("SystemMsgMgr/prefSystemSimpleMessage(Clone)/labelMessage_Full"));
+			});
+		}
 	}
 }
