@@ -14,6 +14,22 @@ namespace GameServer {
 			((ResAbyssDungeonInfo)response).info = info;
 		}
 
+		/// <summary>Entering the wave dungeon spends one try.</summary>
+		public static void AbyssDungeonIn(object request, object response, Account account) {
+			account.Set("wave_key", Convert.ToInt32(account.Get("wave_key") ?? 2) - 1);
+		}
+
+		/// <summary>Giving up after the first wave: the tries left, and five jewels for the wave reached.</summary>
+		public static void AbyssDungeonGiveUp(object request, object response, Account account) {
+			ResAbyssDungeonGiveUp res = (ResAbyssDungeonGiveUp)response;
+			res.able_count = Convert.ToInt32(account.Get("wave_key") ?? 2);
+			res.wave = 1;
+			res.gain_cash = 5;
+			account.Add("cash", res.gain_cash);
+			for (int element = 0; element <= 6; element++)
+				res.gainElement.Add(0);
+		}
+
 		/// <summary>The giant boss of DungeonSuperBoss row 29, level 1, its three HP pools full; the season runs a week and it can be tried now.</summary>
 		public static void GiantBossInfo(object request, object response, Account account) {
 			GiantBossInfo info = new GiantBossInfo();

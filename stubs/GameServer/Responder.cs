@@ -55,6 +55,8 @@ namespace GameServer {
 			{ "SKILL_LEARN", SkillChanges.Learn },
 			{ "ABYSS_DUNGEON_INFO", BossChanges.AbyssDungeonInfo },
 			{ "GIANT_BOSS_INFO", BossChanges.GiantBossInfo },
+			{ "ABYSS_DUNGEON_IN", BossChanges.AbyssDungeonIn },
+			{ "ABYSS_DUNGEON_GIVE_UP", BossChanges.AbyssDungeonGiveUp },
 			{ "BOSS_LIST", BossChanges.BossList },
 			{ "PVP_MATCHING", BossChanges.PvPMatching },
 			{ "SUPER_BOSS_IN", BossChanges.SuperBossIn },

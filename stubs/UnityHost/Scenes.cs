@@ -17,7 +17,7 @@ public static class Scenes
 		{ "DungeonTacticsScene", Battle },
 		{ "WaveScene", Battle },
 		{ "GaintBossScene", Battle },
-		{ "SuperBossScene", new[] { "SystemMsgMgr", "NewBattleManager", "SuperBossBase" } },
+		{ "SuperBossScene", Battle.Concat(new[] { "SuperBossBase" }).ToArray() },
 		{ "PvPScene", Battle },
 		{ "CastleScene", new[] { "SystemMsgMgr", "CastleTotalMgr" } },
 		{ "TestHeroSwapTexture", new[] { "TestHeroSwapTextureMgr" } },

@@ -119,9 +119,11 @@ namespace Game.Tests
 				Commands.Call("SystemMsgMgr", "CloseMessage", new string[0]);
 				Pump(() => false, 1);
 				Commands.Click("MainSceneMgr/aGoPanels[24]/scriptUIMainPartyListObjMgr/aScriptUIMainRoomHeroMgrs[1]");
-				Pump(() => false, 3);
+				Assert.True(Pump(() => P3GlobalDatas.scriptMainSceneMgr.currentMainSceneMode == eMainMode.HeroSelect && PanelBorderMgr.Instance.IsInputAble(), 10));
+				Pump(() => false, 1);
 				Commands.Call("MainSceneMgr/aGoPanels[6]/scriptScrollView/item index:0", "OnClicked_Button", new string[0]);
-				Pump(() => false, 3);
+				Assert.True(Pump(() => P3GlobalDatas.scriptMainSceneMgr.currentMainSceneMode == eMainMode.PVP && PanelBorderMgr.Instance.IsInputAble(), 10));
+				Pump(() => false, 1);
 				Commands.Call("MainSceneMgr/aGoPanels[24]", "OnClicked_PVPMatchingStart", new string[0]);
 				Assert.True(Pump(() => Application.loadedLevelName == "PvPScene", 10));
 				Assert.Equal(4, Convert.ToInt32(GameServerHost.Account.Get("bp")));
