@@ -89,6 +89,8 @@ namespace Game.Tests
 				Commands.Call("MainSceneMgr/aGoPanels[29]", "OnClicked_Ok", new string[0]);
 				BattleGo("GaintBossScene");
 				Assert.True(Pump(() => Label("NewBattleManager/m_uiGiantBossHp/m_EnemyName") == "Lv 1 거대 골렘", 5));
+				Commands.Call("NewBattleManager", "GoToMainScene", new string[0]);
+				Assert.True(Pump(() => Application.loadedLevelName == "MainScene_New", 15));
 			});
 		}
 
@@ -104,6 +106,8 @@ namespace Game.Tests
 				Assert.True(Pump(() => Application.loadedLevelName == "SuperBossScene", 10));
 				Assert.True(Pump(() => Convert.ToInt32(GameServerHost.Account.Get("boss_key")) == 2, 10));
 				Assert.Equal("<1Lv 현상수배 오우거>", Label("SuperBossBase/scriptPanelWantedMgr/wanted_enemy_party/labelPartyName"));
+				Commands.Call("NewBattleManager", "GoToMainScene", new string[0]);
+				Assert.True(Pump(() => Application.loadedLevelName == "MainScene_New", 15));
 			});
 		}
 
