@@ -35,7 +35,11 @@ namespace Game.Tests
 			string saved = Engine.PersistentDataPath;
 			// Saved data of its own: the downloaded data of this run does not show in another test's.
 			Engine.PersistentDataPath = System.IO.Path.Combine(saved, folder);
+			if (System.IO.Directory.Exists(Engine.PersistentDataPath))
+				System.IO.Directory.Delete(Engine.PersistentDataPath, true);
 			Engine.Reset();
+			// The pool of list rows lives as long as the game runs; after the engine's reset it is made again, as at a start.
+			P3PrefabMemoryPoolMgr.Instance.Init();
 			Program.StartServer();
 			try
 			{
@@ -124,9 +128,11 @@ namespace Game.Tests
 				Pump(() => false, 1);
 				Commands.Click("MainSceneMgr/aGoPanels[24]/scriptUIMainPartyListObjMgr/aScriptUIMainRoomHeroMgrs[1]");
 				Assert.True(Pump(() => P3GlobalDatas.scriptMainSceneMgr.currentMainSceneMode == eMainMode.HeroSelect && PanelBorderMgr.Instance.IsInputAble(), 10));
+				Assert.True(Pump(() => !string.IsNullOrEmpty(Label("MainSceneMgr/aGoPanels[6]/scriptScrollView/item index:0/labelName")), 10));
 				Pump(() => false, 1);
 				Commands.Call("MainSceneMgr/aGoPanels[6]/scriptScrollView/item index:0", "OnClicked_Button", new string[0]);
-				Assert.True(Pump(() => P3GlobalDatas.scriptMainSceneMgr.currentMainSceneMode == eMainMode.PVP && PanelBorderMgr.Instance.IsInputAble(), 10));
+				Assert.True(Pump(() => P3GameMgr.Instance.partyListMgr.aPartyMgrs[0].IsHaveMember(), 10));
+				Assert.True(Pump(() => P3GlobalDatas.scriptMainSceneMgr.currentMainSceneMode == eMainMode.PVP && PanelBorderMgr.Instance.IsInputAble(), 20));
 				Pump(() => false, 1);
 				Commands.Call("MainSceneMgr/aGoPanels[24]", "OnClicked_PVPMatchingStart", new string[0]);
 				Assert.True(Pump(() => Application.loadedLevelName == "PvPScene", 10));
