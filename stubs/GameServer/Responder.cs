@@ -74,6 +74,14 @@ namespace GameServer {
 			{ "DUNGEON_BATTLE_START", DungeonChanges.BattleStart },
 			{ "HERO_COLLECTION", HeroChanges.Collection },
 			{ "INVENTORY_ITEM_USE", HeroChanges.ItemUse },
+			{ "ABYSS_DUNGEON_INFO", BossChanges.AbyssDungeonInfo },
+			{ "GIANT_BOSS_INFO", BossChanges.GiantBossInfo },
+			{ "ABYSS_DUNGEON_IN", BossChanges.AbyssDungeonIn },
+			{ "ABYSS_DUNGEON_GIVE_UP", BossChanges.AbyssDungeonGiveUp },
+			{ "BOSS_LIST", BossChanges.BossList },
+			{ "PVP_MATCHING", BossChanges.PvPMatching },
+			{ "SUPER_BOSS_IN", BossChanges.SuperBossIn },
+			{ "SUPER_BOSS_BATTLE_START", BossChanges.SuperBossBattleStart },
 		};
 
 		/// <summary>Requests whose response lists the account's heroes, items or floors in full.</summary>

@@ -19,7 +19,7 @@ public static class Scenes
 		{ "DungeonTacticsScene", new[] { "SystemMsgMgr", "ActionTextMgr", "StageController", "NewBattleManager/SceneDefine:BattleSceneDefine", "NewBattleManager", "PuzzleUI/PuzzleCamera/PuzzleController" } },
 		{ "WaveScene", Battle },
 		{ "GaintBossScene", Battle },
-		{ "SuperBossScene", Battle },
+		{ "SuperBossScene", Battle.Concat(new[] { "SuperBossBase" }).ToArray() },
 		{ "PvPScene", Battle },
 		{ "CastleScene", new[] { "SystemMsgMgr", "CastleTotalMgr" } },
 		{ "TestHeroSwapTexture", new[] { "TestHeroSwapTextureMgr" } },
