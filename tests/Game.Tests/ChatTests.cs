@@ -1,10 +1,9 @@
 using System;
-using System.Diagnostics;
-using System.Threading;
 using ExitGames.Client.Photon.Chat;
 using GameServer;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.Frames;
 
 namespace Game.Tests
 {
@@ -20,20 +19,6 @@ namespace Game.Tests
 			public void OnGetMessages(string channelName, string[] senders, object[] messages) { }
 			public void OnPrivateMessage(string sender, object message, string channelName) { }
 			public void OnStatusUpdate(string user, int status, bool gotMessage, object message) { }
-		}
-
-		/// <summary>Runs frames until the condition holds, giving the loopback servers real time.</summary>
-		static bool Pump(Func<bool> condition)
-		{
-			Stopwatch watch = Stopwatch.StartNew();
-			while (!condition())
-			{
-				if (watch.Elapsed.TotalSeconds > 10)
-					return false;
-				Engine.Frame();
-				Thread.Sleep(1);
-			}
-			return true;
 		}
 
 		[Fact]

@@ -1,27 +1,13 @@
 using System;
-using System.Diagnostics;
-using System.Threading;
 using GameServer;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.Frames;
 
 namespace Game.Tests
 {
 	public class LoginTests
 	{
-		/// <summary>Runs frames until the condition holds, giving the loopback servers real time.</summary>
-		static bool Pump(Func<bool> condition, double seconds)
-		{
-			Stopwatch watch = Stopwatch.StartNew();
-			while (!condition())
-			{
-				if (watch.Elapsed.TotalSeconds > seconds)
-					return false;
-				Engine.Frame();
-				Thread.Sleep(1);
-			}
-			return true;
-		}
 
 		[Fact]
 		public void LoginSceneSignsInAsGuestLoadsTheAccountAndGoesToTheMainScene()

@@ -1,10 +1,9 @@
 using System;
-using System.Diagnostics;
 using System.IO;
-using System.Threading;
 using GameServer;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.Frames;
 
 namespace Game.Tests
 {
@@ -31,19 +30,6 @@ namespace Game.Tests
 		{
 			PatchServer.Stop();
 			GameServerHost.Stop();
-		}
-
-		static bool Pump(Func<bool> condition, double seconds)
-		{
-			Stopwatch watch = Stopwatch.StartNew();
-			while (!condition())
-			{
-				if (watch.Elapsed.TotalSeconds > seconds)
-					return false;
-				Engine.Frame();
-				Thread.Sleep(1);
-			}
-			return true;
 		}
 
 		[Fact]

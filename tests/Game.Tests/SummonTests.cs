@@ -1,27 +1,14 @@
 using System;
-using System.Diagnostics;
-using System.Threading;
 using GameServer;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.Frames;
 
 namespace Game.Tests
 {
 	/// <summary>Summons and items, from the main scene's panels, answered by the server stand-in.</summary>
 	public class SummonTests : IDisposable
 	{
-		static bool Pump(Func<bool> condition, double seconds)
-		{
-			Stopwatch watch = Stopwatch.StartNew();
-			while (!condition())
-			{
-				if (watch.Elapsed.TotalSeconds > seconds)
-					return false;
-				Engine.Frame();
-				Thread.Sleep(1);
-			}
-			return true;
-		}
 
 		/// <summary>Runs game seconds, as the typed command "wait" does.</summary>
 		static void Wait(float seconds)
