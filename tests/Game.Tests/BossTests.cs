@@ -8,7 +8,6 @@ namespace Game.Tests
 {
 	public class BossTests
 	{
-
 		static string Label(string path)
 		{
 			GameObject go = Commands.Find(path);

@@ -8,7 +8,6 @@ namespace Game.Tests
 {
 	public class LoginTests
 	{
-
 		[Fact]
 		public void LoginSceneSignsInAsGuestLoadsTheAccountAndGoesToTheMainScene()
 		{

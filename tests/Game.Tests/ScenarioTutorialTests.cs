@@ -10,7 +10,6 @@ namespace Game.Tests
 {
 	public class ScenarioTutorialTests
 	{
-
 		static string s_SavedDataPath;
 		static TextWriter s_Out;
 

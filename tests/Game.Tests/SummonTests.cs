@@ -9,7 +9,6 @@ namespace Game.Tests
 	/// <summary>Summons and items, from the main scene's panels, answered by the server stand-in.</summary>
 	public class SummonTests : IDisposable
 	{
-
 		/// <summary>Runs game seconds, as the typed command "wait" does.</summary>
 		static void Wait(float seconds)
 		{
