@@ -66,6 +66,13 @@ public static class Scenes
 			UnityEngine.Object.Destroy(room.scriptUICenterOnChild.gameObject);
 			room.scriptUICenterOnChild = room.goPartyListGrid.AddComponent<UICenterOnChild>();
 		}
+		// The event banners: copies of their template in the grid that the banner scroll view moves.
+		PanelEventMgr events = c as PanelEventMgr;
+		if (events != null)
+		{
+			events.scriptGridEvent.transform.SetParent(events.scriptScrollView.transform, false);
+			events.goEventObj001.transform.SetParent(events.scriptGridEvent.transform, false);
+		}
 		UIScrollViewInfinite list = c as UIScrollViewInfinite;
 		if (list != null)
 		{

@@ -198,8 +198,8 @@ namespace Game.Tests
 		[Fact]
 		public void TheEventsOfTheServerAreListedAfterTheLogin()
 		{
-			Assert.Equal("Event Tower", Label("MainSceneMgr/scriptUIEventMgr/Event000/labelTitle"));
-			Assert.Equal("Event Shop", Label("MainSceneMgr/scriptUIEventMgr/Event001/labelTitle"));
+			Assert.Equal("Event Tower", Label("MainSceneMgr/scriptUIEventMgr/scriptScrollView/scriptGridEvent/Event000/labelTitle"));
+			Assert.Equal("Event Shop", Label("MainSceneMgr/scriptUIEventMgr/scriptScrollView/scriptGridEvent/Event001/labelTitle"));
 			Assert.Equal("Event Tower", Label("MainSceneMgr/scriptUIEventMgr/lableEventName"));
 			// The event use panel shows the noticed event, the first one.
 			Assert.Equal("5", Label("MainSceneMgr/scriptUIEventUseMgr/Event000/labelBattleCount"));
@@ -260,8 +260,8 @@ namespace Game.Tests
 			Assert.Equal("Aria", Label("UIMainRoomTopInfoMgr/labelUserNickName"));
 			Assert.Equal("Lv 12", Label("UIMainRoomTopInfoMgr/labelUserLevel"));
 			Assert.Equal(3, P3GlobalDatas.currSelectedFriend.partyListMgr.iPartyCount);
-			Assert.Equal("모리아", Label("MainSceneMgr/aGoPanels[1]/aScriptUIMainPartyListObjMgr[1]/aScriptUIMainRoomHeroMgrs[2]/labelName"));
-			Run("click MainSceneMgr/aGoPanels[1]/aScriptUIMainPartyListObjMgr[1]/aScriptUIMainRoomHeroMgrs[2]");
+			Assert.Equal("모리아", Label("MainSceneMgr/aGoPanels[1]/scriptUIScrollPanel/goPartyListGrid/aScriptUIMainPartyListObjMgr[1]/aScriptUIMainRoomHeroMgrs[2]/labelName"));
+			Run("click MainSceneMgr/aGoPanels[1]/scriptUIScrollPanel/goPartyListGrid/aScriptUIMainPartyListObjMgr[1]/aScriptUIMainRoomHeroMgrs[2]");
 			Assert.Equal("모리아", Label("SystemMsgMgr/prefSystemMsgHeroInfo(Clone)/scriptHeroInfoMgr/labelHeroName"));
 		}
 
