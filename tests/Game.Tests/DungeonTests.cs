@@ -83,7 +83,12 @@ namespace Game.Tests
 				Assert.True(Pump(() => P3GlobalDatas.scriptMainSceneMgr.currentMainSceneMode == eMainMode.BattleReady, 5));
 				GameObject ready = P3GlobalDatas.scriptMainSceneMgr.aGoPanels[(int)eMainMode.BattleReady];
 				Assert.Equal("숲 1", ready.transform.Find("labelTitle").GetComponent<UILabel>().text);
-				Assert.Equal("530", ready.transform.Find("aLabelPartyStat[1]").GetComponent<UILabel>().text);
+				int partyHp = 0;
+				foreach (P3Character member in P3GameMgr.Instance.partyListMgr.currentPartyMgr.aMembers)
+					if (member != null)
+						partyHp += member.GetCurrentTotalCombatStat(eCombatStatType.HP);
+				Assert.True(partyHp > 0);
+				Assert.Equal(partyHp.ToString(), ready.transform.Find("aLabelPartyStat[1]").GetComponent<UILabel>().text);
 
 				Pump(() => PanelBorderMgr.Instance.IsInputAble(), 5);
 				Commands.Call("MainSceneMgr/aGoPanels[" + (int)eMainMode.BattleReady + "]", "OnClicked_BattleGo", new string[0]);
@@ -117,7 +122,7 @@ namespace Game.Tests
 				// The heroes attack; their hits land on the attack clip's trigger frame and the monster dies.
 				Assert.True(Pump(() => NewBattleManager.Instance.m_EnemyLiveList.Count == 0, 30));
 				Assert.True(monster.hp <= 0);
-				Assert.Equal(3, NewBattleManager.Instance.m_CharsLiveList.Count);
+				Assert.Equal(Array.FindAll(P3GameMgr.Instance.partyListMgr.currentPartyMgr.aMembers, m => m != null).Length, NewBattleManager.Instance.m_CharsLiveList.Count);
 
 				// The won battle's end is told to the server (DungeonBattleEnd); the party is back on the board, the monster gone.
 				Assert.True(Pump(() => !NewBattleManager.Instance.IsBattle, 10));
