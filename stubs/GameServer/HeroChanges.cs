@@ -79,10 +79,9 @@ namespace GameServer {
 			Dictionary<string, object> hero = Find(account, req.hero_sn);
 			if (hero == null)
 				return;
-			// The answer names the slot by the hero's slot number (Equipment5 is slot 5, the second ring; 3 the second earring).
-			int slot = (int)req.slot + 1;
+			// The protocol numbers slots as the hero's slot types (Equipment5 is slot 5, the second ring; 3 the second earring).
+			int slot = (int)req.slot;
 			hero[slot == (int)eEquipSlotType.Earring2 ? "is_open_ear_ring" : "is_open_ring"] = true;
-			req.slot = (eEquipSlot)slot;
 			res.slot = slot;
 			Spend(account, Cost);
 			Remove(account, new List<long> { req.material_hero_sn });

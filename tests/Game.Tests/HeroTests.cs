@@ -62,6 +62,13 @@ namespace Game.Tests
 			Engine.Reset();
 			string savedData = Engine.PersistentDataPath;
 			Engine.PersistentDataPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "p3game-tests-" + Guid.NewGuid().ToString("N"));
+			// A new run of the game: an earlier test's data, tutorial state, chosen hero, list tab and sorts forgotten.
+			P3GameMgr.ResetInstance();
+			PanelTutorialMgr.Clear();
+			P3GlobalDatas.Clear();
+			P3GlobalDatas.bIsCheckAttendance = false;
+			P3GlobalDatas.currHeroAndBagTabType = PanelMainHeroAndBagMgr.eTabType.Hero;
+			P3GlobalDatas.aCurrSortType = new int[10];
 			Program.StartServer();
 			// The lists' pool of cards, as a new process starts it (an earlier test's was destroyed with its scene).
 			Assert.NotNull(P3PrefabMemoryPoolMgr.Instance);
@@ -280,10 +287,10 @@ namespace Game.Tests
 				Commands.Call("MainSceneMgr", "ProcMenuButton", new[] { "HeroCollection" });
 				Wait(2);
 				string list = "MainSceneMgr/aGoPanels[9]/scriptScrollView/";
-				// The first element's heroes of the table: the account's own and the ether hero it lacks.
-				Assert.Equal("에르시아", Text(list + "item index:0/labelLevel"));
-				Assert.Equal("?", Text(list + "item index:1/labelLevel"));
-				Assert.Equal(Color.black, Commands.Find(list + "item index:1/spriteFace").GetComponents<UISprite>()[0].color);
+				// The first element's heroes of the table: the account's own two (in either order) and the ether hero it lacks.
+				Assert.Equal(new[] { "리안", "에르시아" }, new[] { Text(list + "item index:0/labelLevel"), Text(list + "item index:1/labelLevel") }.OrderBy(name => name, StringComparer.Ordinal));
+				Assert.Equal("?", Text(list + "item index:2/labelLevel"));
+				Assert.Equal(Color.black, Commands.Find(list + "item index:2/spriteFace").GetComponents<UISprite>()[0].color);
 			});
 		}
 
