@@ -75,6 +75,13 @@ public static class Scenes
 			list.cellHeight = 100f;
 			list.panel.baseClipRegion = new Vector4(0f, 0f, 100f, 1000f);
 		}
+		// An event attendance day's reward icons: one for a lone reward, four for more.
+		UIEventItemListObjMgr eventDay = c as UIEventItemListObjMgr;
+		if (eventDay != null)
+		{
+			eventDay.rewardIcon = new UIBattleRewardListObjMgr[5];
+			Engine.Wire(eventDay);
+		}
 		System.Reflection.FieldInfo heroView = c.GetType().GetField("scriptHeroInfoMgr");
 		PanelMainHeroMgr heroPanel = c.transform.parent != null ? c.transform.parent.gameObject.GetComponents<PanelMainHeroMgr>().FirstOrDefault() : null;
 		if (heroView != null && heroPanel != null && !(c is PanelMainHeroMgr))

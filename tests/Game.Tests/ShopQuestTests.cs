@@ -44,7 +44,13 @@ namespace Game.Tests
 			s_SavedDataPath = Engine.PersistentDataPath;
 			Engine.PersistentDataPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "p3game-tests-" + Guid.NewGuid().ToString("N"));
 			Engine.Reset();
-			P3GlobalDatas.bIsCheckAttendance = false; // a new start: the once-a-session attendance check is still to come
+			// A new run of the game: its data forgotten, the once-a-session attendance check and event claim still to come.
+			P3GameMgr.ResetInstance();
+			PanelTutorialMgr.Clear();
+			P3GlobalDatas.Clear();
+			P3GlobalDatas.bIsCheckAttendance = false;
+			P3GlobalDatas.bIsEventFirst = false;
+			Assert.NotNull(P3PrefabMemoryPoolMgr.Instance); // the list rows' pool, as a new process makes it (an earlier test's went with the reset)
 			Program.StartServer();
 			GameServerHost.Account.Set("tutorial_flag", (int)eTutorialType._End);
 			Scenes.Install();
