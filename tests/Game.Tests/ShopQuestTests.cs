@@ -46,6 +46,8 @@ namespace Game.Tests
 			Engine.Reset();
 			// A new run of the game: its data forgotten, the once-a-session attendance check and event claim still to come.
 			P3GameMgr.ResetInstance();
+			// The quests are linked once a process (a static flag only the quest reset clears): the new game data links them anew.
+			typeof(P3QuestMgr).GetField("_isRunLoadLate", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, false);
 			PanelTutorialMgr.Clear();
 			P3GlobalDatas.Clear();
 			P3GlobalDatas.bIsCheckAttendance = false;
