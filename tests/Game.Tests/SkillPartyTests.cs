@@ -24,6 +24,7 @@ namespace Game.Tests
 		}
 
 		static string s_SavedDataPath;
+		static bool s_SavedAttendanceChecked;
 
 		/// <summary>From the start through the login (a first run, in saved data of its own) to the main scene's room, its party shown.</summary>
 		static void EnterRoom()
@@ -33,6 +34,9 @@ namespace Game.Tests
 			Engine.Reset();
 			// The game's row pool is made once a process, as in a player; an earlier test's reset destroyed it.
 			Assert.NotNull(P3PrefabMemoryPoolMgr.Instance);
+			// The once-a-session attendance check counts as done: its panel would open over the room's panels.
+			s_SavedAttendanceChecked = P3GlobalDatas.bIsCheckAttendance;
+			P3GlobalDatas.bIsCheckAttendance = true;
 			Program.StartServer();
 			GameServerHost.Account.Set("tutorial_flag", (int)eTutorialType._End);
 			Scenes.Install();
@@ -55,11 +59,30 @@ namespace Game.Tests
 			return go == null ? null : go.GetComponents<UILabel>()[0].text;
 		}
 
+		/// <summary>The path of the first list row whose part at that sub-path shows that text (a label's or a sprite's), or null.</summary>
+		static string ListRow(string list, string part, string text)
+		{
+			for (int i = 0; Commands.Find(list + "/item index:" + i) != null; i++)
+			{
+				GameObject go = Commands.Find(list + "/item index:" + i + "/" + part);
+				if (go != null && (go.GetComponents<UILabel>().Length > 0 ? go.GetComponents<UILabel>()[0].text : go.GetComponents<UISprite>()[0].spriteName) == text)
+					return list + "/item index:" + i;
+			}
+			return null;
+		}
+
+		/// <summary>The account's hero of that kind (the first).</summary>
+		static System.Collections.Generic.Dictionary<string, object> AccountHero(int kind)
+		{
+			return GameServerHost.Account.Heroes.Find(hero => Convert.ToInt32(hero["job_index"]) == kind);
+		}
+
 		static void Stop()
 		{
 			PatchServer.Stop();
 			GameServerHost.Stop();
 			Engine.PersistentDataPath = s_SavedDataPath;
+			P3GlobalDatas.bIsCheckAttendance = s_SavedAttendanceChecked;
 		}
 
 		[Fact]
@@ -97,7 +120,7 @@ namespace Game.Tests
 				Commands.Call("MainSceneMgr/aGoPanels[11]/scriptUISkillEnchantMgr", "OnClicked_SkillEnchant", new string[0]);
 				PanelSkillMgr panel = P3GlobalDatas.scriptPanelSkillMgr;
 				Assert.True(Pump(() => panel.scriptUISkillCardMgr.scriptUISkillIconMgr.labelSkillEnchantLevel.text == "+1"));
-				Assert.Equal(1, Convert.ToInt32(((System.Collections.Generic.Dictionary<string, object>)GameServerHost.Account.Heroes[3]["skill1"])["enchant_level"]));
+				Assert.Equal(1, Convert.ToInt32(((System.Collections.Generic.Dictionary<string, object>)AccountHero(6)["skill1"])["enchant_level"]));
 
 				// The hero's level (1) caps the skill's enchant level.
 				Commands.Call("MainSceneMgr/aGoPanels[11]/scriptUISkillEnchantMgr", "OnClicked_SkillEnchant", new string[0]);
@@ -145,10 +168,10 @@ namespace Game.Tests
 			{
 				Assert.Equal("리안", RoomHero(4).labelName.text);
 				Commands.Call("MainSceneMgr/aGoPanels[1]", "OnClicked_PartySlot4", new string[0]);
-				Assert.True(Pump(() => PanelBorderMgr.Instance.IsInputAble() && Label("MainSceneMgr/aGoPanels[6]/scriptScrollView/item index:0/labelName") == "세나"));
-				Commands.Call("MainSceneMgr/aGoPanels[6]/scriptScrollView/item index:0", "OnClicked_Button", new string[0]);
+				Assert.True(Pump(() => PanelBorderMgr.Instance.IsInputAble() && ListRow("MainSceneMgr/aGoPanels[6]/scriptScrollView", "labelName", "세나") != null));
+				Commands.Call(ListRow("MainSceneMgr/aGoPanels[6]/scriptScrollView", "labelName", "세나"), "OnClicked_Button", new string[0]);
 				Assert.True(Pump(() => RoomHero(4) != null && RoomHero(4).labelName.text == "세나"));
-				Assert.Equal(GameServerHost.Account.Heroes[4]["sn"], GameServerHost.Account.Party(1)[4]["sn"]);
+				Assert.Equal(AccountHero(7)["sn"], GameServerHost.Account.Party(1)[4]["sn"]);
 
 				// The first member of the first party can only be replaced.
 				Commands.Call("MainSceneMgr", "OnClicked_SubMenuButton_BattleReady", new string[0]);
@@ -202,14 +225,16 @@ namespace Game.Tests
 				Commands.Call("SystemMsgMgr", "CloseMessage", new string[0]);
 
 				// The material (세나, in no party) offers its second skill, of another effect.
-				Commands.Click(learn + "/scriptScrollView/item index:0/aScriptSkillCardMiniMgr[2]");
+				string material = ListRow(learn + "/scriptScrollView", "scriptUIHeroCard01Mgr/spriteFace", "Icon_Face007");
+				Assert.NotNull(material);
+				Commands.Click(material + "/aScriptSkillCardMiniMgr[2]");
 				Assert.Equal("재료 선택s : 1/1", Label(learn + "/labelMaterialSelectInfo"));
 				Commands.Call(learn, "OnClicked_SkillLearn", new string[0]);
 				Commands.Call(learn, "OnClicked_SkillLearnOk", new string[0]);
 				PanelSkillMgr panel = P3GlobalDatas.scriptPanelSkillMgr;
 				Assert.True(Pump(() => panel.scriptUISkillCardMgr.scriptUISkillIconMgr.spriteLearnSkillEffectIcon.spriteName == "Icon_SkillEffectType002"));
-				Assert.Equal(4, Convert.ToInt32(((System.Collections.Generic.Dictionary<string, object>)GameServerHost.Account.Heroes[3]["skill1"])["learn_skill_index"]));
-				Assert.Equal(4, GameServerHost.Account.Heroes.Count);
+				Assert.Equal(4, Convert.ToInt32(((System.Collections.Generic.Dictionary<string, object>)AccountHero(6)["skill1"])["learn_skill_index"]));
+				Assert.Null(AccountHero(7));
 			}
 			finally
 			{
