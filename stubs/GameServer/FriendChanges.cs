@@ -7,7 +7,7 @@ namespace GameServer {
 	public static class FriendChanges {
 		/// <summary>The friends (tab 0), the requests to this account (tab 1); no invites.</summary>
 		public static void List(object request, object response, Account account) {
-			long tab = Number(request, "tab");
+			long tab = Responder.Number(request, 0, "tab");
 			Rows(response, "friends", account, tab == 0 ? account.Friends : tab == 1 ? account.FriendRequests : new List<Dictionary<string, object>>());
 			account.Set("delete_frined_count", account.Get("delete_friend_count") ?? 0);
 		}
@@ -18,42 +18,42 @@ namespace GameServer {
 			Filler.TryGetMember(request, "nick", out nick);
 			string text = nick as string ?? "";
 			List<Dictionary<string, object>> found = account.OtherUsers.FindAll(user => ((string)user["nick"]).IndexOf(text, StringComparison.OrdinalIgnoreCase) >= 0);
-			Set(response, "is_recommand", text.Length == 0);
+			Responder.SetMember(response, "is_recommand", text.Length == 0);
 			Rows(response, "simple", account, found);
 		}
 
 		/// <summary>The request is sent: the player leaves the ones to find.</summary>
 		public static void Add(object request, object response, Account account) {
-			Dictionary<string, object> user = Take(account.OtherUsers, Number(request, "friend_sn"));
+			Dictionary<string, object> user = Take(account.OtherUsers, Responder.Number(request, 0, "friend_sn"));
 			if (user != null)
-				Set(response, "simple", Filler.Build(typeof(dralelor.FriendUserSimple), account, user, 1));
+				Responder.SetMember(response, "simple", Filler.Build(typeof(dralelor.FriendUserSimple), account, user, 1));
 		}
 
 		public static void Accept(object request, object response, Account account) {
-			Dictionary<string, object> user = Take(account.FriendRequests, Number(request, "friend_user_sn"));
+			Dictionary<string, object> user = Take(account.FriendRequests, Responder.Number(request, 0, "friend_user_sn"));
 			if (user == null)
 				return;
 			account.Friends.Add(user);
-			Set(response, "friend", Filler.Build(typeof(dralelor.FriendUserSimple), account, user, 1));
+			Responder.SetMember(response, "friend", Filler.Build(typeof(dralelor.FriendUserSimple), account, user, 1));
 		}
 
 		public static void Reject(object request, object response, Account account) {
-			Take(account.FriendRequests, Number(request, "friend_user_sn"));
+			Take(account.FriendRequests, Responder.Number(request, 0, "friend_user_sn"));
 		}
 
 		public static void Delete(object request, object response, Account account) {
-			if (Take(account.Friends, Number(request, "friend_sn")) != null)
+			if (Take(account.Friends, Responder.Number(request, 0, "friend_sn")) != null)
 				account.Add("delete_friend_count", 1);
 		}
 
 		/// <summary>The friend's last gift time becomes now; the day's count goes up.</summary>
 		public static void SendDP(object request, object response, Account account) {
-			Dictionary<string, object> user = account.Friends.Find(row => Convert.ToInt64(row["friend_sn"]) == Number(request, "friend_sn"));
+			Dictionary<string, object> user = account.Friends.Find(row => Convert.ToInt64(row["friend_sn"]) == Responder.Number(request, 0, "friend_sn"));
 			if (user == null)
 				return;
 			user["lastest_dp_send_time"] = DateTime.Now.Ticks;
 			account.Add("send_dp_count", 1);
-			Set(response, "lastest_dp_send_time", user["lastest_dp_send_time"]);
+			Responder.SetMember(response, "lastest_dp_send_time", user["lastest_dp_send_time"]);
 		}
 
 		/// <summary>A friend's room shows the account's own heroes in place of the friend's.</summary>
@@ -62,13 +62,13 @@ namespace GameServer {
 		}
 
 		public static void PartyInfo(object request, object response, Account account) {
-			Rows(response, "member", account, account.Party((int)Number(request, "party_no")));
+			Rows(response, "member", account, account.Party((int)Responder.Number(request, 0, "party_no")));
 		}
 
 		public static void HeroInfo(object request, object response, Account account) {
-			Dictionary<string, object> hero = account.Heroes.Find(row => Convert.ToInt64(row["sn"]) == Number(request, "friend_hero_sn"));
+			Dictionary<string, object> hero = account.Heroes.Find(row => Convert.ToInt64(row["sn"]) == Responder.Number(request, 0, "friend_hero_sn"));
 			if (hero != null)
-				Set(response, "hero", Filler.Build(typeof(dralelor.Hero), account, hero, 1));
+				Responder.SetMember(response, "hero", Filler.Build(typeof(dralelor.Hero), account, hero, 1));
 		}
 
 		/// <summary>The account's events; the first one is the notice.</summary>
@@ -77,7 +77,7 @@ namespace GameServer {
 			Dictionary<string, object> notice = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
 			notice["event_sn"] = account.Events.Count > 0 ? account.Events[0]["sn"] : 0L;
 			notice["title_image"] = "";
-			Set(response, "event_notice", Filler.Build(typeof(dralelor.EventNoticeInfo), account, notice, 1));
+			Responder.SetMember(response, "event_notice", Filler.Build(typeof(dralelor.EventNoticeInfo), account, notice, 1));
 		}
 
 		/// <summary>The player's state in the event: its prologue seen, the first floor open.</summary>
@@ -85,7 +85,7 @@ namespace GameServer {
 			Dictionary<string, object> user = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
 			user["prologue"] = true;
 			user["max_floor"] = 1;
-			Set(response, "event_user", Filler.Build(typeof(dralelor.EventUser), account, user, 1));
+			Responder.SetMember(response, "event_user", Filler.Build(typeof(dralelor.EventUser), account, user, 1));
 		}
 
 		/// <summary>The event tower's floors: two, on the first two dungeon setups.</summary>
@@ -102,7 +102,7 @@ namespace GameServer {
 
 		/// <summary>New letters and friend requests waiting.</summary>
 		public static void NewEventCount(object request, object response, Account account) {
-			Set(response, "add_friend_count", account.FriendRequests.Count);
+			Responder.SetMember(response, "add_friend_count", account.FriendRequests.Count);
 		}
 
 		/// <summary>The cheat adds (or takes) the value to the account's amount of its kind and answers the new amount.</summary>
@@ -116,13 +116,13 @@ namespace GameServer {
 			case dralelor.eCheat.eCheat_BP: name = "bp"; break;
 			case dralelor.eCheat.eCheat_DP: name = "dp"; break;
 			}
-			long value = Number(request, "value");
+			long value = Responder.Number(request, 0, "value");
 			object isAdd;
 			Filler.TryGetMember(request, "is_add", out isAdd);
 			if (name != null)
 				value = account.Add(name, isAdd is bool && (bool)isAdd ? value : -value);
 			// The response echoes the request's members, so the request carries the new amount.
-			Set(request, "value", (int)value);
+			Responder.SetMember(request, "value", (int)value);
 		}
 
 		static Dictionary<string, object> Take(List<Dictionary<string, object>> rows, long sn) {
@@ -130,17 +130,6 @@ namespace GameServer {
 			if (user != null)
 				rows.Remove(user);
 			return user;
-		}
-
-		static long Number(object message, string name) {
-			object value;
-			return Filler.TryGetMember(message, name, out value) && value is IConvertible ? Convert.ToInt64(value) : 0;
-		}
-
-		static void Set(object message, string name, object value) {
-			foreach (System.Reflection.MemberInfo member in Filler.Members(message.GetType()))
-				if (member.Name == name)
-					Filler.TrySet(message, member, value);
 		}
 
 		/// <summary>The response's list of that name gets one contract object a row.</summary>

@@ -10,42 +10,42 @@ namespace GameServer {
 
 		/// <summary>The items sold leave the account for the item table's sell_gold each; the response lists the item's row as left.</summary>
 		public static void Sell(object request, object response, Account account) {
-			Dictionary<string, object> item = Find(account.Items, Number(request, "item_sn"));
+			Dictionary<string, object> item = Find(account.Items, Responder.Number(request, 0, "item_sn"));
 			if (item == null)
 				return;
-			int count = (int)Math.Min(Math.Max(1, Number(request, "item_count")), Convert.ToInt64(item["count"]));
+			int count = (int)Math.Min(Math.Max(1, Responder.Number(request, 0, "item_count")), Convert.ToInt64(item["count"]));
 			item["count"] = Convert.ToInt32(item["count"]) - count;
 			if (Convert.ToInt32(item["count"]) <= 0)
 				account.Items.Remove(item);
 			int gold = ItemValue(Convert.ToInt32(item["code"]), "sell_gold") * count;
 			account.Add("gold", gold);
-			Set(response, "gain_gold", gold);
-			Set(response, "item", new List<object> { Filler.Build(typeof(dralelor.Item), account, item, 1) });
-			Set(response, "result", dralelor.ResShopSell.ResultCode.Success);
+			Responder.SetMember(response, "gain_gold", gold);
+			Responder.SetMember(response, "item", new List<object> { Filler.Build(typeof(dralelor.Item), account, item, 1) });
+			Responder.SetMember(response, "result", dralelor.ResShopSell.ResultCode.Success);
 		}
 
 		/// <summary>The item leaves the bag for the hero's slot; what the slot held goes back to the bag.</summary>
 		public static void Equip(object request, object response, Account account) {
-			Dictionary<string, object> hero = Find(account.Heroes, Number(request, "hero_sn"));
-			Dictionary<string, object> item = Find(account.Items, Number(request, "item_sn"));
-			string slot = SlotName(Number(request, "slot"));
+			Dictionary<string, object> hero = Find(account.Heroes, Responder.Number(request, 0, "hero_sn"));
+			Dictionary<string, object> item = Find(account.Items, Responder.Number(request, 0, "item_sn"));
+			string slot = SlotName(Responder.Number(request, 0, "slot"));
 			if (hero == null || item == null || slot == null)
 				return;
 			UnEquip(hero, slot, account);
 			account.Items.Remove(item);
 			hero[slot] = item;
-			Set(response, "equip_item_sn", (int)Convert.ToInt64(item["sn"]));
+			Responder.SetMember(response, "equip_item_sn", (int)Convert.ToInt64(item["sn"]));
 		}
 
 		public static void UnEquip(object request, object response, Account account) {
-			Dictionary<string, object> hero = Find(account.Heroes, Number(request, "hero_sn"));
-			string slot = SlotName(Number(request, "slot"));
+			Dictionary<string, object> hero = Find(account.Heroes, Responder.Number(request, 0, "hero_sn"));
+			string slot = SlotName(Responder.Number(request, 0, "slot"));
 			if (hero == null || slot == null)
 				return;
 			Dictionary<string, object> item = UnEquip(hero, slot, account);
 			if (item != null)
-				Set(response, "unequip_item_sn", Convert.ToInt64(item["sn"]));
-			Set(response, "result", dralelor.ResItemUnEquip.ResultCode.Success);
+				Responder.SetMember(response, "unequip_item_sn", Convert.ToInt64(item["sn"]));
+			Responder.SetMember(response, "result", dralelor.ResItemUnEquip.ResultCode.Success);
 		}
 
 		static Dictionary<string, object> UnEquip(Dictionary<string, object> hero, string slot, Account account) {
@@ -59,8 +59,8 @@ namespace GameServer {
 
 		/// <summary>The worn item goes up one level, for the enchant table's price of its grade; the material is used up.</summary>
 		public static void Enchant(object request, object response, Account account) {
-			Dictionary<string, object> item = Worn(account, Number(request, "item_sn"));
-			Dictionary<string, object> material = Find(account.Items, Number(request, "resource_item_sn"));
+			Dictionary<string, object> item = Worn(account, Responder.Number(request, 0, "item_sn"));
+			Dictionary<string, object> material = Find(account.Items, Responder.Number(request, 0, "resource_item_sn"));
 			if (item == null || material == null)
 				return;
 			int level = item.ContainsKey("enchant_level") ? Convert.ToInt32(item["enchant_level"]) : 0;
@@ -69,16 +69,16 @@ namespace GameServer {
 				account.Add("gold", -((int)price["item_enchant_default_cost"] + (int)price["item_enchant_add_cost"] * level));
 			account.Items.Remove(material);
 			item["enchant_level"] = level + 1;
-			Set(response, "is_succ", true);
-			Set(response, "level", level + 1);
+			Responder.SetMember(response, "is_succ", true);
+			Responder.SetMember(response, "level", level + 1);
 		}
 
 		/// <summary>The worn item moves to the other hero's slot, replacing what that slot held, for the client's transfer price in gold.</summary>
 		public static void Forward(object request, object response, Account account) {
-			Dictionary<string, object> source = Find(account.Heroes, Number(request, "source_hero_sn"));
-			Dictionary<string, object> target = Find(account.Heroes, Number(request, "target_hero_sn"));
-			string slot = SlotName(Number(request, "slot"));
-			string targetSlot = SlotName(Number(request, "target_slot"));
+			Dictionary<string, object> source = Find(account.Heroes, Responder.Number(request, 0, "source_hero_sn"));
+			Dictionary<string, object> target = Find(account.Heroes, Responder.Number(request, 0, "target_hero_sn"));
+			string slot = SlotName(Responder.Number(request, 0, "slot"));
+			string targetSlot = SlotName(Responder.Number(request, 0, "target_slot"));
 			if (source == null || target == null || slot == null || targetSlot == null || !source.ContainsKey(slot))
 				return;
 			target[targetSlot] = source[slot];
@@ -88,7 +88,7 @@ namespace GameServer {
 
 		/// <summary>The account runs no event summon: the summon panel hides its event tab.</summary>
 		public static void EventSummonInfo(object request, object response, Account account) {
-			Set(response, "result", dralelor.ResEventSummonInfo.ResultCode.FAIL_EVENT_SUMMON_INFO);
+			Responder.SetMember(response, "result", dralelor.ResEventSummonInfo.ResultCode.FAIL_EVENT_SUMMON_INFO);
 		}
 
 		/// <summary>An item a hero wears, by its sn.</summary>
@@ -109,17 +109,6 @@ namespace GameServer {
 				if (Convert.ToInt64(row["sn"]) == sn)
 					return row;
 			return null;
-		}
-
-		static long Number(object message, string name) {
-			object value;
-			return Filler.TryGetMember(message, name, out value) && value is IConvertible ? Convert.ToInt64(value) : 0;
-		}
-
-		static void Set(object message, string name, object value) {
-			foreach (System.Reflection.MemberInfo member in Filler.Members(message.GetType()))
-				if (member.Name == name)
-					Filler.TrySet(message, member, value);
 		}
 
 		/// <summary>A value of the item's row in the game's item table; 0 without one.</summary>

@@ -142,7 +142,7 @@ namespace GameServer {
 			return null;
 		}
 
-		static long Number(object message, long fallback, params string[] names) {
+		internal static long Number(object message, long fallback, params string[] names) {
 			foreach (string name in names) {
 				object value;
 				if (Filler.TryGetMember(message, name, out value) && value is IConvertible && !(value is string))
@@ -224,7 +224,7 @@ namespace GameServer {
 			}
 		}
 
-		static void SetMember(object message, string name, object value) {
+		internal static void SetMember(object message, string name, object value) {
 			foreach (System.Reflection.MemberInfo member in Filler.Members(message.GetType()))
 				if (member.Name == name)
 					Filler.TrySet(message, member, value);

@@ -4,17 +4,6 @@ using System.Collections.Generic;
 
 namespace GameServer {
 	public static class SkillChanges {
-		static long Number(object message, string name) {
-			object value;
-			return Filler.TryGetMember(message, name, out value) && value is IConvertible && !(value is string) ? Convert.ToInt64(value) : 0;
-		}
-
-		static void SetMember(object message, string name, object value) {
-			foreach (System.Reflection.MemberInfo member in Filler.Members(message.GetType()))
-				if (member.Name == name)
-					Filler.TrySet(message, member, value);
-		}
-
 		/// <summary>The skill (index, enchant_level, learn_skill_index) of the hero of that sn in that slot (1 or 2).</summary>
 		static Dictionary<string, object> Skill(Account account, long heroSn, long slot) {
 			foreach (Dictionary<string, object> hero in account.Heroes) {
@@ -32,41 +21,41 @@ namespace GameServer {
 
 		/// <summary>The skill's enchant level goes one up.</summary>
 		public static void Enchant(object request, object response, Account account) {
-			Dictionary<string, object> skill = Skill(account, Number(request, "hero_sn"), Number(request, "skill_slot"));
+			Dictionary<string, object> skill = Skill(account, Responder.Number(request, 0, "hero_sn"), Responder.Number(request, 0, "skill_slot"));
 			if (skill == null)
 				return;
 			skill["enchant_level"] = Level(skill) + 1;
-			SetMember(response, "skill_enchant_level", skill["enchant_level"]);
+			Responder.SetMember(response, "skill_enchant_level", skill["enchant_level"]);
 		}
 
 		/// <summary>The enchanted skill keeps its level; its bonus is drawn again as the first grade, for the jewels the game's constant asks (10 a level).</summary>
 		public static void RetryEnchant(object request, object response, Account account) {
-			Dictionary<string, object> skill = Skill(account, Number(request, "hero_sn"), Number(request, "skill_slot"));
+			Dictionary<string, object> skill = Skill(account, Responder.Number(request, 0, "hero_sn"), Responder.Number(request, 0, "skill_slot"));
 			if (skill == null)
 				return;
 			account.Add("cash", -10 * Level(skill));
-			SetMember(response, "skill_enchant_level", Level(skill));
-			SetMember(response, "skill_enchant_bonus_grade", 1);
+			Responder.SetMember(response, "skill_enchant_level", Level(skill));
+			Responder.SetMember(response, "skill_enchant_bonus_grade", 1);
 		}
 
 		/// <summary>The skill learns the material's skill (its index as learn_skill_index); the material hero is used up.</summary>
 		public static void Learn(object request, object response, Account account) {
-			long heroSn = Number(request, "hero_sn");
-			long materialSn = Number(request, "resource_hero_sn");
-			Dictionary<string, object> skill = Skill(account, heroSn, Number(request, "skill_slot"));
-			Dictionary<string, object> material = Skill(account, materialSn, Number(request, "resource_skill_slot"));
+			long heroSn = Responder.Number(request, 0, "hero_sn");
+			long materialSn = Responder.Number(request, 0, "resource_hero_sn");
+			Dictionary<string, object> skill = Skill(account, heroSn, Responder.Number(request, 0, "skill_slot"));
+			Dictionary<string, object> material = Skill(account, materialSn, Responder.Number(request, 0, "resource_skill_slot"));
 			if (skill == null || material == null)
 				return;
 			skill["learn_skill_index"] = material["index"];
 			account.Heroes.RemoveAll(hero => Convert.ToInt64(hero["sn"]) == materialSn);
-			SetMember(response, "learn_skill_index", skill["learn_skill_index"]);
-			SetMember(response, "skill_enchant_level", Level(skill));
+			Responder.SetMember(response, "learn_skill_index", skill["learn_skill_index"]);
+			Responder.SetMember(response, "skill_enchant_level", Level(skill));
 		}
 		/// <summary>The user skill of that code (user_skill_CODE in the account) takes one point more.</summary>
 		public static void UserSkillAdd(object request, object response, Account account) {
-			string key = "user_skill_" + Number(request, "code");
+			string key = "user_skill_" + Responder.Number(request, 0, "code");
 			long count = account.Add(key, 1);
-			SetMember(response, "count", (int)count);
+			Responder.SetMember(response, "count", (int)count);
 		}
 
 		/// <summary>Every user skill goes back to no points, for the price the game shows (1,000 gold a point).</summary>
@@ -80,8 +69,8 @@ namespace GameServer {
 				}
 			foreach (string key in keys)
 				account.Values.Remove(key);
-			SetMember(response, "spend_gold", (int)(points * 1000));
-			SetMember(response, "current_gold", (int)account.Add("gold", -points * 1000));
+			Responder.SetMember(response, "spend_gold", (int)(points * 1000));
+			Responder.SetMember(response, "current_gold", (int)account.Add("gold", -points * 1000));
 		}
 		/// <summary>One friend ("Friend") offers a hero of the second kind as assist.</summary>
 		public static void AssistList(object request, object response, Account account) {
