@@ -13,7 +13,7 @@ public class AttendanceDayMgr : MonoBehaviour
 		public int count;
 	}
 
-	public UIFloorMissionIconMgr[]	reward_steps = new UIFloorMissionIconMgr[3];
+	public UIFloorMissionIconMgr[]	reward_steps;
 	public UILabel					label_day;
 	public UISprite					sprite_bg;
 

@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class AttendanceWeekMgr : MonoBehaviour
 {
-	public AttendanceDayMgr[] attendance_days = new AttendanceDayMgr[7];
+	public AttendanceDayMgr[] attendance_days;
 
 	public void Init( P3TIAttendance tiAttendance )
 	{

@@ -83,6 +83,19 @@ public static class Scenes
 			list.panel.baseClipRegion = new Vector4(0f, 0f, 100f, 1000f);
 		}
 		// An event attendance day's reward icons: one for a lone reward, four for more.
+		// An attendance week's seven days, a day's three reward steps.
+		AttendanceWeekMgr week = c as AttendanceWeekMgr;
+		if (week != null)
+		{
+			week.attendance_days = new AttendanceDayMgr[7];
+			Engine.Wire(week);
+		}
+		AttendanceDayMgr day = c as AttendanceDayMgr;
+		if (day != null)
+		{
+			day.reward_steps = new UIFloorMissionIconMgr[3];
+			Engine.Wire(day);
+		}
 		UIEventItemListObjMgr eventDay = c as UIEventItemListObjMgr;
 		if (eventDay != null)
 		{
