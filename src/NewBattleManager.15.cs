@@ -18,6 +18,8 @@ public partial class NewBattleManager : MonoBehaviour
 		{
 			if (P3GlobalDatas.BattleSceneType == BattleSceneDefine.cSceneType.eDungeon)
 				EndDungeonBattle();
+			else if (P3GlobalDatas.BattleSceneType == BattleSceneDefine.cSceneType.eCastle)
+				EndDevilCastleBattle();
 			return;
 		}
 
@@ -69,6 +71,26 @@ public partial class NewBattleManager : MonoBehaviour
 		{
 			_bBattleEndSent = true;
 			P3GlobalBattleDatas._puzzlelogic.SendPacketEndBattle(IsEnemyAllDead());
+		}
+	}
+
+	// A castle battle's beaten side asks the server once for its next guard line; the answer that
+	// none is left ends the attack (DevilCastleBattleEnd), whose answer sets the state: the result.
+	void EndDevilCastleBattle()
+	{
+		if (m_eBattleState == eState.CastleEnemyAllDead || m_eBattleState == eState.CastlePlayerAllDead)
+		{
+			m_eBattleState = eState.Finish;
+			NewGameState = (int)GAME_STATE.Idle;
+			DevilCastleResult();
+		}
+		else if (!_bBattleEndSent)
+		{
+			_bBattleEndSent = true;
+			if (IsEnemyAllDead())
+				BattleNetWork.Instance.ReqDevilCastleBattleNextVSParty();
+			else
+				BattleNetWork.Instance.ReqDevilCastleBattleNextMyParty();
 		}
 	}
 }

@@ -857,14 +857,14 @@ public partial class NewBattleManager : MonoBehaviour
 
                 Debug.Log("PvP Character Date : (" + battlebase.name + ")[HP:" + battlebase.Stat_HP + "/ATT:" + battlebase.Stat_Attack + "/DEF:" + battlebase.Stat_Defense + "]");
 
-                // Rows other than FRONT or MIDDLE leave the formation flags as CreateCharacterData
+                // Rows other than FRONT or BACK leave the formation flags as CreateCharacterData
                 // set them.
                 if (protochar.formation == dralelor.ePartyFormation.FRONT)
                 {
                     battlebase.IsFormationFront = true;
                     battlebase.IsFormationBackUpForSkill = true;
                 }
-                else if (protochar.formation == dralelor.ePartyFormation.MIDDLE)
+                else if (protochar.formation == dralelor.ePartyFormation.BACK)
                 {
                     battlebase.IsFormationFront = false;
                     battlebase.IsFormationBackUpForSkill = false;

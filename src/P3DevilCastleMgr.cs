@@ -155,6 +155,24 @@ public class P3DevilCastleMgr
 	}
 
 	/// <summary>
+	/// An opponent was searched: its castle and its heroes, shown before the attack; the search costs gold.
+	/// </summary>
+	public void SetDevilCastleVsSearch(ResDevilCastleVSSearch res)
+	{
+		vs_info.nick = res.vs_nick;
+		vs_info.league = res.vs_league;
+		vs_info.league_grade = res.vs_league_grade;
+		vs_info.level = res.vs_level;
+		vs_info.protect_start_time = res.vs_protect_start_time;
+		vs_info.protect_end_time = res.vs_protect_end_time;
+		vs_info.start_time = res.vs_start_time;
+		vs_info.end_time = res.vs_end_time;
+		vs_info.lost_gold = res.vs_lost_gold;
+		EnemySimple = res.vs_heros;
+		P3GameMgr.Instance.UpdateGold(res.current_gold);
+	}
+
+	/// <summary>
 	/// An opponent was found: its castle, both sides' heroes and the server's dice for the battle.
 	/// </summary>
 	public void SetDevilCastleMatching(ResDevilCastleMatching res)

@@ -229,7 +229,6 @@ public class P3GameMgr
 		gaintBossMgr = new P3GaintBossMgr();
 		eventgiantBossMgr = new P3GaintBossMgr();
 		castleMgr = new P3CastleMgr();
-		devilCastleMgr = new P3DevilCastleMgr();
 		floorClearMissionMgr = new P3FloorClearMissionMgr();
 	}
 

@@ -644,7 +644,14 @@ public class P3GlobalEventMgr : MonoBehaviour
 				ResDevilCastleInfo res = P3ProtoBufSerializer.Deserialize<ResDevilCastleInfo>(stream);
 				Debug.Log("RES_DEVIL_CASTLE_INFO result =[" + res.result + "]");
 				if (res.result == ResDevilCastleInfo.ResultCode.OK)
+				{
+					// The castle panel asks for its info while the player's castle is not known yet.
+					if (P3GameMgr.Instance.devilCastleMgr == null)
+						P3GameMgr.Instance.devilCastleMgr = new P3DevilCastleMgr();
 					P3GameMgr.Instance.devilCastleMgr.SetDevilCastleInfo(res);
+					if (P3GameMgr.Instance.panelCastleReadyMgr != null)
+						P3GameMgr.Instance.panelCastleReadyMgr.SendMessage("Init", SendMessageOptions.DontRequireReceiver);
+				}
 			}
 			break;
 

@@ -1639,11 +1639,42 @@ public class PanelCastleReadyMgr : MonoBehaviour
 
                 break;
 
+            case (int)MsgClient.Code.ReqDevilCastleVsSearch:
+                    ResDevilCastleVSSearch resDevilCastleVSSearch = P3ProtoBufSerializer.Deserialize<ResDevilCastleVSSearch>(reader);
+                    if (resDevilCastleVSSearch.result == ResDevilCastleVSSearch.ResultCode.OK)
+                    {
+                        P3GameMgr.Instance.devilCastleMgr.SetDevilCastleVsSearch(resDevilCastleVSSearch);
+                        scriptCastleAttackMgr.SetEnemyParty();
+                    }
+                    else
+                    {
+                        string errMsg = string.Empty;
+                        switch (resDevilCastleVSSearch.result)
+                        {
+                            case ResDevilCastleVSSearch.ResultCode.Unknown:
+                                errMsg = Util.NSL("알려지지 않은 문제가 발생했습니다.");
+                                break;
+                            case ResDevilCastleVSSearch.ResultCode.NotExistTable:
+                                errMsg = Util.NSL("테이블 에러!.");
+                                break;
+                            case ResDevilCastleVSSearch.ResultCode.NotFound:
+                                errMsg = Util.NSL("에러!.");
+                                break;
+                        }
+
+                        P3GlobalEventMgr.Instance.ShowNetworkErrorMessage(
+                            Util.NSL("마왕성 상대 검색 실패")
+                            , errMsg, false);
+                    }
+                    break;
+
             case (int)MsgClient.Code.ReqDevilCastleMatching:
                     ResDevilCastleMatching resDevilCastleMatching = P3ProtoBufSerializer.Deserialize<ResDevilCastleMatching>(reader);
                     if (resDevilCastleMatching.result == ResDevilCastleMatching.ResultCode.OK)
                     {
                         P3GameMgr.Instance.devilCastleMgr.SetDevilCastleMatching(resDevilCastleMatching);
+                        P3GlobalDatas.BattleSceneType = BattleSceneDefine.cSceneType.eCastle;
+                        PanelBorderMgr.Instance.ChangeScene("CastleScene", false);
                         
 
                     }

@@ -6,6 +6,7 @@ public static class MsgClient {
 		ReqDevilCastleLevelUp = 149,
 		ReqDevilCastleReward = 148,
 		ReqDevilCastleMatchingLobby = 150,
+		ReqDevilCastleVsSearch = 154,
 		ReqDevilCastleMatching = 156,
 	}
 }

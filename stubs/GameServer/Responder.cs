@@ -82,6 +82,17 @@ namespace GameServer {
 			{ "PVP_MATCHING", BossChanges.PvPMatching },
 			{ "SUPER_BOSS_IN", BossChanges.SuperBossIn },
 			{ "SUPER_BOSS_BATTLE_START", BossChanges.SuperBossBattleStart },
+			{ "DEVIL_CASTLE_INFO", CastleChanges.Info },
+			{ "DEVIL_CASTLE_PARTY_INFO", CastleChanges.PartyInfo },
+			{ "DEVIL_CASTLE_SET_PARTY", CastleChanges.SetParty },
+			{ "DEVIL_CASTLE_ON", CastleChanges.On },
+			{ "DEVIL_CASTLE_REWARD", CastleChanges.Reward },
+			{ "DEVIL_CASTLE_LEVELUP", CastleChanges.LevelUp },
+			{ "DEVIL_CASTLE_VS_SEARCH", CastleChanges.VsSearch },
+			{ "DEVIL_CASTLE_MATCHING", CastleChanges.Matching },
+			{ "DEVIL_CASTLE_BATTLE_NEXT_MY_PARTY", CastleChanges.NextParty },
+			{ "DEVIL_CASTLE_BATTLE_NEXT_VS_PARTY", CastleChanges.NextParty },
+			{ "DEVIL_CASTLE_BATTLE_END", CastleChanges.BattleEnd },
 		};
 
 		/// <summary>Requests whose response lists the account's heroes, items or floors in full.</summary>

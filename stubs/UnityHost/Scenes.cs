@@ -21,7 +21,7 @@ public static class Scenes
 		{ "GaintBossScene", Battle },
 		{ "SuperBossScene", Battle.Concat(new[] { "SuperBossBase" }).ToArray() },
 		{ "PvPScene", Battle },
-		{ "CastleScene", new[] { "SystemMsgMgr", "CastleTotalMgr" } },
+		{ "CastleScene", Battle.Concat(new[] { "PanelCastleResultMgr" }).ToArray() },
 		{ "TestHeroSwapTexture", new[] { "TestHeroSwapTextureMgr" } },
 		{ "TestMonsterSwapTexture", new[] { "TestMonsterSwapTextureMgr" } },
 		{ "PatchSceneMgr", new[] { "SystemMsgMgr", "PatchSceneMgr" } },
