@@ -134,12 +134,10 @@ public class P3DevilCastleMgr
 		gameMgr.UpdateGold(res.current_gold);
 		if (res.gain_cash > 0)
 			gameMgr.UpdateJewel((int)gameMgr.iJewel + res.gain_cash);
-		for (int i = 0; i < res.currentElement.Count && i < gameMgr.aElements.Length; ++i)
-			gameMgr.aElements[i] = res.currentElement[i];
+		// The harvest message (SystemMsgRecvHarvestResult) counts the crystals and enchant stones
+		// gained against the ones held, then takes them.
 		for (int i = 0; i < res.currentMaterial.Count && i < gameMgr.aMaterials.Length; ++i)
 			gameMgr.aMaterials[i] = res.currentMaterial[i];
-		for (int i = 0; i < res.current_enchant_stone.Count && i < gameMgr.aHeroEnchantStones.Length; ++i)
-			gameMgr.aHeroEnchantStones[i] = res.current_enchant_stone[i];
 		foreach (dralelor.Item item in res.reward_item)
 			gameMgr.invenMgr.NProc_AddItem(item);
 		foreach (dralelor.Hero hero in res.hero)

@@ -1443,7 +1443,7 @@ public class PanelCastleReadyMgr : MonoBehaviour
 
     public void ReqDevilCastleLevelUp()
     {
-                
+        _networkMgr.controller.ReqDevilCastleLevelUp();
     }
 
     void ReqDevilCastleReward()

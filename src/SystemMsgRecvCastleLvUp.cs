@@ -111,7 +111,7 @@ public class SystemMsgRecvCastleLvUp : MonoBehaviour
 		
 		if(IsCastleLevelReady)
 		{
-			BattleNetWork.Instance.ReqDevilCastleLevelUp();
+			P3GameMgr.Instance.panelCastleReadyMgr.ReqDevilCastleLevelUp();
 		}		
 	}
 	

@@ -61,6 +61,11 @@ namespace GameServer {
 				crystals[element] += gain;
 				res.gainElement.Add(gain);
 			}
+			// What the account holds besides: materials 0..10, enchant stones by grade 0..6.
+			for (int material = 0; material <= 10; material++)
+				res.currentMaterial.Add(Convert.ToInt32(account.Get("material_" + material) ?? 0));
+			for (int grade = 0; grade <= 6; grade++)
+				res.current_enchant_stone.Add(Convert.ToInt32(account.Get("enchant_stone_" + grade) ?? 0));
 		}
 
 		/// <summary>One level up for the next level's gold and crystals (DevilCastleLevel table).</summary>
