@@ -966,7 +966,7 @@ public class BlockInterface : MonoBehaviour {
 	void OnClickProcess()
 	{
 		//마지막 박스는 클릭 반응이 전혀없다 경로탐색에서 잠김에의해 못옴.해서 뿌꼈어~~ item에 박스가 있으면 could move해방됬고만. ^^
-		if (tileinfo.TileLayer_1 == BlockState.NONE
+		if ((tileinfo.TileLayer_1 == BlockState.NONE || IsTile())
 			&& tileinfo.ItemLayer_2 != BlockState.TREE
 			&& tileinfo.ItemLayer_2 != BlockState.DARK
 			&& tileinfo.LockLayer_3 != BlockState.LOCK) // lock level = 3 항상 열림.

@@ -132,6 +132,23 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ATouchOnAClosedTileNextToTheHeroOpensItWalksThereAndSpendsAStep()
+		{
+			FromStart("tile", () => {
+				EnterFloor(3);
+				Assert.True(Pump(() => P3GlobalBattleDatas._puzzleController != null && !P3GlobalBattleDatas._puzzleController.clicklock, 15));
+				PuzzleLogic logic = P3GlobalBattleDatas._puzzlelogic;
+				BlockInterface next = logic.GetBlock(logic.naviPos + 1);
+				Assert.True(next.IsTile());
+
+				Commands.Click(Commands.PathOf(next.gameObject));
+				Assert.True(Pump(() => logic.naviPos == next.blockindex && !P3GlobalBattleDatas._puzzleController._puzzleview.IsRunning(), 10));
+				Assert.True(next.IsOpenTile());
+				Assert.Equal("29", logic.goPanel_UI_Battle_Bottom.GetComponent<PanelUIBattleBottomMgr>().moveCounterLabel.text);
+			});
+		}
+
+		[Fact]
 		public void GivingUpTheFloorLeavesItAndTheWayBackLeadsToTheMainScene()
 		{
 			FromStart("giveup", () => {
