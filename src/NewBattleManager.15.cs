@@ -49,7 +49,7 @@ public partial class NewBattleManager : MonoBehaviour
 	bool _bBattleEndSent;
 
 	// A dungeon battle's end goes to the server once; its answer (BattleWinProcessForServer) sets
-	// the state: a won battle ends and the party goes back to the board.
+	// the state: a won battle ends and the party goes back to the board, a lost one shows the defeat.
 	void EndDungeonBattle()
 	{
 		if (m_eBattleState == eState.MonserAllDead)
@@ -64,6 +64,14 @@ public partial class NewBattleManager : MonoBehaviour
 			P3GlobalBattleDatas._puzzlelogic.HideBreakBlockOnTest(true);
 			P3GlobalBattleDatas._puzzlelogic.HideDecorationOnTest(true);
 			GotoPuzzleScene();
+		}
+		else if (m_eBattleState == eState.PlayerAllDead)
+		{
+			// A lost battle: the defeat offers revival (ReqRevival) and giving up (OnGiveUp).
+			_bBattleEndSent = false;
+			m_eBattleState = eState.Ready;
+			NewGameState = (int)GAME_STATE.Idle;
+			P3GlobalBattleDatas._puzzleController.OnDefeat(gameObject, "ReqRevival", "OnGiveUp");
 		}
 		else if (!_bBattleEndSent)
 		{

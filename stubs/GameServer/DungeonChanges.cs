@@ -1,5 +1,5 @@
 // Stand-in of the game's server: the dungeon's requests (a floor's map and monsters, the battle's end,
-// the floor's result); no rule of the real server is rebuilt.
+// a revival, the floor's result); no rule of the real server is rebuilt.
 using System.Collections.Generic;
 using dralelor;
 
@@ -8,7 +8,7 @@ namespace GameServer {
 		/// <summary>Every floor is map 1 of the MapTile table; its monster tiles hold one monster each.</summary>
 		public const int MapId = 1;
 		public static readonly int[] MonsterBlocks = { 16, 19 };
-		/// <summary>The first tile's monster is one the party can beat; the leader's beats the party.</summary>
+		/// <summary>The first tile's monster (the map's leader, the key monster) is one the party can beat; the second one beats the party.</summary>
 		public static readonly int[] MonsterHp = { 60, 50000 };
 		public static readonly int[] MonsterAttack = { 8, 500 };
 
@@ -31,6 +31,13 @@ namespace GameServer {
 			int strong = block == MonsterBlocks[1] ? 1 : 0;
 			dralelor.Stat stat = new dralelor.Stat { hp = MonsterHp[strong], max_hp = MonsterHp[strong], attack = MonsterAttack[strong], defence = 2, attack_speed = 100 };
 			res.monster.Add(new dralelor.Monster { code = 1, level = 1, grade = 1, stat_index = 1, propensity_index = 1, is_leader = true, stat = stat });
+		}
+
+		/// <summary>A lost battle continued: the revival's price in jewels (the client's constant) is spent.</summary>
+		public static void Revival(object request, object response, Account account) {
+			int cost = P3Constant.JEWEL_COUNT_FOR_BATTLE_CONTINUE;
+			account.Add("cash", -cost);
+			Responder.SetMember(response, "spend_cash", cost);
 		}
 	}
 }

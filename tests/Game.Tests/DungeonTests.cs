@@ -148,6 +148,42 @@ namespace Game.Tests
 			});
 		}
 
+		static string Label(string path)
+		{
+			GameObject go = Commands.Find(path);
+			return go == null ? null : go.GetComponent<UILabel>().text;
+		}
+
+		[Fact]
+		public void ALostBattleOffersRevivalWhichCostsAJewelOrSaysTheJewelsAreShort()
+		{
+			FromStart("lost", () => {
+				EnterFloor(3);
+				Assert.True(Pump(() => P3GlobalBattleDatas._puzzleController != null && !P3GlobalBattleDatas._puzzleController.clicklock, 15));
+				PuzzleLogic logic = P3GlobalBattleDatas._puzzlelogic;
+
+				// The server stand-in's strong monster: the party falls and the defeat is shown.
+				Commands.Click(Commands.PathOf(logic.GetBlock(DungeonChanges.MonsterBlocks[1]).gameObject));
+				UIBattleRewardMgr reward = logic.reward_item_mgr.go_UIReward.GetComponent<UIBattleRewardMgr>();
+				Assert.True(Pump(() => reward.goDefeatOnlyRoot.activeInHierarchy, 60));
+
+				// Without jewels the revival's cost check refuses.
+				int jewels = P3GameMgr.Instance.iJewel;
+				P3GameMgr.Instance.iJewel = 0;
+				Commands.Call("NewBattleManager", "ReqRevival", new string[0]);
+				Assert.Equal("보석이 부족합니다.", Label("SystemMsgMgr/prefSystemMessage(Clone)/labelMessage_Full"));
+				Commands.Call("NewBattleManager", "CloseMessageBox", new string[0]);
+
+				// With them the server takes one (Revival) and the party stands again.
+				P3GameMgr.Instance.iJewel = jewels;
+				Commands.Call("NewBattleManager", "ReqRevival", new string[0]);
+				Assert.True(Pump(() => Label("SystemMsgMgr/prefSystemMessage(Clone)/labelMessage_Full") == "이어하기를 시작합니다.", 10));
+				Assert.Equal(jewels - P3Constant.JEWEL_COUNT_FOR_BATTLE_CONTINUE, (int)P3GameMgr.Instance.iJewel);
+				Commands.Click("SystemMsgMgr/prefSystemMessage(Clone)/groupButtons/buttonClose");
+				Assert.Equal(Array.FindAll(P3GameMgr.Instance.partyListMgr.currentPartyMgr.aMembers, m => m != null).Length, NewBattleManager.Instance.m_CharsLiveList.Count);
+			});
+		}
+
 		[Fact]
 		public void GivingUpTheFloorLeavesItAndTheWayBackLeadsToTheMainScene()
 		{
