@@ -26,7 +26,8 @@ public enum BlockState
     BLOCKHIDE,
     SHADOW,
     LIGHT,
-    LASTMONSTER,
+    // the key monster's tile, once it falls, is the door the party leaves the floor by
+    LASTMONSTER = DOOR,
     // a closed tile is a hidden one: IsTile and IsAutoOpenAbleTile test HIDE on the TILE the
     // server's bits give
     HIDE = TILE,

@@ -11,10 +11,17 @@ namespace GameServer {
 		/// <summary>The first tile's monster (the map's leader, the key monster) is one the party can beat; the second one beats the party.</summary>
 		public static readonly int[] MonsterHp = { 60, 50000 };
 		public static readonly int[] MonsterAttack = { 8, 500 };
+		/// <summary>A cleared floor's gold, the player's experience and each party member's.</summary>
+		public const int RewardGold = 100;
+		public const int RewardUserExp = 20;
+		public const int RewardHeroExp = 30;
+		/// <summary>The floor entered last (its result names it).</summary>
+		static int s_Floor;
 
 		/// <summary>The floor's map and its monsters, on the map's monster tiles.</summary>
 		public static void FloorInNew(object request, object response, Account account) {
 			ResDungeonFloorInNew res = (ResDungeonFloorInNew)response;
+			s_Floor = ((ReqDungeonFloorInNew)request).floor;
 			res.map_id = MapId;
 			foreach (int block in MonsterBlocks)
 				res.monster.Add(new MonsterBlock { block_no = block, leader_monster = 1 });
@@ -38,6 +45,39 @@ namespace GameServer {
 			int cost = P3Constant.JEWEL_COUNT_FOR_BATTLE_CONTINUE;
 			account.Add("cash", -cost);
 			Responder.SetMember(response, "spend_cash", cost);
+		}
+
+		/// <summary>
+		/// The floor cleared: the highest floor counts as cleared (the responder's change), the
+		/// rewards are added to the account and the result lists the account's totals and each
+		/// party member's experience.
+		/// </summary>
+		public static void FloorResult(object request, object response, Account account) {
+			Responder.ClearFloor(request, response, account);
+			ResDungeonFloorResult res = (ResDungeonFloorResult)response;
+			res.clear_floor = s_Floor;
+			res.is_all_clear_monster = true;
+			res.gainGold = RewardGold;
+			account.Add("gold", RewardGold);
+			res.gainUserExp = RewardUserExp;
+			res.currentUserExp = (int)account.Add("exp", RewardUserExp);
+			for (int i = 0; i < Constants.MATERIAL_MAX; i++)
+				res.currentMaterial.Add(0);
+			for (int i = 0; i <= Constants.STONE_MAX; i++)
+				res.current_enchant_stone.Add(0);
+			foreach (Dictionary<string, object> member in account.Party(System.Convert.ToInt32(account.Get("party_no") ?? 1))) {
+				long sn = System.Convert.ToInt64(member["sn"]);
+				Dictionary<string, object> hero = account.Heroes.Find(h => System.Convert.ToInt64(h["sn"]) == sn);
+				if (hero == null)
+					continue;
+				hero["exp"] = System.Convert.ToInt32(hero["exp"]) + RewardHeroExp;
+				res.hero_exp.Add(new HeroSimpleExp { sn = sn, exp = RewardHeroExp });
+			}
+		}
+
+		/// <summary>Up to the next floor: the result of the floor after it names that one.</summary>
+		public static void FloorUp(object request, object response, Account account) {
+			s_Floor = ((ReqDungeonFloorUp)request).next_floor;
 		}
 	}
 }

@@ -32,8 +32,8 @@ namespace GameServer {
 			{ "QUEST_REWARD_GROUP", ShopChanges.QuestRewardGroup },
 			{ "ATTENDANCE_LIST", ShopChanges.AttendanceList },
 			{ "LOGIN_EVENT_LIST", ShopChanges.LoginEventList },
-			{ "DUNGEON_FLOOR_RESULT", ClearFloor },
-			{ "DUNGEON_FLOOR_UP", ClearFloor },
+			{ "DUNGEON_FLOOR_RESULT", DungeonChanges.FloorResult },
+			{ "DUNGEON_FLOOR_UP", DungeonChanges.FloorUp },
 			{ "CHAT_CHANNEL_JOIN", JoinChannel },
 			{ "CHAT_CHANNEL_CHANGE", JoinChannel },
 			{ "BASE_TABLE", BaseTable },
@@ -237,7 +237,7 @@ namespace GameServer {
 		}
 
 		/// <summary>The highest floor counts as cleared and the next one opens.</summary>
-		static void ClearFloor(object request, object response, Account account) {
+		internal static void ClearFloor(object request, object response, Account account) {
 			Dictionary<string, object> top = account.Floors[account.Floors.Count - 1];
 			top["is_clear"] = true;
 			top["is_all_clear_monster"] = true;

@@ -185,6 +185,32 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheKeyMonsterBeatenTheDoorLeadsToTheFloorsResultItsRewardsAndTheWayOn()
+		{
+			FromStart("result", () => {
+				EnterFloor(3);
+				Assert.True(Pump(() => P3GlobalBattleDatas._puzzleController != null && !P3GlobalBattleDatas._puzzleController.clicklock, 15));
+				PuzzleLogic logic = P3GlobalBattleDatas._puzzlelogic;
+				int gold = P3GameMgr.Instance.iGold;
+				int members = Array.FindAll(P3GameMgr.Instance.partyListMgr.currentPartyMgr.aMembers, m => m != null).Length;
+
+				// The key monster falls, the party walks through its door and the floor's result is shown.
+				Assert.Equal(DungeonChanges.MonsterBlocks[0], logic.DoorPos);
+				Commands.Click(Commands.PathOf(logic.GetBlock(logic.DoorPos).gameObject));
+				UIBattleRewardMgr reward = logic.reward_item_mgr.go_UIReward.GetComponent<UIBattleRewardMgr>();
+				Assert.True(Pump(() => reward.goPartyHerosOnlyRoot.activeInHierarchy && reward.labelAddUserExp.text == "XP +" + DungeonChanges.RewardUserExp, 60));
+				Assert.Equal("XP +" + DungeonChanges.RewardHeroExp * members, reward.label_total_exp.text);
+				Assert.Equal(3, (int)P3GameMgr.Instance.aClearedMaxFloor[(int)eTowerType.Normal]);
+
+				// The server took the way up (DungeonFloorUp); the next dungeon leads back to the main scene with the floor's gold.
+				Assert.True(Pump(() => logic.currentfloor == 4, 10));
+				Commands.Call(Commands.PathOf(P3GlobalBattleDatas._puzzleController._puzzleview.gameObject), "OnClicked_NextDungeon", new string[0]);
+				Assert.True(Pump(() => Application.loadedLevelName == "MainScene_New", 15));
+				Assert.Equal(gold + DungeonChanges.RewardGold, (int)P3GameMgr.Instance.iGold);
+			});
+		}
+
+		[Fact]
 		public void GivingUpTheFloorLeavesItAndTheWayBackLeadsToTheMainScene()
 		{
 			FromStart("giveup", () => {
