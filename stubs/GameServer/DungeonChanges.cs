@@ -11,6 +11,10 @@ namespace GameServer {
 		/// <summary>The first tile's monster (the map's leader, the key monster) is one the party can beat; the second one beats the party.</summary>
 		public static readonly int[] MonsterHp = { 60, 50000 };
 		public static readonly int[] MonsterAttack = { 8, 500 };
+		/// <summary>The map's treasure tile holds one box (its id), whose gold the floor's result gives.</summary>
+		public const int BoxBlock = 25;
+		public const int BoxId = 1;
+		public const int BoxGold = 50;
 		/// <summary>A cleared floor's gold, the player's experience and each party member's.</summary>
 		public const int RewardGold = 100;
 		public const int RewardUserExp = 20;
@@ -25,6 +29,7 @@ namespace GameServer {
 			res.map_id = MapId;
 			foreach (int block in MonsterBlocks)
 				res.monster.Add(new MonsterBlock { block_no = block, leader_monster = 1 });
+			res.treasure_box.Add(new TreasureBoxReward { block_no = BoxBlock, box_type = eTreasureBoxType.WOOD, id = BoxId });
 			// The battle's rolls (critical, evade …) in 1..100, read in turn.
 			System.Random random = new System.Random(res.floor);
 			for (int i = 0; i < 100; i++)
@@ -59,6 +64,13 @@ namespace GameServer {
 			res.is_all_clear_monster = true;
 			res.gainGold = RewardGold;
 			account.Add("gold", RewardGold);
+			// The boxes picked up on the floor, by id: each holds the box's gold.
+			foreach (int id in ((ReqDungeonFloorResult)request).treasure_box) {
+				TreasureBoxReward box = new TreasureBoxReward { id = id, box_type = eTreasureBoxType.WOOD };
+				box.reward.Add(new Reward { type = eRewardType.Gold, count = BoxGold });
+				res.treasureBoxReward.Add(box);
+				account.Add("gold", BoxGold);
+			}
 			res.gainUserExp = RewardUserExp;
 			res.currentUserExp = (int)account.Add("exp", RewardUserExp);
 			for (int i = 0; i < Constants.MATERIAL_MAX; i++)

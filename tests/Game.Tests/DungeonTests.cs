@@ -148,6 +148,24 @@ namespace Game.Tests
 			});
 		}
 
+		[Fact]
+		public void TheBoxTheServerPutsOnTheMapIsPickedUpForTheFloorsResult()
+		{
+			FromStart("box", () => {
+				EnterFloor(3);
+				Assert.True(Pump(() => P3GlobalBattleDatas._puzzleController != null && !P3GlobalBattleDatas._puzzleController.clicklock, 15));
+				PuzzleLogic logic = P3GlobalBattleDatas._puzzlelogic;
+				BlockInterface box = logic.GetBlock(DungeonChanges.BoxBlock);
+				Assert.Equal((int)BlockState.CHEST, box.itemlayer);
+
+				// The hero steps onto the box: it is taken (its id kept for the result request) and a step is spent.
+				Commands.Click(Commands.PathOf(box.gameObject));
+				Assert.True(Pump(() => logic.gain_item_mgr.listBox.Count == 1 && !P3GlobalBattleDatas._puzzleController._puzzleview.IsRunning(), 10));
+				Assert.Equal(new object[] { DungeonChanges.BoxId }, logic.gain_item_mgr.GetChestList().ToArray());
+				Assert.Equal("29", logic.goPanel_UI_Battle_Bottom.GetComponent<PanelUIBattleBottomMgr>().moveCounterLabel.text);
+			});
+		}
+
 		static string Label(string path)
 		{
 			GameObject go = Commands.Find(path);
@@ -194,7 +212,9 @@ namespace Game.Tests
 				int gold = P3GameMgr.Instance.iGold;
 				int members = Array.FindAll(P3GameMgr.Instance.partyListMgr.currentPartyMgr.aMembers, m => m != null).Length;
 
-				// The key monster falls, the party walks through its door and the floor's result is shown.
+				// The box is taken on the way; the key monster falls, the party walks through its door and the floor's result is shown.
+				Commands.Click(Commands.PathOf(logic.GetBlock(DungeonChanges.BoxBlock).gameObject));
+				Assert.True(Pump(() => logic.gain_item_mgr.listBox.Count == 1 && !P3GlobalBattleDatas._puzzleController._puzzleview.IsRunning(), 10));
 				Assert.Equal(DungeonChanges.MonsterBlocks[0], logic.DoorPos);
 				Commands.Click(Commands.PathOf(logic.GetBlock(logic.DoorPos).gameObject));
 				UIBattleRewardMgr reward = logic.reward_item_mgr.go_UIReward.GetComponent<UIBattleRewardMgr>();
@@ -202,11 +222,11 @@ namespace Game.Tests
 				Assert.Equal("XP +" + DungeonChanges.RewardHeroExp * members, reward.label_total_exp.text);
 				Assert.Equal(3, (int)P3GameMgr.Instance.aClearedMaxFloor[(int)eTowerType.Normal]);
 
-				// The server took the way up (DungeonFloorUp); the next dungeon leads back to the main scene with the floor's gold.
+				// The server took the way up (DungeonFloorUp); the next dungeon leads back to the main scene with the floor's and the box's gold.
 				Assert.True(Pump(() => logic.currentfloor == 4, 10));
 				Commands.Call(Commands.PathOf(P3GlobalBattleDatas._puzzleController._puzzleview.gameObject), "OnClicked_NextDungeon", new string[0]);
 				Assert.True(Pump(() => Application.loadedLevelName == "MainScene_New", 15));
-				Assert.Equal(gold + DungeonChanges.RewardGold, (int)P3GameMgr.Instance.iGold);
+				Assert.Equal(gold + DungeonChanges.RewardGold + DungeonChanges.BoxGold, (int)P3GameMgr.Instance.iGold);
 			});
 		}
 
