@@ -10,6 +10,8 @@ namespace UnityEngine {
 		public static event Action<string> SceneLoaded;
 		/// <summary>Sets the layout values (art) of a script a placeholder gets, once it is wired; the host names them.</summary>
 		public static Action<Component> LayOut;
+		/// <summary>Gives a prefab loaded by path the scripts that its art holds and no code asks for; the host names them.</summary>
+		public static Action<string, GameObject> Dress;
 
 		static string s_PendingScene;
 		static AsyncOperation s_PendingOp;

@@ -39,7 +39,11 @@ namespace UnityEngine {
 		// A blank asset of the asked type: GameObjects are prefabs (not in the scene; Instantiate makes scene copies).
 		internal static Object Placeholder(string path, Type type) {
 			string name = Path.GetFileName(path);
-			if (type == typeof(GameObject)) return AssetObject(name);
+			if (type == typeof(GameObject)) {
+				GameObject prefab = AssetObject(name);
+				if (Engine.Dress != null) Engine.Dress(path, prefab);
+				return prefab;
+			}
 			if (typeof(Component).IsAssignableFrom(type)) {
 				GameObject go = AssetObject(name);
 				Component c = go.AddComponent(type);

@@ -177,16 +177,6 @@ public class Commands
 				return;
 			}
 		}
-		// A prefab's copy whose script no code asks for, only its buttons call it: the one game script
-		// that has the handler is the art's, supplied as to a placeholder, started before the call.
-		Type[] holders = typeof(PanelBorderMgr).Assembly.GetTypes().Where(t => typeof(MonoBehaviour).IsAssignableFrom(t) && t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-			.Any(m => m.Name == method && m.GetParameters().Length == args.Length)).ToArray();
-		if (holders.Length == 1 && go.GetComponent(holders[0]) != null)
-		{
-			Engine.Frame();
-			Call(path, method, args);
-			return;
-		}
 		Console.WriteLine("no method " + method + " on " + path);
 	}
 

@@ -41,6 +41,20 @@ public static class Scenes
 	{
 		Engine.SceneLoader = Load;
 		Engine.LayOut = LayOut;
+		Engine.Dress = DressPrefab;
+	}
+
+	/// The scripts that a prefab's art holds and that no code asks for (only its buttons call them).
+	static readonly Dictionary<string, Type[]> PrefabScripts = new Dictionary<string, Type[]> {
+		{ "System/prefSystemMsgRecvCastLvUp", new[] { typeof(SystemMsgRecvCastleLvUp) } },
+	};
+
+	static void DressPrefab(string path, GameObject prefab)
+	{
+		Type[] scripts;
+		if (PrefabScripts.TryGetValue(path, out scripts))
+			foreach (Type script in scripts)
+				Engine.Wire(prefab.AddComponent(script));
 	}
 
 	/// What the art of a scene or prefab holds for a script put on a placeholder and that the code
