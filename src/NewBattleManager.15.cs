@@ -18,6 +18,8 @@ public partial class NewBattleManager : MonoBehaviour
 		{
 			if (P3GlobalDatas.BattleSceneType == BattleSceneDefine.cSceneType.eDungeon)
 				EndDungeonBattle();
+			else if (P3GlobalDatas.BattleSceneType == BattleSceneDefine.cSceneType.eWave)
+				EndWaveBattle();
 			return;
 		}
 
@@ -70,5 +72,28 @@ public partial class NewBattleManager : MonoBehaviour
 			_bBattleEndSent = true;
 			P3GlobalBattleDatas._puzzlelogic.SendPacketEndBattle(IsEnemyAllDead());
 		}
+	}
+
+	// A wave's end goes to the server (AbyssDungeonBattleEnd): a won wave before the last brings the
+	// next wave's monsters (AbyssDungeonBattleInfo), the last or a lost one the run's result
+	// (AbyssDungeonResult). A give up has asked for its result already.
+	void EndWaveBattle()
+	{
+		IsBattle = false;
+		IsBattleStart = false;
+		if (IsGiveUp)
+			return;
+
+		bool win = IsEnemyAllDead();
+		P3WaveDungeonMgr waveDungeonMgr = P3GameMgr.Instance.waveDungeonMgr;
+		if (win)
+		{
+			GetWaveRewardOneBattle(waveDungeonMgr.WaveIndex);
+			if (waveDungeonMgr.IsWaveEnd())
+				waveDungeonMgr.IsWaveBattleEnd = true;
+			else
+				waveDungeonMgr.UpdateNextWaveData();
+		}
+		BattleNetWork.Instance.ReqAbyssDungeonBattleEnd(win);
 	}
 }

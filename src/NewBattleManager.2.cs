@@ -115,6 +115,7 @@ public partial class NewBattleManager : MonoBehaviour
 
                     // Entry is reported before the heroes are created. Nothing here waits for the
                     // reply.
+                    P3GameMgr.Instance.waveDungeonMgr.SetBeginWave();
                     BattleNetWork.Instance.ReqAbyssDungeonIn();   // 서버에 기간제 던전 입장을 알린다.
 
                     // 캐릭터 생성

@@ -84,7 +84,7 @@ public class P3GameMgr
 	public ObscuredInt iChangeEtherTicket = 0;			// 인출권
 
 	public ObscuredInt[] aElements = new ObscuredInt[(int)eElement._End];				// index = eElement
-	public ObscuredInt[] aMaterials = new ObscuredInt[(int)eMaterialType.Max + 1];		// index = eMaterialType
+	public ObscuredInt[] aMaterials = new ObscuredInt[(int)eMaterialType.Creria + 1];		// index = eMaterialType
 	public ObscuredInt[] aHeroEnchantStones = new ObscuredInt[7];						// index = 강화석 등급(1~6)
 	public ObscuredInt[] aTokens = new ObscuredInt[(int)eTokenType._End];				// index = eTokenType
 

@@ -1629,7 +1629,7 @@ public class UIBattleRewardMgr : MonoBehaviour
 
     public void NewRewardAni()
     {
-        StartCoroutine("RewardStartProc");
+        RewardStartProc();
     }
 
     void AddGoldAni(float value)

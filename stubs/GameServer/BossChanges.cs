@@ -14,20 +14,22 @@ namespace GameServer {
 			((ResAbyssDungeonInfo)response).info = info;
 		}
 
-		/// <summary>Entering the wave dungeon spends one try.</summary>
+		/// <summary>Entering the wave dungeon spends one try; the first wave's monsters and the battle's rolls.</summary>
 		public static void AbyssDungeonIn(object request, object response, Account account) {
 			account.Set("wave_key", Convert.ToInt32(account.Get("wave_key") ?? 2) - 1);
+			account.Set("wave_reached", 1);
+			ResAbyssDungeonIn res = (ResAbyssDungeonIn)response;
+			WaveChanges.Monsters(res.monster);
+			System.Random random = new System.Random(1);
+			for (int i = 0; i < 100; i++)
+				res.critical_table.Add(random.Next(1, 101));
 		}
 
-		/// <summary>Giving up after the first wave: the tries left, and five jewels for the wave reached.</summary>
+		/// <summary>Giving up: the tries left and the gains of the waves cleared before the one given up.</summary>
 		public static void AbyssDungeonGiveUp(object request, object response, Account account) {
 			ResAbyssDungeonGiveUp res = (ResAbyssDungeonGiveUp)response;
 			res.able_count = Convert.ToInt32(account.Get("wave_key") ?? 2);
-			res.wave = 1;
-			res.gain_cash = 5;
-			account.Add("cash", res.gain_cash);
-			for (int element = 0; element <= 6; element++)
-				res.gainElement.Add(0);
+			WaveChanges.Gains(response, Convert.ToInt32(account.Get("wave_reached") ?? 1) - 1, account);
 		}
 
 		/// <summary>The giant boss of DungeonSuperBoss row 29, level 1, its three HP pools full; the season runs a week and it can be tried now.</summary>

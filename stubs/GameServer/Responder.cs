@@ -78,6 +78,8 @@ namespace GameServer {
 			{ "GIANT_BOSS_INFO", BossChanges.GiantBossInfo },
 			{ "ABYSS_DUNGEON_IN", BossChanges.AbyssDungeonIn },
 			{ "ABYSS_DUNGEON_GIVE_UP", BossChanges.AbyssDungeonGiveUp },
+			{ "ABYSS_DUNGEON_BATTLE_INFO", WaveChanges.AbyssDungeonBattleInfo },
+			{ "ABYSS_DUNGEON_RESULT", WaveChanges.AbyssDungeonResult },
 			{ "BOSS_LIST", BossChanges.BossList },
 			{ "PVP_MATCHING", BossChanges.PvPMatching },
 			{ "SUPER_BOSS_IN", BossChanges.SuperBossIn },

@@ -102,6 +102,19 @@ public static class Scenes
 			eventDay.rewardIcon = new UIBattleRewardListObjMgr[5];
 			Engine.Wire(eventDay);
 		}
+		// A battle reward's boxes past the template (slot 0) are copies of it the code makes as they fill.
+		UIBattleRewardMgr reward = c as UIBattleRewardMgr;
+		if (reward != null)
+		{
+			foreach (UIBattleRewardBoxMgr[] boxes in new[] { reward.aScriptBattleRewardBoxMgr, reward.aScriptBattleRewardBoxListMgr })
+			{
+				for (int i = 1; i < boxes.Length; i++)
+				{
+					UnityEngine.Object.Destroy(boxes[i].gameObject);
+					boxes[i] = null;
+				}
+			}
+		}
 		System.Reflection.FieldInfo heroView = c.GetType().GetField("scriptHeroInfoMgr");
 		PanelMainHeroMgr heroPanel = c.transform.parent != null ? c.transform.parent.gameObject.GetComponents<PanelMainHeroMgr>().FirstOrDefault() : null;
 		if (heroView != null && heroPanel != null && !(c is PanelMainHeroMgr))
