@@ -20,6 +20,8 @@ public partial class NewBattleManager : MonoBehaviour
 				EndDungeonBattle();
 			else if (P3GlobalDatas.BattleSceneType == BattleSceneDefine.cSceneType.eWave)
 				EndWaveBattle();
+			else if (P3GlobalDatas.BattleSceneType == BattleSceneDefine.cSceneType.eGiantBoss)
+				EndGiantBossBattle();
 			return;
 		}
 
@@ -95,5 +97,17 @@ public partial class NewBattleManager : MonoBehaviour
 				waveDungeonMgr.UpdateNextWaveData();
 		}
 		BattleNetWork.Instance.ReqAbyssDungeonBattleEnd(win);
+	}
+
+	// A giant boss phase's end goes to the server (GiantBossBattleResult, or its event form): won
+	// minions bring the boss (the next phase's info), the boss down or a lost phase the result.
+	void EndGiantBossBattle()
+	{
+		IsBattle = false;
+		IsBattleStart = false;
+		if (P3GlobalDatas.currTowerType == eTowerType.EventGiant)
+			BattleNetWork.Instance.ReqEventGiantBossBattleResult(IsEnemyAllDead());
+		else
+			BattleNetWork.Instance.ReqGiantBossBattleResult(IsEnemyAllDead());
 	}
 }

@@ -155,9 +155,8 @@ public partial class NewBattleManager : MonoBehaviour
 
                     P3GlobalDatas.BattleSceneType = BattleSceneDefine.cSceneType.eGiantBoss;
 
-                    // In test mode a super boss is built from the giant's table index, so
-                    // super-boss code has data.
-                    if (Instance.IsSuperBossTest == true)
+                    // A super boss is built from the giant's table index, so super-boss code
+                    // (the damage total, the result) has data.
                     {
                         P3SuperBoss temp = new P3SuperBoss();
                         temp.SetInfo(_giantBossMgr.GiantTableIndex);

@@ -32,18 +32,20 @@ namespace GameServer {
 			WaveChanges.Gains(response, Convert.ToInt32(account.Get("wave_reached") ?? 1) - 1, account);
 		}
 
-		/// <summary>The giant boss of DungeonSuperBoss row 29, level 1, its three HP pools full; the season runs a week and it can be tried now.</summary>
+		/// <summary>The giant boss of DungeonSuperBoss row 29, level 1, its three HP pools as the battles left them; the season runs a week and it can be tried now, or after the hour a battle waits.</summary>
 		public static void GiantBossInfo(object request, object response, Account account) {
 			GiantBossInfo info = new GiantBossInfo();
 			info.table_index = 29;
 			info.level = 1;
-			info.hp1 = info.max_hp1 = 1000;
-			info.hp2 = info.max_hp2 = 1000;
-			info.hp3 = info.max_hp3 = 1000;
+			List<int> hp = WaveChanges.GiantHp(account);
+			info.hp1 = hp[0];
+			info.hp2 = hp[1];
+			info.hp3 = hp[2];
+			info.max_hp1 = info.max_hp2 = info.max_hp3 = WaveChanges.GiantPartHp;
 			info.start_time = DateTime.Now.AddHours(-1).Ticks;
 			info.expire_time = DateTime.Now.AddDays(7).Ticks;
 			info.next_start_time = DateTime.Now.AddDays(8).Ticks;
-			info.next_try_time = DateTime.Now.AddMinutes(-1).Ticks;
+			info.next_try_time = Convert.ToInt64(account.Get("giant_next_try") ?? DateTime.Now.AddMinutes(-1).Ticks);
 			((ResGiantBossInfo)response).info = info;
 		}
 

@@ -43,5 +43,51 @@ namespace GameServer {
 			Responder.SetMember(response, "currentMaterial", new List<int>(new int[11]));
 			Responder.SetMember(response, "current_enchant_stone", new List<int>(new int[7]));
 		}
+
+		/// <summary>Each of the giant boss's three parts (monster 901, table_seq 6 to 8) holds this much HP when full.</summary>
+		public const int GiantPartHp = 100;
+
+		/// <summary>The giant boss parts' HP left (account value "giant_hp").</summary>
+		public static List<int> GiantHp(Account account) {
+			if (!(account.Get("giant_hp") is List<int>))
+				account.Set("giant_hp", new List<int> { GiantPartHp, GiantPartHp, GiantPartHp });
+			return (List<int>)account.Get("giant_hp");
+		}
+
+		/// <summary>Entering the giant boss: its first phase (1), two of its minions (monster 902), and the battle's rolls.</summary>
+		public static void GiantBossIn(object request, object response, Account account) {
+			ResGiantBossIn res = (ResGiantBossIn)response;
+			res.phase = 1;
+			for (int i = 0; i < 2; i++)
+				res.monster.Add(Part(i + 1, 902, 1, MonsterHp));
+			System.Random random = new System.Random(2);
+			for (int i = 0; i < 100; i++)
+				res.critical_table.Add(random.Next(1, 101));
+		}
+
+		/// <summary>
+		/// The minions beaten: the phase after the client's (echoed from the request) is the boss, its
+		/// three parts with the HP they have left.
+		/// </summary>
+		public static void GiantBossBattleInfo(object request, object response, Account account) {
+			ReqGiantBossBattleInfo req = (ReqGiantBossBattleInfo)request;
+			req.phase = (eGiantBossPhase)((int)req.phase + 1);
+			List<int> hp = GiantHp(account);
+			for (int i = 0; i < 3; i++)
+				((ResGiantBossBattleInfo)response).monster.Add(Part(i + 1, 901, 6 + i, hp[i]));
+		}
+
+		/// <summary>A phase's end: the boss parts' HP the client reports after a boss phase (even) is kept; the next try waits an hour.</summary>
+		public static void GiantBossBattleResult(object request, object response, Account account) {
+			ReqGiantBossBattleResult req = (ReqGiantBossBattleResult)request;
+			if ((int)req.phase % 2 == 0)
+				account.Set("giant_hp", new List<int> { req.boss_hp1, req.boss_hp2, req.boss_hp3 });
+			account.Set("giant_next_try", DateTime.Now.AddHours(1).Ticks);
+		}
+
+		static dralelor.Monster Part(int sn, int code, int seq, int hp) {
+			dralelor.Stat stat = new dralelor.Stat { hp = hp, max_hp = code == 901 ? GiantPartHp : hp, attack = 8, defence = 2, attack_speed = 100 };
+			return new dralelor.Monster { sn = sn, code = code, table_seq = seq, level = 1, grade = 1, stat_index = 1, propensity_index = 1, formation = dralelor.ePartyFormation.FRONT, stat = stat };
+		}
 	}
 }

@@ -18,7 +18,7 @@ public static class Scenes
 		{ "MainScene_New", new[] { "SystemMsgMgr", "P3AdvEngineMgr", "UIMainTopInfoMgr", "UIMainRoomTopInfoMgr", "UIUserInfoMgr", "UIPartyMgr", "MainSceneEffectMgr", "MainSceneMgr" } },
 		{ "DungeonTacticsScene", new[] { "SystemMsgMgr", "ActionTextMgr", "StageController", "NewBattleManager/SceneDefine:BattleSceneDefine", "NewBattleManager", "PuzzleUI/PuzzleCamera/PuzzleController" } },
 		{ "WaveScene", Battle },
-		{ "GaintBossScene", Battle },
+		{ "GaintBossScene", Battle.Concat(new[] { "SuperBossBase" }).ToArray() },
 		{ "SuperBossScene", Battle.Concat(new[] { "SuperBossBase" }).ToArray() },
 		{ "PvPScene", Battle },
 		{ "CastleScene", new[] { "SystemMsgMgr", "CastleTotalMgr" } },
