@@ -56,8 +56,10 @@ namespace Game.Tests
 			Assert.True(Pump(() => Application.loadedLevelName == scene, 10));
 		}
 
+		const string WaveReward = "NewBattleManager/rewardItemMgrForWave/go_UIReward/";
+
 		[Fact]
-		public void WavePanelShowsTheTriesLeftAndItsBattleReadyLoadsTheWaveScene()
+		public void WaveDungeonIsFoughtWaveByWaveToItsResultWhoseRewardsLeadBackToTheMainScene()
 		{
 			Run("wave", eMainMode.Wave, () =>
 			{
@@ -65,21 +67,55 @@ namespace Game.Tests
 				Commands.Call("MainSceneMgr/aGoPanels[30]", "OnClicked_Ok", new string[0]);
 				Assert.True(Pump(() => Label("MainSceneMgr/aGoPanels[4]/labelTitle") == "심연 1", 5));
 				BattleGo("WaveScene");
+				Assert.True(Pump(() => Label("NewBattleManager/panel_battle_top_mgr/labelTowerInfo") == "Wave 2", 40));
+				// Both waves won: the result's jewels (5 a wave) in the reward list, the gold on the account.
+				Assert.True(Pump(() => Label(WaveReward + "BattleRewardBox_002/prefBattleRewardListObj(Clone)/labelJewel") == "10", 40));
+				Assert.Equal(10200, (int)P3GameMgr.Instance.iGold);
+				Commands.Call("NewBattleManager/rewardItemMgrForWave", "OnClicked_GetReward", new string[0]);
+				Assert.True(Pump(() => Application.loadedLevelName == "MainScene_New", 15));
 			});
 		}
 
 		[Fact]
-		public void GiantBossPanelShowsTheSeasonsBossAndItsBattleLoadsTheGiantBossScene()
+		public void GivingUpInTheSecondWaveKeepsTheFirstWavesReward()
+		{
+			Run("wavegiveup", eMainMode.Wave, () =>
+			{
+				Commands.Call("MainSceneMgr/aGoPanels[30]", "OnClicked_Ok", new string[0]);
+				Pump(() => false, 1);
+				BattleGo("WaveScene");
+				Assert.True(Pump(() => Label("NewBattleManager/panel_battle_top_mgr/labelTowerInfo") == "Wave 2" && NewBattleManager.Instance.IsBattle, 40));
+				Commands.Call("NewBattleManager/rewardItemMgrForWave", "OnPause", new string[0]);
+				Assert.Equal("중단하면 1 Wave 보상을 획득 합니다.", Label(WaveReward + "labelGiveUp"));
+				Commands.Call("NewBattleManager/rewardItemMgrForWave", "OnClicked_WaveReward", new string[0]);
+				Assert.True(Pump(() => Label(WaveReward + "BattleRewardBox_002/prefBattleRewardListObj(Clone)/labelJewel") == "5", 20));
+				Assert.Equal(10100, (int)P3GameMgr.Instance.iGold);
+			});
+		}
+
+		[Fact]
+		public void GiantBossIsFoughtFromItsMinionsToTheBossAndItsPanelThenAsksToWaitForTheNextTry()
 		{
 			Run("giant", eMainMode.GiantBoss, () =>
 			{
 				Assert.Equal("거대 골렘", Label("MainSceneMgr/aGoPanels[29]/labelName"));
-				Assert.Equal("3000/3000", Label("MainSceneMgr/aGoPanels[29]/labelHP"));
+				Assert.Equal("300/300", Label("MainSceneMgr/aGoPanels[29]/labelHP"));
 				Commands.Call("MainSceneMgr/aGoPanels[29]", "OnClicked_Ok", new string[0]);
 				BattleGo("GaintBossScene");
 				Assert.True(Pump(() => Label("NewBattleManager/m_uiGiantBossHp/m_EnemyName") == "Lv 1 거대 골렘", 5));
-				Commands.Call("NewBattleManager", "GoToMainScene", new string[0]);
+				// The minions' phase, then the boss's: its three parts (monster 901) and their HP bar.
+				Assert.True(Pump(() => P3GameMgr.Instance.gaintBossMgr.IsGiantBossChild() && NewBattleManager.Instance.IsBattle, 20));
+				Assert.True(Pump(() => P3GameMgr.Instance.gaintBossMgr.IsGiantBoss() && NewBattleManager.Instance.IsBattle, 40));
+				Assert.Equal(3, NewBattleManager.Instance.m_EnemyList.FindAll(e => ((P3Monster)e._P3Base).index == 901).Count);
+				Assert.True(Pump(() => Label("SuperBossBase/ui_super_boss_result/labelBossHP") == "HP 0", 60));
+				Assert.Equal(0f, NewBattleManager.Instance.m_uiGiantBossHp.m_EnemySlider.value);
+				Commands.Call("NewBattleManager", "CloseGiantBossMessageBox_GoMainScene", new string[0]);
 				Assert.True(Pump(() => Application.loadedLevelName == "MainScene_New", 15));
+				Pump(() => false, 3);
+				Commands.Call("MainSceneMgr", "ProcMenuButton", new[] { "GiantBoss" });
+				Pump(() => false, 3);
+				Assert.Equal("0/300", Label("MainSceneMgr/aGoPanels[29]/labelHP"));
+				Assert.EndsWith("분 후에 재도전할 수 있습니다.", Label("MainSceneMgr/aGoPanels[29]/labelRertyLeftTime"));
 			});
 		}
 
