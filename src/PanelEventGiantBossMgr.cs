@@ -234,6 +234,7 @@ public class PanelEventGiantBossMgr : MonoBehaviour
 
     public void OnClicked_NormalAttack()
     {
+        P3GlobalDatas.currTowerType = eTowerType.EventGiant;
         _giantBossMgr.EventBtSeq = eEventDungeonGiantBossInBPSeq.BP1;
 
         // The chosen cost and rate are stored on the boss manager before going to battle
@@ -249,6 +250,7 @@ public class PanelEventGiantBossMgr : MonoBehaviour
 
     public void OnClicked_SpecialAttack()
     {
+        P3GlobalDatas.currTowerType = eTowerType.EventGiant;
         _giantBossMgr.EventBtSeq = eEventDungeonGiantBossInBPSeq.BP2;
 
         _giantBossMgr._curSelectBP = SpeicalBP;

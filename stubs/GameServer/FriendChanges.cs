@@ -85,6 +85,7 @@ namespace GameServer {
 			Dictionary<string, object> user = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
 			user["prologue"] = true;
 			user["max_floor"] = 1;
+			WaveChanges.EventGiantBoss(user, account);
 			Responder.SetMember(response, "event_user", Filler.Build(typeof(dralelor.EventUser), account, user, 1));
 		}
 

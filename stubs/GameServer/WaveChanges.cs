@@ -47,22 +47,23 @@ namespace GameServer {
 		/// <summary>Each of the giant boss's three parts (monster 901, table_seq 6 to 8) holds this much HP when full.</summary>
 		public const int GiantPartHp = 100;
 
-		/// <summary>The giant boss parts' HP left (account value "giant_hp").</summary>
-		public static List<int> GiantHp(Account account) {
-			if (!(account.Get("giant_hp") is List<int>))
-				account.Set("giant_hp", new List<int> { GiantPartHp, GiantPartHp, GiantPartHp });
-			return (List<int>)account.Get("giant_hp");
+		/// <summary>The giant boss parts' HP left (account value "giant_hp", or "event_giant_hp" for the event's).</summary>
+		public static List<int> GiantHp(Account account, bool eventBoss = false) {
+			string name = eventBoss ? "event_giant_hp" : "giant_hp";
+			if (!(account.Get(name) is List<int>))
+				account.Set(name, new List<int> { GiantPartHp, GiantPartHp, GiantPartHp });
+			return (List<int>)account.Get(name);
 		}
 
 		/// <summary>Entering the giant boss: its first phase (1), two of its minions (monster 902), and the battle's rolls.</summary>
 		public static void GiantBossIn(object request, object response, Account account) {
-			ResGiantBossIn res = (ResGiantBossIn)response;
-			res.phase = 1;
+			Responder.SetMember(response, "phase", 1);
+			List<dralelor.Monster> monsters = Member<List<dralelor.Monster>>(response, "monster");
 			for (int i = 0; i < 2; i++)
-				res.monster.Add(Part(i + 1, 902, 1, MonsterHp));
+				monsters.Add(Part(i + 1, 902, 1, MonsterHp));
 			System.Random random = new System.Random(2);
 			for (int i = 0; i < 100; i++)
-				res.critical_table.Add(random.Next(1, 101));
+				Member<List<int>>(response, "critical_table").Add(random.Next(1, 101));
 		}
 
 		/// <summary>
@@ -70,19 +71,53 @@ namespace GameServer {
 		/// three parts with the HP they have left.
 		/// </summary>
 		public static void GiantBossBattleInfo(object request, object response, Account account) {
-			ReqGiantBossBattleInfo req = (ReqGiantBossBattleInfo)request;
-			req.phase = (eGiantBossPhase)((int)req.phase + 1);
-			List<int> hp = GiantHp(account);
+			Responder.SetMember(request, "phase", Responder.Number(request, 0, "phase") + 1);
+			List<int> hp = GiantHp(account, Event(request));
 			for (int i = 0; i < 3; i++)
-				((ResGiantBossBattleInfo)response).monster.Add(Part(i + 1, 901, 6 + i, hp[i]));
+				Member<List<dralelor.Monster>>(response, "monster").Add(Part(i + 1, 901, 6 + i, hp[i]));
 		}
 
 		/// <summary>A phase's end: the boss parts' HP the client reports after a boss phase (even) is kept; the next try waits an hour.</summary>
 		public static void GiantBossBattleResult(object request, object response, Account account) {
-			ReqGiantBossBattleResult req = (ReqGiantBossBattleResult)request;
-			if ((int)req.phase % 2 == 0)
-				account.Set("giant_hp", new List<int> { req.boss_hp1, req.boss_hp2, req.boss_hp3 });
-			account.Set("giant_next_try", DateTime.Now.AddHours(1).Ticks);
+			if (Responder.Number(request, 0, "phase") % 2 == 0)
+				account.Set(Event(request) ? "event_giant_hp" : "giant_hp", new List<int> { (int)Responder.Number(request, 0, "boss_hp1"), (int)Responder.Number(request, 0, "boss_hp2"), (int)Responder.Number(request, 0, "boss_hp3") });
+			if (!Event(request))
+				account.Set("giant_next_try", DateTime.Now.AddHours(1).Ticks);
+		}
+
+		/// <summary>
+		/// The event's giant boss (the event user's values): DungeonSuperBoss row 29 at level 1, its parts' HP
+		/// left, a week to go; a normal attack costs 1 BP, a special one 2 BP for twice the damage.
+		/// </summary>
+		public static void EventGiantBoss(Dictionary<string, object> user, Account account) {
+			List<int> hp = GiantHp(account, true);
+			user["giant_boss_index"] = 29;
+			user["giant_boss_level"] = 1;
+			for (int i = 0; i < 3; i++) {
+				user["giant_boss_hp" + (i + 1)] = hp[i];
+				user["giant_boss_max_hp" + (i + 1)] = GiantPartHp;
+			}
+			user["giant_boss_expire_time"] = DateTime.Now.AddDays(7).Ticks;
+			account.Set("need_bp1", 1);
+			account.Set("bp1_damage_rate", 1);
+			account.Set("need_bp2", 2);
+			account.Set("bp2_damage_rate", 2);
+		}
+
+		/// <summary>Entering the event's giant boss spends the BP of the attack chosen (bp_seq 1 or 2).</summary>
+		public static void EventGiantBossIn(object request, object response, Account account) {
+			account.Add("bp", -Convert.ToInt32(account.Get("need_bp" + Responder.Number(request, 1, "bp_seq")) ?? 1));
+			GiantBossIn(request, response, account);
+		}
+
+		static bool Event(object request) {
+			return request.GetType().Name.StartsWith("ReqEvent");
+		}
+
+		static T Member<T>(object message, string name) {
+			object value;
+			Filler.TryGetMember(message, name, out value);
+			return (T)value;
 		}
 
 		static dralelor.Monster Part(int sn, int code, int seq, int hp) {

@@ -120,6 +120,28 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void EventGiantBossIsAttackedForItsBPFromItsMinionsToTheBoss()
+		{
+			Run("eventgiant", eMainMode.EventGiantBoss, () =>
+			{
+				// The event's user info (its giant boss) comes with going to the event.
+				Commands.Call("MainSceneMgr", "OnClicked_GoEvent", new string[0]);
+				Pump(() => false, 3);
+				Commands.Call("MainSceneMgr", "ProcMenuButton", new[] { "EventGiantBoss" });
+				Pump(() => false, 3);
+				string panel = "MainSceneMgr/aGoPanels[" + (int)eMainMode.EventGiantBoss + "]";
+				Assert.Equal("300/300", Label(panel + "/labelHP"));
+				Assert.Equal("BP-2 [2배 공격]", Label(panel + "/labelSpecialAttack"));
+				Commands.Call(panel, "OnClicked_NormalAttack", new string[0]);
+				BattleGo("GaintBossScene");
+				Assert.True(Pump(() => Convert.ToInt32(GameServerHost.Account.Get("bp")) == 4, 10));
+				Assert.True(Pump(() => P3GameMgr.Instance.eventgiantBossMgr.IsGiantBoss() && NewBattleManager.Instance.IsBattle, 60));
+				Assert.True(Pump(() => Label("SuperBossBase/ui_super_boss_result/labelBossHP") == "HP 0", 60));
+				Assert.Equal(new System.Collections.Generic.List<int> { 0, 0, 0 }, GameServerHost.Account.Get("event_giant_hp"));
+			});
+		}
+
+		[Fact]
 		public void WantedMonsterIsAttackedWithAKeyInTheSuperBossScene()
 		{
 			Run("superboss", eMainMode.SuperBoss, () =>
