@@ -138,6 +138,9 @@ namespace Game.Tests
 				Assert.True(Pump(() => P3GameMgr.Instance.eventgiantBossMgr.IsGiantBoss() && NewBattleManager.Instance.IsBattle, 60));
 				Assert.True(Pump(() => Label("SuperBossBase/ui_super_boss_result/labelBossHP") == "HP 0", 60));
 				Assert.Equal(new System.Collections.Generic.List<int> { 0, 0, 0 }, GameServerHost.Account.Get("event_giant_hp"));
+				// Back in the main scene its panel opens again, the boss's HP gone.
+				Commands.Call("NewBattleManager", "CloseEventGiantBossMessageBox_GoMainScene", new string[0]);
+				Assert.True(Pump(() => Application.loadedLevelName == "MainScene_New" && Label(panel + "/labelHP") == "0/300", 20));
 			});
 		}
 
