@@ -113,9 +113,11 @@ public partial class NewBattleManager : MonoBehaviour
                     }
                         BattleBackGroundsData.CreateWaveBackGround();
 
+                    // The run starts at its first wave's row (a result's gold reads it).
+                    P3GameMgr.Instance.waveDungeonMgr.SetBeginWave();
+
                     // Entry is reported before the heroes are created. Nothing here waits for the
                     // reply.
-                    P3GameMgr.Instance.waveDungeonMgr.SetBeginWave();
                     BattleNetWork.Instance.ReqAbyssDungeonIn();   // 서버에 기간제 던전 입장을 알린다.
 
                     // 캐릭터 생성
@@ -157,12 +159,10 @@ public partial class NewBattleManager : MonoBehaviour
 
                     // A super boss is built from the giant's table index, so super-boss code
                     // (the damage total, the result) has data.
-                    {
-                        P3SuperBoss temp = new P3SuperBoss();
-                        temp.SetInfo(_giantBossMgr.GiantTableIndex);
-                        P3GlobalDatas.currSuperBoss = temp;
-                        P3GameMgr.Instance.currSuperBoss = temp;
-                    }
+                    P3SuperBoss temp = new P3SuperBoss();
+                    temp.SetInfo(_giantBossMgr.GiantTableIndex);
+                    P3GlobalDatas.currSuperBoss = temp;
+                    P3GameMgr.Instance.currSuperBoss = temp;
                 }
                 break;
             case BattleSceneDefine.cSceneType.eSuperBoss:
