@@ -20,6 +20,10 @@ public partial class NewBattleManager : MonoBehaviour
 				EndDungeonBattle();
 			else if (P3GlobalDatas.BattleSceneType == BattleSceneDefine.cSceneType.eCastle)
 				EndDevilCastleBattle();
+			else if (P3GlobalDatas.BattleSceneType == BattleSceneDefine.cSceneType.eWave)
+				EndWaveBattle();
+			else if (P3GlobalDatas.BattleSceneType == BattleSceneDefine.cSceneType.eGiantBoss)
+				EndGiantBossBattle();
 			return;
 		}
 
@@ -100,5 +104,40 @@ public partial class NewBattleManager : MonoBehaviour
 			else
 				BattleNetWork.Instance.ReqDevilCastleBattleNextMyParty();
 		}
+	}
+
+	// A wave's end goes to the server (AbyssDungeonBattleEnd): a won wave before the last brings the
+	// next wave's monsters (AbyssDungeonBattleInfo), the last or a lost one the run's result
+	// (AbyssDungeonResult). A give up has asked for its result already.
+	void EndWaveBattle()
+	{
+		IsBattle = false;
+		IsBattleStart = false;
+		if (IsGiveUp)
+			return;
+
+		bool win = IsEnemyAllDead();
+		P3WaveDungeonMgr waveDungeonMgr = P3GameMgr.Instance.waveDungeonMgr;
+		if (win)
+		{
+			GetWaveRewardOneBattle(waveDungeonMgr.WaveIndex);
+			if (waveDungeonMgr.IsWaveEnd())
+				waveDungeonMgr.IsWaveBattleEnd = true;
+			else
+				waveDungeonMgr.UpdateNextWaveData();
+		}
+		BattleNetWork.Instance.ReqAbyssDungeonBattleEnd(win);
+	}
+
+	// A giant boss phase's end goes to the server (GiantBossBattleResult, or its event form): won
+	// minions bring the boss (the next phase's info), the boss down or a lost phase the result.
+	void EndGiantBossBattle()
+	{
+		IsBattle = false;
+		IsBattleStart = false;
+		if (P3GlobalDatas.currTowerType == eTowerType.EventGiant)
+			BattleNetWork.Instance.ReqEventGiantBossBattleResult(IsEnemyAllDead());
+		else
+			BattleNetWork.Instance.ReqGiantBossBattleResult(IsEnemyAllDead());
 	}
 }

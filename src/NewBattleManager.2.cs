@@ -113,6 +113,9 @@ public partial class NewBattleManager : MonoBehaviour
                     }
                         BattleBackGroundsData.CreateWaveBackGround();
 
+                    // The run starts at its first wave's row (a result's gold reads it).
+                    P3GameMgr.Instance.waveDungeonMgr.SetBeginWave();
+
                     // Entry is reported before the heroes are created. Nothing here waits for the
                     // reply.
                     BattleNetWork.Instance.ReqAbyssDungeonIn();   // 서버에 기간제 던전 입장을 알린다.
@@ -154,15 +157,12 @@ public partial class NewBattleManager : MonoBehaviour
 
                     P3GlobalDatas.BattleSceneType = BattleSceneDefine.cSceneType.eGiantBoss;
 
-                    // In test mode a super boss is built from the giant's table index, so
-                    // super-boss code has data.
-                    if (Instance.IsSuperBossTest == true)
-                    {
-                        P3SuperBoss temp = new P3SuperBoss();
-                        temp.SetInfo(_giantBossMgr.GiantTableIndex);
-                        P3GlobalDatas.currSuperBoss = temp;
-                        P3GameMgr.Instance.currSuperBoss = temp;
-                    }
+                    // A super boss is built from the giant's table index, so super-boss code
+                    // (the damage total, the result) has data.
+                    P3SuperBoss temp = new P3SuperBoss();
+                    temp.SetInfo(_giantBossMgr.GiantTableIndex);
+                    P3GlobalDatas.currSuperBoss = temp;
+                    P3GameMgr.Instance.currSuperBoss = temp;
                 }
                 break;
             case BattleSceneDefine.cSceneType.eSuperBoss:

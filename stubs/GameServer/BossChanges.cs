@@ -14,34 +14,38 @@ namespace GameServer {
 			((ResAbyssDungeonInfo)response).info = info;
 		}
 
-		/// <summary>Entering the wave dungeon spends one try.</summary>
+		/// <summary>Entering the wave dungeon spends one try; the first wave's monsters and the battle's rolls.</summary>
 		public static void AbyssDungeonIn(object request, object response, Account account) {
 			account.Set("wave_key", Convert.ToInt32(account.Get("wave_key") ?? 2) - 1);
+			account.Set("wave_reached", 1);
+			ResAbyssDungeonIn res = (ResAbyssDungeonIn)response;
+			WaveChanges.Monsters(res.monster);
+			System.Random random = new System.Random(1);
+			for (int i = 0; i < 100; i++)
+				res.critical_table.Add(random.Next(1, 101));
 		}
 
-		/// <summary>Giving up after the first wave: the tries left, and five jewels for the wave reached.</summary>
+		/// <summary>Giving up: the tries left and the gains of the waves cleared before the one given up.</summary>
 		public static void AbyssDungeonGiveUp(object request, object response, Account account) {
 			ResAbyssDungeonGiveUp res = (ResAbyssDungeonGiveUp)response;
 			res.able_count = Convert.ToInt32(account.Get("wave_key") ?? 2);
-			res.wave = 1;
-			res.gain_cash = 5;
-			account.Add("cash", res.gain_cash);
-			for (int element = 0; element <= 6; element++)
-				res.gainElement.Add(0);
+			WaveChanges.Gains(response, Convert.ToInt32(account.Get("wave_reached") ?? 1) - 1, account);
 		}
 
-		/// <summary>The giant boss of DungeonSuperBoss row 29, level 1, its three HP pools full; the season runs a week and it can be tried now.</summary>
+		/// <summary>The giant boss of DungeonSuperBoss row 29, level 1, its three HP pools as the battles left them; the season runs a week and it can be tried now, or after the hour a battle waits.</summary>
 		public static void GiantBossInfo(object request, object response, Account account) {
 			GiantBossInfo info = new GiantBossInfo();
 			info.table_index = 29;
 			info.level = 1;
-			info.hp1 = info.max_hp1 = 1000;
-			info.hp2 = info.max_hp2 = 1000;
-			info.hp3 = info.max_hp3 = 1000;
+			List<int> hp = WaveChanges.GiantHp(account);
+			info.hp1 = hp[0];
+			info.hp2 = hp[1];
+			info.hp3 = hp[2];
+			info.max_hp1 = info.max_hp2 = info.max_hp3 = WaveChanges.GiantPartHp;
 			info.start_time = DateTime.Now.AddHours(-1).Ticks;
 			info.expire_time = DateTime.Now.AddDays(7).Ticks;
 			info.next_start_time = DateTime.Now.AddDays(8).Ticks;
-			info.next_try_time = DateTime.Now.AddMinutes(-1).Ticks;
+			info.next_try_time = Convert.ToInt64(account.Get("giant_next_try") ?? DateTime.Now.AddMinutes(-1).Ticks);
 			((ResGiantBossInfo)response).info = info;
 		}
 

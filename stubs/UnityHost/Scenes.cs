@@ -18,7 +18,7 @@ public static class Scenes
 		{ "MainScene_New", new[] { "SystemMsgMgr", "P3AdvEngineMgr", "UIMainTopInfoMgr", "UIMainRoomTopInfoMgr", "UIUserInfoMgr", "UIPartyMgr", "MainSceneEffectMgr", "MainSceneMgr" } },
 		{ "DungeonTacticsScene", new[] { "SystemMsgMgr", "ActionTextMgr", "StageController", "NewBattleManager/SceneDefine:BattleSceneDefine", "NewBattleManager", "PuzzleUI/PuzzleCamera/PuzzleController" } },
 		{ "WaveScene", Battle },
-		{ "GaintBossScene", Battle },
+		{ "GaintBossScene", Battle.Concat(new[] { "SuperBossBase" }).ToArray() },
 		{ "SuperBossScene", Battle.Concat(new[] { "SuperBossBase" }).ToArray() },
 		{ "PvPScene", Battle },
 		{ "CastleScene", Battle.Concat(new[] { "PanelCastleResultMgr" }).ToArray() },
@@ -115,6 +115,19 @@ public static class Scenes
 		{
 			eventDay.rewardIcon = new UIBattleRewardListObjMgr[5];
 			Engine.Wire(eventDay);
+		}
+		// A battle reward's boxes past the template (slot 0) are copies of it the code makes as they fill.
+		UIBattleRewardMgr reward = c as UIBattleRewardMgr;
+		if (reward != null)
+		{
+			foreach (UIBattleRewardBoxMgr[] boxes in new[] { reward.aScriptBattleRewardBoxMgr, reward.aScriptBattleRewardBoxListMgr })
+			{
+				for (int i = 1; i < boxes.Length; i++)
+				{
+					UnityEngine.Object.Destroy(boxes[i].gameObject);
+					boxes[i] = null;
+				}
+			}
 		}
 		System.Reflection.FieldInfo heroView = c.GetType().GetField("scriptHeroInfoMgr");
 		PanelMainHeroMgr heroPanel = c.transform.parent != null ? c.transform.parent.gameObject.GetComponents<PanelMainHeroMgr>().FirstOrDefault() : null;
