@@ -18,6 +18,8 @@ public partial class NewBattleManager : MonoBehaviour
 		{
 			if (P3GlobalDatas.BattleSceneType == BattleSceneDefine.cSceneType.eDungeon)
 				EndDungeonBattle();
+			else if (P3GlobalDatas.BattleSceneType == BattleSceneDefine.cSceneType.eSuperBoss || P3GlobalDatas.BattleSceneType == BattleSceneDefine.cSceneType.ePVP)
+				EndServerBattle();
 			return;
 		}
 
@@ -70,5 +72,29 @@ public partial class NewBattleManager : MonoBehaviour
 			_bBattleEndSent = true;
 			P3GlobalBattleDatas._puzzlelogic.SendPacketEndBattle(IsEnemyAllDead());
 		}
+	}
+
+	// A super boss or PvP battle's end: its last status and its result go to the server once; the
+	// result's answer shows the result panel.
+	void EndServerBattle()
+	{
+		if (_bBattleEndSent)
+			return;
+		_bBattleEndSent = true;
+		bool isWin = IsEnemyAllDead();
+		NewGameState = (int)GAME_STATE.Idle;
+		SendBattleStatus(isWin, true);
+		if (P3GlobalDatas.BattleSceneType == BattleSceneDefine.cSceneType.eSuperBoss)
+		{
+			BattleNetWork.Instance.ReqSuperBossBattleResult(isWin);
+			return;
+		}
+		HerosHP = 0;
+		for (int i = 0; i < m_CharsList.Count; i++)
+			HerosHP += Mathf.Max(0, (int)m_CharsList[i].hp);
+		EnemysHP = 0;
+		for (int i = 0; i < m_EnemyList.Count; i++)
+			EnemysHP += Mathf.Max(0, (int)m_EnemyList[i].hp);
+		BattleNetWork.Instance.ReqPvPResult(isWin, HerosHP, HerosTotalDamage, EnemysHP, EnemysTotalDamage);
 	}
 }

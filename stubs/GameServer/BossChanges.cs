@@ -91,6 +91,7 @@ namespace GameServer {
 		/// <summary>The wanted monster fought is the one asked for.</summary>
 		public static void SuperBossIn(object request, object response, Account account) {
 			account.Set("super_boss_index", ((ReqSuperBossIn)request).super_boss_index);
+			PvPChanges.SuperBossIn(request, response, account);
 		}
 
 		/// <summary>The battle starts on the boss entered, for one key (or the jewels, when paid with them).</summary>

@@ -82,6 +82,7 @@ namespace GameServer {
 			{ "PVP_MATCHING", BossChanges.PvPMatching },
 			{ "SUPER_BOSS_IN", BossChanges.SuperBossIn },
 			{ "SUPER_BOSS_BATTLE_START", BossChanges.SuperBossBattleStart },
+			{ "SUPER_BOSS_BATTLE_RESULT", PvPChanges.SuperBossBattleResult },
 		};
 
 		/// <summary>Requests whose response lists the account's heroes, items or floors in full.</summary>

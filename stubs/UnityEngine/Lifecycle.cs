@@ -323,8 +323,13 @@ namespace UnityEngine {
 
 		internal static Coroutine StartCoroutine(MonoBehaviour mb, string methodName, object value, bool hasValue) {
 			MethodInfo m = Pick(mb.GetType(), methodName, value, hasValue, out object[] args);
-			if (m == null || !typeof(IEnumerator).IsAssignableFrom(m.ReturnType)) {
+			if (m == null) {
 				Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
+				return null;
+			}
+			// As Unity: a method by that name that is no coroutine is simply called.
+			if (!typeof(IEnumerator).IsAssignableFrom(m.ReturnType)) {
+				Run(mb, m, args);
 				return null;
 			}
 			IEnumerator e;

@@ -124,6 +124,37 @@ public static class Scenes
 		{
 			((MainHeroEvolutionEffectMgr)c).goPanelMainHeroEvolution = c.transform.parent.gameObject;
 		}
+		// The wanted intro sits on the wanted panel's own object (its tweens call back the panel there),
+		// its title, reward and monster slots in the panel's child group wanted_enemy_party.
+		UIPanelWantedMgr wanted = c as UIPanelWantedMgr;
+		if (wanted != null)
+		{
+			UIWantedIntro group = wanted.wanted_enemy_party;
+			wanted.wanted_enemy_party = wanted.GetComponent<UIWantedIntro>();
+			wanted.wanted_enemy_party.labelPartyName = group.labelPartyName;
+			wanted.wanted_enemy_party.labelReward = group.labelReward;
+			wanted.wanted_enemy_party.labelRewardTitle = group.labelRewardTitle;
+			wanted.wanted_enemy_party.aScriptUIMainRoomHeroMgrs = group.aScriptUIMainRoomHeroMgrs;
+			UnityEngine.Object.Destroy(group);
+		}
+		// A monster slot's grade stars, 1 to 6 (0 unused).
+		UISingleMonsterMgr monsterSlot = c as UISingleMonsterMgr;
+		if (monsterSlot != null)
+		{
+			monsterSlot.goGradeStars = new GameObject[7];
+			Engine.Wire(monsterSlot);
+		}
+		// The boss result's reward boxes: slot 0 holds the template box, the others are made from it as rewards come.
+		UIBattleSuperBossResultMgr bossResult = c as UIBattleSuperBossResultMgr;
+		if (bossResult != null)
+		{
+			foreach (UIBattleRewardBoxMgr box in bossResult.aScriptBattleRewardBoxMgr.Concat(bossResult.aScriptBattleRewardBoxListMgr))
+				UnityEngine.Object.Destroy(box.gameObject);
+			bossResult.aScriptBattleRewardBoxMgr = new UIBattleRewardBoxMgr[11];
+			bossResult.aScriptBattleRewardBoxMgr[0] = bossResult.goBattleRewardBox000.GetComponent<UIBattleRewardBoxMgr>();
+			bossResult.aScriptBattleRewardBoxListMgr = new UIBattleRewardBoxMgr[11];
+			bossResult.aScriptBattleRewardBoxListMgr[0] = bossResult.goBattleRewardBoxList000.GetComponent<UIBattleRewardBoxMgr>();
+		}
 		// A message panel's windows are prefabs of their own, wired whole however deep the panel sits.
 		if (c.transform.parent != null && c.transform.parent.gameObject.GetComponents<SystemMessagePanelMgr>().Length > 0)
 		{
