@@ -70,6 +70,7 @@ namespace GameServer {
 			res.vs_nick = "Dorin";
 			res.vs_league = ePvPLeague.BRONZE;
 			account.Add("bp", -1);
+			PvPChanges.PvPMatching(request, response, account);
 		}
 
 		static PvPMatchingSimple Card(Dictionary<string, object> hero) {

@@ -14,9 +14,14 @@ namespace GameServer {
 			ResSuperBossIn res = (ResSuperBossIn)response;
 			dralelor.Stat stat = new dralelor.Stat { hp = BossHp, max_hp = BossHp, attack = BossAttack, defence = 2, attack_speed = 100 };
 			res.monster.Add(new dralelor.Monster { code = 903, level = 1, grade = 1, stat_index = 1, propensity_index = 1, is_leader = true, formation = ePartyFormation.eFormationFront, stat = stat });
+			Rolls(res.critical_table);
+		}
+
+		/// <summary>The battle's rolls (critical, evade …) in 1..100, read in turn.</summary>
+		static void Rolls(List<int> table) {
 			Random random = new Random(1);
 			for (int i = 0; i < 100; i++)
-				res.critical_table.Add(random.Next(1, 101));
+				table.Add(random.Next(1, 101));
 		}
 	
 		/// <summary>A won wanted monster's battle: a box of 200 gold and 10 CP (the loss as the client says, nothing gained).</summary>
@@ -30,6 +35,44 @@ namespace GameServer {
 			account.Add("gold", 200);
 			res.gain_cp = 10;
 			account.Add("cp", res.gain_cp);
+		}
+	
+		/// <summary>The opponent's heroes stand in the front row; the battle's rolls.</summary>
+		public static void PvPMatching(object request, object response, Account account) {
+			ResPvPMatching res = (ResPvPMatching)response;
+			foreach (PvPMatchingSimple card in res.vs_hero)
+				card.formation = ePartyFormation.FRONT;
+			Rolls(res.critical_table);
+		}
+	
+		/// <summary>The player's league: of the PVPLeague table's leagues, the highest whose least RS the account's RS reaches.</summary>
+		static ePvPLeague League(long rs) {
+			return rs >= 2000 ? ePvPLeague.GOLD : rs >= 1000 ? ePvPLeague.SILVER : ePvPLeague.BRONZE;
+		}
+
+		/// <summary>The PvP record (account values rs, win, lose, total_vs) in its league; the season ends in a week.</summary>
+		public static void PvPInfo(object request, object response, Account account) {
+			ResPvPInfo res = (ResPvPInfo)response;
+			res.league = League(Convert.ToInt64(account.Get("rs") ?? 0));
+			res.league_grade = 1;
+			res.season_end_time = DateTime.Now.AddDays(7).Ticks;
+		}
+
+		/// <summary>A won match gives 20 RS, 10 PvP points and 1 DP; a lost one takes 10 RS; the league follows the RS.</summary>
+		public static void PvPResult(object request, object response, Account account) {
+			ResPvPResult res = (ResPvPResult)response;
+			bool won = ((ReqPvPResult)request).is_win;
+			res.gain_rs = won ? 20 : -10;
+			res.rs = (int)account.Add("rs", res.gain_rs);
+			res.win = (int)account.Add("win", won ? 1 : 0);
+			res.lose = (int)account.Add("lose", won ? 0 : 1);
+			account.Add("total_vs", 1);
+			res.gain_pvp_point = won ? 10 : 0;
+			res.current_pvp_point = (int)account.Add("pp", res.gain_pvp_point);
+			res.gain_dp = won ? 1 : 0;
+			account.Add("dp", res.gain_dp);
+			res.pvp_league = (int)League(res.rs);
+			res.pvp_league_grade = 1;
 		}
 	}
 }

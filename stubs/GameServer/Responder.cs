@@ -83,6 +83,8 @@ namespace GameServer {
 			{ "SUPER_BOSS_IN", BossChanges.SuperBossIn },
 			{ "SUPER_BOSS_BATTLE_START", BossChanges.SuperBossBattleStart },
 			{ "SUPER_BOSS_BATTLE_RESULT", PvPChanges.SuperBossBattleResult },
+			{ "PVP_INFO", PvPChanges.PvPInfo },
+			{ "PVP_RESULT", PvPChanges.PvPResult },
 		};
 
 		/// <summary>Requests whose response lists the account's heroes, items or floors in full.</summary>

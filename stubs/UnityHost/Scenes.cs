@@ -155,6 +155,16 @@ public static class Scenes
 			bossResult.aScriptBattleRewardBoxListMgr = new UIBattleRewardBoxMgr[11];
 			bossResult.aScriptBattleRewardBoxListMgr[0] = bossResult.goBattleRewardBoxList000.GetComponent<UIBattleRewardBoxMgr>();
 		}
+		// The PvP result's party shows its heroes without the formation mark.
+		UIMainRoomHeroMgr resultHero = c as UIMainRoomHeroMgr;
+		Transform resultParty = resultHero != null ? resultHero.transform.parent : null;
+		if (resultParty != null && resultParty.parent != null && resultParty.parent.gameObject.GetComponents<PanelPVPResultMgr>().Length > 0)
+		{
+			UnityEngine.Object.Destroy(resultHero.spriteFormation.gameObject);
+			UnityEngine.Object.Destroy(resultHero.labelFormation.gameObject);
+			resultHero.spriteFormation = null;
+			resultHero.labelFormation = null;
+		}
 		// A message panel's windows are prefabs of their own, wired whole however deep the panel sits.
 		if (c.transform.parent != null && c.transform.parent.gameObject.GetComponents<SystemMessagePanelMgr>().Length > 0)
 		{
