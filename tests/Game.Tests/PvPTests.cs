@@ -1,0 +1,122 @@
+using System;
+using GameServer;
+using UnityEngine;
+using Xunit;
+using static Game.Tests.Frames;
+
+namespace Game.Tests
+{
+	public class PvPTests
+	{
+		static string Label(string path)
+		{
+			GameObject go = Commands.Find(path);
+			return go == null ? null : go.GetComponent<UILabel>().text;
+		}
+
+		/// <summary>A returning player (past the tutorial) signs in, reaches the main scene with party 1 chosen and opens the panel of the mode.</summary>
+		static void Run(string folder, eMainMode mode, Action<Account> before, Action job)
+		{
+			string saved = Engine.PersistentDataPath;
+			// Saved data of its own: the downloaded data of this run does not show in another test's.
+			Engine.PersistentDataPath = System.IO.Path.Combine(saved, folder);
+			if (System.IO.Directory.Exists(Engine.PersistentDataPath))
+				System.IO.Directory.Delete(Engine.PersistentDataPath, true);
+			Engine.Reset();
+			// A new run of the game: an earlier test's data and parties forgotten.
+			P3GameMgr.ResetInstance();
+			P3GlobalDatas.Clear();
+			// The pool of list rows lives as long as the game runs; after the engine's reset it is made again, as at a start.
+			P3PrefabMemoryPoolMgr.Instance.Init();
+			Program.StartServer();
+			try
+			{
+				GameServerHost.Account.Set("tutorial_flag", (int)eTutorialType._End);
+				before(GameServerHost.Account);
+				Scenes.Install();
+				Engine.LoadScene("SplashScene");
+				Assert.True(Pump(() => PanelBorderMgr.Instance.goMessage.activeSelf, 10));
+				Commands.Call("PanelBorderMgr", "OnClicked_MessageOk", new string[0]);
+				Assert.True(Pump(() => Application.loadedLevelName == "MainScene_New", 30));
+				Pump(() => false, 3);
+				Commands.Call("MainSceneMgr/aGoPanels[1]", "ChangeCurrentParty", new[] { "1", "True" });
+				Pump(() => false, 1);
+				Commands.Call("MainSceneMgr", "ProcMenuButton", new[] { mode.ToString() });
+				Pump(() => false, 3);
+				job();
+			}
+			finally
+			{
+				PatchServer.Stop();
+				GameServerHost.Stop();
+				Engine.PersistentDataPath = saved;
+			}
+		}
+
+		/// <summary>The PvP panel's first party slot gets the first hero of the list.</summary>
+		static void PutHeroIntoPvPParty()
+		{
+			Commands.Click("MainSceneMgr/aGoPanels[24]/scriptUIMainPartyListObjMgr/aScriptUIMainRoomHeroMgrs[1]");
+			Assert.True(Pump(() => P3GlobalDatas.scriptMainSceneMgr.currentMainSceneMode == eMainMode.HeroSelect && PanelBorderMgr.Instance.IsInputAble(), 10));
+			Assert.True(Pump(() => !string.IsNullOrEmpty(Label("MainSceneMgr/aGoPanels[6]/scriptScrollView/item index:0/labelName")), 10));
+			Pump(() => false, 1);
+			Commands.Call("MainSceneMgr/aGoPanels[6]/scriptScrollView/item index:0", "OnClicked_Button", new string[0]);
+			Assert.True(Pump(() => P3GlobalDatas.scriptMainSceneMgr.currentMainSceneMode == eMainMode.PVP && PanelBorderMgr.Instance.IsInputAble(), 20));
+			Pump(() => false, 1);
+		}
+
+		[Fact]
+		public void WantedMonsterBattleIsWonItsResultShowsTheBoxesAndTheWayOutLeadsBackToTheList()
+		{
+			Run("superboss", eMainMode.SuperBoss, account => { }, () =>
+			{
+				Commands.Call("MainSceneMgr/aGoPanels[28]/scriptGrid/SuperBossListObj000_1", "OnClicked_GoKey", new string[0]);
+				Pump(() => false, 1);
+				Commands.Click("SystemMsgMgr/prefSystemMsgWantedMon(Clone)/goButtonOk");
+				Assert.True(Pump(() => Application.loadedLevelName == "SuperBossScene", 10));
+				// The intro ends, the heroes beat the boss; the result is the server's answer to the battle's end.
+				Assert.True(Pump(() => Label("SuperBossBase/ui_super_boss_result/labelBossResultTitle") == "토끼단을 물리쳤습니다!", 40));
+				Assert.True(Pump(() => Label("SuperBossBase/ui_super_boss_result/labelTotalDamageWin") == PvPChanges.BossHp.ToString(), 10));
+				Assert.True(Pump(() => Label("SuperBossBase/ui_super_boss_result/labelGold") == "200G", 10));
+				Assert.Equal("10/200", Label("SuperBossBase/ui_super_boss_result/labelCP"));
+				Commands.Call("SuperBossBase/ui_super_boss_result", "OnClicked_Exit", new string[0]);
+				Assert.True(Pump(() => Application.loadedLevelName == "MainScene_New", 15));
+				Assert.True(Pump(() => Label("MainSceneMgr/aGoPanels[28]/labelCP") == "10/200", 15));
+				Assert.Equal("2/3", Label("MainSceneMgr/aGoPanels[28]/labelWantedMonKeyCount"));
+			});
+		}
+
+		[Fact]
+		public void PvPMatchIsWonItsResultShowsTheNewRatingAndThePvPPanelTheRecord()
+		{
+			Run("pvpwin", eMainMode.PVP, account => { }, () =>
+			{
+				PutHeroIntoPvPParty();
+				Commands.Call("MainSceneMgr/aGoPanels[24]", "OnClicked_PVPMatchingStart", new string[0]);
+				Assert.True(Pump(() => Application.loadedLevelName == "PvPScene", 10));
+				Assert.True(Pump(() => Label("NewBattleManager/panelPVPResultMgr/labelPVPResultScore") == "20([c][00ff00]+20[-][/c])", 40));
+				Assert.Equal("[c][00ff00]1승 [ff0000]0패 [00ffff][-][/c]", Label("NewBattleManager/panelPVPResultMgr/labelPVPResultTotalWinLose"));
+				Assert.Equal("10([c][00ff00]+10[-][/c])", Label("NewBattleManager/panelPVPResultMgr/labelPVPResultPP"));
+				Pump(() => false, 2);
+				Commands.Call("NewBattleManager/panelPVPResultMgr", "OnClicked_GoMain", new string[0]);
+				Assert.True(Pump(() => Application.loadedLevelName == "MainScene_New", 15));
+				Assert.True(Pump(() => Label("MainSceneMgr/aGoPanels[24]/labelPVPLeagueName") == "브론즈 리그 20", 15));
+				Assert.Equal("[1 승 0 패  승률 100.0%]", Label("MainSceneMgr/aGoPanels[24]/labelPVPLeagueInfo"));
+			});
+		}
+
+		[Fact]
+		public void PvPWithoutBattlePointsIsRefusedWithItsMessage()
+		{
+			Run("pvpnobp", eMainMode.PVP, account => account.Set("bp", 0), () =>
+			{
+				PutHeroIntoPvPParty();
+				Commands.Call("MainSceneMgr/aGoPanels[24]", "OnClicked_PVPMatchingStart", new string[0]);
+				Assert.Equal("BP가 부족합니다. 진행할 수 없습니다.\n\n구입하러 가시겠습니까?", Label("SystemMsgMgr/prefSystemMessage(Clone)/labelMessage_Full"));
+				Pump(() => false, 2);
+				Assert.Equal("MainScene_New", Application.loadedLevelName);
+				Assert.Equal(0, Convert.ToInt32(GameServerHost.Account.Get("bp")));
+			});
+		}
+	}
+}
