@@ -55,6 +55,7 @@ namespace GameServer {
 			boss.clear_count = 1;
 			boss.state = eSuperBossState._None;
 			((ResBossList)response).floor.Add(boss);
+			PvPChanges.BossList(request, response, account);
 		}
 
 		/// <summary>An opponent of the same heroes: both sides' cards are the PvP party's (party 0) heroes; one BP is spent.</summary>

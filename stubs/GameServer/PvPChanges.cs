@@ -35,6 +35,29 @@ namespace GameServer {
 			account.Add("gold", 200);
 			res.gain_cp = 10;
 			account.Add("cp", res.gain_cp);
+			account.Set("super_boss_cleared", true);
+		}
+
+		/// <summary>A wanted monster beaten has no clear left until it is reset.</summary>
+		public static void BossList(object request, object response, Account account) {
+			if (!true.Equals(account.Get("super_boss_cleared")))
+				return;
+			foreach (BossFloor boss in ((ResBossList)response).floor) {
+				boss.clear_count = 0;
+				boss.boss_hp = 0;
+				boss.state = eSuperBossState.Win;
+			}
+		}
+
+		/// <summary>The wanted monster reset for jewels: one clear again, its HP full.</summary>
+		public static void SuperBossReset(object request, object response, Account account) {
+			ResSuperBossReset res = (ResSuperBossReset)response;
+			account.Set("super_boss_cleared", false);
+			res.table_inedx = ((ReqSuperBossReset)request).table_index;
+			res.clear_count = 1;
+			res.boss_hp = res.boss_max_hp = 5000;
+			res.spend_cash = P3Constant.WANTED_RESET_JEWEL_COUNT;
+			res.current_cash = (int)account.Add("cash", -res.spend_cash);
 		}
 	
 		/// <summary>The opponent's heroes stand in the front row; the battle's rolls.</summary>

@@ -85,6 +85,7 @@ namespace GameServer {
 			{ "SUPER_BOSS_BATTLE_RESULT", PvPChanges.SuperBossBattleResult },
 			{ "PVP_INFO", PvPChanges.PvPInfo },
 			{ "PVP_RESULT", PvPChanges.PvPResult },
+			{ "SUPER_BOSS_RESET", PvPChanges.SuperBossReset },
 		};
 
 		/// <summary>Requests whose response lists the account's heroes, items or floors in full.</summary>

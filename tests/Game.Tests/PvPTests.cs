@@ -66,7 +66,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void WantedMonsterBattleIsWonItsResultShowsTheBoxesAndTheWayOutLeadsBackToTheList()
+		public void WantedMonsterBattleIsWonItsResultShowsTheBoxesAndTheClearedBossIsResetForJewels()
 		{
 			Run("superboss", eMainMode.SuperBoss, account => { }, () =>
 			{
@@ -83,6 +83,19 @@ namespace Game.Tests
 				Assert.True(Pump(() => Application.loadedLevelName == "MainScene_New", 15));
 				Assert.True(Pump(() => Label("MainSceneMgr/aGoPanels[28]/labelCP") == "10/200", 15));
 				Assert.Equal("2/3", Label("MainSceneMgr/aGoPanels[28]/labelWantedMonKeyCount"));
+				// The beaten boss's row: cleared, to be reset for jewels (SuperBossReset), then open to a key again.
+				string row = "MainSceneMgr/aGoPanels[28]/scriptGrid/SuperBossListObj000_1";
+				Assert.Equal("BG_Wanted01B", Commands.Find(row + "/spriteBG").GetComponent<UISprite>().spriteName);
+				Commands.Click(row);
+				Assert.Equal("이미 퇴치한 토끼단입니다.", Label("SystemMsgMgr/prefSystemMessage(Clone)/labelMessage_Full"));
+				Commands.Call("SystemMsgMgr", "CloseMessage", new string[0]);
+				Pump(() => false, 1);
+				Commands.Call(row, "OnClicked_ResetWanted", new string[0]);
+				Assert.True(Pump(() => Label("SystemMsgMgr/prefSystemMsgWantedMon(Clone)/labelMessage") == "보석30개를 사용해서 토끼단을 탐색합니다.", 5));
+				Commands.Click("SystemMsgMgr/prefSystemMsgWantedMon(Clone)/goButtonOk");
+				Assert.True(Pump(() => Commands.Find(row + "/spriteBG").GetComponent<UISprite>().spriteName == "BG_Wanted01", 10));
+				Assert.Equal("470", Label("UIMainTopInfoMgr/labelJewel"));
+				Assert.True(Commands.Find(row + "/buttonGO_Key").activeInHierarchy);
 			});
 		}
 
