@@ -65,6 +65,7 @@ namespace GameServer {
 			ResPvPMatching res = (ResPvPMatching)response;
 			foreach (PvPMatchingSimple card in res.vs_hero)
 				card.formation = ePartyFormation.FRONT;
+			res.vs_league_grade = 1;
 			Rolls(res.critical_table);
 		}
 	
@@ -79,9 +80,11 @@ namespace GameServer {
 			res.league = League(Convert.ToInt64(account.Get("rs") ?? 0));
 			res.league_grade = 1;
 			res.season_end_time = DateTime.Now.AddDays(7).Ticks;
+			if (account.Get("pvp_log") is List<PvPVSLogSimple> log)
+				res.log.AddRange(log);
 		}
 
-		/// <summary>A won match gives 20 RS, 10 PvP points and 1 DP; a lost one takes 10 RS; the league follows the RS.</summary>
+		/// <summary>A won match gives 20 RS, 10 PvP points and 1 DP; a lost one takes 10 RS; the league follows the RS; the match goes first into the record's log.</summary>
 		public static void PvPResult(object request, object response, Account account) {
 			ResPvPResult res = (ResPvPResult)response;
 			bool won = ((ReqPvPResult)request).is_win;
@@ -96,6 +99,9 @@ namespace GameServer {
 			account.Add("dp", res.gain_dp);
 			res.pvp_league = (int)League(res.rs);
 			res.pvp_league_grade = 1;
+			List<PvPVSLogSimple> log = account.Get("pvp_log") as List<PvPVSLogSimple> ?? new List<PvPVSLogSimple>();
+			log.Insert(0, new PvPVSLogSimple { is_win = won, gain_rs = res.gain_rs, vs_nick = "Dorin", vs_user_sn = 504, vs_datetime = DateTime.Now.Ticks });
+			account.Set("pvp_log", log);
 		}
 	}
 }

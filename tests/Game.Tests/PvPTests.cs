@@ -100,7 +100,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void PvPMatchIsWonItsResultShowsTheNewRatingAndThePvPPanelTheRecord()
+		public void PvPMatchIsWonItsResultShowsTheNewRatingAndThePvPPanelTheRecordAndItsLog()
 		{
 			Run("pvpwin", eMainMode.PVP, account => { }, () =>
 			{
@@ -115,6 +115,8 @@ namespace Game.Tests
 				Assert.True(Pump(() => Application.loadedLevelName == "MainScene_New", 15));
 				Assert.True(Pump(() => Label("MainSceneMgr/aGoPanels[24]/labelPVPLeagueName") == "브론즈 리그 20", 15));
 				Assert.Equal("[1 승 0 패  승률 100.0%]", Label("MainSceneMgr/aGoPanels[24]/labelPVPLeagueInfo"));
+				Assert.Equal("승(+20)", Label("MainSceneMgr/aGoPanels[24]/grid/PVPLogListObj001/labelResult"));
+				Assert.Equal("Dorin", Label("MainSceneMgr/aGoPanels[24]/grid/PVPLogListObj001/labelOpponentName"));
 			});
 		}
 
