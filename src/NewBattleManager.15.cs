@@ -74,13 +74,10 @@ public partial class NewBattleManager : MonoBehaviour
 		}
 	}
 
-	// A super boss or PvP battle's end: its last status and its result go to the server once; the
-	// result's answer shows the result panel.
+	// A super boss or PvP battle's end: the fighting stops, its last status and its result go to the
+	// server; the result's answer shows the result panel.
 	void EndServerBattle()
 	{
-		if (_bBattleEndSent)
-			return;
-		_bBattleEndSent = true;
 		bool isWin = IsEnemyAllDead();
 		NewGameState = (int)GAME_STATE.Idle;
 		SendBattleStatus(isWin, true);

@@ -121,6 +121,20 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AWinThatReachesTheNextLeaguesRatingShowsThePromotion()
+		{
+			Run("pvpup", eMainMode.PVP, account => account.Set("rs", 990), () =>
+			{
+				Assert.Equal("브론즈 리그 990", Label("MainSceneMgr/aGoPanels[24]/labelPVPLeagueName"));
+				PutHeroIntoPvPParty();
+				Commands.Call("MainSceneMgr/aGoPanels[24]", "OnClicked_PVPMatchingStart", new string[0]);
+				Assert.True(Pump(() => Label("SystemMsgMgr/prefSystemMessagePVPPromotion(Clone)/labelMessage") == "승급을 축하합니다!", 50));
+				Assert.Equal("실버 Ⅰ", Label("SystemMsgMgr/prefSystemMessagePVPPromotion(Clone)/labelPVPLeagueName"));
+				Assert.Equal("1010", Label("SystemMsgMgr/prefSystemMessagePVPPromotion(Clone)/labelPVPRatingScore"));
+			});
+		}
+
+		[Fact]
 		public void PvPWithoutBattlePointsIsRefusedWithItsMessage()
 		{
 			Run("pvpnobp", eMainMode.PVP, account => account.Set("bp", 0), () =>
