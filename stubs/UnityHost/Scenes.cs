@@ -149,7 +149,8 @@ public static class Scenes
 		if (bossResult != null)
 		{
 			foreach (UIBattleRewardBoxMgr box in bossResult.aScriptBattleRewardBoxMgr.Concat(bossResult.aScriptBattleRewardBoxListMgr))
-				UnityEngine.Object.Destroy(box.gameObject);
+				if (box != null)
+					UnityEngine.Object.Destroy(box.gameObject);
 			bossResult.aScriptBattleRewardBoxMgr = new UIBattleRewardBoxMgr[11];
 			bossResult.aScriptBattleRewardBoxMgr[0] = bossResult.goBattleRewardBox000.GetComponent<UIBattleRewardBoxMgr>();
 			bossResult.aScriptBattleRewardBoxListMgr = new UIBattleRewardBoxMgr[11];
