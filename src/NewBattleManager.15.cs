@@ -24,6 +24,8 @@ public partial class NewBattleManager : MonoBehaviour
 				EndWaveBattle();
 			else if (P3GlobalDatas.BattleSceneType == BattleSceneDefine.cSceneType.eGiantBoss)
 				EndGiantBossBattle();
+			else if (P3GlobalDatas.BattleSceneType == BattleSceneDefine.cSceneType.eSuperBoss || P3GlobalDatas.BattleSceneType == BattleSceneDefine.cSceneType.ePVP)
+				EndServerBattle();
 			return;
 		}
 
@@ -139,5 +141,26 @@ public partial class NewBattleManager : MonoBehaviour
 			BattleNetWork.Instance.ReqEventGiantBossBattleResult(IsEnemyAllDead());
 		else
 			BattleNetWork.Instance.ReqGiantBossBattleResult(IsEnemyAllDead());
+	}
+
+	// A super boss or PvP battle's end: the fighting stops, its last status and its result go to the
+	// server; the result's answer shows the result panel.
+	void EndServerBattle()
+	{
+		bool isWin = IsEnemyAllDead();
+		NewGameState = (int)GAME_STATE.Idle;
+		SendBattleStatus(isWin, true);
+		if (P3GlobalDatas.BattleSceneType == BattleSceneDefine.cSceneType.eSuperBoss)
+		{
+			BattleNetWork.Instance.ReqSuperBossBattleResult(isWin);
+			return;
+		}
+		HerosHP = 0;
+		for (int i = 0; i < m_CharsList.Count; i++)
+			HerosHP += Mathf.Max(0, (int)m_CharsList[i].hp);
+		EnemysHP = 0;
+		for (int i = 0; i < m_EnemyList.Count; i++)
+			EnemysHP += Mathf.Max(0, (int)m_EnemyList[i].hp);
+		BattleNetWork.Instance.ReqPvPResult(isWin, HerosHP, HerosTotalDamage, EnemysHP, EnemysTotalDamage);
 	}
 }

@@ -1629,7 +1629,7 @@ public class UIBattleRewardMgr : MonoBehaviour
 
     public void NewRewardAni()
     {
-        RewardStartProc();
+        StartCoroutine("RewardStartProc");
     }
 
     void AddGoldAni(float value)

@@ -59,6 +59,7 @@ namespace GameServer {
 			boss.clear_count = 1;
 			boss.state = eSuperBossState._None;
 			((ResBossList)response).floor.Add(boss);
+			PvPChanges.BossList(request, response, account);
 		}
 
 		/// <summary>An opponent of the same heroes: both sides' cards are the PvP party's (party 0) heroes; one BP is spent.</summary>
@@ -74,6 +75,7 @@ namespace GameServer {
 			res.vs_nick = "Dorin";
 			res.vs_league = ePvPLeague.BRONZE;
 			account.Add("bp", -1);
+			PvPChanges.PvPMatching(request, response, account);
 		}
 
 		static PvPMatchingSimple Card(Dictionary<string, object> hero) {
@@ -95,6 +97,7 @@ namespace GameServer {
 		/// <summary>The wanted monster fought is the one asked for.</summary>
 		public static void SuperBossIn(object request, object response, Account account) {
 			account.Set("super_boss_index", ((ReqSuperBossIn)request).super_boss_index);
+			PvPChanges.SuperBossIn(request, response, account);
 		}
 
 		/// <summary>The battle starts on the boss entered, for one key (or the jewels, when paid with them).</summary>

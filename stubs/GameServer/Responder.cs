@@ -102,6 +102,10 @@ namespace GameServer {
 			{ "DEVIL_CASTLE_BATTLE_NEXT_MY_PARTY", CastleChanges.NextParty },
 			{ "DEVIL_CASTLE_BATTLE_NEXT_VS_PARTY", CastleChanges.NextParty },
 			{ "DEVIL_CASTLE_BATTLE_END", CastleChanges.BattleEnd },
+			{ "SUPER_BOSS_BATTLE_RESULT", PvPChanges.SuperBossBattleResult },
+			{ "PVP_INFO", PvPChanges.PvPInfo },
+			{ "PVP_RESULT", PvPChanges.PvPResult },
+			{ "SUPER_BOSS_RESET", PvPChanges.SuperBossReset },
 		};
 
 		/// <summary>Requests whose response lists the account's heroes, items or floors in full.</summary>
