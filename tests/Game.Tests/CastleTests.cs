@@ -89,7 +89,7 @@ namespace Game.Tests
 				Assert.Equal("9,900", Label("UIMainTopInfoMgr/labelGold"));
 				Call(Attack, "OnClicked_Matching");
 				Assert.True(Pump(() => Application.loadedLevelName == "CastleScene", 10));
-				Assert.True(Pump(() => Label("PanelCastleResultMgr/labelPVPResultTotalWinLose") != null, 60));
+				Assert.True(Pump(() => !string.IsNullOrEmpty(Label("PanelCastleResultMgr/labelPVPResultTotalWinLose")), 60));
 				Assert.Equal("[c][00ff00]1승 [ff0000]0패 [00ffff][-][/c]", Label("PanelCastleResultMgr/labelPVPResultTotalWinLose"));
 				Assert.Equal("[c][ffff00]+500[-][/c]", Label("PanelCastleResultMgr/labelPVPResultGold"));
 				Call("PanelCastleResultMgr", "OnClicked_GoMain");

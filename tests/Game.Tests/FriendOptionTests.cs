@@ -62,6 +62,9 @@ namespace Game.Tests
 			if (Application.loadedLevelName != "MainScene_New")
 				Commands.Call("PanelBorderMgr", "OnClicked_MessageOk", new string[0]);
 			Assert.True(Pump(() => Application.loadedLevelName == "MainScene_New", 30));
+			// The prologue that plays at each start ends, and the attendance list is answered, before a touch.
+			Wait(1);
+			Assert.True(Pump(() => !P3AdvEngineMgr.IsPlaying && (P3GlobalDatas.bIsCheckAttendance || !newPlayer), 20));
 			Wait(1);
 		}
 

@@ -80,6 +80,8 @@ namespace Game.Tests
 				Assert.True(Pump(() => PanelBorderMgr.Instance.goMessage.activeSelf));
 				Commands.Call("PanelBorderMgr", "OnClicked_MessageOk", new string[0]);
 				Assert.True(Pump(() => Application.loadedLevelName == "MainScene_New", 30));
+				// The prologue that plays at each start ends, and the attendance list is answered, before a touch.
+				Assert.True(Pump(() => !P3AdvEngineMgr.IsPlaying && P3GlobalDatas.bIsCheckAttendance, 20));
 				Wait(2);
 				Commands.Call("MainSceneMgr", "ProcMenuButton", new[] { "HeroAndBag" });
 				Wait(2);
@@ -192,7 +194,8 @@ namespace Game.Tests
 				Commands.Call(Detail + "/scriptHeroEvolutionMgr", "OnClicked_GoEvolution", new string[0]);
 				Commands.Click(Detail + "/scriptHeroEvolutionMgr/systemMessagePanelMgr/scriptSystemMsgHeroEvoReadyMgr/buttonOk");
 				Assert.True(Pump(() => !P3GameMgr.Instance.dicCharacters.ContainsKey(sn.ToString())));
-				Wait(3);
+				// The evolution's effect plays out (some game seconds) before the result shows.
+				Pump(() => Commands.Find("SystemMsgMgr/prefSystemMsgHeroEvoResult(Clone)/labelMessage") != null, 20);
 
 				Assert.Equal("영웅 진화가 완료되었습니다.", Text("SystemMsgMgr/prefSystemMsgHeroEvoResult(Clone)/labelMessage"));
 				Assert.Equal("쿠로하", Text(Detail + "/scriptHeroInfoMgr/labelHeroName"));
