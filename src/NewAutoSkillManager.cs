@@ -103,6 +103,48 @@ public class NewAutoSkillManager
 		delay_time = 0f;
 	}
 
+	// Each frame of the fighting: after the global cool time, the skill the player clicked, or with
+	// the auto logic on the first ready skill of the order, is reserved; its fighter uses it when
+	// its cool time has run out (UpdateAutoSkillCoolTime). One skill of the side at a time.
+	public void UpdateAutoSkill(float deltaTime)
+	{
+		if (state == eNewAutoSkillState.GlobalCoolDelayTime)
+		{
+			delay_time -= deltaTime;
+			if (delay_time > 0f)
+				return;
+			state = eNewAutoSkillState.Main;
+		}
+
+		if (clicked_reserved != null)
+		{
+			if (clicked_reserved.battlebase != null && clicked_reserved.battlebase.IsLiveState())
+				clicked_reserved.battlebase.SetSkillReservedActionFromClick(clicked_reserved.iSkillSlot);
+			clicked_reserved = null;
+			return;
+		}
+
+		if (!is_update_auto_logic)
+			return;
+
+		foreach (SkillPriority priority in priorities)
+		{
+			if (priority.battlebase != null && (priority.battlebase.iUsedSkillIndex > 0 || priority.battlebase.IsAutoskillClickedState() || priority.battlebase.IsAutoskillReservedState() || priority.battlebase.IsAutoskillReadyState()))
+				return;
+		}
+
+		foreach (SkillPriority priority in priorities)
+		{
+			if (priority.battlebase == null || !priority.battlebase.IsLiveState())
+				continue;
+			if (priority.battlebase.IsSkillAvailable(priority.iSkillSlot))
+			{
+				priority.battlebase.SetSkillReservedActionReadyFromAuto(priority.iSkillSlot);
+				return;
+			}
+		}
+	}
+
 	public void SetClickedSkillReserved(NewBattleBase battlebase, int iSkillSlot)
 	{
 		clicked_reserved = new SkillPriority();

@@ -40,6 +40,32 @@ public class NewBattleActionManager : MonoBehaviour
 				}
 				break;
 
+			// A skill: its start (cool times, the server's request), its clip, whose trigger frame
+			// makes the skill's effect (SkillAnimComplete), and its end; a melee one goes up to the target.
+			case eBattleActionType.MELEE_SKILL:
+				{
+					ActionTargetInfo target = (ActionTargetInfo)info;
+					NewBattleAction action = ActionOf(target.SingleActionClass);
+					Add(action, eBattleActionState.SKILLSTART_ACTION, target.SingleActionClass);
+					Add(action, eBattleActionState.MOVE_TO_TARGET_ACTION, target);
+					Add(action, eBattleActionState.SKILL_ACTION, target.SingleActionClass);
+					Add(action, eBattleActionState.MOVE_BACK_ACTION, target.SingleActionClass);
+					Add(action, eBattleActionState.SKILL_ACTION_COMPLETE, target.SingleActionClass);
+				}
+				break;
+			case eBattleActionType.STAND_SKILL:
+			case eBattleActionType.STAND_SELF_SKILL:
+			case eBattleActionType.STAND_FRIENDLY_SKILL:
+			case eBattleActionType.WIDE_SKILL:
+				{
+					ActionTargetInfo target = (ActionTargetInfo)info;
+					NewBattleAction action = ActionOf(target.SingleActionClass);
+					Add(action, eBattleActionState.SKILLSTART_ACTION, target.SingleActionClass);
+					Add(action, eBattleActionState.SKILL_ACTION, target.SingleActionClass);
+					Add(action, eBattleActionState.SKILL_ACTION_COMPLETE, target.SingleActionClass);
+				}
+				break;
+
 			// The defender's side of a hit: reaction, HP bar, end of the hit.
 			case eBattleActionType.DAMAGED:
 				{

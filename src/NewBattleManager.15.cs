@@ -8,8 +8,13 @@ public partial class NewBattleManager : MonoBehaviour
 {
 	void Update()
 	{
+		// On the board the heroes' skill cool times run on.
+		if (!IsBattle)
+			UpdateOnlyCoolTime();
 		if ((int)NewGameState != (int)GAME_STATE.Battle || !IsBattle)
 			return;
+
+		UpdateSkillCoolTime();
 
 		// One attack at a time; a side with no one left ends the fighting.
 		if (!IsActionReady())
@@ -20,6 +25,10 @@ public partial class NewBattleManager : MonoBehaviour
 				EndDungeonBattle();
 			return;
 		}
+
+		// A skill used goes before the next attack.
+		if (SkillActionEvent())
+			return;
 
 		if (AttackQueue.Count == 0)
 		{

@@ -449,6 +449,7 @@ public static class Util
 			ba.GetComponent<SkinnedMeshRenderer>().localBounds = boundTemp;
 
 			//	idle 애니 처리를 위해 추가
+			ba.UnregisterUserTriggerDelegate(AnimTriggerMgr.ProcessTrigger);
 			ba.RegisterUserTriggerDelegate(AnimTriggerMgr.ProcessTrigger);
 
 			// Reuses an existing P3IdleEffect and adds one only when missing, so repeated spawns
@@ -594,6 +595,7 @@ public static class Util
 		if (ba != null)
 		{
 			//	idle 애니 처리를 위해 추가
+			ba.UnregisterUserTriggerDelegate(AnimTriggerMgr.ProcessTrigger);
 			ba.RegisterUserTriggerDelegate(AnimTriggerMgr.ProcessTrigger);
 		}
 

@@ -124,6 +124,13 @@ public static class Scenes
 		{
 			((MainHeroEvolutionEffectMgr)c).goPanelMainHeroEvolution = c.transform.parent.gameObject;
 		}
+		// The battle's skill-clicked fighters: none in the art (a skill button's click sets them).
+		NewBattleManager battle = c as NewBattleManager;
+		if (battle != null)
+		{
+			battle.NowSkillClickedChar = null;
+			battle.PastSkillClickedChar = null;
+		}
 		// A message panel's windows are prefabs of their own, wired whole however deep the panel sits.
 		if (c.transform.parent != null && c.transform.parent.gameObject.GetComponents<SystemMessagePanelMgr>().Length > 0)
 		{

@@ -1,0 +1,135 @@
+using System;
+using GameServer;
+using UnityEngine;
+using Xunit;
+using static Game.Tests.Frames;
+
+namespace Game.Tests
+{
+	public class BattleTests
+	{
+		/// <summary>A returning player (past the tutorial) with party 1 chosen, in a run with saved data of its own.</summary>
+		static void FromStart(string name, Action job)
+		{
+			string saved = Engine.PersistentDataPath;
+			Engine.PersistentDataPath = System.IO.Path.Combine(saved, name);
+			Engine.Reset();
+			Program.StartServer();
+			try
+			{
+				GameServerHost.Account.Set("tutorial_flag", (int)eTutorialType._End);
+				Scenes.Install();
+				Engine.LoadScene("SplashScene");
+				Assert.True(Pump(() => PanelBorderMgr.Instance.goMessage.activeSelf, 10));
+				Commands.Call("PanelBorderMgr", "OnClicked_MessageOk", new string[0]);
+				Assert.True(Pump(() => Application.loadedLevelName == "MainScene_New", 30));
+				Pump(() => false, 3);
+				Commands.Call("MainSceneMgr/aGoPanels[1]", "ChangeCurrentParty", new[] { "1", "True" });
+				Pump(() => false, 1);
+				job();
+			}
+			finally
+			{
+				PatchServer.Stop();
+				GameServerHost.Stop();
+				Engine.PersistentDataPath = saved;
+			}
+		}
+
+		/// <summary>The tower's floor chosen and its battle ready's start: the dungeon scene loads.</summary>
+		static void EnterFloor(int floor)
+		{
+			Commands.Call("MainSceneMgr", "OnClicked_MenuButton_Tower", new string[0]);
+			Assert.True(Pump(() => P3GameMgr.Instance.floorClearMissionMgr.bReceivedElementFloorList, 10));
+			Pump(() => false, 3);
+			Commands.Call("MainSceneMgr/aGoPanels[3]", "OnClicked_Floor", new[] { floor.ToString() });
+			Assert.True(Pump(() => P3GlobalDatas.scriptMainSceneMgr.currentMainSceneMode == eMainMode.BattleReady, 5));
+			Pump(() => PanelBorderMgr.Instance.IsInputAble(), 5);
+			Commands.Call("MainSceneMgr/aGoPanels[" + (int)eMainMode.BattleReady + "]", "OnClicked_BattleGo", new string[0]);
+			Assert.True(Pump(() => Application.loadedLevelName == "DungeonTacticsScene", 10));
+		}
+
+		/// <summary>The floor's board is ready and a touch on a monster's tile starts its battle.</summary>
+		static void StartBattle(int tile)
+		{
+			Assert.True(Pump(() => P3GlobalBattleDatas._puzzleController != null && !P3GlobalBattleDatas._puzzleController.clicklock, 15));
+			Commands.Click(Commands.PathOf(P3GlobalBattleDatas._puzzlelogic.GetBlock(tile).gameObject));
+			Assert.True(Pump(() => NewBattleManager.Instance.IsBattle, 10));
+		}
+
+		const string Bottom = "NewBattleManager/uiBattleBottomMgr/aScriptUIBattleHeroMgr";
+		const string Top = "PuzzleUI/PuzzleCamera/PuzzleController/_puzzlelogic/goPanel_UI_Battle_Top";
+
+		/// <summary>The damage number the battle shows now (an action text's damage text playing).</summary>
+		static string DamageShown()
+		{
+			foreach (EffectManager text in UnityEngine.Object.FindObjectsOfType<EffectManager>())
+				if (text.name == "DamageText" && text.Playing)
+					return text.Text;
+			return null;
+		}
+
+		[Fact]
+		public void AHerosSkillClickedHitsTheMonsterWithTheDamageItComputesAndItsCoolTimeShows()
+		{
+			FromStart("skill", () => {
+				EnterFloor(3);
+				StartBattle(DungeonChanges.MonsterBlocks[0]);
+				NewBattleBase monster = NewBattleManager.Instance.m_EnemyList[0];
+				// The fourth member (리안): its first skill, 강타 (instant damage on an enemy).
+				NewBattleBase hero = NewBattleManager.Instance.arrayBattleBaseChars[4];
+				Assert.Equal("강타", Commands.Find(Bottom + "[4]/scriptSkillButtonMgr_1/labelSkillName").GetComponent<UILabel>().text);
+
+				Commands.Click(Bottom + "[4]/scriptSkillButtonMgr_1");
+				Assert.True(Pump(() => hero.iUsedSkillIndex == 1, 5));
+				// Its start sets the slot's cool time from the skill table (5000 ms).
+				Assert.Equal(5f, hero.AutoSkillData[1].fSkillCoolTime, 1);
+				// The clip's trigger frame makes the skill's damage: the number shown and the monster's HP bar.
+				Assert.True(Pump(() => DamageShown() != null, 10));
+				Assert.Equal(Math.Abs((int)hero.preCalcDamage).ToString(), DamageShown());
+				Assert.True(monster.hp < DungeonChanges.MonsterHp[0]);
+				Assert.Equal(Mathf.Clamp01(monster.hp / monster.Stat_HP), NewBattleManager.Instance.uiBattleHpMgr.MonsterHpGage[1].end_per);
+				// The button counts the cool time down in whole seconds.
+				UILabel coolTime = Commands.Find(Bottom + "[4]/scriptSkillButtonMgr_1/labelCoolTime").GetComponent<UILabel>();
+				Assert.True(Pump(() => coolTime.text != "", 3));
+				Assert.Equal(((int)hero.AutoSkillData[1].fSkillCoolTime).ToString(), coolTime.text);
+			});
+		}
+
+		[Fact]
+		public void AutoBattleUsesTheReadySkillByItself()
+		{
+			FromStart("auto", () => {
+				EnterFloor(3);
+				Assert.True(Pump(() => P3GlobalBattleDatas._puzzleController != null && !P3GlobalBattleDatas._puzzleController.clicklock, 15));
+				Commands.Call(Top, "ClickAutoButton", new string[0]);
+				Assert.True(SystemSettingMgr.bAutoSkill);
+				Assert.Equal("skill", P3GlobalBattleDatas._puzzlelogic.goPanel_UI_Battle_Top.GetComponent<PanelUIBattleTopMgr>().buttonAuto.spriteName);
+
+				StartBattle(DungeonChanges.MonsterBlocks[0]);
+				NewBattleBase monster = NewBattleManager.Instance.m_EnemyList[0];
+				NewBattleBase hero = NewBattleManager.Instance.arrayBattleBaseChars[4];
+				// No click: the auto skill reserves the first ready skill of the order (the others have none that runs).
+				Assert.True(Pump(() => hero.iUsedSkillIndex == 1, 5));
+				Assert.True(Pump(() => DamageShown() != null, 10));
+				Assert.Equal(Math.Abs((int)hero.preCalcDamage).ToString(), DamageShown());
+			});
+		}
+
+		[Fact]
+		public void AHerosHitShowsTheDamageItComputedAndTheMonstersHpBarFollows()
+		{
+			FromStart("damage", () => {
+				EnterFloor(3);
+				StartBattle(DungeonChanges.MonsterBlocks[0]);
+				NewBattleBase monster = NewBattleManager.Instance.m_EnemyList[0];
+				Assert.True(Pump(() => DamageShown() != null, 10));
+				NewBattleBase attacker = NewBattleManager.Instance._Attacker;
+				Assert.True(attacker.IsPlayer());
+				Assert.Equal(Math.Abs((int)attacker.preCalcDamage).ToString(), DamageShown());
+				Assert.Equal(Mathf.Clamp(DungeonChanges.MonsterHp[0] + (int)attacker.preCalcDamage, -1, DungeonChanges.MonsterHp[0]), (int)monster.hp);
+				Assert.Equal(Mathf.Clamp01(monster.hp / monster.Stat_HP), NewBattleManager.Instance.uiBattleHpMgr.MonsterHpGage[1].end_per);
+			});
+		}
+	}
+}
