@@ -205,6 +205,12 @@ public class Commands
 			{
 				Console.WriteLine("sprite " + PathOf(go) + " = " + sprite.spriteName);
 			}
+			// An animated text playing (a battle's damage number).
+			EffectManager text = go.GetComponents<EffectManager>().FirstOrDefault();
+			if (text != null && text.Playing && !string.IsNullOrEmpty(text.Text))
+			{
+				Console.WriteLine("text   " + PathOf(go) + " = " + text.Text);
+			}
 			// A button: what a touch reaches, a script with OnClick (NGUI's camera sends it to any).
 			if (go.GetComponents<MonoBehaviour>().Any(mb => mb.GetType().GetMethod("OnClick", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, System.Type.EmptyTypes, null) != null))
 			{
