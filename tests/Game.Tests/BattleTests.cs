@@ -131,5 +131,27 @@ namespace Game.Tests
 				Assert.Equal(Mathf.Clamp01(monster.hp / monster.Stat_HP), NewBattleManager.Instance.uiBattleHpMgr.MonsterHpGage[1].end_per);
 			});
 		}
+
+		[Fact]
+		public void TheBattleTipForThePartyShowsItsBattleTipRow()
+		{
+			FromStart("tip", () => {
+				EnterFloor(3);
+				StartBattle(DungeonChanges.MonsterBlocks[0]);
+				// The tip of the battle's result screen (shown with a lost battle) picks its row by the party.
+				UIBattleRewardMgr result = P3GlobalBattleDatas._puzzlelogic.reward_item_mgr.go_UIReward.GetComponent<UIBattleRewardMgr>();
+				Commands.Call(Commands.PathOf(result.battleTipRoot.gameObject), "BattleTipOn", new[] { "True" });
+				string title = result.battleTipRoot.label_tip_title.text;
+				P3TIBattleTip tip = null;
+				for (int index = 1; index <= P3TableMgr.Instance.GetCount(eTableType.BattleTip); index++)
+				{
+					P3TIBattleTip row = (P3TIBattleTip)P3TableMgr.Instance.GetData(eTableType.BattleTip, index);
+					if (row.title == title)
+						tip = row;
+				}
+				Assert.NotNull(tip);
+				Assert.Equal(tip.description1 + "\n\n" + tip.description2, result.battleTipRoot.label_tip_message.text);
+			});
+		}
 	}
 }
