@@ -72,6 +72,7 @@ namespace GameServer {
 			{ "ASSIST_LIST", SkillChanges.AssistList },
 			{ "DUNGEON_FLOOR_IN_NEW", DungeonChanges.FloorInNew },
 			{ "DUNGEON_BATTLE_START", DungeonChanges.BattleStart },
+			{ "SIMULATION", BattleChanges.Simulation },
 			{ "HERO_COLLECTION", HeroChanges.Collection },
 			{ "INVENTORY_ITEM_USE", HeroChanges.ItemUse },
 			{ "ABYSS_DUNGEON_INFO", BossChanges.AbyssDungeonInfo },

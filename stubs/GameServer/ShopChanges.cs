@@ -21,6 +21,7 @@ namespace GameServer {
 			case eShopProductType.BP: return "bp";
 			case eShopProductType.SP: return "sp";
 			case eShopProductType.PP: return "pp";
+			case eShopProductType.SimulationKey: return "simulation_ticket";
 			}
 			return null;
 		}

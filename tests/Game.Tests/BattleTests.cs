@@ -13,7 +13,11 @@ namespace Game.Tests
 		{
 			string saved = Engine.PersistentDataPath;
 			Engine.PersistentDataPath = System.IO.Path.Combine(saved, name);
+			if (System.IO.Directory.Exists(Engine.PersistentDataPath))
+				System.IO.Directory.Delete(Engine.PersistentDataPath, true);
 			Engine.Reset();
+			// The pool of list rows lives as long as the game runs; after the engine's reset it is made again, as at a start.
+			P3PrefabMemoryPoolMgr.Instance.Init();
 			Program.StartServer();
 			try
 			{
@@ -151,6 +155,38 @@ namespace Game.Tests
 				}
 				Assert.NotNull(tip);
 				Assert.Equal(tip.description1 + "\n\n" + tip.description2, result.battleTipRoot.label_tip_message.text);
+			});
+		}
+
+		[Fact]
+		public void TheTowersSimulationOfAClearedFloorWithABoughtTicketShowsItsWonResult()
+		{
+			FromStart("simulation", () => {
+				// A ticket bought in the shop (three for ten jewels).
+				Commands.Call("MainSceneMgr", "OnClicked_MenuButton_Shop", new string[0]);
+				Commands.Call("MainSceneMgr/aGoPanels[13]", "OnClicked_TabButton02", new string[0]);
+				Pump(() => false, 1);
+				Commands.Call("MainSceneMgr/aGoPanels[13]/goGrid/ShopListObj003_5", "OnClicked_Button", new string[0]);
+				Pump(() => false, 1);
+				Commands.Click("MainSceneMgr/aGoPanels[13]/scriptShopMessageMgr/btnModeBuy_Ok");
+				Assert.True(Pump(() => (int)P3GameMgr.Instance.iBattleSimulationTicket == 3, 5));
+
+				// The tower's simulation switched on, then a cleared floor's simulation (Simulation request).
+				Commands.Call("MainSceneMgr", "OnClicked_MenuButton_Tower", new string[0]);
+				Assert.True(Pump(() => P3GameMgr.Instance.floorClearMissionMgr.bReceivedElementFloorList, 10));
+				Pump(() => false, 3);
+				Commands.Call("MainSceneMgr/aGoPanels[3]", "OnClicked_ButtonBattleSimulation", new string[0]);
+				Assert.True(P3GlobalDatas.bUsingBattleSimulation);
+				Assert.Equal("3", Commands.Find("MainSceneMgr/aGoPanels[3]/labelBattleSimulationKey01").GetComponent<UILabel>().text);
+				Commands.Call("MainSceneMgr/aGoPanels[3]/FloorObj002_002", "OnClicked_BattleSimulation", new string[0]);
+
+				UIBattleSimulationMgr simulation = P3GlobalDatas.scriptPanelTowerMgr.scriptUIBattleSimulationMgr;
+				Assert.True(Pump(() => simulation.gameObject.activeSelf, 5));
+				// The server won it: the result shows the reward part, not the defeat.
+				UIBattleSimulationResultMgr result = simulation.scriptUIBattleSimulationResultMgr;
+				Assert.True(Pump(() => result.label_total_exp.text == "[c][ff0000]빠른진행에서는 영웅 경험치를 얻을 수 없습니다.[-][/c]", 5));
+				Assert.True(result.goRewardOnlyRoot.activeSelf);
+				Assert.False(result.goDefeatOnlyRoot.activeSelf);
 			});
 		}
 	}
