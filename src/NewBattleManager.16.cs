@@ -1,9 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// The skills of the battle loop: the fighters' skill cool times run (the heroes' on the board too), each side's auto skill
-/// manager reserves the next skill (the one clicked first), and a skill queued by UseSkill is
-/// played before the next attack, on the target its effect asks for.
+/// The skills of the battle loop: the fighters' skill cool times run (the heroes' on the board
+/// too), each side's auto skill manager reserves the next skill (the one clicked first), and a
+/// skill queued by UseSkill is played before the next attack, on the target its effect asks for.
 /// </summary>
 public partial class NewBattleManager : MonoBehaviour
 {

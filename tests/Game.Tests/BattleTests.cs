@@ -80,11 +80,11 @@ namespace Game.Tests
 				EnterFloor(3);
 				StartBattle(DungeonChanges.MonsterBlocks[0]);
 				NewBattleBase monster = NewBattleManager.Instance.m_EnemyList[0];
-				// The fourth member (리안): its first skill, 강타 (instant damage on an enemy).
-				NewBattleBase hero = NewBattleManager.Instance.arrayBattleBaseChars[4];
-				Assert.Equal("강타", Commands.Find(Bottom + "[4]/scriptSkillButtonMgr_1/labelSkillName").GetComponent<UILabel>().text);
+				// The first member: its first skill, 베기 (instant damage on an enemy).
+				NewBattleBase hero = NewBattleManager.Instance.arrayBattleBaseChars[1];
+				Assert.Equal("베기", Commands.Find(Bottom + "[1]/scriptSkillButtonMgr_1/labelSkillName").GetComponent<UILabel>().text);
 
-				Commands.Click(Bottom + "[4]/scriptSkillButtonMgr_1");
+				Commands.Click(Bottom + "[1]/scriptSkillButtonMgr_1");
 				Assert.True(Pump(() => hero.iUsedSkillIndex == 1, 5));
 				// Its start sets the slot's cool time from the skill table (5000 ms).
 				Assert.Equal(5f, hero.AutoSkillData[1].fSkillCoolTime, 1);
@@ -94,7 +94,7 @@ namespace Game.Tests
 				Assert.True(monster.hp < DungeonChanges.MonsterHp[0]);
 				Assert.Equal(Mathf.Clamp01(monster.hp / monster.Stat_HP), NewBattleManager.Instance.uiBattleHpMgr.MonsterHpGage[1].end_per);
 				// The button counts the cool time down in whole seconds.
-				UILabel coolTime = Commands.Find(Bottom + "[4]/scriptSkillButtonMgr_1/labelCoolTime").GetComponent<UILabel>();
+				UILabel coolTime = Commands.Find(Bottom + "[1]/scriptSkillButtonMgr_1/labelCoolTime").GetComponent<UILabel>();
 				Assert.True(Pump(() => coolTime.text != "", 3));
 				Assert.Equal(((int)hero.AutoSkillData[1].fSkillCoolTime).ToString(), coolTime.text);
 			});
@@ -112,8 +112,8 @@ namespace Game.Tests
 
 				StartBattle(DungeonChanges.MonsterBlocks[0]);
 				NewBattleBase monster = NewBattleManager.Instance.m_EnemyList[0];
-				NewBattleBase hero = NewBattleManager.Instance.arrayBattleBaseChars[4];
-				// No click: the auto skill reserves the first ready skill of the order (the others have none that runs).
+				NewBattleBase hero = NewBattleManager.Instance.arrayBattleBaseChars[1];
+				// No click: the auto skill reserves the first ready skill of the order (the first member's 베기).
 				Assert.True(Pump(() => hero.iUsedSkillIndex == 1, 5));
 				Assert.True(Pump(() => DamageShown() != null, 10));
 				Assert.Equal(Math.Abs((int)hero.preCalcDamage).ToString(), DamageShown());
