@@ -73,6 +73,7 @@ namespace GameServer {
 			{ "DUNGEON_FLOOR_IN_NEW", DungeonChanges.FloorInNew },
 			{ "DUNGEON_BATTLE_START", DungeonChanges.BattleStart },
 			{ "REVIVAL", DungeonChanges.Revival },
+			{ "SIMULATION", BattleChanges.Simulation },
 			{ "HERO_COLLECTION", HeroChanges.Collection },
 			{ "INVENTORY_ITEM_USE", HeroChanges.ItemUse },
 			{ "ABYSS_DUNGEON_INFO", BossChanges.AbyssDungeonInfo },

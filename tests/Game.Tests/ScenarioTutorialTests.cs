@@ -183,7 +183,7 @@ namespace Game.Tests
 				TouchUntil(() => PanelTutorialMgr.currTutorialType == eTutorialType.Scenario3_Clear);
 				Assert.Null(P3GameMgr.originalInstance);
 				Assert.NotSame(tutorialData, P3GameMgr.Instance);
-				Assert.Equal((int)eTutorialType.OfflineModeComplete, ServerStep());
+				Assert.True(Pump(() => ServerStep() == (int)eTutorialType.OfflineModeComplete, 5));
 			}
 			finally
 			{
