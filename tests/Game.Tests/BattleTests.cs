@@ -8,51 +8,6 @@ namespace Game.Tests
 {
 	public class BattleTests
 	{
-		/// <summary>A returning player (past the tutorial) with party 1 chosen, in a run with saved data of its own.</summary>
-		static void FromStart(string name, Action job)
-		{
-			string saved = Engine.PersistentDataPath;
-			Engine.PersistentDataPath = System.IO.Path.Combine(saved, name);
-			if (System.IO.Directory.Exists(Engine.PersistentDataPath))
-				System.IO.Directory.Delete(Engine.PersistentDataPath, true);
-			Engine.Reset();
-			// The pool of list rows lives as long as the game runs; after the engine's reset it is made again, as at a start.
-			P3PrefabMemoryPoolMgr.Instance.Init();
-			Program.StartServer();
-			try
-			{
-				GameServerHost.Account.Set("tutorial_flag", (int)eTutorialType._End);
-				Scenes.Install();
-				Engine.LoadScene("SplashScene");
-				Assert.True(Pump(() => PanelBorderMgr.Instance.goMessage.activeSelf, 10));
-				Commands.Call("PanelBorderMgr", "OnClicked_MessageOk", new string[0]);
-				Assert.True(Pump(() => Application.loadedLevelName == "MainScene_New", 30));
-				Pump(() => false, 3);
-				Commands.Call("MainSceneMgr/aGoPanels[1]", "ChangeCurrentParty", new[] { "1", "True" });
-				Pump(() => false, 1);
-				job();
-			}
-			finally
-			{
-				PatchServer.Stop();
-				GameServerHost.Stop();
-				Engine.PersistentDataPath = saved;
-			}
-		}
-
-		/// <summary>The tower's floor chosen and its battle ready's start: the dungeon scene loads.</summary>
-		static void EnterFloor(int floor)
-		{
-			Commands.Call("MainSceneMgr", "OnClicked_MenuButton_Tower", new string[0]);
-			Assert.True(Pump(() => P3GameMgr.Instance.floorClearMissionMgr.bReceivedElementFloorList, 10));
-			Pump(() => false, 3);
-			Commands.Call("MainSceneMgr/aGoPanels[3]", "OnClicked_Floor", new[] { floor.ToString() });
-			Assert.True(Pump(() => P3GlobalDatas.scriptMainSceneMgr.currentMainSceneMode == eMainMode.BattleReady, 5));
-			Pump(() => PanelBorderMgr.Instance.IsInputAble(), 5);
-			Commands.Call("MainSceneMgr/aGoPanels[" + (int)eMainMode.BattleReady + "]", "OnClicked_BattleGo", new string[0]);
-			Assert.True(Pump(() => Application.loadedLevelName == "DungeonTacticsScene", 10));
-		}
-
 		/// <summary>The floor's board is ready and a touch on a monster's tile starts its battle.</summary>
 		static void StartBattle(int tile)
 		{

@@ -12,51 +12,21 @@ namespace Game.Tests
 		const string Castle = "MainSceneMgr/aGoPanels[26]";
 		const string Attack = "MainSceneMgr/aGoPanels[27]";
 
-		static string Label(string path)
-		{
-			GameObject go = Commands.Find(path);
-			return go == null ? null : go.GetComponent<UILabel>().text;
-		}
-
 		static void Call(string path, string method)
 		{
 			Commands.Call(path, method, new string[0]);
 			Pump(() => false, 1);
 		}
 
-		/// <summary>A returning player (past the tutorial) signs in, reaches the main scene with party 1 chosen and opens the castle.</summary>
+		/// <summary>From the start (Frames.FromStart), the castle opened.</summary>
 		static void Run(string folder, Action job)
 		{
-			string saved = Engine.PersistentDataPath;
-			Engine.PersistentDataPath = System.IO.Path.Combine(saved, folder);
-			if (System.IO.Directory.Exists(Engine.PersistentDataPath))
-				System.IO.Directory.Delete(Engine.PersistentDataPath, true);
-			Engine.Reset();
-			// Each test is a new run: its game data (and castle) made anew, as at a start.
-			P3GameMgr.ResetInstance();
-			P3PrefabMemoryPoolMgr.Instance.Init();
-			Program.StartServer();
-			try
+			FromStart(folder, () =>
 			{
-				GameServerHost.Account.Set("tutorial_flag", (int)eTutorialType._End);
-				Scenes.Install();
-				Engine.LoadScene("SplashScene");
-				Assert.True(Pump(() => PanelBorderMgr.Instance.goMessage.activeSelf, 10));
-				Commands.Call("PanelBorderMgr", "OnClicked_MessageOk", new string[0]);
-				Assert.True(Pump(() => Application.loadedLevelName == "MainScene_New", 30));
-				Pump(() => false, 3);
-				Commands.Call("MainSceneMgr/aGoPanels[1]", "ChangeCurrentParty", new[] { "1", "True" });
-				Pump(() => false, 1);
 				Commands.Call("MainSceneMgr", "ProcMenuButton", new[] { eMainMode.Castle.ToString() });
 				Assert.True(Pump(() => Label(Castle + "/CastlePartyObj001/labelTotalHp") != null, 10));
 				job();
-			}
-			finally
-			{
-				PatchServer.Stop();
-				GameServerHost.Stop();
-				Engine.PersistentDataPath = saved;
-			}
+			});
 		}
 
 		[Fact]

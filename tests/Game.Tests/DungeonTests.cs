@@ -4,72 +4,12 @@ using System.Threading;
 using GameServer;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.Frames;
 
 namespace Game.Tests
 {
 	public class DungeonTests
 	{
-		/// <summary>Runs frames until the condition holds, giving the loopback servers real time.</summary>
-		static bool Pump(Func<bool> condition, double seconds)
-		{
-			Stopwatch watch = Stopwatch.StartNew();
-			while (!condition())
-			{
-				if (watch.Elapsed.TotalSeconds > seconds)
-					return false;
-				Engine.Frame();
-				Thread.Sleep(1);
-			}
-			return true;
-		}
-
-		/// <summary>A returning player (past the tutorial) signs in and reaches the main scene with party 1 chosen.</summary>
-		static void ToMainScene()
-		{
-			GameServerHost.Account.Set("tutorial_flag", (int)eTutorialType._End);
-			Scenes.Install();
-			Engine.LoadScene("SplashScene");
-			Assert.True(Pump(() => PanelBorderMgr.Instance.goMessage.activeSelf, 10));
-			Commands.Call("PanelBorderMgr", "OnClicked_MessageOk", new string[0]);
-			Assert.True(Pump(() => Application.loadedLevelName == "MainScene_New", 30));
-			Pump(() => false, 3);
-			Commands.Call("MainSceneMgr/aGoPanels[1]", "ChangeCurrentParty", new[] { "1", "True" });
-			Pump(() => false, 1);
-		}
-
-		/// <summary>Runs a job from the start with saved data of its own (the data this run downloads does not show in another test's).</summary>
-		static void FromStart(string name, Action job)
-		{
-			string saved = Engine.PersistentDataPath;
-			Engine.PersistentDataPath = System.IO.Path.Combine(saved, name);
-			Engine.Reset();
-			Program.StartServer();
-			try
-			{
-				ToMainScene();
-				job();
-			}
-			finally
-			{
-				PatchServer.Stop();
-				GameServerHost.Stop();
-				Engine.PersistentDataPath = saved;
-			}
-		}
-
-		/// <summary>The tower's floor chosen and its battle ready's start: the dungeon scene loads.</summary>
-		static void EnterFloor(int floor)
-		{
-			Commands.Call("MainSceneMgr", "OnClicked_MenuButton_Tower", new string[0]);
-			Assert.True(Pump(() => P3GameMgr.Instance.floorClearMissionMgr.bReceivedElementFloorList, 10));
-			Pump(() => false, 3);
-			Commands.Call("MainSceneMgr/aGoPanels[3]", "OnClicked_Floor", new[] { floor.ToString() });
-			Assert.True(Pump(() => P3GlobalDatas.scriptMainSceneMgr.currentMainSceneMode == eMainMode.BattleReady, 5));
-			Pump(() => PanelBorderMgr.Instance.IsInputAble(), 5);
-			Commands.Call("MainSceneMgr/aGoPanels[" + (int)eMainMode.BattleReady + "]", "OnClicked_BattleGo", new string[0]);
-			Assert.True(Pump(() => Application.loadedLevelName == "DungeonTacticsScene", 10));
-		}
-
 		[Fact]
 		public void TowerListsTheFloorsAndTheChosenFloorsBattleReadyLoadsTheDungeonScene()
 		{
