@@ -47,6 +47,8 @@ namespace GameServer {
 			Set("max_floor", 3);
 			Set("lastest_floor", 3);
 			Set("party_no", 1);
+			// The last RS of the previous PvP season, whose reward is not taken yet.
+			Set("preRS", 1500);
 			Set("channels", new List<string> { "P3Chat0", "P3Chat1" });
 			Set("element", new List<int> { 0, 5, 5, 5, 5, 5, 5 });
 			// A new player: the tutorial starts after the login (a test past it sets eTutorialType._End).

@@ -84,6 +84,12 @@ namespace GameServer {
 				res.log.AddRange(log);
 		}
 
+		/// <summary>The previous season's reward (account value preRS, its last RS): a letter of 100 jewels; the season's RS is then settled (0).</summary>
+		public static void PvPSeasonReward(object request, object response, Account account) {
+			account.AddPost(ePostAddType.Jewel, 0, 100)["message"] = "PvP season reward";
+			account.Set("preRS", 0);
+		}
+
 		/// <summary>A won match gives 20 RS, 10 PvP points and 1 DP; a lost one takes 10 RS; the league follows the RS; the match goes first into the record's log.</summary>
 		public static void PvPResult(object request, object response, Account account) {
 			ResPvPResult res = (ResPvPResult)response;

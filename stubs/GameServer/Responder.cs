@@ -107,6 +107,7 @@ namespace GameServer {
 			{ "PVP_INFO", PvPChanges.PvPInfo },
 			{ "PVP_RESULT", PvPChanges.PvPResult },
 			{ "SUPER_BOSS_RESET", PvPChanges.SuperBossReset },
+			{ "PVP_SEASON_REWARD", PvPChanges.PvPSeasonReward },
 		};
 
 		/// <summary>Requests whose response lists the account's heroes, items or floors in full.</summary>

@@ -170,7 +170,8 @@ public class Commands
 				for (int i = 0; i < args.Length; i++)
 				{
 					Type t = ps[i].ParameterType;
-					values[i] = t.IsEnum ? Enum.Parse(t, args[i]) : Convert.ChangeType(args[i], t, CultureInfo.InvariantCulture);
+					// An argument that no text makes (a row's record) is a script's field named as PATH.field, as a bound button passes it.
+					values[i] = t.IsEnum ? Enum.Parse(t, args[i]) : typeof(IConvertible).IsAssignableFrom(t) ? Convert.ChangeType(args[i], t, CultureInfo.InvariantCulture) : Field(args[i]);
 				}
 				mi.Invoke(mb, values);
 				Engine.Frame();
@@ -178,6 +179,26 @@ public class Commands
 			}
 		}
 		Console.WriteLine("no method " + method + " on " + path);
+	}
+
+	/// The value of a field of a script of the object: "PATH.field".
+	static object Field(string arg)
+	{
+		int dot = arg.LastIndexOf('.');
+		GameObject go = dot > 0 ? Find(arg.Substring(0, dot)) : null;
+		if (go == null)
+		{
+			return null;
+		}
+		foreach (MonoBehaviour mb in go.GetComponents<MonoBehaviour>())
+		{
+			FieldInfo fi = mb.GetType().GetField(arg.Substring(dot + 1), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+			if (fi != null)
+			{
+				return fi.GetValue(mb);
+			}
+		}
+		return null;
 	}
 
 	/// The active labels and sprites that show something, and the buttons, of the scene, by path.

@@ -1,6 +1,7 @@
 using System;
 using GameServer;
 using UnityEngine;
+using dralelor;
 using Xunit;
 using static Game.Tests.Frames;
 
@@ -145,6 +146,35 @@ namespace Game.Tests
 				Pump(() => false, 2);
 				Assert.Equal("MainScene_New", Application.loadedLevelName);
 				Assert.Equal(0, Convert.ToInt32(GameServerHost.Account.Get("bp")));
+			});
+		}
+
+		[Fact]
+		public void EnteringPvPAfterASeasonClaimsItsRewardIntoTheLetterBoxOnce()
+		{
+			Run("pvpseason", eMainMode.PVP, account => { }, () =>
+			{
+				// The previous season's RS (the account's preRS) asks for its reward before the panel fills.
+				Assert.True(Pump(() => Label("MainSceneMgr/aGoPanels[24]/labelPVPLeagueName") == "브론즈 리그 0", 10));
+				Assert.Equal(0L, Convert.ToInt64(GameServerHost.Account.Get("preRS")));
+				Commands.Call("MainSceneMgr", "ProcMenuButton", new[] { "LetterBox" });
+				Assert.True(Pump(() => Label("MainSceneMgr/aGoPanels[15]/scriptScrollView/item index:0/labelMessage") == "PvP season reward", 10));
+				Assert.Equal("100", Label("MainSceneMgr/aGoPanels[15]/scriptScrollView/item index:0/scriptUIBattleRewardListObjMgr/labelJewel"));
+			});
+		}
+
+		[Fact]
+		public void ALogRowsOpponentViewShowsTheOpponentAndTheirParty()
+		{
+			PvPVSLogSimple log = new PvPVSLogSimple { is_win = true, gain_rs = 20, vs_nick = "Dorin", vs_user_sn = 504, vs_datetime = DateTime.Now.Ticks };
+			Run("pvpview", eMainMode.PVP, account => account.Set("pvp_log", new System.Collections.Generic.List<PvPVSLogSimple> { log }), () =>
+			{
+				// The row's view button passes the row's log entry: the opponent is found, visited and their first party read.
+				Commands.Call("MainSceneMgr/aGoPanels[24]", "OnClicked_PVPVSView", new[] { "MainSceneMgr/aGoPanels[24]/grid/PVPLogListObj001.pvpLog" });
+				Assert.True(Pump(() => Label("MainSceneMgr/aGoPanels[24]/panelPVPVSViewMgr/labelTitle") == "Dorin", 10));
+				Assert.Equal("브론즈 리그", Label("MainSceneMgr/aGoPanels[24]/panelPVPVSViewMgr/labelPVPLeagueName"));
+				Assert.Equal("690", Label("MainSceneMgr/aGoPanels[24]/panelPVPVSViewMgr/labelPartyHP"));
+				Assert.Equal("에르시아", Label("MainSceneMgr/aGoPanels[24]/panelPVPVSViewMgr/aUIMainHeroListObjMgr[1]/labelName"));
 			});
 		}
 	}
