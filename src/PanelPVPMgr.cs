@@ -514,7 +514,7 @@ public class PanelPVPMgr : MonoBehaviour
                 ResFindFriend resFindFriend = P3ProtoBufSerializer.Deserialize<ResFindFriend>(stream);
                 Debug.Log("RES_FIND_FRIEND result =[" + resFindFriend.result + "]");
 
-                if (resFindFriend.result == ResFindFriend.ResultCode.SUCCESS)
+                if (resFindFriend.result == ResFindFriend.ResultCode.OK)
                 {
                     if (resFindFriend.is_recommand != false) Debug.LogError("@@@ RES_FIND_FRIEND for PVP. res.is_recommand " + resFindFriend.is_recommand);
                     if (resFindFriend.simple.Count != 1) Debug.LogError("@@@ RES_FIND_FRIEND for PVP. res.simple.Count " + resFindFriend.simple.Count);
@@ -546,7 +546,7 @@ public class PanelPVPMgr : MonoBehaviour
                 ResFriendVisit resFriendVisit = P3ProtoBufSerializer.Deserialize<ResFriendVisit>(stream);
                 Debug.Log("RES_FRIEND_VISIT result =[" + resFriendVisit.result + "]");
 
-                if (resFriendVisit.result == ResFriendVisit.ResultCode.SUCCESS)
+                if (resFriendVisit.result == ResFriendVisit.ResultCode.OK)
                 {
                     if (_pvpFriend.iUserSN != resFriendVisit.friend_sn) Debug.Log("@@@ RES_FRIEND_VISIT for PVP. _friend.iUserSN != res.friend_sn");
                     _pvpFriend.NProc_RecvFriendHeroList(resFriendVisit);
@@ -583,7 +583,7 @@ public class PanelPVPMgr : MonoBehaviour
                 ResFriendPartyInfo resFriendPartyInfo = P3ProtoBufSerializer.Deserialize<ResFriendPartyInfo>(stream);
                 Debug.Log("RES_FRIEND_PARTY_INFO result =[" + resFriendPartyInfo.result + "]");
 
-                if (resFriendPartyInfo.result == ResFriendPartyInfo.ResultCode.SUCCESS)
+                if (resFriendPartyInfo.result == ResFriendPartyInfo.ResultCode.OK)
                 {
                     // Party 0 was requested; any other party number is logged but the data is
                     // still used.

@@ -7,7 +7,7 @@ namespace dralelor {
 	public class ResFindFriend {
 		public enum ResultCode {
 			SUCCESS = 0,
-			OK = 1,
+			OK = SUCCESS,
 			UNKOWN = 2,
 			TABLE_NOT_FOUND = 3,
 			NOT_FOUND = 4,

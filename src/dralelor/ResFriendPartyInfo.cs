@@ -7,7 +7,7 @@ namespace dralelor {
 	public class ResFriendPartyInfo {
 		public enum ResultCode {
 			SUCCESS = 0,
-			OK = 1,
+			OK = SUCCESS,
 			UNKOWN = 2,
 			NOT_FOUND = 3,
 			USER_NOT_FOUND = 4,

@@ -31,8 +31,9 @@ namespace Game.Tests
 		}
 
 		/// <summary>A returning player (past the tutorial) signs in from the start, in a run with saved data and game data of
-		/// its own, reaches the main scene with party 1 chosen and does the job; the servers stop after it.</summary>
-		public static void FromStart(string folder, Action job)
+		/// its own, reaches the main scene with party 1 chosen and does the job; the servers stop after it. Before the
+		/// login, before may change the server's account.</summary>
+		public static void FromStart(string folder, Action job, Action<Account> before = null)
 		{
 			string saved = Engine.PersistentDataPath;
 			Engine.PersistentDataPath = System.IO.Path.Combine(saved, folder);
@@ -46,6 +47,8 @@ namespace Game.Tests
 			try
 			{
 				GameServerHost.Account.Set("tutorial_flag", (int)eTutorialType._End);
+				if (before != null)
+					before(GameServerHost.Account);
 				Scenes.Install();
 				Engine.LoadScene("SplashScene");
 				Assert.True(Pump(() => PanelBorderMgr.Instance.goMessage.activeSelf, 10));

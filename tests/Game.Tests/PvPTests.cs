@@ -9,49 +9,19 @@ namespace Game.Tests
 {
 	public class PvPTests
 	{
-		static string Label(string path)
-		{
-			GameObject go = Commands.Find(path);
-			return go == null ? null : go.GetComponent<UILabel>().text;
-		}
-
-		/// <summary>A returning player (past the tutorial) signs in, reaches the main scene with party 1 chosen and opens the panel of the mode.</summary>
+		/// <summary>From the start (Frames.FromStart, the account changed first and the game's data forgotten), the panel of the mode opened.</summary>
 		static void Run(string folder, eMainMode mode, Action<Account> before, Action job)
 		{
-			string saved = Engine.PersistentDataPath;
-			// Saved data of its own: the downloaded data of this run does not show in another test's.
-			Engine.PersistentDataPath = System.IO.Path.Combine(saved, folder);
-			if (System.IO.Directory.Exists(Engine.PersistentDataPath))
-				System.IO.Directory.Delete(Engine.PersistentDataPath, true);
-			Engine.Reset();
-			// A new run of the game: an earlier test's data and parties forgotten.
-			P3GameMgr.ResetInstance();
-			P3GlobalDatas.Clear();
-			// The pool of list rows lives as long as the game runs; after the engine's reset it is made again, as at a start.
-			P3PrefabMemoryPoolMgr.Instance.Init();
-			Program.StartServer();
-			try
+			FromStart(folder, () =>
 			{
-				GameServerHost.Account.Set("tutorial_flag", (int)eTutorialType._End);
-				before(GameServerHost.Account);
-				Scenes.Install();
-				Engine.LoadScene("SplashScene");
-				Assert.True(Pump(() => PanelBorderMgr.Instance.goMessage.activeSelf, 10));
-				Commands.Call("PanelBorderMgr", "OnClicked_MessageOk", new string[0]);
-				Assert.True(Pump(() => Application.loadedLevelName == "MainScene_New", 30));
-				Pump(() => false, 3);
-				Commands.Call("MainSceneMgr/aGoPanels[1]", "ChangeCurrentParty", new[] { "1", "True" });
-				Pump(() => false, 1);
 				Commands.Call("MainSceneMgr", "ProcMenuButton", new[] { mode.ToString() });
 				Pump(() => false, 3);
 				job();
-			}
-			finally
+			}, account =>
 			{
-				PatchServer.Stop();
-				GameServerHost.Stop();
-				Engine.PersistentDataPath = saved;
-			}
+				P3GlobalDatas.Clear();
+				before(account);
+			});
 		}
 
 		/// <summary>The PvP panel's first party slot gets the first hero of the list.</summary>
