@@ -10,7 +10,7 @@ namespace Game.Tests
 	static class Frames
 	{
 		/// <summary>Runs frames until the condition holds, giving the loopback servers real time; false when the seconds run out first.</summary>
-		public static bool Pump(Func<bool> condition, double seconds = 10)
+		public static bool Pump(Func<bool> condition, double seconds = 30)
 		{
 			Stopwatch watch = Stopwatch.StartNew();
 			while (!condition())

@@ -1,10 +1,9 @@
 using System;
-using System.Diagnostics;
 using System.Linq;
-using System.Threading;
 using GameServer;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.Frames;
 
 namespace Game.Tests
 {
@@ -14,20 +13,6 @@ namespace Game.Tests
 		const string FriendList = Friend + "/scriptPanelFriendTabFriendListMgr/scriptUIFriendListMgr/scriptScrollView/item index:";
 		const string AddReqList = Friend + "/scriptPanelFriendTabFriendAddMgr/scriptUIFriendAddlListMgr_FriendAddReq/scriptScrollView/item index:";
 		const string SearchList = Friend + "/scriptPanelFriendTabFriendAddMgr/scriptUIFriendAddlListMgr_FriendSearch/scriptScrollView/item index:";
-
-		/// <summary>Runs frames until the condition holds, giving the loopback servers real time.</summary>
-		static bool Pump(Func<bool> condition, double seconds)
-		{
-			Stopwatch watch = Stopwatch.StartNew();
-			while (!condition())
-			{
-				if (watch.Elapsed.TotalSeconds > seconds)
-					return false;
-				Engine.Frame();
-				Thread.Sleep(1);
-			}
-			return true;
-		}
 
 		/// <summary>Frames for about the given real time, so that sent requests are answered.</summary>
 		static void Wait(double seconds)
@@ -86,12 +71,6 @@ namespace Game.Tests
 		{
 			new Commands().Run(line);
 			Wait(0.5);
-		}
-
-		static string Label(string path)
-		{
-			GameObject go = Commands.Find(path);
-			return go == null ? null : go.GetComponent<UILabel>().text;
 		}
 
 		[Fact]

@@ -1,10 +1,9 @@
 using System;
-using System.Diagnostics;
 using System.Linq;
-using System.Threading;
 using GameServer;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.Frames;
 
 namespace Game.Tests
 {
@@ -13,20 +12,6 @@ namespace Game.Tests
 	{
 		const string List = "MainSceneMgr/aGoPanels[7]/aScriptScrollView[1]/";
 		const string Detail = "MainSceneMgr/aGoPanels[5]";
-
-		/// <summary>Runs frames until the condition holds, giving the loopback servers real time.</summary>
-		static bool Pump(Func<bool> condition, double seconds = 10)
-		{
-			Stopwatch watch = Stopwatch.StartNew();
-			while (!condition())
-			{
-				if (watch.Elapsed.TotalSeconds > seconds)
-					return false;
-				Engine.Frame();
-				Thread.Sleep(1);
-			}
-			return true;
-		}
 
 		/// <summary>Frames for a while in real time, for the panels' moves and the loopback answers.</summary>
 		static void Wait(double seconds)

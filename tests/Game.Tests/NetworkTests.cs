@@ -1,9 +1,8 @@
 using System;
-using System.Diagnostics;
-using System.Threading;
 using GameServer;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.Frames;
 
 namespace Game.Tests
 {
@@ -12,20 +11,6 @@ namespace Game.Tests
 		public NetworkTests()
 		{
 			Engine.Reset();
-		}
-
-		/// <summary>Runs frames until the condition holds, giving the loopback connection real time.</summary>
-		static bool Pump(Func<bool> condition)
-		{
-			Stopwatch watch = Stopwatch.StartNew();
-			while (!condition())
-			{
-				if (watch.Elapsed.TotalSeconds > 10)
-					return false;
-				Engine.Frame();
-				Thread.Sleep(2);
-			}
-			return true;
 		}
 
 		[Fact]

@@ -42,11 +42,6 @@ namespace Game.Tests
 			Run("gui " + label);
 		}
 
-		static string Label(string path)
-		{
-			return Commands.Find(path).GetComponent<UILabel>().text;
-		}
-
 		[Fact]
 		public void PatchSceneDownloadsTheVersionFileAndBundlesThenGoesToTheLoginScene()
 		{

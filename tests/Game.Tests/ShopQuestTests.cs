@@ -1,39 +1,19 @@
 using System;
-using System.Diagnostics;
 using System.Linq;
-using System.Threading;
 using GameServer;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.Frames;
 
 namespace Game.Tests
 {
 	/// <summary>The shop, letter box, quest and attendance jobs, from the start through the main scene's panels.</summary>
 	public class ShopQuestTests
 	{
-		static bool Pump(Func<bool> condition, double seconds)
-		{
-			Stopwatch watch = Stopwatch.StartNew();
-			while (!condition())
-			{
-				if (watch.Elapsed.TotalSeconds > seconds)
-					return false;
-				Engine.Frame();
-				Thread.Sleep(1);
-			}
-			return true;
-		}
-
 		/// <summary>Frames for the given real seconds, so the loopback answers and the panels' tweens arrive.</summary>
 		static void Wait(double seconds)
 		{
 			Pump(() => false, seconds);
-		}
-
-		static string Label(string path)
-		{
-			GameObject go = Commands.Find(path);
-			return go != null ? go.GetComponents<UILabel>().First().text : null;
 		}
 
 		static string s_SavedDataPath;

@@ -1,28 +1,13 @@
 using System;
-using System.Diagnostics;
-using System.Threading;
 using GameServer;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.Frames;
 
 namespace Game.Tests
 {
 	public class SkillPartyTests
 	{
-		/// <summary>Runs frames until the condition holds, giving the loopback servers real time.</summary>
-		static bool Pump(Func<bool> condition, double seconds = 30)
-		{
-			Stopwatch watch = Stopwatch.StartNew();
-			while (!condition())
-			{
-				if (watch.Elapsed.TotalSeconds > seconds)
-					return false;
-				Engine.Frame();
-				Thread.Sleep(1);
-			}
-			return true;
-		}
-
 		static string s_SavedDataPath;
 		static bool s_SavedAttendanceChecked;
 
@@ -50,13 +35,6 @@ namespace Game.Tests
 		{
 			PanelMainRoomMgr room = P3GlobalDatas.scriptPanelMainRoomMgr;
 			return room == null || !room.gameObject.activeInHierarchy ? null : room.aScriptUIMainPartyListObjMgr[1].aScriptUIMainRoomHeroMgrs[slot];
-		}
-
-		/// <summary>The text of the active label at that path, as show prints it.</summary>
-		static string Label(string path)
-		{
-			GameObject go = Commands.Find(path);
-			return go == null ? null : go.GetComponents<UILabel>()[0].text;
 		}
 
 		/// <summary>The path of the first list row whose part at that sub-path shows that text (a label's or a sprite's), or null.</summary>

@@ -50,11 +50,6 @@ namespace Game.Tests
 			Commands.Call(path, method, args);
 		}
 
-		static string Label(string path)
-		{
-			return Commands.Find(path).GetComponent<UILabel>().text;
-		}
-
 		[Fact]
 		public void ElementSummonShowsTheNewHeroAddsItToTheHeroesAndSpendsTheCrystals()
 		{
