@@ -183,6 +183,19 @@ public static class Scenes
 			bossResult.aScriptBattleRewardBoxListMgr = new UIBattleRewardBoxMgr[11];
 			bossResult.aScriptBattleRewardBoxListMgr[0] = bossResult.goBattleRewardBoxList000.GetComponent<UIBattleRewardBoxMgr>();
 		}
+		// A speech balloon's stretchable frame: its nine slices and its arrow (the code's BackSlice order).
+		NewSpeechBalloons balloon = c as NewSpeechBalloons;
+		if (balloon != null)
+		{
+			balloon.m_backSprite = new UISprite[10];
+			Engine.Wire(balloon);
+		}
+		// A texture's art holds a blank texture until the code loads one.
+		UITexture texture = c as UITexture;
+		if (texture != null)
+		{
+			texture.mainTexture = new Texture2D(2, 2);
+		}
 		// The PvP result's party shows its heroes without the formation mark.
 		UIMainRoomHeroMgr resultHero = c as UIMainRoomHeroMgr;
 		Transform resultParty = resultHero != null ? resultHero.transform.parent : null;
