@@ -15,7 +15,7 @@ public static class Scenes
 		{ "SplashScene", new[] { "P3SDKInitMgr", "PanelBorderMgr", "SplashSceneMgr" } },
 		{ "LoginScene", new[] { "SystemMsgMgr", "LoginSceneMgr" } },
 		{ "ScenarioSceneMgr", new[] { "PanelBorderMgr", "ScenarioSceneMgr" } },
-		{ "MainScene_New", new[] { "SystemMsgMgr", "P3AdvEngineMgr", "UIMainTopInfoMgr", "UIMainRoomTopInfoMgr", "UIUserInfoMgr", "UIPartyMgr", "MainSceneEffectMgr", "MainSceneMgr" } },
+		{ "MainScene_New", new[] { "SystemMsgMgr", "P3AdvEngineMgr", "UIMainTopInfoMgr", "UIMainRoomTopInfoMgr", "UIUserInfoMgr", "UIPartyMgr", "MainSceneEffectMgr", "MainSceneMgr", "MainSceneMgr/goPanelMainMenu:PanelMenuMgr" } },
 		{ "DungeonTacticsScene", new[] { "SystemMsgMgr", "ActionTextMgr", "StageController", "NewBattleManager/SceneDefine:BattleSceneDefine", "NewBattleManager", "PuzzleUI/PuzzleCamera/PuzzleController" } },
 		{ "WaveScene", Battle },
 		{ "GaintBossScene", Battle.Concat(new[] { "SuperBossBase" }).ToArray() },
@@ -182,6 +182,36 @@ public static class Scenes
 			bossResult.aScriptBattleRewardBoxMgr[0] = bossResult.goBattleRewardBox000.GetComponent<UIBattleRewardBoxMgr>();
 			bossResult.aScriptBattleRewardBoxListMgr = new UIBattleRewardBoxMgr[11];
 			bossResult.aScriptBattleRewardBoxListMgr[0] = bossResult.goBattleRewardBoxList000.GetComponent<UIBattleRewardBoxMgr>();
+			// The giant boss scene's result is in its giant mode.
+			bossResult.IsGiantMode = Application.loadedLevelName == "GaintBossScene";
+		}
+		// The main menu's buttons from 1 (0 unused), each with its mode, name and badge.
+		PanelMenuMgr menu = c as PanelMenuMgr;
+		if (menu != null)
+		{
+			menu.aMainModeForButtons = new[] { eMainMode._End, eMainMode.Room, eMainMode.Tower, eMainMode.HeroAndBag, eMainMode.HeroSummon, eMainMode.Shop, eMainMode.SuperBoss, eMainMode.PVP };
+			menu.aGoButtons = new GameObject[8];
+			menu.aGoNew = new GameObject[8];
+			menu.aLabelNew = new UILabel[8];
+			menu.aLabelName = new UILabel[8];
+			Engine.Wire(menu);
+		}
+		// The option panel's language buttons stand in a row; the option and alarm panels' ON and OFF
+		// toggles of one setting are one group.
+		PanelOptionMgr option = c as PanelOptionMgr;
+		if (option != null)
+		{
+			for (int i = 0; i < option.aSpriteLanguageButton.Length; i++)
+				option.aSpriteLanguageButton[i].transform.localPosition = new Vector3(i * 100f, 0f, 0f);
+		}
+		if (c is PanelOptionMgr || c is PanelAlarmOptionMgr)
+		{
+			foreach (System.Reflection.FieldInfo on in c.GetType().GetFields().Where(f => f.Name.EndsWith("_ON")))
+			{
+				UIToggle toggleOn = (UIToggle)on.GetValue(c);
+				toggleOn.group = toggleOn.GetInstanceID();
+				((UIToggle)c.GetType().GetField(on.Name.Replace("_ON", "_OFF")).GetValue(c)).group = toggleOn.group;
+			}
 		}
 		// A speech balloon's stretchable frame: its nine slices and its arrow (the code's BackSlice order).
 		NewSpeechBalloons balloon = c as NewSpeechBalloons;
@@ -270,7 +300,9 @@ public static class Scenes
 				GameObject next;
 				if (!made.TryGetValue(path, out next))
 				{
-					next = new GameObject(level);
+					// An object a manager made before is reused (the main menu on the main scene's menu object).
+					Transform child = go != null ? go.transform.Find(level) : null;
+					next = child != null ? child.gameObject : new GameObject(level);
 					next.transform.parent = go != null ? go.transform : null;
 					made[path] = next;
 				}
