@@ -449,8 +449,8 @@ public class P3GlobalEventMgr : MonoBehaviour
 			case eShopProductType.HeroSlot:				gameMgr.iCurrentCharacterSlotCount = res.current_count; break;
 			case eShopProductType.InvenSlot:			gameMgr.invenMgr.iMaxItemSlotCount = res.current_count; break;
 			case eShopProductType.WantedKey:			gameMgr.iSuperBossSummonKey = res.current_count; break;
-			case eShopProductType.SimulationKey:		gameMgr.iBattleSimulationTicket = res.current_count; break;
-			case eShopProductType.PremiumSimulationKey:	gameMgr.iBattleSimulationTicket2 = res.current_count; break;
+			case eShopProductType.SimulationKey:		gameMgr.iBattleSimulationTicket = res.current_count; P3GlobalDatas.UpdateSimulationKey(); break;
+			case eShopProductType.PremiumSimulationKey:	gameMgr.iBattleSimulationTicket2 = res.current_count; P3GlobalDatas.UpdateSimulationKey(); break;
 			case eShopProductType.ChangeEtherTicket:	gameMgr.iChangeEtherTicket = res.current_count; break;
 			case eShopProductType.ChangeNick:			gameMgr.account.userNickNameChange = true; break;
 			case eShopProductType.Package:				gameMgr.listBuyShopPackage.Add(_tiShopBuying.item_index); break;

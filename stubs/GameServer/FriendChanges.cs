@@ -56,19 +56,52 @@ namespace GameServer {
 			Responder.SetMember(response, "lastest_dp_send_time", user["lastest_dp_send_time"]);
 		}
 
-		/// <summary>A friend's room shows the account's own heroes in place of the friend's.</summary>
+		/// <summary>A friend's room: the friend's heroes.</summary>
 		public static void Visit(object request, object response, Account account) {
-			Rows(response, "heros", account, account.Heroes);
+			Rows(response, "heros", account, FriendHeroes(request, account));
 		}
 
+		/// <summary>Each party of the friend: its 1 + 4 slots (slot 0 unused) hold the friend's four heroes.</summary>
 		public static void PartyInfo(object request, object response, Account account) {
-			Rows(response, "member", account, account.Party((int)Responder.Number(request, 0, "party_no")));
+			List<Dictionary<string, object>> heroes = FriendHeroes(request, account);
+			List<Dictionary<string, object>> slots = new List<Dictionary<string, object>>();
+			for (int slot = 0; slot <= 4; slot++) {
+				Dictionary<string, object> member = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
+				member["sn"] = slot >= 1 && slot <= heroes.Count ? heroes[slot - 1]["sn"] : 0L;
+				member["ePartyFormation"] = 0;
+				slots.Add(member);
+			}
+			Rows(response, "member", account, slots);
 		}
 
 		public static void HeroInfo(object request, object response, Account account) {
-			Dictionary<string, object> hero = account.Heroes.Find(row => Convert.ToInt64(row["sn"]) == Responder.Number(request, 0, "friend_hero_sn"));
+			Dictionary<string, object> hero = FriendHeroes(request, account).Find(row => Convert.ToInt64(row["sn"]) == Responder.Number(request, 0, "friend_hero_sn"));
 			if (hero != null)
 				Responder.SetMember(response, "hero", Filler.Build(typeof(dralelor.Hero), account, hero, 1));
+		}
+
+		/// <summary>
+		/// The heroes of the player the request names (friend_sn): four of the kinds after the friend's number
+		/// (friend 501: the 5th to 8th kinds), at the friend's level; made at the first visit, in none of the account's lists.
+		/// </summary>
+		static List<Dictionary<string, object>> FriendHeroes(object request, Account account) {
+			long sn = Responder.Number(request, 0, "friend_sn");
+			Dictionary<string, object> user = account.Friends.Find(row => Convert.ToInt64(row["friend_sn"]) == sn)
+				?? account.FriendRequests.Find(row => Convert.ToInt64(row["friend_sn"]) == sn)
+				?? account.OtherUsers.Find(row => Convert.ToInt64(row["friend_sn"]) == sn);
+			if (user == null)
+				return new List<Dictionary<string, object>>();
+			if (!user.ContainsKey("room_heroes")) {
+				List<Dictionary<string, object>> heroes = new List<Dictionary<string, object>>();
+				for (int i = 0; i < 4; i++) {
+					Dictionary<string, object> hero = account.AddHero((int)(sn % 100) * 4 + i);
+					account.Heroes.Remove(hero);
+					hero["job_level"] = user["level"];
+					heroes.Add(hero);
+				}
+				user["room_heroes"] = heroes;
+			}
+			return (List<Dictionary<string, object>>)user["room_heroes"];
 		}
 
 		/// <summary>The account's events; the first one is the notice.</summary>

@@ -104,9 +104,9 @@ namespace GameServer {
 			account.Set("bp2_damage_rate", 2);
 		}
 
-		/// <summary>Entering the event's giant boss spends the BP of the attack chosen (bp_seq 1 or 2).</summary>
+		/// <summary>Entering the event's giant boss spends the BP of the attack chosen (bp_seq BP1 = 0 or BP2 = 1: need_bp1 or need_bp2).</summary>
 		public static void EventGiantBossIn(object request, object response, Account account) {
-			account.Add("bp", -Convert.ToInt32(account.Get("need_bp" + Responder.Number(request, 1, "bp_seq")) ?? 1));
+			account.Add("bp", -Convert.ToInt32(account.Get("need_bp" + (Responder.Number(request, 0, "bp_seq") + 1)) ?? 1));
 			GiantBossIn(request, response, account);
 		}
 
