@@ -64,6 +64,8 @@ namespace GameServer {
 			AddItem(2, 3);
 			for (int code = 3; code <= 7; code++)
 				AddItem(code, 1);
+			// The second ring enchanted twice: its one bonus stat is drawn anew by a retry enchant.
+			Items[3]["enchant_level"] = 2;
 			for (int floor = 1; floor <= 3; floor++)
 				AddFloor(floor, floor < 3);
 			// A fourth member (kind 6) with skills that can be enchanted.
@@ -73,6 +75,8 @@ namespace GameServer {
 			AddPost(dralelor.ePostAddType.Gold, 0, 1000);
 			AddPost(dralelor.ePostAddType.Jewel, 0, 50);
 			AddPost(dralelor.ePostAddType.BP, 0, 3);
+			// Enchant stones of the first grade (item 100), kept on the account by grade once taken.
+			AddPost(dralelor.ePostAddType.HeroEnchantStone, 100, 10);
 			Friends.Add(User(501, "Aria", 12));
 			Friends.Add(User(502, "Bran", 8));
 			FriendRequests.Add(User(503, "Cyra", 5));

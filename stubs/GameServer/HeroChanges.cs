@@ -1,12 +1,14 @@
-// Stand-in of the game's server, its hero part: the hero requests change the account in the plainest way (a level, grade or element up, the used heroes gone, gold spent); no rule of the real server is rebuilt.
+// Stand-in of the game's server, its hero part: the hero requests change the account in the plainest way (a level, grade or element up, the used heroes gone, the gold the panel shows spent); no rule of the real server is rebuilt.
 using System;
 using System.Collections.Generic;
 using dralelor;
+using Newtonsoft.Json.Linq;
 
 namespace GameServer {
 	public static class HeroChanges {
-		/// <summary>Gold each hero action costs, and each released hero gives.</summary>
+		/// <summary>Gold each released hero gives.</summary>
 		const int Cost = 100;
+		static readonly Dictionary<eTableType, JArray> s_Tables = new Dictionary<eTableType, JArray>();
 
 		/// <summary>Level +1; the material heroes are gone.</summary>
 		public static void LevelUp(object request, object response, Account account) {
@@ -16,7 +18,10 @@ namespace GameServer {
 			if (hero == null)
 				return;
 			res.level = Up(hero, "job_level");
-			res.spendGold = Spend(account, Cost * req.resource_hero_sn.Count);
+			int gold = 0;
+			foreach (long sn in req.resource_hero_sn)
+				gold += Constant("levelup_gold_grade" + Grade(Find(account, sn)), 0);
+			res.spendGold = Spend(account, gold);
 			Remove(account, req.resource_hero_sn);
 			res.current_stat = (Stat)Filler.Build(typeof(Stat), account, (Dictionary<string, object>)hero["stat"], 1);
 			res.up_stat = new Stat();
@@ -29,24 +34,28 @@ namespace GameServer {
 			Dictionary<string, object> hero = Find(account, req.hero_sn);
 			if (hero == null)
 				return;
-			Spend(account, Cost);
+			int jobIndex = Convert.ToInt32(hero["job_index"]);
+			int fixedEvo = TableValue(eTableType.Character, jobIndex, "is_fixed_evo") == 1 && TableValue(eTableType.Character, jobIndex, "evo_index") > 0 ? 1 : 0;
+			JToken evolution = Row(eTableType.CharacterEvolution, row => (int)row["grade"] == Grade(hero) && (int)row["is_fixed_evo"] == fixedEvo);
+			Spend(account, evolution != null ? (int)evolution["cost"] : 0);
 			Remove(account, req.material_hero_sn);
 			account.Heroes.Remove(hero);
 			Dictionary<string, object> evolved = account.AddHero(0);
-			evolved["job_index"] = EvolvesTo(Convert.ToInt32(hero["job_index"]));
+			evolved["job_index"] = EvolvesTo(jobIndex);
 			res.new_hero = (Hero)Filler.Build(typeof(Hero), account, evolved, 1);
 		}
 
-		/// <summary>Enchant level +1, one enchant stone of the kind used.</summary>
+		/// <summary>Enchant level +1, for the gold and the stones (kept by grade) of the enchant table's row of the stone used.</summary>
 		public static void Enchant(object request, object response, Account account) {
 			ReqHeroEnchant req = (ReqHeroEnchant)request;
 			ResHeroEnchant res = (ResHeroEnchant)response;
 			Dictionary<string, object> hero = Find(account, req.hero_sn);
-			if (hero == null)
+			JToken enchant = Row(eTableType.CharacterEnchant, row => (int)row["material_item_id"] == req.enchant_stone_index);
+			if (hero == null || enchant == null)
 				return;
 			res.grade = Up(hero, "enchant_level");
-			Spend(account, Cost);
-			res.current_enchant_stone = (int)account.Add("enchant_stone_" + req.enchant_stone_index, -1);
+			Spend(account, (int?)enchant["enchant" + res.grade + "_cost"] ?? 0);
+			res.current_enchant_stone = (int)account.Add("enchant_stone_" + enchant["enchant_stone_grade"], -((int?)enchant["enchant" + res.grade + "_stone_count"] ?? 0));
 		}
 
 		/// <summary>Awaken level +1; the material hero is gone.</summary>
@@ -57,7 +66,7 @@ namespace GameServer {
 			if (hero == null)
 				return;
 			res.wake_up_level = Up(hero, "wake_up_level");
-			Spend(account, Cost);
+			Spend(account, TableValue(eTableType.CharacterAwaken, Grade(hero), "awaken_cost"));
 			Remove(account, new List<long> { req.material_hero_sn });
 		}
 
@@ -83,7 +92,7 @@ namespace GameServer {
 			int slot = (int)req.slot;
 			hero[slot == (int)eEquipSlotType.Earring2 ? "is_open_ear_ring" : "is_open_ring"] = true;
 			res.slot = slot;
-			Spend(account, Cost);
+			Spend(account, Constant("item_slot_open_how_much_gold", P3Constant.GOLD_FOR_EQUIP_SLOT_OPEN));
 			Remove(account, new List<long> { req.material_hero_sn });
 		}
 
@@ -97,7 +106,7 @@ namespace GameServer {
 			res.gain_element_type = ElementOf(Convert.ToInt32(hero["job_index"]));
 			res.gain_element_count = 1;
 			res.current_element = GainElement(account, res.gain_element_type);
-			Spend(account, Cost);
+			Spend(account, TableValue(eTableType.EtherConvert, Grade(hero), "cost"));
 			Remove(account, new List<long> { req.hero_sn });
 		}
 
@@ -176,23 +185,43 @@ namespace GameServer {
 		}
 
 		static int EvolvesTo(int jobIndex) {
-			int target = TableValue(jobIndex, "evo_index");
+			int target = TableValue(eTableType.Character, jobIndex, "evo_index");
 			return target > 0 ? target : jobIndex;
 		}
 
 		static int ElementOf(int jobIndex) {
-			return TableValue(jobIndex, "element_type");
+			return TableValue(eTableType.Character, jobIndex, "element_type");
 		}
 
-		/// <summary>A value of the hero table's row (DataTable/8.json) of that index; 0 without one.</summary>
-		static int TableValue(int jobIndex, string name) {
-			string file = System.IO.Path.Combine(UnityEngine.Engine.ResourcesPath, "DataTable", (int)eTableType.Character + ".json");
-			if (!System.IO.File.Exists(file))
-				return 0;
-			foreach (Newtonsoft.Json.Linq.JToken row in Newtonsoft.Json.Linq.JArray.Parse(System.IO.File.ReadAllText(file)))
-				if ((int)row["index"] == jobIndex)
-					return (int?)row[name] ?? 0;
-			return 0;
+		/// <summary>The grade of the hero's kind in the hero table; 0 without the hero.</summary>
+		static int Grade(Dictionary<string, object> hero) {
+			return hero != null ? TableValue(eTableType.Character, Convert.ToInt32(hero["job_index"]), "grade") : 0;
+		}
+
+		/// <summary>A value of the Constant table's row of that name, as the client reads it; the client's own value without the row.</summary>
+		static int Constant(string name, int fallback) {
+			JToken row = Row(eTableType.Constant, each => (string)each["name"] == name);
+			return row != null ? (int)row["value"] : fallback;
+		}
+
+		/// <summary>A value of a game table's row (DataTable/N.json) of that index; 0 without one.</summary>
+		internal static int TableValue(eTableType table, int index, string name) {
+			JToken row = Row(table, each => (int)each["index"] == index);
+			return row != null ? (int?)row[name] ?? 0 : 0;
+		}
+
+		/// <summary>The first row of a game table (DataTable/N.json under the engine's Resources, read once) that matches; null without one.</summary>
+		static JToken Row(eTableType table, Func<JToken, bool> match) {
+			JArray rows;
+			if (!s_Tables.TryGetValue(table, out rows)) {
+				string file = System.IO.Path.Combine(UnityEngine.Engine.ResourcesPath, "DataTable", (int)table + ".json");
+				rows = System.IO.File.Exists(file) ? JArray.Parse(System.IO.File.ReadAllText(file)) : new JArray();
+				s_Tables[table] = rows;
+			}
+			foreach (JToken row in rows)
+				if (match(row))
+					return row;
+			return null;
 		}
 	}
 }

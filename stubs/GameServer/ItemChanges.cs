@@ -7,6 +7,7 @@ namespace GameServer {
 	public static class ItemChanges {
 		/// <summary>A hero's equipment slots by the client's slot number (eEquipSlotType), as the Hero contract names them.</summary>
 		static readonly string[] s_Slots = { null, "relic", "ear_ring1", "ear_ring2", "ring1", "ring2" };
+		static readonly Random s_Random = new Random();
 
 		/// <summary>The items sold leave the account for the item table's sell_gold each; the response lists the item's row as left.</summary>
 		public static void Sell(object request, object response, Account account) {
@@ -84,6 +85,49 @@ namespace GameServer {
 			target[targetSlot] = source[slot];
 			source.Remove(slot);
 			account.Add("gold", -P3Constant.ITEM_TRANSFER__GOLD);
+		}
+
+		/// <summary>The worn item's bonus stats are drawn anew, one for each bonus interval of its level, by the rates of its grade's item enchant row, for the client's price in jewels.</summary>
+		public static void RetryEnchant(object request, object response, Account account) {
+			dralelor.ResItemRetryEnchant res = (dralelor.ResItemRetryEnchant)response;
+			Dictionary<string, object> item = Worn(account, Responder.Number(request, 0, "item_sn"));
+			JToken enchant = item != null ? Row((int)eTableType.ItemEnchant, ItemValue(Convert.ToInt32(item["code"]), "grade")) : null;
+			res.currnent_cash = Convert.ToInt32(account.Get("cash"));
+			if (item == null || enchant == null) {
+				res.result = item == null ? dralelor.ResItemRetryEnchant.ResultCode.NoItem : dralelor.ResItemRetryEnchant.ResultCode.NoItemTable;
+				return;
+			}
+			int bonusCount = (item.ContainsKey("enchant_level") ? Convert.ToInt32(item["enchant_level"]) : 0) / P3Constant.ITEM_ENCHANT__BONUS_INTERVAL;
+			int price = P3Constant.ITEM_ENCHANT__JEWEL_FOR_REENCHANT_PER_BOUNS_STAT * bonusCount;
+			if (res.currnent_cash < price) {
+				res.result = dralelor.ResItemRetryEnchant.ResultCode.NotEnoughCash;
+				return;
+			}
+			// The stats in the client's order (eCombatStatType 1 to 6), each with its grades 1 to 3 (min, middle, max).
+			string[] stats = { "hp", "att", "def", "attack_speed", "cri", "evade" };
+			string[] grades = { "min", "middle", "max" };
+			long bonus = 0, bonusGrade = 0, digit = 1;
+			for (int n = 0; n < bonusCount; n++, digit *= 10) {
+				int total = 0;
+				foreach (string stat in stats)
+					foreach (string grade in grades)
+						total += (int)enchant["bonus_" + stat + "_" + grade + "_rate"];
+				int roll = s_Random.Next(total);
+				for (int i = 0; i < stats.Length * grades.Length; i++) {
+					roll -= (int)enchant["bonus_" + stats[i / grades.Length] + "_" + grades[i % grades.Length] + "_rate"];
+					if (roll < 0) {
+						bonus += (i / grades.Length + 1) * digit;
+						bonusGrade += (i % grades.Length + 1) * digit;
+						break;
+					}
+				}
+			}
+			item["bonus"] = bonus;
+			item["bonus_grade"] = bonusGrade;
+			res.bonus = bonus;
+			res.bonus_grade = bonusGrade;
+			res.item_sn = Convert.ToInt64(item["sn"]);
+			res.currnent_cash = (int)account.Add("cash", -price);
 		}
 
 		/// <summary>The account runs no event summon: the summon panel hides its event tab.</summary>

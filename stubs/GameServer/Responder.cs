@@ -25,6 +25,7 @@ namespace GameServer {
 			{ "ITEM_EQUIP", ItemChanges.Equip },
 			{ "ITEM_UNEQUIP", ItemChanges.UnEquip },
 			{ "ITEM_ENCHANT", ItemChanges.Enchant },
+			{ "ITEM_RETRY_ENCHANT", ItemChanges.RetryEnchant },
 			{ "ITEM_FORWARD", ItemChanges.Forward },
 			{ "EVENT_SUMMON_INFO", ItemChanges.EventSummonInfo },
 			{ "QUEST_COMPLETE", ShopChanges.QuestComplete },
@@ -192,14 +193,14 @@ namespace GameServer {
 			account.Set("nick_name", nick);
 		}
 
-		/// <summary>One new hero of each element asked for, at the client's price (cash, or the element's crystals) unless free; the response lists only the new heroes.</summary>
+		/// <summary>One new hero of each element asked for (the next kind of that element; any kind for jewels), at the client's price (cash, or the element's crystals) unless free; the response lists only the new heroes.</summary>
 		static void Summon(object request, object response, Account account) {
 			object elements;
 			Filler.TryGetMember(request, "element", out elements);
 			List<Dictionary<string, object>> summoned = new List<Dictionary<string, object>>();
 			if (elements is IEnumerable) {
 				foreach (object element in (IEnumerable)elements)
-					summoned.Add(account.AddHero(account.Heroes.Count));
+					summoned.Add(account.AddHero(KindOf(Convert.ToInt32(element), account.Heroes.Count)));
 			}
 			int kind = summoned.Count > 0 ? Convert.ToInt32(((IList)elements)[0]) : 0;
 			if (IsFree(request))
@@ -212,6 +213,14 @@ namespace GameServer {
 			}
 			SetRows(response, "hero", account, summoned);
 			SetMember(response, "element_count", summoned.Count);
+		}
+
+		/// <summary>The first kind from the n-th on (counted round the kinds) whose hero table row is of the element; n itself for element 0 or an element no row has.</summary>
+		internal static int KindOf(int element, int n) {
+			for (int i = 0; element > 0 && i < Account.Kinds.Length; i++)
+				if (HeroChanges.TableValue(eTableType.Character, Account.Kinds[(n + i) % Account.Kinds.Length][0], "element_type") == element)
+					return n + i;
+			return n;
 		}
 
 		static void PartyInfo(object request, object response, Account account) {

@@ -92,7 +92,7 @@ namespace GameServer {
 			if (post == null)
 				return;
 			account.Posts.Remove(post);
-			string goods = PostGoods((ePostAddType)Convert.ToInt32(post["add_type"]));
+			string goods = PostGoods((ePostAddType)Convert.ToInt32(post["add_type"])) ?? StoneGoods(post);
 			account.Set("current_count", goods != null ? (int)account.Add(goods, Convert.ToInt32(post["add_count"])) : 0);
 		}
 
@@ -124,7 +124,22 @@ namespace GameServer {
 				case "sp": res.gain_sp += count; break;
 				case "pp": res.gain_pvp_point += count; break;
 				}
+				if (StoneGoods(post) != null) {
+					for (int grade = res.gain_enchant_stone.Count; grade <= 6; grade++)
+						res.gain_enchant_stone.Add(0);
+					res.gain_enchant_stone[Util.GetHeroEnchantStoneGradeByItemIndex(Convert.ToInt32(post["add_code"]))] += count;
+				}
 			}
+			// The enchant stones held, by grade 0..6.
+			for (int grade = 0; grade <= 6 && res.gain_enchant_stone.Count > 0; grade++)
+				res.current_enchant_stone.Add(Convert.ToInt32(account.Get("enchant_stone_" + grade) ?? 0));
+		}
+
+		/// <summary>The account value of a letter's enchant stones (held by grade); null for another letter.</summary>
+		static string StoneGoods(Dictionary<string, object> post) {
+			if (Convert.ToInt32(post["add_type"]) != (int)ePostAddType.HeroEnchantStone)
+				return null;
+			return "enchant_stone_" + Util.GetHeroEnchantStoneGradeByItemIndex(Convert.ToInt32(post["add_code"]));
 		}
 
 		/// <summary>A quest reported complete is kept until its reward is taken.</summary>

@@ -72,16 +72,19 @@ namespace GameServer {
 			Responder.SetMember(response, "spend_gold", (int)(points * 1000));
 			Responder.SetMember(response, "current_gold", (int)account.Add("gold", -points * 1000));
 		}
-		/// <summary>One friend ("Friend") offers a hero of the second kind as assist.</summary>
+		/// <summary>Each of the account's friends offers a hero (the friend's n-th one of the kinds after the first) as assist.</summary>
 		public static void AssistList(object request, object response, Account account) {
-			int[] kind = Account.Kinds[1 % Account.Kinds.Length];
-			dralelor.AssistHeroSimple hero = new dralelor.AssistHeroSimple {
-				hero_sn = 9001, job_index = kind[0], job_level = 1, hp = 100, att = 10, def = 5, attack_speed = 100, cri = 5, evade = 5,
-				skill1 = new dralelor.Skill { index = kind[1] }, skill2 = new dralelor.Skill { index = kind[2] },
-			};
-			dralelor.AssistSimple friend = new dralelor.AssistSimple { user_sn = 2, nick = "Friend", power = 100 };
-			friend.assist_hero.Add(hero);
-			((dralelor.ResAssistList)response).assist.Add(friend);
+			for (int n = 0; n < account.Friends.Count; n++) {
+				Dictionary<string, object> user = account.Friends[n];
+				int[] kind = Account.Kinds[(n + 1) % Account.Kinds.Length];
+				dralelor.AssistHeroSimple hero = new dralelor.AssistHeroSimple {
+					hero_sn = 9001 + n, job_index = kind[0], job_level = 1, hp = 100, att = 10, def = 5, attack_speed = 100, cri = 5, evade = 5,
+					skill1 = new dralelor.Skill { index = kind[1] }, skill2 = new dralelor.Skill { index = kind[2] },
+				};
+				dralelor.AssistSimple friend = new dralelor.AssistSimple { user_sn = Convert.ToInt64(user["friend_sn"]), nick = (string)user["nick"], power = 100 };
+				friend.assist_hero.Add(hero);
+				((dralelor.ResAssistList)response).assist.Add(friend);
+			}
 		}
 	}
 }

@@ -113,15 +113,16 @@ namespace Game.Tests
 				Wait(2);
 				Commands.Click(Detail + "/scriptHeroExpComposeMgr/scriptScrollView/item index:0");
 				Commands.Click(Detail + "/scriptHeroExpComposeMgr/scriptScrollView/item index:1");
+				int cost = int.Parse(Text(Detail + "/scriptHeroExpComposeMgr/labelButtonGold"), System.Globalization.NumberStyles.AllowThousands);
 				Commands.Call(Detail + "/scriptHeroExpComposeMgr", "OnClicked_Ok", new string[0]);
 				Commands.Click("SystemMsgMgr/prefSystemMessage(Clone)/groupButtons/buttonOK");
-				Assert.True(Pump(() => P3GameMgr.Instance.iGold != 10000));
+				Assert.True(Pump(() => P3GameMgr.Instance.dicCharacters.Count == heroes - 2));
 				Commands.Click(Detail + "/scriptHeroExpComposeMgr/scriptMainHeroExpComposeEffectMgr");
 				Wait(1);
 
 				Assert.Equal("[b]2[-]", Text(Detail + "/scriptHeroInfoMgr/labelHeroLevel"));
 				Assert.Equal("2레벨이 되었습니다.", Text("SystemMsgMgr/prefSystemMessageHeroLevelUp(Clone)/labelMessage"));
-				Assert.Equal("9,800", Text("UIMainTopInfoMgr/labelGold"));
+				Assert.Equal((10000 - cost).ToString("N0"), Text("UIMainTopInfoMgr/labelGold"));
 				Assert.Equal(heroes - 2, P3GameMgr.Instance.dicCharacters.Count);
 				Assert.Equal(heroes - 2, GameServerHost.Account.Heroes.Count);
 				Assert.Equal(2, GameServerHost.Account.Heroes.Find(row => Convert.ToInt64(row["sn"]) == sn)["job_level"]);
@@ -147,7 +148,7 @@ namespace Game.Tests
 
 				// The stones a dungeon floor would have given, on both sides.
 				P3GameMgr.Instance.aHeroEnchantStones[grade] = 5;
-				GameServerHost.Account.Set("enchant_stone_" + Util.GetItemIndexByHeroEnchantStoneGrade(grade), 5);
+				GameServerHost.Account.Set("enchant_stone_" + grade, 5);
 				Commands.Call(Detail + "/scriptHeroEnchantMgr", "OnClicked_Ok", new string[0]);
 				Commands.Click("SystemMsgMgr/prefSystemMessage(Clone)/groupButtons/buttonOK");
 				Assert.True(Pump(() => hero.iEnchantLevel == 1));
@@ -155,8 +156,8 @@ namespace Game.Tests
 
 				Assert.Equal("영웅 강화가 완료되었습니다.", Text("SystemMsgMgr/prefSystemMessage(Clone)/labelMessage_Full"));
 				Assert.Equal("[b]+1[-]", Text(Detail + "/scriptHeroInfoMgr/labelHeroEnchantLevel"));
-				Assert.Equal(4, (int)P3GameMgr.Instance.aHeroEnchantStones[grade]);
-				Assert.Equal("9,900", Text("UIMainTopInfoMgr/labelGold"));
+				Assert.Equal(3, (int)P3GameMgr.Instance.aHeroEnchantStones[grade]);
+				Assert.Equal("9,000", Text("UIMainTopInfoMgr/labelGold"));
 			});
 		}
 
@@ -185,7 +186,7 @@ namespace Game.Tests
 				Assert.Equal("영웅 진화가 완료되었습니다.", Text("SystemMsgMgr/prefSystemMsgHeroEvoResult(Clone)/labelMessage"));
 				Assert.Equal("쿠로하", Text(Detail + "/scriptHeroInfoMgr/labelHeroName"));
 				Assert.Equal((int)eCharacterGrade.Two, (int)P3GlobalDatas.currSelectedCharacter.tiCharacter.grade);
-				Assert.Equal("9,900", Text("UIMainTopInfoMgr/labelGold"));
+				Assert.Equal("8,000", Text("UIMainTopInfoMgr/labelGold"));
 				Assert.Equal(P3GameMgr.Instance.dicCharacters.Count, GameServerHost.Account.Heroes.Count);
 			});
 		}
@@ -263,7 +264,7 @@ namespace Game.Tests
 				Assert.Equal("에테르 변환 완료", Text(result + "labelTitle"));
 				Assert.Equal("1", Text(result + "scriptUIBattleRewardListObjMgr/labelDefaultItemName"));
 				Assert.Equal(ether + 1, (int)P3GameMgr.Instance.aElements[element]);
-				Assert.Equal("9,900", Text("UIMainTopInfoMgr/labelGold"));
+				Assert.Equal("9,000", Text("UIMainTopInfoMgr/labelGold"));
 			});
 		}
 
@@ -305,7 +306,7 @@ namespace Game.Tests
 				Assert.Equal("영웅 각성 완료", Text("SystemMsgMgr/prefSystemMessage(Clone)/labelTitle"));
 				Assert.EndsWith("최대 레벨 : Lv 35", Text("SystemMsgMgr/prefSystemMessage(Clone)/labelMessage_Full"));
 				Assert.Equal("UI_MaxLevel35", Commands.Find(Detail + "/scriptHeroInfoMgr/spriteHeroMaxLevel").GetComponents<UISprite>()[0].spriteName);
-				Assert.Equal("9,900", Text("UIMainTopInfoMgr/labelGold"));
+				Assert.Equal("9,000", Text("UIMainTopInfoMgr/labelGold"));
 				Assert.Equal(P3GameMgr.Instance.dicCharacters.Count, GameServerHost.Account.Heroes.Count);
 			});
 		}
@@ -385,7 +386,7 @@ namespace Game.Tests
 
 				Assert.Equal("Icon_Item000", Commands.Find(Detail + "/aEquipItems[5]/spriteItemIcon").GetComponents<UISprite>()[0].spriteName);
 				Assert.Equal(heroes - 1, P3GameMgr.Instance.dicCharacters.Count);
-				Assert.Equal("9,900", Text("UIMainTopInfoMgr/labelGold"));
+				Assert.Equal("0", Text("UIMainTopInfoMgr/labelGold"));
 			});
 		}
 	}

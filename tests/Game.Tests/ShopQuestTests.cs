@@ -62,8 +62,8 @@ namespace Game.Tests
 				Assert.Equal("[FFFF00FF]출석체크 [00FF00FF] 1 [FFFF00FF] 일차 보상이 [00FF00FF]우편함[FFFF00FF]으로 발송되었습니다.", Label("MainSceneMgr/aGoPanels[31]/labelMessage"));
 				Assert.Equal("1", Label("MainSceneMgr/aGoPanels[31]/goGrid/AttendanceListObj000_1/attendance_days[0]/label_day"));
 				Assert.Equal("1000G", Label("MainSceneMgr/aGoPanels[31]/goGrid/AttendanceListObj000_1/attendance_days[0]/reward_steps[0]/labelGold"));
-				Assert.Equal(4, GameServerHost.Account.Posts.Count);
-				Assert.Equal(1000, Convert.ToInt32(GameServerHost.Account.Posts[3]["add_count"]));
+				Assert.Equal(5, GameServerHost.Account.Posts.Count);
+				Assert.Equal(1000, Convert.ToInt32(GameServerHost.Account.Posts[4]["add_count"]));
 
 				// Closing it asks for the login event: its first day is received, its gold sent as a letter.
 				Commands.Call("MainSceneMgr", "OnClicked_ClosePanel", new string[0]);
@@ -71,7 +71,7 @@ namespace Game.Tests
 				Assert.Equal(eMainMode.EventAttendance, P3GlobalDatas.scriptMainSceneMgr.currentMainSceneMode);
 				Assert.Equal("출석 1회차", Label("MainSceneMgr/aGoPanels[32]/labelScrollText"));
 				Assert.Equal("출석 1회차 보상으로 \n골드 500\n을 획득 하였습니다.", Label("MainSceneMgr/aGoPanels[32]/labelTextBox"));
-				Assert.Equal(500, Convert.ToInt32(GameServerHost.Account.Posts[4]["add_count"]));
+				Assert.Equal(500, Convert.ToInt32(GameServerHost.Account.Posts[5]["add_count"]));
 			}
 			finally
 			{
