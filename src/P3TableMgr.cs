@@ -65,7 +65,7 @@ public class P3TableMgr : MonoBehaviour
 	static int[] m_aTableNeedLS = new int[]{ 8, 9, 11, 12, 13, 15, 21, 24, 29, 30, 38, 40, 41, 42 };
 	int[] m_aTableLoadOrderList = new int[]
 	{ 
-		1, 2, 8, 9, 10, 11, 12, 13, 14, 15, 19, 20, 21, 24, 25, 26, 28, 29,
+		1, 2, 8, 9, 10, 11, 12, 13, 14, 15, 17, 19, 20, 21, 24, 25, 26, 28, 29,
 		30, 31, 32, 33, 34, 35, 36, 37, 38, 39, 40, 41, 42, 44, 45, 47, 48, 49
 	};
 	string tempTargetFunc = string.Empty; // InitTableFromBundle 전용
@@ -465,6 +465,9 @@ public class P3TableMgr : MonoBehaviour
 				break;
 			case eTableType.ItemEnchant:
 				objArray = (P3TIItemEnchant[])DatatableDeserialize<P3TIItemEnchant[]>(tableType, streamBin, strJson, trJson, bSaveBin);
+				break;
+			case eTableType.ItemEnchantUpStat:
+				objArray = (P3TIItemEnchantUpStat[])DatatableDeserialize<P3TIItemEnchantUpStat[]>(tableType, streamBin, strJson, trJson, bSaveBin);
 				break;
 			case eTableType.EtherConvert:
 				objArray = (P3TIEtherConvert[])DatatableDeserialize<P3TIEtherConvert[]>(tableType, streamBin, strJson, trJson, bSaveBin);

@@ -22,6 +22,7 @@ namespace GameServer {
 			case eShopProductType.SP: return "sp";
 			case eShopProductType.PP: return "pp";
 			case eShopProductType.SimulationKey: return "simulation_ticket";
+			case eShopProductType.InvenSlot: return "max_item_slot";
 			}
 			return null;
 		}
