@@ -1,6 +1,6 @@
 using System;
+using System.Linq;
 using ExitGames.Client.Photon.Chat;
-using GameServer;
 using UnityEngine;
 using Xunit;
 using static Game.Tests.Frames;
@@ -22,37 +22,14 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void ChatJoinsItsChannelSendsThroughTheRelayAndShowsTheReceivedLine()
+		public void ALineSubmittedInTheChatIsRelayedTheAnswerShownAndTheChosenChannelJoined()
 		{
-			Engine.Reset();
-			int port = GameServerHost.Start(0);
-			try
+			FromStart("chat", () =>
 			{
-				P3NetworkMgr.serverAddress = "127.0.0.1:" + port;
-				ChatClient.ServerAddress = "127.0.0.1:" + port;
-				Login login = new GameObject("Login").AddComponent<Login>();
-				login.ServerAddress = P3NetworkMgr.serverAddress;
-				login.ApplicationName = P3NetworkMgr.applicationName;
-				Assert.True(Pump(() => P3NetworkMgr.isExist && P3NetworkMgr.Instance.controller.IsConnected));
-
-				// A signed-in player past the first tutorial enters the main scene.
-				P3GlobalDatas.bUseServer = true;
-				P3TutorialMgr.NProc_SetTutorialTypeFlag(P3TutorialMgr.TutorialType.END_RAID_GL);
-				P3GameMgr.Instance.account.userNickName = "tester";
-				PhotonClient._chatClient = null; // a fresh chat client and lists for this run
-				PhotonClient.chat_string_list.Clear();
-				PhotonClient.chat_channel_list.Clear();
-				// The main scene holds the system message manager; the chat panel prefab holds PhotonChat.
-				GameObject msg = new GameObject("SystemMsgMgr");
-				msg.SetActive(false);
-				Engine.Wire(msg.AddComponent<SystemMsgMgr>());
-				msg.SetActive(true);
-				((GameObject)Resources.Load("PhotonChat/prefPanelPhotonChat")).AddComponent<PhotonChat>();
-				PhotonChat.CheckAndShowChatWhenEnterScene();
 				PhotonChat chat = PhotonChat.Instance;
-
-				Assert.True(Pump(() => PhotonClient.chat_channel_list.Contains("P3Chat0")));
-				Assert.Equal("P3Chat0", chat.selectedChannelName);
+				Assert.True(Pump(() => chat.chatClient != null && chat.chatClient.PublicChannels.ContainsKey("P3Chat0"), 10));
+				Commands.Call("UIMainRoomTopInfoMgr", "OnClicked_Chat", new string[0]);
+				Assert.True(chat.obj_full_chat.activeSelf);
 
 				// Another player in the same channel, on a plain chat client.
 				ChatClient other = new ChatClient(new OtherPlayer());
@@ -61,25 +38,26 @@ namespace Game.Tests
 				other.Subscribe(new[] { "P3Chat0" });
 				Assert.True(Pump(() => { other.Service(); return other.PublicChannels.ContainsKey("P3Chat0"); }));
 
-				// The player types and submits; the relay hands the line to both.
-				chat.text.gameObject.AddComponent<BoxCollider>(); // the chat text's drag area in the panel's art
-				chat.input.value = "hello";
-				chat.OnSubmit();
-				Assert.True(Pump(() => { other.Service(); return other.PublicChannels["P3Chat0"].Messages.Contains("hello")
-					&& chat.chatClient.PublicChannels["P3Chat0"].Messages.Contains("hello"); }));
-				Assert.Equal("tester", other.PublicChannels["P3Chat0"].Senders[0]);
+				// The player types and submits; the relay hands the line to the other player.
+				Commands.Type("SystemMsgMgr/_P3PanelChat/input", "hello");
+				Commands.Call("SystemMsgMgr/_P3PanelChat", "OnSubmit", new string[0]);
+				Assert.True(Pump(() => { other.Service(); return other.PublicChannels["P3Chat0"].Messages.Contains("hello"); }));
+				string nick = P3GameMgr.Instance.account.userNickName;
+				Assert.Equal(nick, other.PublicChannels["P3Chat0"].Senders[0]);
 
-				// The other player answers; PhotonChat shows it (its own echo is not shown twice).
-				other.PublishMessage("P3Chat0", "hi tester");
+				// The other player answers; the chat shows it (its own echo is not shown twice).
+				other.PublishMessage("P3Chat0", "hi");
 				Assert.True(Pump(() => { other.Service(); return chat.chat_string_list.Count == 2; }));
-				Assert.Equal(new[] { "[00FF00FF]tester: [FFFFFFFF]hello", "[00FF00CC]friend: [FFFFFFCC]hi tester" }, chat.chat_string_list);
-				Assert.Equal("[00FF00FF]tester: [FFFFFFFF]hello\r\n[00FF00CC]friend: [FFFFFFCC]hi tester", chat.text.text);
-			}
-			finally
-			{
-				Engine.Reset();
-				GameServerHost.Stop();
-			}
+				Assert.Equal("[00FF00FF]" + nick + ": [FFFFFFFF]hello\r\n[00FF00CC]friend: [FFFFFFCC]hi", Label("SystemMsgMgr/_P3PanelChat/text"));
+
+				// The channel list offers the channels; the one chosen is joined.
+				Commands.Call("SystemMsgMgr/_P3PanelChat", "OnClickChannel", new string[0]);
+				Assert.Equal(new[] { "P3Chat0", "P3Chat1" }, Engine.AllObjects.Where(go => go.activeInHierarchy && Commands.PathOf(go).StartsWith("SystemMsgMgr/_P3PanelChat/channel_list/"))
+					.SelectMany(go => go.GetComponents<UILabel>()).Select(label => label.text));
+				Commands.Call("SystemMsgMgr/_P3PanelChat", "ClickChangeChannel", new[] { "P3Chat1" });
+				Assert.True(Pump(() => chat.chatClient.PublicChannels.ContainsKey("P3Chat1"), 10));
+				Assert.Equal("P3Chat1", chat.selectedChannelName);
+			});
 		}
 	}
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.Reflection;
 using System.Threading;
 using GameServer;
 using UnityEngine;
@@ -30,33 +31,22 @@ namespace Game.Tests
 			return go == null ? null : go.GetComponent<UILabel>().text;
 		}
 
-		/// <summary>A returning player (past the tutorial) signs in from the start, in a run with saved data and game data of
-		/// its own, reaches the main scene with party 1 chosen and does the job; the servers stop after it. Before the
-		/// login, before may change the server's account.</summary>
-		public static void FromStart(string folder, Action job, Action<Account> before = null)
+		/// <summary>A run of the host as a new play of the game starts it: saved data and game data of its own, the game's
+		/// statics as at a start, the servers started and the scenes installed; before may change the server's account
+		/// first. The servers stop after the job.</summary>
+		public static void InHost(string folder, Action job, Action<Account> before = null)
 		{
 			string saved = Engine.PersistentDataPath;
 			Engine.PersistentDataPath = System.IO.Path.Combine(saved, folder);
 			if (System.IO.Directory.Exists(Engine.PersistentDataPath))
 				System.IO.Directory.Delete(Engine.PersistentDataPath, true);
-			Engine.Reset();
-			P3GameMgr.ResetInstance();
-			// The pool of list rows lives as long as the game runs; after the engine's reset it is made again, as at a start.
-			P3PrefabMemoryPoolMgr.Instance.Init();
+			NewPlay();
 			Program.StartServer();
 			try
 			{
-				GameServerHost.Account.Set("tutorial_flag", (int)eTutorialType._End);
 				if (before != null)
 					before(GameServerHost.Account);
 				Scenes.Install();
-				Engine.LoadScene("SplashScene");
-				Assert.True(Pump(() => PanelBorderMgr.Instance.goMessage.activeSelf, 10));
-				Commands.Call("PanelBorderMgr", "OnClicked_MessageOk", new string[0]);
-				Assert.True(Pump(() => Application.loadedLevelName == "MainScene_New", 30));
-				Pump(() => false, 3);
-				Commands.Call("MainSceneMgr/aGoPanels[1]", "ChangeCurrentParty", new[] { "1", "True" });
-				Pump(() => false, 1);
 				job();
 			}
 			finally
@@ -65,6 +55,75 @@ namespace Game.Tests
 				GameServerHost.Stop();
 				Engine.PersistentDataPath = saved;
 			}
+		}
+
+		/// <summary>The game started again (its saved data and the server's account kept) to the main scene.</summary>
+		public static void Restart()
+		{
+			NewPlay();
+			Scenes.Install();
+			EnterMainScene();
+			Pump(() => false, 3);
+		}
+
+		/// <summary>The game's objects and statics as a new play finds them.</summary>
+		static void NewPlay()
+		{
+			Engine.Reset();
+			P3GameMgr.ResetInstance();
+			PanelTutorialMgr.Clear();
+			P3GlobalDatas.Clear();
+			P3GlobalDatas.bIsCheckAttendance = false;
+			P3GlobalDatas.bIsEventFirst = false;
+			P3GlobalDatas.currHeroAndBagTabType = PanelMainHeroAndBagMgr.eTabType.Hero;
+			P3GlobalDatas.aCurrSortType = new int[10];
+			// The quests are linked once a play (a static flag only the quest reset clears).
+			typeof(P3QuestMgr).GetField("_isRunLoadLate", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+			PhotonClient._chatClient = null;
+			PhotonClient.chat_string_list.Clear();
+			PhotonClient.chat_channel_list.Clear();
+			// The pool of list rows lives as long as the game runs; after the engine's reset it is made again, as at a start.
+			P3PrefabMemoryPoolMgr.Instance.Init();
+		}
+
+		/// <summary>The splash, the data download confirmed on a first run, the login: the main scene is in.</summary>
+		public static void EnterMainScene()
+		{
+			Engine.LoadScene("SplashScene");
+			Assert.True(Pump(() => Application.loadedLevelName == "MainScene_New" || (PanelBorderMgr.Instance != null && PanelBorderMgr.Instance.goMessage.activeSelf), 10));
+			if (Application.loadedLevelName != "MainScene_New")
+				Commands.Call("PanelBorderMgr", "OnClicked_MessageOk", new string[0]);
+			Assert.True(Pump(() => Application.loadedLevelName == "MainScene_New", 30));
+		}
+
+		/// <summary>A player at the tutorial's step (0: a new account) signs in from the start, in a run of its own (InHost),
+		/// reaches the main scene and does the job.</summary>
+		public static void FromTutorialStep(string folder, int step, Action job)
+		{
+			InHost(folder, () =>
+			{
+				EnterMainScene();
+				job();
+			}, account => account.Set("tutorial_flag", step));
+		}
+
+		/// <summary>A returning player (past the tutorial) signs in from the start, in a run of its own (InHost), reaches
+		/// the main scene with party 1 chosen and does the job. Before the login, before may change the server's account.</summary>
+		public static void FromStart(string folder, Action job, Action<Account> before = null)
+		{
+			InHost(folder, () =>
+			{
+				EnterMainScene();
+				Pump(() => false, 3);
+				Commands.Call("MainSceneMgr/aGoPanels[1]", "ChangeCurrentParty", new[] { "1", "True" });
+				Pump(() => false, 1);
+				job();
+			}, account =>
+			{
+				account.Set("tutorial_flag", (int)eTutorialType._End);
+				if (before != null)
+					before(account);
+			});
 		}
 
 		/// <summary>The tower's floor chosen and its battle ready's start: the dungeon scene loads.</summary>

@@ -7,7 +7,7 @@ using static Game.Tests.Frames;
 
 namespace Game.Tests
 {
-	public class FriendOptionTests : IDisposable
+	public class FriendOptionTests
 	{
 		const string Friend = "MainSceneMgr/aGoPanels[17]";
 		const string FriendList = Friend + "/scriptPanelFriendTabFriendListMgr/scriptUIFriendListMgr/scriptScrollView/item index:";
@@ -20,53 +20,6 @@ namespace Game.Tests
 			Pump(() => false, seconds);
 		}
 
-		readonly string _savedDataPath = Engine.PersistentDataPath;
-
-		public FriendOptionTests()
-		{
-			Start(true);
-		}
-
-		/// <summary>From the start to the main scene (as a new player, or with the data saved so far), confirming the data download on a first run.</summary>
-		static void Start(bool newPlayer)
-		{
-			Engine.Reset();
-			if (newPlayer)
-				Engine.PersistentDataPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "p3game-tests-" + Guid.NewGuid().ToString("N"));
-			// A new run of the game: its data and tutorial state forgotten (as a logout does), its list item pool made anew.
-			P3GameMgr.ResetInstance();
-			PanelTutorialMgr.Clear();
-			P3GlobalDatas.Clear();
-			P3GlobalDatas.bIsCheckAttendance = false;
-			Assert.NotNull(P3PrefabMemoryPoolMgr.Instance);
-			Program.StartServer();
-			GameServerHost.Account.Set("tutorial_flag", (int)eTutorialType._End);
-			Scenes.Install();
-			Engine.LoadScene("SplashScene");
-			Assert.True(Pump(() => Application.loadedLevelName == "MainScene_New" || (PanelBorderMgr.Instance != null && PanelBorderMgr.Instance.goMessage.activeSelf), 20));
-			if (Application.loadedLevelName != "MainScene_New")
-				Commands.Call("PanelBorderMgr", "OnClicked_MessageOk", new string[0]);
-			Assert.True(Pump(() => Application.loadedLevelName == "MainScene_New", 30));
-			// The prologue that plays at each start ends, and the attendance list is answered, before a touch.
-			Wait(1);
-			Assert.True(Pump(() => !P3AdvEngineMgr.IsPlaying && (P3GlobalDatas.bIsCheckAttendance || !newPlayer), 20));
-			Wait(1);
-		}
-
-		public void Dispose()
-		{
-			Engine.PersistentDataPath = _savedDataPath;
-			PatchServer.Stop();
-			GameServerHost.Stop();
-		}
-
-		/// <summary>Starts again as a returning player, past the first tutorial (which plays on a copy of the game data, without the chat).</summary>
-		static void StartAsReturningPlayer()
-		{
-			GameServerHost.Account.Set("tutorial_flag", (int)P3TutorialMgr.TutorialType.END_RAID_GL);
-			Start(false);
-		}
-
 		static void Run(string line)
 		{
 			new Commands().Run(line);
@@ -76,209 +29,226 @@ namespace Game.Tests
 		[Fact]
 		public void FriendPanelListsTheFriendsFromTheServer()
 		{
-			Run("call MainSceneMgr ProcMenuButton Friend");
-			Assert.Equal("2/30", Label(Friend + "/scriptPanelFriendTabFriendListMgr/labelFriendCount"));
-			Assert.Equal("Aria", Label(FriendList + "0/labelName"));
-			Assert.Equal("Lv 8", Label(FriendList + "1/scriptFriendIconMgr/labelLevel"));
+			FromStart("friends", () =>
+			{
+				Run("call MainSceneMgr ProcMenuButton Friend");
+				Assert.Equal("2/30", Label(Friend + "/scriptPanelFriendTabFriendListMgr/labelFriendCount"));
+				Assert.Equal("Aria", Label(FriendList + "0/labelName"));
+				Assert.Equal("Lv 8", Label(FriendList + "1/scriptFriendIconMgr/labelLevel"));
+			});
 		}
 
 		[Fact]
 		public void SendingStaminaToAFriendCountsTheDaysGifts()
 		{
-			Run("call MainSceneMgr ProcMenuButton Friend");
-			Run("call " + FriendList + "0 OnClicked_SendDP");
-			Assert.Equal("1/30", Label(Friend + "/scriptPanelFriendTabFriendListMgr/labelSendDPCount"));
-			Assert.NotEqual(0L, (long)GameServerHost.Account.Friends[0]["lastest_dp_send_time"]);
+			FromStart("senddp", () =>
+			{
+				Run("call MainSceneMgr ProcMenuButton Friend");
+				Run("call " + FriendList + "0 OnClicked_SendDP");
+				Assert.Equal("1/30", Label(Friend + "/scriptPanelFriendTabFriendListMgr/labelSendDPCount"));
+				Assert.NotEqual(0L, (long)GameServerHost.Account.Friends[0]["lastest_dp_send_time"]);
+			});
 		}
 
 		[Fact]
 		public void DeletingAFriendAsksAndRemovesTheFriend()
 		{
-			Run("call MainSceneMgr ProcMenuButton Friend");
-			Run("call " + FriendList + "1 OnClicked_RemoveFriend");
-			Assert.Equal("Bran님을 친구목록에서 삭제하시겠습니까?", Label("SystemMsgMgr/prefSystemMessage(Clone)/labelMessage_Full"));
-			Run("click SystemMsgMgr/prefSystemMessage(Clone)/groupButtons/buttonOK");
-			Assert.Equal("1/30", Label(Friend + "/scriptPanelFriendTabFriendListMgr/labelFriendCount"));
-			Assert.Equal(new[] { "Aria" }, GameServerHost.Account.Friends.Select(row => (string)row["nick"]));
+			FromStart("unfriend", () =>
+			{
+				Run("call MainSceneMgr ProcMenuButton Friend");
+				Run("call " + FriendList + "1 OnClicked_RemoveFriend");
+				Assert.Equal("Bran님을 친구목록에서 삭제하시겠습니까?", Label("SystemMsgMgr/prefSystemMessage(Clone)/labelMessage_Full"));
+				Run("click SystemMsgMgr/prefSystemMessage(Clone)/groupButtons/buttonOK");
+				Assert.Equal("1/30", Label(Friend + "/scriptPanelFriendTabFriendListMgr/labelFriendCount"));
+				Assert.Equal(new[] { "Aria" }, GameServerHost.Account.Friends.Select(row => (string)row["nick"]));
+			});
 		}
 
 		[Fact]
 		public void AcceptingARequestMakesAFriend()
 		{
-			Run("call MainSceneMgr ProcMenuButton Friend");
-			Run("call " + Friend + " OnClicked_TabButton2");
-			Assert.Equal("Cyra", Label(AddReqList + "0/labelName"));
-			Run("call " + AddReqList + "0 OnClicked_Accept");
-			Assert.Equal("0/30", Label(Friend + "/scriptPanelFriendTabFriendAddMgr/labelFriendAddReqCount"));
-			Run("call " + Friend + " OnClicked_TabButton1");
-			Assert.Equal("3/30", Label(Friend + "/scriptPanelFriendTabFriendListMgr/labelFriendCount"));
-			Assert.Equal("Cyra", Label(FriendList + "2/labelName"));
+			FromStart("accept", () =>
+			{
+				Run("call MainSceneMgr ProcMenuButton Friend");
+				Run("call " + Friend + " OnClicked_TabButton2");
+				Assert.Equal("Cyra", Label(AddReqList + "0/labelName"));
+				Run("call " + AddReqList + "0 OnClicked_Accept");
+				Assert.Equal("0/30", Label(Friend + "/scriptPanelFriendTabFriendAddMgr/labelFriendAddReqCount"));
+				Run("call " + Friend + " OnClicked_TabButton1");
+				Assert.Equal("3/30", Label(Friend + "/scriptPanelFriendTabFriendListMgr/labelFriendCount"));
+				Assert.Equal("Cyra", Label(FriendList + "2/labelName"));
+			});
 		}
 
 		[Fact]
 		public void RejectingARequestAsksAndDropsIt()
 		{
-			Run("call MainSceneMgr ProcMenuButton Friend");
-			Run("call " + Friend + " OnClicked_TabButton2");
-			Run("call " + AddReqList + "0 OnClicked_Remove");
-			Assert.Equal("Cyra님의 친구요청을 삭제하시겠습니까?", Label("SystemMsgMgr/prefSystemMessage(Clone)/labelMessage_Full"));
-			Run("click SystemMsgMgr/prefSystemMessage(Clone)/groupButtons/buttonOK");
-			Assert.Equal("0/30", Label(Friend + "/scriptPanelFriendTabFriendAddMgr/labelFriendAddReqCount"));
-			Assert.Empty(GameServerHost.Account.FriendRequests);
+			FromStart("reject", () =>
+			{
+				Run("call MainSceneMgr ProcMenuButton Friend");
+				Run("call " + Friend + " OnClicked_TabButton2");
+				Run("call " + AddReqList + "0 OnClicked_Remove");
+				Assert.Equal("Cyra님의 친구요청을 삭제하시겠습니까?", Label("SystemMsgMgr/prefSystemMessage(Clone)/labelMessage_Full"));
+				Run("click SystemMsgMgr/prefSystemMessage(Clone)/groupButtons/buttonOK");
+				Assert.Equal("0/30", Label(Friend + "/scriptPanelFriendTabFriendAddMgr/labelFriendAddReqCount"));
+				Assert.Empty(GameServerHost.Account.FriendRequests);
+			});
 		}
 
 		[Fact]
 		public void FindingAPlayerByNameAndAskingToBeFriends()
 		{
-			Run("call MainSceneMgr ProcMenuButton Friend");
-			Run("call " + Friend + " OnClicked_TabButton2");
-			// The name box is empty: the game refuses the search.
-			Run("call " + Friend + " OnClicked_SearchFriend");
-			Assert.Equal("입력한 친구이름이 너무 짧거나 잘못되었습니다. 다시 입력해주세요.", Label("SystemMsgMgr/prefSystemMessage(Clone)/labelMessage_Full"));
-			Run("click SystemMsgMgr/prefSystemMessage(Clone)/groupButtons/buttonClose");
-			Run("call " + Friend + " OnSubmit_SearchFriendNick dor");
-			Assert.Equal("Dorin", Label(SearchList + "0/labelName"));
-			Assert.Null(Commands.Find(SearchList + "1"));
-			Run("call " + SearchList + "0 OnClicked_Request");
-			Assert.DoesNotContain(GameServerHost.Account.OtherUsers, row => (string)row["nick"] == "Dorin");
+			FromStart("search", () =>
+			{
+				Run("call MainSceneMgr ProcMenuButton Friend");
+				Run("call " + Friend + " OnClicked_TabButton2");
+				// The name box is empty: the game refuses the search.
+				Run("call " + Friend + " OnClicked_SearchFriend");
+				Assert.Equal("입력한 친구이름이 너무 짧거나 잘못되었습니다. 다시 입력해주세요.", Label("SystemMsgMgr/prefSystemMessage(Clone)/labelMessage_Full"));
+				Run("click SystemMsgMgr/prefSystemMessage(Clone)/groupButtons/buttonClose");
+				Run("call " + Friend + " OnSubmit_SearchFriendNick dor");
+				Assert.Equal("Dorin", Label(SearchList + "0/labelName"));
+				Assert.Null(Commands.Find(SearchList + "1"));
+				Run("call " + SearchList + "0 OnClicked_Request");
+				Assert.DoesNotContain(GameServerHost.Account.OtherUsers, row => (string)row["nick"] == "Dorin");
+			});
 		}
 
 		[Fact]
 		public void OptionsAreSavedAndReadBackOnTheNextStart()
 		{
-			const string Option = "MainSceneMgr/aGoPanels[20]";
-			Run("call MainSceneMgr ProcMenuButton Option");
-			Assert.True(Commands.Find(Option + "/toggleBGM_ON").GetComponent<UIToggle>().value);
-			Run("click " + Option + "/toggleBGM_OFF");
-			Run("call " + Option + " OnClicked_BGM_OFF");
-			Run("click " + Option + "/toggleSound_OFF");
-			Run("call " + Option + " OnClicked_Sound_OFF");
+			FromStart("options", () =>
+			{
+				const string Option = "MainSceneMgr/aGoPanels[20]";
+				Run("call MainSceneMgr ProcMenuButton Option");
+				Assert.True(Commands.Find(Option + "/toggleBGM_ON").GetComponent<UIToggle>().value);
+				Run("click " + Option + "/toggleBGM_OFF");
+				Run("call " + Option + " OnClicked_BGM_OFF");
+				Run("click " + Option + "/toggleSound_OFF");
+				Run("call " + Option + " OnClicked_Sound_OFF");
 
-			Start(false);
-			Run("call MainSceneMgr ProcMenuButton Option");
-			Assert.True(Commands.Find(Option + "/toggleBGM_OFF").GetComponent<UIToggle>().value);
-			Assert.False(Commands.Find(Option + "/toggleBGM_ON").GetComponent<UIToggle>().value);
-			Assert.True(Commands.Find(Option + "/toggleSound_OFF").GetComponent<UIToggle>().value);
-			Assert.False(P3MusicPlayer.Instance.IsOn());
+				Restart();
+				Run("call MainSceneMgr ProcMenuButton Option");
+				Assert.True(Commands.Find(Option + "/toggleBGM_OFF").GetComponent<UIToggle>().value);
+				Assert.False(Commands.Find(Option + "/toggleBGM_ON").GetComponent<UIToggle>().value);
+				Assert.True(Commands.Find(Option + "/toggleSound_OFF").GetComponent<UIToggle>().value);
+				Assert.False(P3MusicPlayer.Instance.IsOn());
+			});
 		}
 
 		[Fact]
 		public void AlarmOptionIsSavedAndReadBackOnTheNextStart()
 		{
-			const string Alarm = "MainSceneMgr/aGoPanels[21]";
-			Run("call MainSceneMgr ProcMenuButton Alarm");
-			Run("click " + Alarm + "/toggleAlarm_DP_OFF");
-			Run("call " + Alarm + " OnClicked_Alarm_DP_OFF");
+			FromStart("alarm", () =>
+			{
+				const string Alarm = "MainSceneMgr/aGoPanels[21]";
+				Run("call MainSceneMgr ProcMenuButton Alarm");
+				Run("click " + Alarm + "/toggleAlarm_DP_OFF");
+				Run("call " + Alarm + " OnClicked_Alarm_DP_OFF");
 
-			Start(false);
-			Run("call MainSceneMgr ProcMenuButton Alarm");
-			Assert.True(Commands.Find(Alarm + "/toggleAlarm_DP_OFF").GetComponent<UIToggle>().value);
-			Assert.False(Commands.Find(Alarm + "/toggleAlarm_DP_ON").GetComponent<UIToggle>().value);
-			Assert.True(Commands.Find(Alarm + "/toggleAlarm_BP_ON").GetComponent<UIToggle>().value);
+				Restart();
+				Run("call MainSceneMgr ProcMenuButton Alarm");
+				Assert.True(Commands.Find(Alarm + "/toggleAlarm_DP_OFF").GetComponent<UIToggle>().value);
+				Assert.False(Commands.Find(Alarm + "/toggleAlarm_DP_ON").GetComponent<UIToggle>().value);
+				Assert.True(Commands.Find(Alarm + "/toggleAlarm_BP_ON").GetComponent<UIToggle>().value);
+			});
 		}
 
 		[Fact]
 		public void TheEventsOfTheServerAreListedAfterTheLogin()
 		{
-			Assert.Equal("Event Tower", Label("MainSceneMgr/scriptUIEventMgr/scriptScrollView/scriptGridEvent/Event000/labelTitle"));
-			Assert.Equal("Event Shop", Label("MainSceneMgr/scriptUIEventMgr/scriptScrollView/scriptGridEvent/Event001/labelTitle"));
-			Assert.Equal("Event Tower", Label("MainSceneMgr/scriptUIEventMgr/lableEventName"));
-			// The event use panel shows the noticed event, the first one.
-			Assert.Equal("5", Label("MainSceneMgr/scriptUIEventUseMgr/Event000/labelBattleCount"));
-			Assert.Equal(1L, (long)P3GlobalDatas._currNoticeEvent);
+			FromStart("events", () =>
+			{
+				Assert.Equal("Event Tower", Label("MainSceneMgr/scriptUIEventMgr/scriptScrollView/scriptGridEvent/Event000/labelTitle"));
+				Assert.Equal("Event Shop", Label("MainSceneMgr/scriptUIEventMgr/scriptScrollView/scriptGridEvent/Event001/labelTitle"));
+				Assert.Equal("Event Tower", Label("MainSceneMgr/scriptUIEventMgr/lableEventName"));
+				// The event use panel shows the noticed event, the first one.
+				Assert.Equal("5", Label("MainSceneMgr/scriptUIEventUseMgr/Event000/labelBattleCount"));
+				Assert.Equal(1L, (long)P3GlobalDatas._currNoticeEvent);
+			});
 		}
 
 		[Fact]
 		public void TheNoticedEventOpensTheEventTowerWithItsFloors()
 		{
-			StartAsReturningPlayer();
-			Run("call MainSceneMgr OnClicked_GoEvent");
-			Wait(1);
-			Assert.Equal("1", Label("MainSceneMgr/aGoPanels[33]/FloorObj001_001/labelFloorIndex"));
-			Assert.True(P3GameMgr.Instance.eventDungeonMgr.IsReceviedEventFloorList());
-		}
-
-		[Fact]
-		public void ChatFromTheMainSceneSendsALineThroughTheRelayAndChangesTheChannel()
-		{
-			PhotonClient._chatClient = null;
-			PhotonClient.chat_string_list.Clear();
-			PhotonClient.chat_channel_list.Clear();
-			StartAsReturningPlayer();
-			PhotonChat chat = PhotonChat.Instance;
-			Assert.True(Pump(() => chat.chatClient != null && chat.chatClient.PublicChannels.ContainsKey("P3Chat0"), 10));
-
-			Run("type SystemMsgMgr/_P3PanelChat/input hello");
-			Run("call SystemMsgMgr/_P3PanelChat OnSubmit");
-			Assert.True(Pump(() => chat.chatClient.PublicChannels["P3Chat0"].Messages.Contains("hello"), 10));
-			Assert.Contains("hello", chat.text.text);
-
-			Run("call SystemMsgMgr/_P3PanelChat OnClickChannel");
-			Assert.Equal(new[] { "P3Chat0", "P3Chat1" }, Engine.AllObjects.Where(go => go.activeInHierarchy && Commands.PathOf(go).StartsWith("SystemMsgMgr/_P3PanelChat/channel_list/"))
-				.SelectMany(go => go.GetComponents<UILabel>()).Select(label => label.text));
-			Run("call SystemMsgMgr/_P3PanelChat ClickChangeChannel P3Chat1");
-			Assert.True(Pump(() => chat.chatClient.PublicChannels.ContainsKey("P3Chat1"), 10));
-			Assert.Equal("P3Chat1", chat.selectedChannelName);
+			FromStart("eventtower", () =>
+			{
+				Run("call MainSceneMgr OnClicked_GoEvent");
+				Wait(1);
+				Assert.Equal("1", Label("MainSceneMgr/aGoPanels[33]/FloorObj001_001/labelFloorIndex"));
+				Assert.True(P3GameMgr.Instance.eventDungeonMgr.IsReceviedEventFloorList());
+			});
 		}
 
 		[Fact]
 		public void TheCheatPanelSendsACheatAndShowsTheNewAmount()
 		{
-			Run("call MainSceneMgr OnClicked_MenuButton_Cheat");
-			Assert.Equal("골드 +10000", Label("MainSceneMgr/aGoPanels[39]/buttonCheat(Clone)"));
-			Run("call MainSceneMgr/aGoPanels[39] goldPlus");
-			Assert.Equal("골드의 값이 변경되었습니다.\n\n현재 : 20000", Label("SystemMsgMgr/prefSystemMessage(Clone)/labelMessage_Full"));
-			Assert.Equal("20,000", Label("UIMainTopInfoMgr/labelGold"));
-			Assert.Equal(20000L, Convert.ToInt64(GameServerHost.Account.Get("gold")));
+			FromStart("cheat", () =>
+			{
+				Run("call MainSceneMgr OnClicked_MenuButton_Cheat");
+				Assert.Equal("골드 +10000", Label("MainSceneMgr/aGoPanels[39]/buttonCheat(Clone)"));
+				Run("call MainSceneMgr/aGoPanels[39] goldPlus");
+				Assert.Equal("골드의 값이 변경되었습니다.\n\n현재 : 20000", Label("SystemMsgMgr/prefSystemMessage(Clone)/labelMessage_Full"));
+				Assert.Equal("20,000", Label("UIMainTopInfoMgr/labelGold"));
+				Assert.Equal(20000L, Convert.ToInt64(GameServerHost.Account.Get("gold")));
+			});
 		}
 
 		[Fact]
 		public void VisitingAFriendsRoomShowsTheFriendAndAHeroOfTheFriendsParty()
 		{
-			StartAsReturningPlayer();
-			Run("call MainSceneMgr ProcMenuButton Friend");
-			Run("call " + FriendList + "0 OnClicked_VisitFriendRoom");
-			Wait(1);
-			Assert.Equal("Aria", Label("UIMainRoomTopInfoMgr/labelUserNickName"));
-			Assert.Equal("Lv 12", Label("UIMainRoomTopInfoMgr/labelUserLevel"));
-			Assert.Equal(3, P3GlobalDatas.currSelectedFriend.partyListMgr.iPartyCount);
-			Assert.Equal("모리아", Label("MainSceneMgr/aGoPanels[1]/scriptUIScrollPanel/goPartyListGrid/aScriptUIMainPartyListObjMgr[1]/aScriptUIMainRoomHeroMgrs[2]/labelName"));
-			Run("click MainSceneMgr/aGoPanels[1]/scriptUIScrollPanel/goPartyListGrid/aScriptUIMainPartyListObjMgr[1]/aScriptUIMainRoomHeroMgrs[2]");
-			Assert.Equal("모리아", Label("SystemMsgMgr/prefSystemMsgHeroInfo(Clone)/scriptHeroInfoMgr/labelHeroName"));
+			FromStart("visit", () =>
+			{
+				Run("call MainSceneMgr ProcMenuButton Friend");
+				Run("call " + FriendList + "0 OnClicked_VisitFriendRoom");
+				Wait(1);
+				Assert.Equal("Aria", Label("UIMainRoomTopInfoMgr/labelUserNickName"));
+				Assert.Equal("Lv 12", Label("UIMainRoomTopInfoMgr/labelUserLevel"));
+				Assert.Equal(3, P3GlobalDatas.currSelectedFriend.partyListMgr.iPartyCount);
+				Assert.Equal("모리아", Label("MainSceneMgr/aGoPanels[1]/scriptUIScrollPanel/goPartyListGrid/aScriptUIMainPartyListObjMgr[1]/aScriptUIMainRoomHeroMgrs[2]/labelName"));
+				Run("click MainSceneMgr/aGoPanels[1]/scriptUIScrollPanel/goPartyListGrid/aScriptUIMainPartyListObjMgr[1]/aScriptUIMainRoomHeroMgrs[2]");
+				Assert.Equal("모리아", Label("SystemMsgMgr/prefSystemMsgHeroInfo(Clone)/scriptHeroInfoMgr/labelHeroName"));
+			});
 		}
 
 		[Fact]
 		public void HelpShowsTheJewelsOfTheAccount()
 		{
-			Run("call MainSceneMgr ProcMenuButton Help");
-			Run("call MainSceneMgr/aGoPanels[22] OnClicked_Tab2");
-			Assert.Equal("다이아 내역 확인", Label("MainSceneMgr/aGoPanels[23]/labelTitle"));
-			Assert.Equal("유료 보석 0개\n무료 보석 500개\n\n보석은 무료보석 부터 사용됩니다.", Label("MainSceneMgr/aGoPanels[23]/labelHelpInfo"));
+			FromStart("help", () =>
+			{
+				Run("call MainSceneMgr ProcMenuButton Help");
+				Run("call MainSceneMgr/aGoPanels[22] OnClicked_Tab2");
+				Assert.Equal("다이아 내역 확인", Label("MainSceneMgr/aGoPanels[23]/labelTitle"));
+				Assert.Equal("유료 보석 0개\n무료 보석 500개\n\n보석은 무료보석 부터 사용됩니다.", Label("MainSceneMgr/aGoPanels[23]/labelHelpInfo"));
+			});
 		}
 
 		[Fact]
 		public void DeviceChangeChecksThePasswordAndSendsTheRequest()
 		{
-			const string Device = "MainSceneMgr/aGoPanels[37]";
-			System.Collections.Generic.List<string> log = new System.Collections.Generic.List<string>();
-			Action<string> serverLog = GameServerHost.Log;
-			GameServerHost.Log = line => { lock (log) log.Add(line); };
-			try
+			FromStart("device", () =>
 			{
-				Run("call MainSceneMgr ProcMenuButton Option");
-				Run("call MainSceneMgr/aGoPanels[20] OnClicked_DeviceChange");
-				Run("call " + Device + " OnClicked_DeviceChange");
-				Assert.Equal("입력된 정보가 정확하지 않습니다.입력 정보를 확인해 주세요.", Label("SystemMsgMgr/prefSystemMessage(Clone)/labelMessage_Full"));
-				Run("click SystemMsgMgr/prefSystemMessage(Clone)/groupButtons/buttonClose");
-				Run("type " + Device + "/InputPassword abcd1234");
-				Run("type " + Device + "/InputPasswordCheck abcd1234");
-				Run("call " + Device + " OnClicked_DeviceChange");
-				lock (log) Assert.Contains(log, line => line.StartsWith("REQ_CHANGE_DEVICE_START -> RES_CHANGE_DEVICE_START"));
-			}
-			finally
-			{
-				GameServerHost.Log = serverLog;
-			}
+				const string Device = "MainSceneMgr/aGoPanels[37]";
+				System.Collections.Generic.List<string> log = new System.Collections.Generic.List<string>();
+				Action<string> serverLog = GameServerHost.Log;
+				GameServerHost.Log = line => { lock (log) log.Add(line); };
+				try
+				{
+					Run("call MainSceneMgr ProcMenuButton Option");
+					Run("call MainSceneMgr/aGoPanels[20] OnClicked_DeviceChange");
+					Run("call " + Device + " OnClicked_DeviceChange");
+					Assert.Equal("입력된 정보가 정확하지 않습니다.입력 정보를 확인해 주세요.", Label("SystemMsgMgr/prefSystemMessage(Clone)/labelMessage_Full"));
+					Run("click SystemMsgMgr/prefSystemMessage(Clone)/groupButtons/buttonClose");
+					Run("type " + Device + "/InputPassword abcd1234");
+					Run("type " + Device + "/InputPasswordCheck abcd1234");
+					Run("call " + Device + " OnClicked_DeviceChange");
+					lock (log) Assert.Contains(log, line => line.StartsWith("REQ_CHANGE_DEVICE_START -> RES_CHANGE_DEVICE_START"));
+				}
+				finally
+				{
+					GameServerHost.Log = serverLog;
+				}
+			});
 		}
 	}
 }
