@@ -433,7 +433,9 @@ namespace UnityEngine {
 		static void DestroyGameObject(GameObject go) {
 			List<GameObject> list = new List<GameObject>();
 			Hierarchy(go, false, list);
-			foreach (GameObject g in list) foreach (MonoBehaviour mb in Behaviours(g)) Sleep(mb);
+			// What a script moves out while the hierarchy is put to sleep (a pool taking back its rows) stays, as in Unity.
+			foreach (GameObject g in list) if (Within(g, go)) foreach (MonoBehaviour mb in Behaviours(g)) Sleep(mb);
+			list.RemoveAll(g => !Within(g, go));
 			foreach (GameObject g in list) foreach (MonoBehaviour mb in Behaviours(g)) if (mb.m_Awoken && !g.m_IsAsset) Call(mb, "OnDestroy");
 			foreach (GameObject g in list) {
 				g.m_Destroyed = true;
@@ -444,6 +446,11 @@ namespace UnityEngine {
 			}
 			Transform p = go.m_Transform.m_Parent;
 			if ((object)p != null) p.m_Children.Remove(go.m_Transform);
+		}
+
+		static bool Within(GameObject g, GameObject root) {
+			for (Transform t = g.m_Transform; (object)t != null; t = t.m_Parent) if ((object)t == (object)root.m_Transform) return true;
+			return false;
 		}
 
 		static void DestroyComponent(Component c) {

@@ -213,6 +213,16 @@ public static class Scenes
 				((UIToggle)c.GetType().GetField(on.Name.Replace("_ON", "_OFF")).GetValue(c)).group = toggleOn.group;
 			}
 		}
+		// The scenario test scene's scenario assets: those the main scene loads from the Scenario bundle, by their names;
+		// no engine of its own in the scene (the game's shared engine plays).
+		ScenarioTestMgr scenarioTest = c as ScenarioTestMgr;
+		if (scenarioTest != null)
+		{
+			UnityEngine.Object.DestroyImmediate(scenarioTest.advEngineMgr.gameObject);
+			scenarioTest.advEngineMgr = null;
+			scenarioTest.advSettingDataManager = Resources.Load<Utage.AdvSettingDataManager>("Scenario_JP Setting");
+			scenarioTest.aAdvScenarioDataExported = new[] { Resources.Load<Utage.AdvScenarioDataExported>("Scenario_JP"), Resources.Load<Utage.AdvScenarioDataExported>("Scenario_JP_Event") };
+		}
 		// A speech balloon's stretchable frame: its nine slices and its arrow (the code's BackSlice order).
 		NewSpeechBalloons balloon = c as NewSpeechBalloons;
 		if (balloon != null)
