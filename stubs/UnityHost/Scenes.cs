@@ -185,6 +185,13 @@ public static class Scenes
 			// The giant boss scene's result is in its giant mode.
 			bossResult.IsGiantMode = Application.loadedLevelName == "GaintBossScene";
 		}
+		// The splash's two textures, faded in and out one after the other.
+		SplashSceneMgr splash = c as SplashSceneMgr;
+		if (splash != null)
+		{
+			splash.aTextureSplash = new UITexture[2];
+			Engine.Wire(splash);
+		}
 		// The main menu's buttons from 1 (0 unused), each with its mode, name and badge.
 		PanelMenuMgr menu = c as PanelMenuMgr;
 		if (menu != null)

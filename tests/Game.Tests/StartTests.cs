@@ -14,14 +14,10 @@ namespace Game.Tests
 		[Fact]
 		public void SplashFadesEachTextureThenLoadsLoginScene()
 		{
-			// SplashScene as the scene holds it: the manager with its two splash textures.
-			GameObject go = new GameObject("SplashSceneMgr");
-			go.SetActive(false);
-			SplashSceneMgr splash = go.AddComponent<SplashSceneMgr>();
-			UITexture first = new GameObject("first").AddComponent<UITexture>();
-			UITexture second = new GameObject("second").AddComponent<UITexture>();
-			splash.aTextureSplash = new[] { first, second };
-			go.SetActive(true);
+			Engine.LoadScene("SplashScene");
+			UITexture[] textures = Commands.Find("SplashSceneMgr").GetComponent<SplashSceneMgr>().aTextureSplash;
+			UITexture first = textures[0];
+			UITexture second = textures[1];
 
 			Engine.RunFor(1.5f);
 			Assert.Equal(1.0f, first.alpha, 2);
