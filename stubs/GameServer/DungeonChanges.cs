@@ -5,31 +5,67 @@ using dralelor;
 
 namespace GameServer {
 	public static class DungeonChanges {
-		/// <summary>Every floor is map 1 of the MapTile table; its monster tiles hold one monster each.</summary>
-		public const int MapId = 1;
-		public static readonly int[] MonsterBlocks = { 16, 19 };
+		/// <summary>
+		/// A floor's map is the first of its Dungeon row's maps; a map is six MapTile rows, a tile a column A to L
+		/// (its eMapBit), laid as the client lays them: the map's last row holds blocks 0 to 11.
+		/// </summary>
+		public static int Map(int floor) {
+			foreach (Newtonsoft.Json.Linq.JToken row in Table(eTableType.Dungeon))
+				if ((int)row["tower_type"] == 1 && (int)row["floor"] == floor)
+					return (int)row["map1"];
+			return 1;
+		}
+
+		/// <summary>The blocks of the map's tiles of one kind.</summary>
+		public static List<int> Tiles(int map, eMapBit bit) {
+			List<int> blocks = new List<int>();
+			Newtonsoft.Json.Linq.JArray rows = Table(eTableType.MapTile);
+			for (int i = 0; i < 6; i++) {
+				Newtonsoft.Json.Linq.JToken row = rows[(map - 1) * 6 + 5 - i];
+				for (int x = 0; x < 12; x++)
+					if ((int)row[((char)('A' + x)).ToString()] == (int)bit)
+						blocks.Add(i * 12 + x);
+			}
+			return blocks;
+		}
+
+		static Newtonsoft.Json.Linq.JArray Table(eTableType type) {
+			return Newtonsoft.Json.Linq.JArray.Parse(System.IO.File.ReadAllText(System.IO.Path.Combine(UnityEngine.Engine.ResourcesPath, "DataTable", (int)type + ".json")));
+		}
+
+		/// <summary>Map 1's monster tiles (floors 2 to 4): its leader first, then its battle tile.</summary>
+		public static readonly int[] MonsterBlocks = Monsters(1).ToArray();
 		/// <summary>The first tile's monster (the map's leader, the key monster) is one the party can beat; the second one beats the party.</summary>
 		public static readonly int[] MonsterHp = { 60, 50000 };
 		public static readonly int[] MonsterAttack = { 8, 500 };
-		/// <summary>The map's treasure tile holds one box (its id), whose gold the floor's result gives.</summary>
-		public const int BoxBlock = 25;
+		/// <summary>A map's treasure tiles hold a box each (its id), whose gold the floor's result gives; map 1 holds one.</summary>
+		public static readonly int BoxBlock = Tiles(1, eMapBit.TREASURE)[0];
 		public const int BoxId = 1;
 		public const int BoxGold = 50;
 		/// <summary>A cleared floor's gold, the player's experience and each party member's.</summary>
 		public const int RewardGold = 100;
 		public const int RewardUserExp = 20;
 		public const int RewardHeroExp = 30;
-		/// <summary>The floor entered last (its result names it).</summary>
+		/// <summary>The floor entered last (its result names it) and its map.</summary>
 		static int s_Floor;
+		static int s_Map = 1;
+
+		static List<int> Monsters(int map) {
+			List<int> blocks = Tiles(map, eMapBit.LEADER);
+			blocks.AddRange(Tiles(map, eMapBit.BATTLE));
+			return blocks;
+		}
 
 		/// <summary>The floor's map and its monsters, on the map's monster tiles.</summary>
 		public static void FloorInNew(object request, object response, Account account) {
 			ResDungeonFloorInNew res = (ResDungeonFloorInNew)response;
 			s_Floor = ((ReqDungeonFloorInNew)request).floor;
-			res.map_id = MapId;
-			foreach (int block in MonsterBlocks)
+			s_Map = Map(s_Floor);
+			res.map_id = s_Map;
+			foreach (int block in Monsters(s_Map))
 				res.monster.Add(new MonsterBlock { block_no = block, leader_monster = 1 });
-			res.treasure_box.Add(new TreasureBoxReward { block_no = BoxBlock, box_type = eTreasureBoxType.WOOD, id = BoxId });
+			foreach (int block in Tiles(s_Map, eMapBit.TREASURE))
+				res.treasure_box.Add(new TreasureBoxReward { block_no = block, box_type = eTreasureBoxType.WOOD, id = BoxId + res.treasure_box.Count });
 			// The battle's rolls (critical, evade …) in 1..100, read in turn.
 			System.Random random = new System.Random(res.floor);
 			for (int i = 0; i < 100; i++)
@@ -40,7 +76,7 @@ namespace GameServer {
 		public static void BattleStart(object request, object response, Account account) {
 			ResDungeonBattleStart res = (ResDungeonBattleStart)response;
 			int block = ((ReqDungeonBattleStart)request).monster_block_no;
-			int strong = block == MonsterBlocks[1] ? 1 : 0;
+			int strong = Tiles(s_Map, eMapBit.LEADER).Contains(block) ? 0 : 1;
 			dralelor.Stat stat = new dralelor.Stat { hp = MonsterHp[strong], max_hp = MonsterHp[strong], attack = MonsterAttack[strong], defence = 2, attack_speed = 100 };
 			res.monster.Add(new dralelor.Monster { code = 1, level = 1, grade = 1, stat_index = 1, propensity_index = 1, is_leader = true, stat = stat });
 		}

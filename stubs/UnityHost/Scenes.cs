@@ -200,6 +200,12 @@ public static class Scenes
 			battle.NowSkillClickedChar = null;
 			battle.PastSkillClickedChar = null;
 		}
+		// The dungeon's battle top bar is the puzzle's own (the puzzle logic's goPanel_UI_Battle_Top), none of the battle manager's.
+		if (battle != null && Application.loadedLevelName == "DungeonTacticsScene")
+		{
+			UnityEngine.Object.DestroyImmediate(battle.panel_battle_top_mgr.gameObject);
+			battle.panel_battle_top_mgr = null;
+		}
 		// A message panel's windows are prefabs of their own, wired whole however deep the panel sits.
 		if (c.transform.parent != null && c.transform.parent.gameObject.GetComponents<SystemMessagePanelMgr>().Length > 0)
 		{
