@@ -501,6 +501,26 @@ public class P3GameMgr
 
 	#region 영웅
 	/// <summary>
+	/// The summon list's lines from the hero table: each hero in use that a summon gives, by grade and name; the
+	/// element summon gives grades 1 to 3 (its button's ★1-3).
+	/// </summary>
+	public void InitSummonLists()
+	{
+		listJewelSummon.Clear();
+		listElementSummon.Clear();
+		for (int i = 1; i <= P3TableMgr.Instance.GetCount(eTableType.Character); ++i)
+		{
+			P3TICharacter tiCharacter = (P3TICharacter)P3TableMgr.Instance.GetData(eTableType.Character, i);
+			if (tiCharacter == null || tiCharacter.use != 1 || tiCharacter.hero_type != 1)
+				continue;
+			string strLine = string.Format("★{0} {1} ({2})\n", (int)tiCharacter.grade, tiCharacter.NSL_name(), P3String.GetElementNameString((eElement)(int)tiCharacter.element_type));
+			listJewelSummon.Add(strLine);
+			if (tiCharacter.grade <= 3)
+				listElementSummon.Add(strLine);
+		}
+	}
+
+	/// <summary>
 	/// Adds a new hero of the table index iJobIndex to the player's heroes (offline / rewards).
 	/// </summary>
 	public P3Character SummonNewCharacter(int iJobIndex, bool bNew = true)

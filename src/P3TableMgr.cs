@@ -190,6 +190,7 @@ public class P3TableMgr : MonoBehaviour
 		{
 			_isLoadSucc = true;
 			P3Constant.Init();
+			P3GameMgr.Instance.InitSummonLists();
 		}
 
 		int var_end = System.Environment.TickCount - var_start;
@@ -263,6 +264,7 @@ public class P3TableMgr : MonoBehaviour
 			{
 				_isLoadSucc = true;
 				P3Constant.Init();
+				P3GameMgr.Instance.InitSummonLists();
 			}
 		}
 		if (targetObject != null && targetFunc != null)
