@@ -2507,7 +2507,7 @@ public class PanelHeroSummonMgr : MonoBehaviour
 																newCharacter.tiCharacter.NSL_name(),
 																recvEventSummonForRoulette.spend_cash,
 																0,
-																3, recvEventSummonForRoulette.next_roulette_sn);
+																3, (long)recvEventSummonForRoulette.next_roulette_sn);
 					}
 
 					for (int i = 0; i < recvEventSummonForRoulette.send_post_hero.Count; i++)
@@ -2529,7 +2529,7 @@ public class PanelHeroSummonMgr : MonoBehaviour
 																newCharacter.tiCharacter.NSL_name(),
 																recvEventSummonForRoulette.spend_cash,
 																0,
-																3, recvEventSummonForRoulette.next_roulette_sn);
+																3, (long)recvEventSummonForRoulette.next_roulette_sn);
 					}
 
 					_iLeftRepeatSummonCount = 0;

@@ -25,6 +25,11 @@ namespace GameServer {
 		public readonly List<Dictionary<string, object>> OtherUsers = new List<Dictionary<string, object>>();
 		/// <summary>The running events (sn, type, title …); the first one is noticed after the login.</summary>
 		public readonly List<Dictionary<string, object>> Events = new List<Dictionary<string, object>>();
+		/// <summary>
+		/// The running event summon: event_summon_sn, type (eEventSummonType), steps (the jewels and the heroes of
+		/// each button, step-up step or roulette slot), step (the step or slot reached), button_count (each button's presses).
+		/// </summary>
+		public readonly Dictionary<string, object> EventSummon = Row("event_summon_sn", 1L);
 		long _nextSn = 1000;
 
 		public Account() {
@@ -93,6 +98,12 @@ namespace GameServer {
 			AddHero(4);
 			// One more hero in no party (kind 7), whose skills a party member can learn.
 			AddHero(6);
+			// A sale event summon; P3_EVENT_SUMMON_TYPE names another kind (2: step-up, 3: roulette).
+			int eventSummonType;
+			EventSummon["type"] = int.TryParse(Environment.GetEnvironmentVariable("P3_EVENT_SUMMON_TYPE"), out eventSummonType) ? eventSummonType : (int)dralelor.eEventSummonType.SALE;
+			EventSummon["steps"] = new List<int[]> { new int[] { 30, 1 }, new int[] { 60, 2 }, new int[] { 270, 10 } };
+			EventSummon["step"] = 0;
+			EventSummon["button_count"] = new int[4];
 			Dictionary<string, object> tower = Row("sn", 1L);
 			tower["type"] = (int)dralelor.eEventType.RANDOM_BOSS;
 			tower["title"] = "Event Tower";

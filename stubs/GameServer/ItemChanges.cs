@@ -1,4 +1,4 @@
-// Stand-in of the game's server, its item part: sale, equip and unequip, enchant and transfer change the account's items and heroes in the plainest way; no event summon runs.
+// Stand-in of the game's server, its item part: sale, equip and unequip, enchant, retry enchant and transfer change the account's items and heroes in the plainest way; the event summons give heroes for jewels.
 using System;
 using System.Collections.Generic;
 using Newtonsoft.Json.Linq;
@@ -130,9 +130,74 @@ namespace GameServer {
 			res.currnent_cash = (int)account.Add("cash", -price);
 		}
 
-		/// <summary>The account runs no event summon: the summon panel hides its event tab.</summary>
+		/// <summary>
+		/// The account's event summon, running from a day ago to a week on: a button (sale), a step (step-up) or a
+		/// roulette slot for each of its steps, at the step or slot reached.
+		/// </summary>
 		public static void EventSummonInfo(object request, object response, Account account) {
-			Responder.SetMember(response, "result", dralelor.ResEventSummonInfo.ResultCode.FAIL_EVENT_SUMMON_INFO);
+			dralelor.ResEventSummonInfo res = (dralelor.ResEventSummonInfo)response;
+			List<int[]> steps = (List<int[]>)account.EventSummon["steps"];
+			int reached = (int)account.EventSummon["step"];
+			int[] presses = (int[])account.EventSummon["button_count"];
+			res.type = (dralelor.eEventSummonType)(int)account.EventSummon["type"];
+			res.event_summon_sn = (long)account.EventSummon["event_summon_sn"];
+			res.start_time = DateTime.Now.AddDays(-1).Ticks;
+			res.end_time = DateTime.Now.AddDays(7).Ticks;
+			res.pic_ad1 = "";
+			res.pic_ad2 = "";
+			res.button1_count = presses[1];
+			res.button2_count = presses[2];
+			res.only_step_up_info = new dralelor.OnlyStepUpInfo { current_step = reached };
+			res.only_roulette_info = new dralelor.OnlyRouletteInfo { current_roulette_sn = reached + 1 };
+			for (int i = 0; i < steps.Count; i++) {
+				res.button_list.Add(new dralelor.EventSummonButtonInfo { seq = i + 1, spend_jewel = steps[i][0], summon_hero_count = steps[i][1], image = "" });
+				res.only_step_up_info.info_list.Add(new dralelor.EventSummonStepUpInfo { step = i, need_jewel = steps[i][0], hero_count = steps[i][1], step_image = "", button_image = "" });
+				res.only_roulette_info.roulette_list.Add(new dralelor.EventSummonRouletteInfo { sn = i + 1, title = "x" + steps[i][1], text = "x" + steps[i][1], image = "" });
+			}
+		}
+
+		/// <summary>The button's heroes for its jewels.</summary>
+		public static void EventSummon(object request, object response, Account account) {
+			dralelor.ReqEventSummon req = (dralelor.ReqEventSummon)request;
+			dralelor.ResEventSummon res = (dralelor.ResEventSummon)response;
+			List<int[]> steps = (List<int[]>)account.EventSummon["steps"];
+			int[] presses = (int[])account.EventSummon["button_count"];
+			if (req.button_seq < 1 || req.button_seq > steps.Count || req.button_seq >= presses.Length) {
+				res.result = dralelor.ResEventSummon.ResultCode.FAIL_TABLE;
+				return;
+			}
+			res.button_seq = req.button_seq;
+			res.button_count = ++presses[req.button_seq];
+			res.current_cash = EventSummonHeroes(account, steps[req.button_seq - 1], res.heros);
+		}
+
+		/// <summary>The step reached gives its heroes for its jewels; the next step is reached (after the last, the first).</summary>
+		public static void EventStepSummon(object request, object response, Account account) {
+			dralelor.ResEventSummonForStepUp res = (dralelor.ResEventSummonForStepUp)response;
+			List<int[]> steps = (List<int[]>)account.EventSummon["steps"];
+			int reached = (int)account.EventSummon["step"];
+			res.spend_cash = steps[reached][0];
+			res.current_cash = EventSummonHeroes(account, steps[reached], res.heros);
+			res.step = (reached + 1) % steps.Count;
+			account.EventSummon["step"] = res.step;
+		}
+
+		/// <summary>The roulette stops on the next slot, which gives its heroes, for the first button's jewels.</summary>
+		public static void EventSummonForRoulette(object request, object response, Account account) {
+			dralelor.ResEventSummonForRoulette res = (dralelor.ResEventSummonForRoulette)response;
+			List<int[]> steps = (List<int[]>)account.EventSummon["steps"];
+			int slot = ((int)account.EventSummon["step"] + 1) % steps.Count;
+			res.spend_cash = steps[0][0];
+			res.current_cash = EventSummonHeroes(account, new int[] { steps[0][0], steps[slot][1] }, res.heros);
+			res.next_roulette_sn = slot + 1;
+			account.EventSummon["step"] = slot;
+		}
+
+		/// <summary>The step's heroes (the next kinds) join the account and the list, its jewels are spent; the jewels left.</summary>
+		static int EventSummonHeroes(Account account, int[] step, List<dralelor.Hero> heroes) {
+			for (int i = 0; i < step[1]; i++)
+				heroes.Add((dralelor.Hero)Filler.Build(typeof(dralelor.Hero), account, account.AddHero(account.Heroes.Count), 1));
+			return (int)account.Add("cash", -step[0]);
 		}
 
 		/// <summary>An item a hero wears, by its sn.</summary>

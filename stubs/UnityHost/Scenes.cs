@@ -164,6 +164,24 @@ public static class Scenes
 			wanted.wanted_enemy_party.aScriptUIMainRoomHeroMgrs = group.aScriptUIMainRoomHeroMgrs;
 			UnityEngine.Object.Destroy(group);
 		}
+		// The summon panel's parts of each event summon kind, 1 to 3 (0 unused), their textures blank.
+		PanelHeroSummonMgr summon = c as PanelHeroSummonMgr;
+		if (summon != null)
+		{
+			summon.goRootEvents = new GameObject[4];
+			summon.textureTop = new UITexture[4];
+			summon.textureMiddle = new UITexture[4];
+			summon.textureBottom = new UITexture[4];
+			summon.textureSummonBtn1 = new UITexture[4];
+			summon.textureSummonBtn2 = new UITexture[4];
+			summon.lableEventTime = new UILabel[4];
+			summon.lableSummonLimit = new UILabel[4];
+			summon.lableRepeatLimit = new UILabel[4];
+			summon.labelResetTime = new UILabel[4];
+			Engine.Wire(summon);
+			foreach (UITexture texture in summon.textureTop.Concat(summon.textureMiddle).Concat(summon.textureBottom).Concat(summon.textureSummonBtn1).Concat(summon.textureSummonBtn2))
+				texture.mainTexture = new Texture2D(2, 2);
+		}
 		// A monster slot's grade stars, 1 to 6 (0 unused).
 		UISingleMonsterMgr monsterSlot = c as UISingleMonsterMgr;
 		if (monsterSlot != null)
