@@ -212,6 +212,8 @@ public partial class NewBattleManager : MonoBehaviour {
 
         fBattletime = 0;
         IsBattleStart = true;
+        // A battle (a castle's next guard line too) starts with its end not sent yet.
+        _bBattleEndSent = false;
 
         AniUpdate();
 

@@ -97,7 +97,7 @@ namespace GameServer {
 			res.vs_league_grade = 5;
 			res.vs_level = 1;
 			res.vs_start_time = res.vs_end_time = DateTime.Now.Ticks;
-			res.vs_heros.AddRange(Cards(account, 2));
+			res.vs_heros.AddRange(Cards(account, 2, 0));
 		}
 
 		/// <summary>The attack on the opponent found: both sides' first guard lines and the battle's rolls.</summary>
@@ -107,16 +107,28 @@ namespace GameServer {
 			res.vs_league = (int)ePvPLeague.BRONZE;
 			res.vs_league_grade = 5;
 			res.vs_level = 1;
-			res.my_heros.AddRange(Cards(account, 1));
-			res.vs_heros.AddRange(Cards(account, 2));
+			res.my_heros.AddRange(Cards(account, 1, 0));
+			res.vs_heros.AddRange(Cards(account, 2, 0));
+			account.Set("castle_my_line", 0);
+			account.Set("castle_vs_line", 0);
 			Random random = new Random(1);
 			for (int i = 0; i < 100; i++)
 				res.critical_table.Add(random.Next(1, 101));
 		}
 
-		/// <summary>One guard line on each side: a side beaten has no next party.</summary>
+		/// <summary>
+		/// Two guard lines on each side (account values castle_my_line, castle_vs_line: the lines beaten): a side whose
+		/// first line is beaten fights on with its second, one whose second is beaten has no next party.
+		/// </summary>
 		public static void NextParty(object request, object response, Account account) {
-			Responder.SetMember(response, "is_end", true);
+			bool vs = request is ReqDevilCastleBattleNextVsParty;
+			int line = (int)account.Add(vs ? "castle_vs_line" : "castle_my_line", 1);
+			if (line > 1)
+				Responder.SetMember(response, "is_end", true);
+			else if (vs)
+				((ResDevilCastleBattleNextVsParty)response).vs_heros.AddRange(Cards(account, 2, line));
+			else
+				((ResDevilCastleBattleNextMyParty)response).my_heros.AddRange(Cards(account, 1, line));
 		}
 
 		/// <summary>The attack's end: a win brings score and gold.</summary>
@@ -148,20 +160,20 @@ namespace GameServer {
 			return null;
 		}
 
-		/// <summary>The heroes of the first guard line the client set (or party 1), in their rows (back unless front), their stats divided by weakness.</summary>
-		static List<PvPMatchingSimple> Cards(Account account, int weakness) {
+		/// <summary>The heroes of the guard line (0: the first) the client set (or party line + 1), in their rows (back unless front), their stats divided by weakness.</summary>
+		static List<PvPMatchingSimple> Cards(Account account, int weakness, int line) {
 			List<PvPMatchingSimple> cards = new List<PvPMatchingSimple>();
 			List<long> sns = new List<long>();
 			List<ePartyFormation> rows = new List<ePartyFormation>();
 			List<DevilCastleParty> parties = account.Get("castle_party") as List<DevilCastleParty>;
-			if (parties != null && parties.Count > 0) {
-				foreach (HeroSimpleParty member in parties[0].party) {
+			if (parties != null && parties.Count > line) {
+				foreach (HeroSimpleParty member in parties[line].party) {
 					sns.Add(member.sn);
 					rows.Add(member.ePartyFormation);
 				}
 			}
 			else {
-				foreach (Dictionary<string, object> slot in account.Party(1)) {
+				foreach (Dictionary<string, object> slot in account.Party(line + 1)) {
 					sns.Add(Convert.ToInt64(slot["sn"]));
 					rows.Add((ePartyFormation)Convert.ToInt32(slot["ePartyFormation"]));
 				}
