@@ -76,18 +76,44 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void AHerosHitShowsTheDamageItComputedAndTheMonstersHpBarFollows()
+		public void AMonstersTileStartsTheBattleTheHeroesHitsShowTheirDamageKillItAndTheBattleEndsBackOnTheBoard()
 		{
-			FromStart("damage", () => {
+			FromStart("battle", () => {
 				EnterFloor(3);
+				Assert.True(Pump(() => P3GlobalBattleDatas._puzzleController != null && !P3GlobalBattleDatas._puzzleController.clicklock, 15));
+				PuzzleLogic logic = P3GlobalBattleDatas._puzzlelogic;
+				Assert.Equal(13, logic.naviPos);
+				Assert.Equal(30, (int)logic.TotalMoveCounter);
+
+				// Battle speed: the top panel's button doubles it and tells the server (DungeonBattleSpeed).
+				Commands.Call(Top, "ClickGameSpeedButton", new string[0]);
+				Assert.Equal(eBattleTurboMode.x2, P3GlobalDatas.GetBattleTurboMode());
+				Assert.Equal("speedx2", logic.goPanel_UI_Battle_Top.GetComponent<PanelUIBattleTopMgr>().buttonGameSpeed.spriteName);
+
+				// The monster on block 16 (the server stand-in's weaker one): a touch starts its battle.
+				BlockInterface monsterTile = logic.GetBlock(DungeonChanges.MonsterBlocks[0]);
+				Assert.True(monsterTile.IsMonster());
 				StartBattle(DungeonChanges.MonsterBlocks[0]);
 				NewBattleBase monster = NewBattleManager.Instance.m_EnemyList[0];
+				Assert.Equal(DungeonChanges.MonsterHp[0], (int)monster.hp);
+
+				// A hero's hit lands on the attack clip's trigger frame: the damage it computed is shown and the HP bar follows.
 				Assert.True(Pump(() => DamageShown() != null, 10));
 				NewBattleBase attacker = NewBattleManager.Instance._Attacker;
 				Assert.True(attacker.IsPlayer());
 				Assert.Equal(Math.Abs((int)attacker.preCalcDamage).ToString(), DamageShown());
 				Assert.Equal(Mathf.Clamp(DungeonChanges.MonsterHp[0] + (int)attacker.preCalcDamage, -1, DungeonChanges.MonsterHp[0]), (int)monster.hp);
 				Assert.Equal(Mathf.Clamp01(monster.hp / monster.Stat_HP), NewBattleManager.Instance.uiBattleHpMgr.MonsterHpGage[1].end_per);
+
+				// The hits kill it, the party standing.
+				Assert.True(Pump(() => NewBattleManager.Instance.m_EnemyLiveList.Count == 0, 30));
+				Assert.True(monster.hp <= 0);
+				Assert.Equal(Array.FindAll(P3GameMgr.Instance.partyListMgr.currentPartyMgr.aMembers, m => m != null).Length, NewBattleManager.Instance.m_CharsLiveList.Count);
+
+				// The won battle's end is told to the server (DungeonBattleEnd); the party is back on the board, the monster gone.
+				Assert.True(Pump(() => !NewBattleManager.Instance.IsBattle, 10));
+				Assert.False(monsterTile.IsMonster());
+				Assert.False(NewBattleManager.Instance.IsBattleStart);
 			});
 		}
 

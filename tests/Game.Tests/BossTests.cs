@@ -34,12 +34,21 @@ namespace Game.Tests
 			Run("wave", eMainMode.Wave, () =>
 			{
 				Assert.Equal("심연의 던전에 도전하기\n남은횟수 : 2", Label("MainSceneMgr/aGoPanels[30]/labelMessage1"));
+				// The rewards of each wave: its wave row's drop groups (ItemDrop).
+				Commands.Call("MainSceneMgr/aGoPanels[30]", "OnClicked_ViewReward", new string[0]);
+				string list = "MainSceneMgr/aGoPanels[25]/scriptScrollViewForWave/item index:";
+				Assert.True(Pump(() => Label(list + "1/aScriptUIBattleRewardListObjMgr[1]/labelGold") == "200", 5));
+				Assert.Equal("100", Label(list + "0/aScriptUIBattleRewardListObjMgr[1]/labelGold"));
+				Assert.Equal("5", Label(list + "0/aScriptUIBattleRewardListObjMgr[2]/labelJewel"));
+				Commands.Call("MainSceneMgr", "ProcMenuButton", new[] { "Wave" });
+				Pump(() => false, 3);
 				Commands.Call("MainSceneMgr/aGoPanels[30]", "OnClicked_Ok", new string[0]);
 				Assert.True(Pump(() => Label("MainSceneMgr/aGoPanels[4]/labelTitle") == "심연 1", 5));
 				BattleGo("WaveScene");
 				Assert.True(Pump(() => Label("NewBattleManager/panel_battle_top_mgr/labelTowerInfo") == "Wave 2", 40));
-				// Both waves won: the result's jewels (5 a wave) in the reward list, the gold on the account.
+				// Both waves won: the result's jewels (5 a wave) and the last wave's gold in the reward list, the gold on the account.
 				Assert.True(Pump(() => Label(WaveReward + "BattleRewardBox_002/prefBattleRewardListObj(Clone)/labelJewel") == "10", 40));
+				Assert.Equal("200", Label(WaveReward + "BattleRewardBox_001/prefBattleRewardListObj(Clone)/labelGold"));
 				Assert.Equal(10200, (int)P3GameMgr.Instance.iGold);
 				Commands.Call("NewBattleManager/rewardItemMgrForWave", "OnClicked_GetReward", new string[0]);
 				Assert.True(Pump(() => Application.loadedLevelName == "MainScene_New", 15));
@@ -115,71 +124,15 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void WantedMonsterIsAttackedWithAKeyInTheSuperBossScene()
-		{
-			Run("superboss", eMainMode.SuperBoss, () =>
-			{
-				Assert.Equal("3/3", Label("MainSceneMgr/aGoPanels[28]/labelWantedMonKeyCount"));
-				Commands.Call("MainSceneMgr/aGoPanels[28]/scriptGrid/SuperBossListObj000_1", "OnClicked_GoKey", new string[0]);
-				Assert.True(Pump(() => Label("SystemMsgMgr/prefSystemMsgWantedMon(Clone)/labelMessage") == "추적기를 1개 사용해서 토끼단을 토벌합니다.", 5));
-				Commands.Click("SystemMsgMgr/prefSystemMsgWantedMon(Clone)/goButtonOk");
-				Assert.True(Pump(() => Application.loadedLevelName == "SuperBossScene", 10));
-				Assert.True(Pump(() => Convert.ToInt32(GameServerHost.Account.Get("boss_key")) == 2, 10));
-				Assert.Equal("<1Lv 현상수배 오우거>", Label("SuperBossBase/scriptPanelWantedMgr/wanted_enemy_party/labelPartyName"));
-				Commands.Call("NewBattleManager", "GoToMainScene", new string[0]);
-				Assert.True(Pump(() => Application.loadedLevelName == "MainScene_New", 15));
-			});
-		}
-
-		[Fact]
-		public void PvPAsksForAPartyThenMatchesAnOpponentAndLoadsThePvPScene()
-		{
-			Run("pvp", eMainMode.PVP, () =>
-			{
-				Assert.Equal("브론즈 리그 0", Label("MainSceneMgr/aGoPanels[24]/labelPVPLeagueName"));
-				Commands.Call("MainSceneMgr/aGoPanels[24]", "OnClicked_PVPMatchingStart", new string[0]);
-				Assert.Equal("PVP용 파티에 영웅이 하나도 없습니다. 진행할 수 없습니다.", Label("SystemMsgMgr/prefSystemMessage(Clone)/labelMessage_Full"));
-				Pump(() => false, 1);
-				Commands.Call("SystemMsgMgr", "CloseMessage", new string[0]);
-				Pump(() => false, 1);
-				Commands.Click("MainSceneMgr/aGoPanels[24]/scriptUIMainPartyListObjMgr/aScriptUIMainRoomHeroMgrs[1]");
-				Assert.True(Pump(() => P3GlobalDatas.scriptMainSceneMgr.currentMainSceneMode == eMainMode.HeroSelect && PanelBorderMgr.Instance.IsInputAble(), 10));
-				Assert.True(Pump(() => !string.IsNullOrEmpty(Label("MainSceneMgr/aGoPanels[6]/scriptScrollView/item index:0/labelName")), 10));
-				Pump(() => false, 1);
-				Commands.Call("MainSceneMgr/aGoPanels[6]/scriptScrollView/item index:0", "OnClicked_Button", new string[0]);
-				Assert.True(Pump(() => P3GameMgr.Instance.partyListMgr.aPartyMgrs[0].IsHaveMember(), 10));
-				Assert.True(Pump(() => P3GlobalDatas.scriptMainSceneMgr.currentMainSceneMode == eMainMode.PVP && PanelBorderMgr.Instance.IsInputAble(), 20));
-				Pump(() => false, 1);
-				Commands.Call("MainSceneMgr/aGoPanels[24]", "OnClicked_PVPMatchingStart", new string[0]);
-				Assert.True(Pump(() => Application.loadedLevelName == "PvPScene", 10));
-				Assert.Equal(4, Convert.ToInt32(GameServerHost.Account.Get("bp")));
-				Assert.True(Pump(() => Label("NewBattleManager/panel_battle_top_mgr/labelTowerInfo") == "대전", 5));
-			});
-		}
-
-		[Fact]
 		public void LeagueRewardPanelListsTheLeaguesByTheirRatingScore()
 		{
-			Run("league", eMainMode.PVPLeagueReward, () =>
+			Run("league", eMainMode.PVP, () =>
 			{
+				Commands.Call("MainSceneMgr", "OnClicked_SubMenuButton_PVPLeagueReward", new string[0]);
+				Pump(() => false, 2);
 				Assert.Equal("골드 리그", Label("MainSceneMgr/aGoPanels[25]/scriptUIGridForPVP/PVPLeagueRewardListObj001__3_1/labelPVPLeagueName"));
 				Assert.Equal("2000", Label("MainSceneMgr/aGoPanels[25]/scriptUIGridForPVP/PVPLeagueRewardListObj001__3_1/labelPVPRatingScore"));
 				Assert.Equal("0", Label("MainSceneMgr/aGoPanels[25]/scriptUIGridForPVP/PVPLeagueRewardListObj005__1_1/labelPVPRatingScore"));
-			});
-		}
-
-		[Fact]
-		public void CastleShowsItsPartyAndItsAttackPanelAsksForASearchBeforeTheAttack()
-		{
-			Run("castle", eMainMode.Castle, () =>
-			{
-				Assert.Equal("Lv 1", Label("MainSceneMgr/aGoPanels[26]/labelCastleLv"));
-				Assert.Equal("690", Label("MainSceneMgr/aGoPanels[26]/CastlePartyObj001/labelTotalHp"));
-				Commands.Call("MainSceneMgr/aGoPanels[26]", "OnClickAttackReady", new string[0]);
-				Assert.True(Pump(() => P3GlobalDatas.scriptMainSceneMgr.currentMainSceneMode == eMainMode.CastleAttack, 5));
-				Pump(() => false, 2);
-				Commands.Call("MainSceneMgr/aGoPanels[27]", "OnClicked_Matching", new string[0]);
-				Assert.Equal("상대를 검색한 다음 공격 할 수 있습니다.", Label("SystemMsgMgr/prefSystemSimpleMessage(Clone)/labelMessage_Full"));
 			});
 		}
 	}

@@ -37,41 +37,6 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void AMonstersTileStartsTheBattleTheHeroesTriggerFrameHitsKillItAndTheBattleEndsBackOnTheBoard()
-		{
-			FromStart("battle", () => {
-				EnterFloor(3);
-				Assert.True(Pump(() => P3GlobalBattleDatas._puzzleController != null && !P3GlobalBattleDatas._puzzleController.clicklock, 15));
-				PuzzleLogic logic = P3GlobalBattleDatas._puzzlelogic;
-				Assert.Equal(13, logic.naviPos);
-				Assert.Equal(30, (int)logic.TotalMoveCounter);
-
-				// Battle speed: the top panel's button doubles it and tells the server (DungeonBattleSpeed).
-				Commands.Call("PuzzleUI/PuzzleCamera/PuzzleController/_puzzlelogic/goPanel_UI_Battle_Top", "ClickGameSpeedButton", new string[0]);
-				Assert.Equal(eBattleTurboMode.x2, P3GlobalDatas.GetBattleTurboMode());
-				Assert.Equal("speedx2", logic.goPanel_UI_Battle_Top.GetComponent<PanelUIBattleTopMgr>().buttonGameSpeed.spriteName);
-
-				// The monster on block 16 (the server stand-in's weaker one): a touch starts its battle.
-				BlockInterface monsterTile = logic.GetBlock(DungeonChanges.MonsterBlocks[0]);
-				Assert.True(monsterTile.IsMonster());
-				Commands.Click(Commands.PathOf(monsterTile.gameObject));
-				Assert.True(Pump(() => NewBattleManager.Instance.IsBattle, 10));
-				NewBattleBase monster = NewBattleManager.Instance.m_EnemyList[0];
-				Assert.Equal(DungeonChanges.MonsterHp[0], (int)monster.hp);
-
-				// The heroes attack; their hits land on the attack clip's trigger frame and the monster dies.
-				Assert.True(Pump(() => NewBattleManager.Instance.m_EnemyLiveList.Count == 0, 30));
-				Assert.True(monster.hp <= 0);
-				Assert.Equal(Array.FindAll(P3GameMgr.Instance.partyListMgr.currentPartyMgr.aMembers, m => m != null).Length, NewBattleManager.Instance.m_CharsLiveList.Count);
-
-				// The won battle's end is told to the server (DungeonBattleEnd); the party is back on the board, the monster gone.
-				Assert.True(Pump(() => !NewBattleManager.Instance.IsBattle, 10));
-				Assert.False(monsterTile.IsMonster());
-				Assert.False(NewBattleManager.Instance.IsBattleStart);
-			});
-		}
-
-		[Fact]
 		public void ATouchOnAClosedTileNextToTheHeroOpensItWalksThereAndSpendsAStep()
 		{
 			FromStart("tile", () => {
@@ -104,12 +69,6 @@ namespace Game.Tests
 				Assert.Equal(new object[] { DungeonChanges.BoxId }, logic.gain_item_mgr.GetChestList().ToArray());
 				Assert.Equal("29", logic.goPanel_UI_Battle_Bottom.GetComponent<PanelUIBattleBottomMgr>().moveCounterLabel.text);
 			});
-		}
-
-		static string Label(string path)
-		{
-			GameObject go = Commands.Find(path);
-			return go == null ? null : go.GetComponent<UILabel>().text;
 		}
 
 		[Fact]

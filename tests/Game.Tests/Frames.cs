@@ -108,13 +108,14 @@ namespace Game.Tests
 		}
 
 		/// <summary>A returning player (past the tutorial) signs in from the start, in a run of its own (InHost), reaches
-		/// the main scene with party 1 chosen and does the job. Before the login, before may change the server's account.</summary>
+		/// the main scene, closes the attendance panels, chooses party 1 and does the job. Before the login, before may change
+		/// the server's account.</summary>
 		public static void FromStart(string folder, Action job, Action<Account> before = null)
 		{
 			InHost(folder, () =>
 			{
 				EnterMainScene();
-				Pump(() => false, 3);
+				CloseAttendance();
 				Commands.Call("MainSceneMgr/aGoPanels[1]", "ChangeCurrentParty", new[] { "1", "True" });
 				Pump(() => false, 1);
 				job();
@@ -124,6 +125,18 @@ namespace Game.Tests
 				if (before != null)
 					before(account);
 			});
+		}
+
+		/// <summary>The attendance panel that opens after the login, then the login event's, closed as a player closes them:
+		/// the room is shown.</summary>
+		public static void CloseAttendance()
+		{
+			foreach (eMainMode mode in new[] { eMainMode.Attendance, eMainMode.EventAttendance })
+			{
+				Assert.True(Pump(() => P3GlobalDatas.scriptMainSceneMgr.currentMainSceneMode == mode && PanelBorderMgr.Instance.IsInputAble(), 10));
+				Commands.Call("MainSceneMgr", "OnClicked_ClosePanel", new string[0]);
+			}
+			Assert.True(Pump(() => P3GlobalDatas.scriptMainSceneMgr.currentMainSceneMode == eMainMode.Room && PanelBorderMgr.Instance.IsInputAble(), 10));
 		}
 
 		/// <summary>The tower's floor chosen and its battle ready's start: the dungeon scene loads.</summary>

@@ -19,11 +19,6 @@ namespace Game.Tests
 			Pump(() => false, seconds);
 		}
 
-		static string Text(string path)
-		{
-			return Commands.Find(path).GetComponents<UILabel>()[0].text;
-		}
-
 		/// <summary>The list's card of the first hero listed that the condition picks.</summary>
 		static string Card(Func<P3Character, bool> pick)
 		{
@@ -41,43 +36,15 @@ namespace Game.Tests
 			return Cards().Select(card => card.GetCharacter()).ToArray();
 		}
 
-		/// <summary>A returning player (tutorial done) signs in and opens the hero list; run ends with the servers stopped.</summary>
+		/// <summary>From the start (Frames.FromStart), the hero list opened.</summary>
 		static void Run(Action job)
 		{
-			Engine.Reset();
-			string savedData = Engine.PersistentDataPath;
-			Engine.PersistentDataPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "p3game-tests-" + Guid.NewGuid().ToString("N"));
-			// A new run of the game: an earlier test's data, tutorial state, chosen hero, list tab and sorts forgotten.
-			P3GameMgr.ResetInstance();
-			PanelTutorialMgr.Clear();
-			P3GlobalDatas.Clear();
-			P3GlobalDatas.bIsCheckAttendance = false;
-			P3GlobalDatas.currHeroAndBagTabType = PanelMainHeroAndBagMgr.eTabType.Hero;
-			P3GlobalDatas.aCurrSortType = new int[10];
-			Program.StartServer();
-			// The lists' pool of cards, as a new process starts it (an earlier test's was destroyed with its scene).
-			Assert.NotNull(P3PrefabMemoryPoolMgr.Instance);
-			try
+			FromStart("hero", () =>
 			{
-				GameServerHost.Account.Set("tutorial_flag", (int)eTutorialType._End);
-				Scenes.Install();
-				Engine.LoadScene("SplashScene");
-				Assert.True(Pump(() => PanelBorderMgr.Instance.goMessage.activeSelf));
-				Commands.Call("PanelBorderMgr", "OnClicked_MessageOk", new string[0]);
-				Assert.True(Pump(() => Application.loadedLevelName == "MainScene_New", 30));
-				// The prologue that plays at each start ends, and the attendance list is answered, before a touch.
-				Assert.True(Pump(() => !P3AdvEngineMgr.IsPlaying && P3GlobalDatas.bIsCheckAttendance, 20));
-				Wait(2);
 				Commands.Call("MainSceneMgr", "ProcMenuButton", new[] { "HeroAndBag" });
 				Wait(2);
 				job();
-			}
-			finally
-			{
-				PatchServer.Stop();
-				GameServerHost.Stop();
-				Engine.PersistentDataPath = savedData;
-			}
+			});
 		}
 
 		[Fact]
@@ -86,7 +53,7 @@ namespace Game.Tests
 			Run(() =>
 			{
 				int heroes = GameServerHost.Account.Heroes.Count;
-				Assert.Equal(heroes.ToString(), Text("MainSceneMgr/aGoPanels[7]/labelCount1"));
+				Assert.Equal(heroes.ToString(), Label("MainSceneMgr/aGoPanels[7]/labelCount1"));
 				long[] listed = Listed().Select(hero => hero.iSN).ToArray();
 				Assert.NotEmpty(listed);
 				Assert.Subset(GameServerHost.Account.Heroes.Select(row => Convert.ToInt64(row["sn"])).ToHashSet(), listed.ToHashSet());
@@ -94,9 +61,9 @@ namespace Game.Tests
 				Commands.Click(List + "item index:0");
 				Wait(2);
 				P3Character hero = P3GlobalDatas.currSelectedCharacter;
-				Assert.Equal(hero.tiCharacter.NSL_name(), Text(Detail + "/scriptHeroInfoMgr/labelHeroName"));
-				Assert.Equal("[b]1[-]", Text(Detail + "/scriptHeroInfoMgr/labelHeroLevel"));
-				Assert.Equal(((int)hero.arrCombatStats[(int)eCombatStatType.HP]).ToString(), Text(Detail + "/scriptHeroInfoMgr/aLabelStats[1]"));
+				Assert.Equal(hero.tiCharacter.NSL_name(), Label(Detail + "/scriptHeroInfoMgr/labelHeroName"));
+				Assert.Equal("[b]1[-]", Label(Detail + "/scriptHeroInfoMgr/labelHeroLevel"));
+				Assert.Equal(((int)hero.arrCombatStats[(int)eCombatStatType.HP]).ToString(), Label(Detail + "/scriptHeroInfoMgr/aLabelStats[1]"));
 			});
 		}
 
@@ -119,9 +86,9 @@ namespace Game.Tests
 				Commands.Click(Detail + "/scriptHeroExpComposeMgr/scriptMainHeroExpComposeEffectMgr");
 				Wait(1);
 
-				Assert.Equal("[b]2[-]", Text(Detail + "/scriptHeroInfoMgr/labelHeroLevel"));
-				Assert.Equal("2레벨이 되었습니다.", Text("SystemMsgMgr/prefSystemMessageHeroLevelUp(Clone)/labelMessage"));
-				Assert.Equal("9,800", Text("UIMainTopInfoMgr/labelGold"));
+				Assert.Equal("[b]2[-]", Label(Detail + "/scriptHeroInfoMgr/labelHeroLevel"));
+				Assert.Equal("2레벨이 되었습니다.", Label("SystemMsgMgr/prefSystemMessageHeroLevelUp(Clone)/labelMessage"));
+				Assert.Equal("9,800", Label("UIMainTopInfoMgr/labelGold"));
 				Assert.Equal(heroes - 2, P3GameMgr.Instance.dicCharacters.Count);
 				Assert.Equal(heroes - 2, GameServerHost.Account.Heroes.Count);
 				Assert.Equal(2, GameServerHost.Account.Heroes.Find(row => Convert.ToInt64(row["sn"]) == sn)["job_level"]);
@@ -142,7 +109,7 @@ namespace Game.Tests
 				Wait(1);
 				Commands.Click(stone);
 				Commands.Call(Detail + "/scriptHeroEnchantMgr", "OnClicked_Ok", new string[0]);
-				Assert.Equal("영웅 강화에 필요한 강화석이 부족합니다.", Text("SystemMsgMgr/prefSystemMessage(Clone)/labelMessage_Full"));
+				Assert.Equal("영웅 강화에 필요한 강화석이 부족합니다.", Label("SystemMsgMgr/prefSystemMessage(Clone)/labelMessage_Full"));
 				Commands.Click("SystemMsgMgr/prefSystemMessage(Clone)/groupButtons/buttonClose");
 
 				// The stones a dungeon floor would have given, on both sides.
@@ -153,10 +120,10 @@ namespace Game.Tests
 				Assert.True(Pump(() => hero.iEnchantLevel == 1));
 				Wait(3);
 
-				Assert.Equal("영웅 강화가 완료되었습니다.", Text("SystemMsgMgr/prefSystemMessage(Clone)/labelMessage_Full"));
-				Assert.Equal("[b]+1[-]", Text(Detail + "/scriptHeroInfoMgr/labelHeroEnchantLevel"));
+				Assert.Equal("영웅 강화가 완료되었습니다.", Label("SystemMsgMgr/prefSystemMessage(Clone)/labelMessage_Full"));
+				Assert.Equal("[b]+1[-]", Label(Detail + "/scriptHeroInfoMgr/labelHeroEnchantLevel"));
 				Assert.Equal(4, (int)P3GameMgr.Instance.aHeroEnchantStones[grade]);
-				Assert.Equal("9,900", Text("UIMainTopInfoMgr/labelGold"));
+				Assert.Equal("9,900", Label("UIMainTopInfoMgr/labelGold"));
 			});
 		}
 
@@ -172,7 +139,7 @@ namespace Game.Tests
 				Commands.Call(Detail, "OnClicked_TabButton_HeroEvolution", new string[0]);
 				Wait(1);
 				Commands.Call(Detail + "/scriptHeroEvolutionMgr", "OnClicked_GoEvolution", new string[0]);
-				Assert.Equal("진화에 필요한 재료 영웅이 부족합니다.", Text("SystemMsgMgr/prefSystemMessage(Clone)/labelMessage_Full"));
+				Assert.Equal("진화에 필요한 재료 영웅이 부족합니다.", Label("SystemMsgMgr/prefSystemMessage(Clone)/labelMessage_Full"));
 				Commands.Click("SystemMsgMgr/prefSystemMessage(Clone)/groupButtons/buttonClose");
 
 				Commands.Click(Detail + "/scriptHeroEvolutionMgr/scriptScrollView/item index:0");
@@ -182,10 +149,10 @@ namespace Game.Tests
 				// The evolution's effect plays out (some game seconds) before the result shows.
 				Pump(() => Commands.Find("SystemMsgMgr/prefSystemMsgHeroEvoResult(Clone)/labelMessage") != null, 20);
 
-				Assert.Equal("영웅 진화가 완료되었습니다.", Text("SystemMsgMgr/prefSystemMsgHeroEvoResult(Clone)/labelMessage"));
-				Assert.Equal("쿠로하", Text(Detail + "/scriptHeroInfoMgr/labelHeroName"));
+				Assert.Equal("영웅 진화가 완료되었습니다.", Label("SystemMsgMgr/prefSystemMsgHeroEvoResult(Clone)/labelMessage"));
+				Assert.Equal("쿠로하", Label(Detail + "/scriptHeroInfoMgr/labelHeroName"));
 				Assert.Equal((int)eCharacterGrade.Two, (int)P3GlobalDatas.currSelectedCharacter.tiCharacter.grade);
-				Assert.Equal("9,900", Text("UIMainTopInfoMgr/labelGold"));
+				Assert.Equal("9,900", Label("UIMainTopInfoMgr/labelGold"));
 				Assert.Equal(P3GameMgr.Instance.dicCharacters.Count, GameServerHost.Account.Heroes.Count);
 			});
 		}
@@ -198,7 +165,7 @@ namespace Game.Tests
 				Commands.Click(Card(hero => hero.IsPartyMember()));
 				Wait(1);
 				Commands.Call(Detail, "OnClicked_Unsummon", new string[0]);
-				Assert.Equal("파티 중인 영웅은 소환 해제할 수 없습니다.", Text("SystemMsgMgr/prefSystemMessage(Clone)/labelMessage_Full"));
+				Assert.Equal("파티 중인 영웅은 소환 해제할 수 없습니다.", Label("SystemMsgMgr/prefSystemMessage(Clone)/labelMessage_Full"));
 				Commands.Click("SystemMsgMgr/prefSystemMessage(Clone)/groupButtons/buttonClose");
 
 				Commands.Call("MainSceneMgr", "ProcMenuButton", new[] { "HeroAndBag" });
@@ -211,9 +178,9 @@ namespace Game.Tests
 				Assert.True(Pump(() => !P3GameMgr.Instance.dicCharacters.ContainsKey(sn.ToString())));
 				Wait(1);
 
-				Assert.Equal("소환해제 완료", Text(Detail + "/systemMessagePanelMgr/scriptSystemMsgRewardMgr/labelTitle"));
-				Assert.Equal("100", Text(Detail + "/systemMessagePanelMgr/scriptSystemMsgRewardMgr/scriptUIBattleRewardListObjMgr/labelGold"));
-				Assert.Equal("10,100", Text("UIMainTopInfoMgr/labelGold"));
+				Assert.Equal("소환해제 완료", Label(Detail + "/systemMessagePanelMgr/scriptSystemMsgRewardMgr/labelTitle"));
+				Assert.Equal("100", Label(Detail + "/systemMessagePanelMgr/scriptSystemMsgRewardMgr/scriptUIBattleRewardListObjMgr/labelGold"));
+				Assert.Equal("10,100", Label("UIMainTopInfoMgr/labelGold"));
 				Assert.DoesNotContain(GameServerHost.Account.Heroes, row => Convert.ToInt64(row["sn"]) == sn);
 			});
 		}
@@ -227,7 +194,7 @@ namespace Game.Tests
 				int heroes = GameServerHost.Account.Heroes.Count;
 				Commands.Call(panel, "OnClicked_UnsummonGroupMode", new string[0]);
 				Commands.Call(panel, "OnClicked_UnsummonGroup", new string[0]);
-				Assert.Equal("선택된 영웅이 없습니다.", Text("SystemMsgMgr/prefSystemMessage(Clone)/labelMessage_Full"));
+				Assert.Equal("선택된 영웅이 없습니다.", Label("SystemMsgMgr/prefSystemMessage(Clone)/labelMessage_Full"));
 				Commands.Click("SystemMsgMgr/prefSystemMessage(Clone)/groupButtons/buttonClose");
 
 				foreach (long sn in Listed().Where(hero => !hero.IsPartyMember() && (int)hero.tiCharacter.grade <= 3).Take(2).Select(hero => hero.iSN).ToArray())
@@ -237,9 +204,9 @@ namespace Game.Tests
 				Assert.True(Pump(() => P3GameMgr.Instance.dicCharacters.Count == heroes - 2));
 				Wait(1);
 
-				Assert.Equal("2명의 영웅을 소환 해제했습니다.", Text(panel + "/systemMessagePanelMgr/scriptSystemMsgRecvLetterResultMgr/labelMessage"));
-				Assert.Equal((heroes - 2).ToString(), Text(panel + "/labelCount1"));
-				Assert.Equal("10,200", Text("UIMainTopInfoMgr/labelGold"));
+				Assert.Equal("2명의 영웅을 소환 해제했습니다.", Label(panel + "/systemMessagePanelMgr/scriptSystemMsgRecvLetterResultMgr/labelMessage"));
+				Assert.Equal((heroes - 2).ToString(), Label(panel + "/labelCount1"));
+				Assert.Equal("10,200", Label("UIMainTopInfoMgr/labelGold"));
 				Assert.Equal(heroes - 2, GameServerHost.Account.Heroes.Count);
 			});
 		}
@@ -260,10 +227,10 @@ namespace Game.Tests
 				Wait(1);
 
 				string result = Detail + "/systemMessagePanelMgr/scriptSystemMsgRewardMgr/";
-				Assert.Equal("에테르 변환 완료", Text(result + "labelTitle"));
-				Assert.Equal("1", Text(result + "scriptUIBattleRewardListObjMgr/labelDefaultItemName"));
+				Assert.Equal("에테르 변환 완료", Label(result + "labelTitle"));
+				Assert.Equal("1", Label(result + "scriptUIBattleRewardListObjMgr/labelDefaultItemName"));
 				Assert.Equal(ether + 1, (int)P3GameMgr.Instance.aElements[element]);
-				Assert.Equal("9,900", Text("UIMainTopInfoMgr/labelGold"));
+				Assert.Equal("9,900", Label("UIMainTopInfoMgr/labelGold"));
 			});
 		}
 
@@ -276,8 +243,8 @@ namespace Game.Tests
 				Wait(2);
 				string list = "MainSceneMgr/aGoPanels[9]/scriptScrollView/";
 				// The first element's heroes of the table: the account's own two (in either order) and the ether hero it lacks.
-				Assert.Equal(new[] { "리안", "에르시아" }, new[] { Text(list + "item index:0/labelLevel"), Text(list + "item index:1/labelLevel") }.OrderBy(name => name, StringComparer.Ordinal));
-				Assert.Equal("?", Text(list + "item index:2/labelLevel"));
+				Assert.Equal(new[] { "리안", "에르시아" }, new[] { Label(list + "item index:0/labelLevel"), Label(list + "item index:1/labelLevel") }.OrderBy(name => name, StringComparer.Ordinal));
+				Assert.Equal("?", Label(list + "item index:2/labelLevel"));
 				Assert.Equal(Color.black, Commands.Find(list + "item index:2/spriteFace").GetComponents<UISprite>()[0].color);
 			});
 		}
@@ -293,7 +260,7 @@ namespace Game.Tests
 				Commands.Call(Detail, "OnClicked_TabButton_HeroAwaken", new string[0]);
 				Wait(1);
 				Commands.Call(Detail + "/scriptHeroAwakenMgr", "OnClicked_GoHeroAwaken", new string[0]);
-				Assert.Equal("각성에 필요한 재료 영웅이 부족합니다.", Text("SystemMsgMgr/prefSystemMessage(Clone)/labelMessage_Full"));
+				Assert.Equal("각성에 필요한 재료 영웅이 부족합니다.", Label("SystemMsgMgr/prefSystemMessage(Clone)/labelMessage_Full"));
 				Commands.Click("SystemMsgMgr/prefSystemMessage(Clone)/groupButtons/buttonClose");
 
 				Commands.Click(Detail + "/scriptHeroAwakenMgr/scriptScrollView/item index:0");
@@ -302,10 +269,10 @@ namespace Game.Tests
 				Assert.True(Pump(() => hero30.iAwakenLevel == 1));
 				Wait(3);
 
-				Assert.Equal("영웅 각성 완료", Text("SystemMsgMgr/prefSystemMessage(Clone)/labelTitle"));
-				Assert.EndsWith("최대 레벨 : Lv 35", Text("SystemMsgMgr/prefSystemMessage(Clone)/labelMessage_Full"));
+				Assert.Equal("영웅 각성 완료", Label("SystemMsgMgr/prefSystemMessage(Clone)/labelTitle"));
+				Assert.EndsWith("최대 레벨 : Lv 35", Label("SystemMsgMgr/prefSystemMessage(Clone)/labelMessage_Full"));
 				Assert.Equal("UI_MaxLevel35", Commands.Find(Detail + "/scriptHeroInfoMgr/spriteHeroMaxLevel").GetComponents<UISprite>()[0].spriteName);
-				Assert.Equal("9,900", Text("UIMainTopInfoMgr/labelGold"));
+				Assert.Equal("9,900", Label("UIMainTopInfoMgr/labelGold"));
 				Assert.Equal(P3GameMgr.Instance.dicCharacters.Count, GameServerHost.Account.Heroes.Count);
 			});
 		}
@@ -321,14 +288,14 @@ namespace Game.Tests
 				Commands.Call("MainSceneMgr", "OnClicked_SubMenuButton_HeroSelect_ElementLvUp", new string[0]);
 				Wait(2);
 				string select = "MainSceneMgr/aGoPanels[6]";
-				Assert.Equal("x1▶[0000FF]x2[-]", Text(select + "/scriptCurrentHeroListObjMgr/labelElementEnchant"));
+				Assert.Equal("x1▶[0000FF]x2[-]", Label(select + "/scriptCurrentHeroListObjMgr/labelElementEnchant"));
 				Commands.Call(select + "/scriptScrollView/item index:0", "OnClicked_Button", new string[0]);
 				Commands.Click("SystemMsgMgr/prefSystemMessage(Clone)/groupButtons/buttonOK");
 				Assert.True(Pump(() => target.iElementLevel == 2));
 				Wait(1);
 
-				Assert.Equal("영웅 속성 레벨 업!", Text("SystemMsgMgr/prefSystemMessage(Clone)/labelTitle"));
-				Assert.Equal("x2▶[0000FF]x3[-]", Text(select + "/scriptCurrentHeroListObjMgr/labelElementEnchant"));
+				Assert.Equal("영웅 속성 레벨 업!", Label("SystemMsgMgr/prefSystemMessage(Clone)/labelTitle"));
+				Assert.Equal("x2▶[0000FF]x3[-]", Label(select + "/scriptCurrentHeroListObjMgr/labelElementEnchant"));
 				Assert.Equal(P3GameMgr.Instance.dicCharacters.Count, GameServerHost.Account.Heroes.Count);
 			});
 		}
@@ -341,7 +308,7 @@ namespace Game.Tests
 				Commands.Click(Card(hero => hero.iLevel == 30));
 				Wait(1);
 				Commands.Call(Detail, "OnClicked_ExpUp", new string[0]);
-				Assert.Contains("(현재 영웅이 최대 레벨입니다.)", Text("SystemMsgMgr/prefSystemMessage(Clone)/labelMessage_Right"));
+				Assert.Contains("(현재 영웅이 최대 레벨입니다.)", Label("SystemMsgMgr/prefSystemMessage(Clone)/labelMessage_Right"));
 				Commands.Click("SystemMsgMgr/prefSystemMessage(Clone)/groupButtons/buttonClose");
 
 				Commands.Call("MainSceneMgr", "ProcMenuButton", new[] { "HeroAndBag" });
@@ -355,8 +322,8 @@ namespace Game.Tests
 				Assert.True(Pump(() => hero1.iExp == 10));
 				Wait(1);
 
-				Assert.Equal("영웅 경험치 물약 사용 완료", Text("SystemMsgMgr/prefSystemMessage(Clone)/labelTitle"));
-				Assert.EndsWith("영웅의 경험치가 10 증가하였습니다.", Text("SystemMsgMgr/prefSystemMessage(Clone)/labelMessage_Full"));
+				Assert.Equal("영웅 경험치 물약 사용 완료", Label("SystemMsgMgr/prefSystemMessage(Clone)/labelTitle"));
+				Assert.EndsWith("영웅의 경험치가 10 증가하였습니다.", Label("SystemMsgMgr/prefSystemMessage(Clone)/labelMessage_Full"));
 				Assert.Equal(potions - 1, P3GameMgr.Instance.invenMgr.GetStackableItemTotalCount(1));
 			});
 		}
@@ -369,7 +336,7 @@ namespace Game.Tests
 				Commands.Click(Card(hero => (int)hero.tiCharacter.grade < 5));
 				Wait(1);
 				Commands.Call(Detail, "OnClicked_EquipSlot", new[] { "Ring2" });
-				Assert.Equal("반지 슬롯 확장은 5성 이상의 영웅들만 가능합니다.", Text("SystemMsgMgr/prefSystemMessage(Clone)/labelMessage_Full"));
+				Assert.Equal("반지 슬롯 확장은 5성 이상의 영웅들만 가능합니다.", Label("SystemMsgMgr/prefSystemMessage(Clone)/labelMessage_Full"));
 				Commands.Click("SystemMsgMgr/prefSystemMessage(Clone)/groupButtons/buttonClose");
 
 				Commands.Call("MainSceneMgr", "ProcMenuButton", new[] { "HeroAndBag" });
@@ -385,7 +352,7 @@ namespace Game.Tests
 
 				Assert.Equal("Icon_Item000", Commands.Find(Detail + "/aEquipItems[5]/spriteItemIcon").GetComponents<UISprite>()[0].spriteName);
 				Assert.Equal(heroes - 1, P3GameMgr.Instance.dicCharacters.Count);
-				Assert.Equal("9,900", Text("UIMainTopInfoMgr/labelGold"));
+				Assert.Equal("9,900", Label("UIMainTopInfoMgr/labelGold"));
 			});
 		}
 	}

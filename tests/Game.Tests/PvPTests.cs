@@ -42,7 +42,7 @@ namespace Game.Tests
 			Run("superboss", eMainMode.SuperBoss, account => { }, () =>
 			{
 				Commands.Call("MainSceneMgr/aGoPanels[28]/scriptGrid/SuperBossListObj000_1", "OnClicked_GoKey", new string[0]);
-				Pump(() => false, 1);
+				Assert.True(Pump(() => Label("SystemMsgMgr/prefSystemMsgWantedMon(Clone)/labelMessage") == "추적기를 1개 사용해서 토끼단을 토벌합니다.", 5));
 				Commands.Click("SystemMsgMgr/prefSystemMsgWantedMon(Clone)/goButtonOk");
 				Assert.True(Pump(() => Application.loadedLevelName == "SuperBossScene", 10));
 				// The intro ends, the heroes beat the boss; the result is the server's answer to the battle's end.
@@ -71,10 +71,14 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void PvPMatchIsWonItsResultShowsTheNewRatingAndThePvPPanelTheRecordAndItsLog()
+		public void PvPAsksForAPartyThenAMatchIsWonItsResultShowsTheNewRatingAndThePvPPanelTheRecordAndItsLog()
 		{
 			Run("pvpwin", eMainMode.PVP, account => { }, () =>
 			{
+				Commands.Call("MainSceneMgr/aGoPanels[24]", "OnClicked_PVPMatchingStart", new string[0]);
+				Assert.Equal("PVP용 파티에 영웅이 하나도 없습니다. 진행할 수 없습니다.", Label("SystemMsgMgr/prefSystemMessage(Clone)/labelMessage_Full"));
+				Commands.Call("SystemMsgMgr", "CloseMessage", new string[0]);
+				Pump(() => false, 1);
 				PutHeroIntoPvPParty();
 				Commands.Call("MainSceneMgr/aGoPanels[24]", "OnClicked_PVPMatchingStart", new string[0]);
 				Assert.True(Pump(() => Application.loadedLevelName == "PvPScene", 10));

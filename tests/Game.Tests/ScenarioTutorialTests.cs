@@ -10,43 +10,27 @@ namespace Game.Tests
 {
 	public class ScenarioTutorialTests
 	{
-		static string s_SavedDataPath;
-		static TextWriter s_Out;
-
 		/// <summary>
-		/// A fresh start of the game, as a new player (step 0) or a returning one whose account has
-		/// reached the given tutorial step, to the main scene's first tutorial; the output is kept.
+		/// A player at the given tutorial step (0: a new account) starts the game in a run of its own (Frames.FromTutorialStep)
+		/// up to the main scene's first tutorial; the job gets the output so far.
 		/// </summary>
-		static StringWriter Start(int tutorialFlag)
+		static void Play(string folder, int tutorialFlag, Action<StringWriter> job)
 		{
-			Engine.Reset();
-			s_SavedDataPath = Engine.PersistentDataPath;
-			Engine.PersistentDataPath = Path.Combine(Path.GetTempPath(), "p3game-tests-" + Guid.NewGuid().ToString("N"));
-			P3GameMgr.ResetInstance();
-			PanelTutorialMgr.Clear();
+			TextWriter console = Console.Out;
 			StringWriter log = new StringWriter();
-			s_Out = Console.Out;
 			Console.SetOut(TextWriter.Synchronized(log));
-			Program.StartServer();
-			if (tutorialFlag > 0)
+			try
 			{
-				PlayerPrefs.SetString(LoginSceneMgr.KEY_GUEST_ID, "guest_returning");
-				GameServerHost.Account.Set("tutorial_flag", tutorialFlag);
+				FromTutorialStep(folder, tutorialFlag, () =>
+				{
+					Assert.True(Pump(() => PanelTutorialMgr.isRunning, 30));
+					job(log);
+				});
 			}
-			Scenes.Install();
-			Engine.LoadScene("SplashScene");
-			Assert.True(Pump(() => PanelBorderMgr.Instance.goMessage.activeSelf, 10));
-			Commands.Call("PanelBorderMgr", "OnClicked_MessageOk", new string[0]);
-			Assert.True(Pump(() => Application.loadedLevelName == "MainScene_New" && PanelTutorialMgr.isRunning, 30));
-			return log;
-		}
-
-		static void Stop()
-		{
-			Engine.PersistentDataPath = s_SavedDataPath;
-			Console.SetOut(s_Out);
-			PatchServer.Stop();
-			GameServerHost.Stop();
+			finally
+			{
+				Console.SetOut(console);
+			}
 		}
 
 		/// <summary>The player touches the highlighted box (a first touch on a typing text ends the typing) until the step is done.</summary>
@@ -83,8 +67,7 @@ namespace Game.Tests
 		[Fact]
 		public void PrologueScenarioPlaysAfterTheLoginThenTheNicknameStepOpens()
 		{
-			StringWriter log = Start(0);
-			try
+			Play("prologue", 0, log =>
 			{
 				string text = log.ToString();
 				Assert.Contains("Scenario Play : #0", text);
@@ -92,18 +75,13 @@ namespace Game.Tests
 				Assert.True(text.IndexOf("Scenario End : #0") < text.IndexOf("ShowTutorial : InputUserNickName"));
 				Assert.False(P3AdvEngineMgr.IsPlaying);
 				Assert.Equal(eTutorialType.InputUserNickName, PanelTutorialMgr.currTutorialType);
-			}
-			finally
-			{
-				Stop();
-			}
+			});
 		}
 
 		[Fact]
 		public void NicknameStepLeadsThroughTheTowerToTheFirstFloorWithTheTutorialParty()
 		{
-			Start(0);
-			try
+			Play("nickstep", 0, log =>
 			{
 				Commands.Type("MainSceneMgr/scriptUIInputUserNicknameMgr/inputUserNickname", "Hero1");
 				Commands.Click("SystemMsgMgr/prefSystemMessage(Clone)/groupButtons/buttonOK");
@@ -116,67 +94,47 @@ namespace Game.Tests
 				Assert.Equal(1, P3GlobalDatas.currTowerDungeonTableIndex);
 				// The first floor's battle runs as the puzzle tutorial.
 				Assert.True(PuzzleTutorialMgr.Instance.IsPuzzleTutorial());
-			}
-			finally
-			{
-				Stop();
-			}
+			});
 		}
 
 		[Fact]
 		public void HeroSummonStepOpensTheSummonPanelAndRecordsTheStep()
 		{
-			Start((int)eTutorialType.Scenario1_Clear);
-			try
+			Play("summonstep", (int)eTutorialType.Scenario1_Clear, log =>
 			{
 				Assert.Equal(eTutorialType.HeroSummon, PanelTutorialMgr.currTutorialType);
 				TouchUntil(() => ServerStep() == (int)eTutorialType.HeroSummon);
 				Assert.Equal(eMainMode.HeroSummon, P3GlobalDatas.scriptMainSceneMgr.currentMainSceneMode);
-			}
-			finally
-			{
-				Stop();
-			}
+			});
 		}
 
 		[Fact]
 		public void GetPartyMemberAStepPutsTheSummonedHeroInTheParty()
 		{
-			Start((int)eTutorialType.HeroSummon);
-			try
+			Play("memberA", (int)eTutorialType.HeroSummon, log =>
 			{
 				Assert.True(Pump(() => PanelTutorialMgr.currTutorialType == eTutorialType.Scenario2_Clear && ServerStep() == (int)eTutorialType.GetPartyMemberA, 10));
 				Assert.True(InParty(3, 78));
-			}
-			finally
-			{
-				Stop();
-			}
+			});
 		}
 
 		[Fact]
 		public void FloorMissionAndChapterRewardStepsGiveAJewelAndLeadToTheSecondSummon()
 		{
-			Start((int)eTutorialType.Scenario2_Clear);
-			try
+			Play("chapter", (int)eTutorialType.Scenario2_Clear, log =>
 			{
 				int jewels = P3GameMgr.Instance.iJewel;
 				TouchUntil(() => PanelTutorialMgr.currTutorialType == eTutorialType.ChapterReward);
 				Assert.Equal(jewels + 1, (int)P3GameMgr.Instance.iJewel);
 				TouchUntil(() => PanelTutorialMgr.currTutorialType == eTutorialType.HeroSummon2);
 				Assert.True(Pump(() => ServerStep() == (int)eTutorialType.ChapterReward, 5));
-			}
-			finally
-			{
-				Stop();
-			}
+			});
 		}
 
 		[Fact]
 		public void GetPartyMemberBStepEndsTheFirstTutorialOnTheAccountsOwnData()
 		{
-			Start((int)eTutorialType.HeroSummon2);
-			try
+			Play("memberB", (int)eTutorialType.HeroSummon2, log =>
 			{
 				P3GameMgr tutorialData = P3GameMgr.Instance;
 				Assert.True(InParty(4, 242));
@@ -184,49 +142,34 @@ namespace Game.Tests
 				Assert.Null(P3GameMgr.originalInstance);
 				Assert.NotSame(tutorialData, P3GameMgr.Instance);
 				Assert.True(Pump(() => ServerStep() == (int)eTutorialType.OfflineModeComplete, 5));
-			}
-			finally
-			{
-				Stop();
-			}
+			});
 		}
 
 		[Fact]
 		public void ThirdScenarioCompleteStepReturnsToTheMainSceneForTheHeroExpStep()
 		{
-			StringWriter log = Start((int)eTutorialType.Scenario3_Clear);
-			try
+			Play("scenario3", (int)eTutorialType.Scenario3_Clear, log =>
 			{
 				Assert.Contains("ShowTutorial : Scenario3_Complete", log.ToString());
 				Assert.Equal(eTutorialType.HeroExp, PanelTutorialMgr.currTutorialType);
 				Assert.Equal(eMainMode.Room, P3GlobalDatas.scriptMainSceneMgr.currentMainSceneMode);
-			}
-			finally
-			{
-				Stop();
-			}
+			});
 		}
 
 		[Fact]
 		public void RewardStepAsksTheServerForTheRewardAndSaysItCame()
 		{
-			Start((int)eTutorialType.RecvAchievementReward);
-			try
+			Play("reward", (int)eTutorialType.RecvAchievementReward, log =>
 			{
 				Assert.True(Pump(() => SystemMsgMgr.Instance.GetComponentsInChildren<UILabel>().Any(l => l.text.StartsWith("튜토리얼 보상이 지급되었습니다")), 10));
 				Assert.Equal((int)eTutorialType.Reward1, ServerStep());
-			}
-			finally
-			{
-				Stop();
-			}
+			});
 		}
 
 		[Fact]
 		public void ScenarioViewerPlaysAChapterSeenWithItsTitleToItsEnd()
 		{
-			StringWriter log = Start((int)eTutorialType.Scenario1_Clear);
-			try
+			Play("viewer", (int)eTutorialType.Scenario1_Clear, log =>
 			{
 				Commands.Call("MainSceneMgr", "OnClicked_MenuButton_ScenarioViewer", new string[0]);
 				Engine.RunFor(1f);
@@ -242,35 +185,21 @@ namespace Game.Tests
 				Assert.False(P3AdvEngineMgr.IsPlaying);
 				Assert.Contains("제 1 화 전편", log.ToString());
 				Assert.Contains("Scenario End : #1-1", log.ToString());
-			}
-			finally
-			{
-				Stop();
-			}
+			});
 		}
 
 		[Fact]
 		public void ScenarioSceneLoadsTheGameTablesFromTheBundles()
 		{
-			Engine.Reset();
-			s_SavedDataPath = Engine.PersistentDataPath;
-			s_Out = Console.Out;
-			Engine.PersistentDataPath = Path.Combine(Path.GetTempPath(), "p3game-tests-" + Guid.NewGuid().ToString("N"));
-			Program.StartServer();
-			try
+			InHost("scenarioscene", () =>
 			{
-				Scenes.Install();
 				Engine.LoadScene("ScenarioSceneMgr");
 				// The first run asks before the data download; the player confirms.
 				Assert.True(Pump(() => PanelBorderMgr.Instance.goMessage.activeSelf, 10));
 				Commands.Call("PanelBorderMgr", "OnClicked_MessageOk", new string[0]);
 				Assert.True(Pump(() => P3TableMgr.Instance.isLoadSucc, 30));
 				Assert.Equal("숲 1", ((P3TIDungeon)P3TableMgr.Instance.GetData(eTableType.Dungeon, 1)).NSL_scenario_name());
-			}
-			finally
-			{
-				Stop();
-			}
+			});
 		}
 	}
 }

@@ -16,49 +16,13 @@ namespace Game.Tests
 			Pump(() => false, seconds);
 		}
 
-		static string s_SavedDataPath;
-
-		/// <summary>The start, signed in as a new guest (its own saved data), up to the main scene's room.</summary>
-		static void ToMainScene()
-		{
-			s_SavedDataPath = Engine.PersistentDataPath;
-			Engine.PersistentDataPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "p3game-tests-" + Guid.NewGuid().ToString("N"));
-			Engine.Reset();
-			// A new run of the game: its data forgotten, the once-a-session attendance check and event claim still to come.
-			P3GameMgr.ResetInstance();
-			// The quests are linked once a process (a static flag only the quest reset clears): the new game data links them anew.
-			typeof(P3QuestMgr).GetField("_isRunLoadLate", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, false);
-			PanelTutorialMgr.Clear();
-			P3GlobalDatas.Clear();
-			P3GlobalDatas.bIsCheckAttendance = false;
-			P3GlobalDatas.bIsEventFirst = false;
-			Assert.NotNull(P3PrefabMemoryPoolMgr.Instance); // the list rows' pool, as a new process makes it (an earlier test's went with the reset)
-			Program.StartServer();
-			GameServerHost.Account.Set("tutorial_flag", (int)eTutorialType._End);
-			Scenes.Install();
-			Engine.LoadScene("SplashScene");
-			Assert.True(Pump(() => PanelBorderMgr.Instance.goMessage.activeSelf, 10));
-			Commands.Call("PanelBorderMgr", "OnClicked_MessageOk", new string[0]);
-			Assert.True(Pump(() => Application.loadedLevelName == "MainScene_New", 30));
-			Wait(3);
-		}
-
-		static void Stop()
-		{
-			PatchServer.Stop();
-			GameServerHost.Stop();
-			if (System.IO.Directory.Exists(Engine.PersistentDataPath))
-				System.IO.Directory.Delete(Engine.PersistentDataPath, true);
-			Engine.PersistentDataPath = s_SavedDataPath;
-		}
-
 		[Fact]
 		public void AttendanceAndEventAttendanceAfterTheLoginShowTheDaysAndSendTodaysRewardsToTheLetterBox()
 		{
-			try
+			FromTutorialStep("attendance", (int)eTutorialType._End, () =>
 			{
-				ToMainScene();
-				Assert.Equal(eMainMode.Attendance, P3GlobalDatas.scriptMainSceneMgr.currentMainSceneMode);
+				Assert.True(Pump(() => P3GlobalDatas.scriptMainSceneMgr.currentMainSceneMode == eMainMode.Attendance && PanelBorderMgr.Instance.IsInputAble(), 10));
+				Wait(2);
 				Assert.Equal("[FFFF00FF]출석체크 [00FF00FF] 1 [FFFF00FF] 일차 보상이 [00FF00FF]우편함[FFFF00FF]으로 발송되었습니다.", Label("MainSceneMgr/aGoPanels[31]/labelMessage"));
 				Assert.Equal("1", Label("MainSceneMgr/aGoPanels[31]/goGrid/AttendanceListObj000_1/attendance_days[0]/label_day"));
 				Assert.Equal("1000G", Label("MainSceneMgr/aGoPanels[31]/goGrid/AttendanceListObj000_1/attendance_days[0]/reward_steps[0]/labelGold"));
@@ -69,22 +33,17 @@ namespace Game.Tests
 				Commands.Call("MainSceneMgr", "OnClicked_ClosePanel", new string[0]);
 				Wait(3);
 				Assert.Equal(eMainMode.EventAttendance, P3GlobalDatas.scriptMainSceneMgr.currentMainSceneMode);
-				Assert.Equal("출석 1회차", Label("MainSceneMgr/aGoPanels[32]/labelScrollText"));
+				Assert.True(Pump(() => Label("MainSceneMgr/aGoPanels[32]/labelScrollText") == "출석 1회차", 5));
 				Assert.Equal("출석 1회차 보상으로 \n골드 500\n을 획득 하였습니다.", Label("MainSceneMgr/aGoPanels[32]/labelTextBox"));
 				Assert.Equal(500, Convert.ToInt32(GameServerHost.Account.Posts[4]["add_count"]));
-			}
-			finally
-			{
-				Stop();
-			}
+			});
 		}
 
 		[Fact]
 		public void ShopBuysGoldWithJewelsAndShowsTheNewBalance()
 		{
-			try
+			FromStart("shop", () =>
 			{
-				ToMainScene();
 				Commands.Call("MainSceneMgr", "OnClicked_MenuButton_Shop", new string[0]);
 				Commands.Call("MainSceneMgr/aGoPanels[13]", "OnClicked_TabButton02", new string[0]);
 				Wait(1);
@@ -113,19 +72,14 @@ namespace Game.Tests
 				Wait(2);
 				Assert.Equal("50/21", Label("UIMainTopInfoMgr/labelDPPoint"));
 				Assert.Equal(0, Convert.ToInt32(GameServerHost.Account.Get("save_dp")));
-			}
-			finally
-			{
-				Stop();
-			}
+			});
 		}
 
 		[Fact]
 		public void ShopRealMoneyPurchaseGoesToBillingWhichAnswersUnpaid()
 		{
-			try
+			FromStart("billing", () =>
 			{
-				ToMainScene();
 				Commands.Call("MainSceneMgr", "OnClicked_MenuButton_Shop", new string[0]);
 				Wait(1);
 				Commands.Call("MainSceneMgr/aGoPanels[13]/goGrid/ShopListObj000_1", "OnClicked_Button", new string[0]);
@@ -142,19 +96,14 @@ namespace Game.Tests
 				Assert.Equal("결제가 완료되지 않았습니다.", Label("SystemMsgMgr/prefSystemMessage(Clone)/labelMessage_Full"));
 				Assert.Equal(500, (int)P3GameMgr.Instance.iJewel);
 				Assert.Equal(500, Convert.ToInt32(GameServerHost.Account.Get("cash")));
-			}
-			finally
-			{
-				Stop();
-			}
+			});
 		}
 
 		[Fact]
 		public void LetterBoxListsTakesOneThenAllAndSaysWhenNothingIsLeft()
 		{
-			try
+			FromStart("letters", () =>
 			{
-				ToMainScene();
 				const string result = "MainSceneMgr/aGoPanels[15]/scriptSystemMessagePanelMgr/scriptSystemMsgRecvLetterResultMgr/labelMessage";
 				Commands.Call("MainSceneMgr", "ProcMenuButton", new[] { "LetterBox" });
 				Wait(2);
@@ -177,19 +126,14 @@ namespace Game.Tests
 				Commands.Call("MainSceneMgr/aGoPanels[15]", "OnClicked_RecvAll", new string[0]);
 				Wait(2);
 				Assert.Equal("모두 받기로 받을 수 있는 편지가 없습니다.", Label("SystemMsgMgr/prefSystemMessage(Clone)/labelMessage_Full"));
-			}
-			finally
-			{
-				Stop();
-			}
+			});
 		}
 
 		[Fact]
 		public void QuestsListedAFinishedOneIsCompletedAndItsRewardTaken()
 		{
-			try
+			FromStart("quests", () =>
 			{
-				ToMainScene();
 				Commands.Call("MainSceneMgr", "ProcMenuButton", new[] { "Quest" });
 				Wait(1);
 				Commands.Call("MainSceneMgr/aGoPanels[16]", "OnClicked_ToggleOpen", new string[0]);
@@ -204,11 +148,7 @@ namespace Game.Tests
 				Assert.Equal(eQuestState.RewardComplete, P3GameMgr.Instance.questMgr.GetQuestByQuestID(1).state);
 				Assert.Equal("10,500", Label("UIMainTopInfoMgr/labelGold"));
 				Assert.Equal(10500, Convert.ToInt32(GameServerHost.Account.Get("gold")));
-			}
-			finally
-			{
-				Stop();
-			}
+			});
 		}
 	}
 }

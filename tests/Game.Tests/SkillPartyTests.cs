@@ -8,27 +8,14 @@ namespace Game.Tests
 {
 	public class SkillPartyTests
 	{
-		static string s_SavedDataPath;
-		static bool s_SavedAttendanceChecked;
-
-		/// <summary>From the start through the login (a first run, in saved data of its own) to the main scene's room, its party shown.</summary>
-		static void EnterRoom()
+		/// <summary>From the start (Frames.FromStart) to the main scene's room, its party shown.</summary>
+		static void InRoom(string folder, Action job)
 		{
-			s_SavedDataPath = Engine.PersistentDataPath;
-			Engine.PersistentDataPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "p3game-tests-" + Guid.NewGuid().ToString("N"));
-			Engine.Reset();
-			// The game's row pool is made once a process, as in a player; an earlier test's reset destroyed it.
-			Assert.NotNull(P3PrefabMemoryPoolMgr.Instance);
-			// The once-a-session attendance check counts as done: its panel would open over the room's panels.
-			s_SavedAttendanceChecked = P3GlobalDatas.bIsCheckAttendance;
-			P3GlobalDatas.bIsCheckAttendance = true;
-			Program.StartServer();
-			GameServerHost.Account.Set("tutorial_flag", (int)eTutorialType._End);
-			Scenes.Install();
-			Engine.LoadScene("SplashScene");
-			Assert.True(Pump(() => PanelBorderMgr.Instance.goMessage.activeSelf, 10));
-			Commands.Call("PanelBorderMgr", "OnClicked_MessageOk", new string[0]);
-			Assert.True(Pump(() => RoomHero(1) != null && RoomHero(1).labelName.text != "" && P3GlobalDatas.scriptMainSceneMgr.bStartComplete && PanelBorderMgr.Instance.IsInputAble()));
+			FromStart(folder, () =>
+			{
+				Assert.True(Pump(() => RoomHero(1) != null && RoomHero(1).labelName.text != "" && P3GlobalDatas.scriptMainSceneMgr.bStartComplete && PanelBorderMgr.Instance.IsInputAble()));
+				job();
+			});
 		}
 
 		static UIMainRoomHeroMgr RoomHero(int slot)
@@ -55,19 +42,10 @@ namespace Game.Tests
 			return GameServerHost.Account.Heroes.Find(hero => Convert.ToInt32(hero["job_index"]) == kind);
 		}
 
-		static void Stop()
-		{
-			PatchServer.Stop();
-			GameServerHost.Stop();
-			Engine.PersistentDataPath = s_SavedDataPath;
-			P3GlobalDatas.bIsCheckAttendance = s_SavedAttendanceChecked;
-		}
-
 		[Fact]
 		public void RoomFormationIsSavedWithTheServerAndLoadedAtTheNextLogin()
 		{
-			EnterRoom();
-			try
+			InRoom("formation", () =>
 			{
 				Assert.Equal("공격s", RoomHero(2).labelFormation.text);
 				Commands.Call("MainSceneMgr/aGoPanels[1]/scriptUIScrollPanel/goPartyListGrid/aScriptUIMainPartyListObjMgr[1]/aScriptUIMainRoomHeroMgrs[2]", "OnClicked_Formation", new string[0]);
@@ -78,17 +56,13 @@ namespace Game.Tests
 				Assert.True(Pump(() => RoomHero(2) != null && RoomHero(2).labelName.text != ""));
 				Assert.Equal("방어s", RoomHero(2).labelFormation.text);
 				Assert.Equal("공격s", RoomHero(1).labelFormation.text);
-			}
-			finally
-			{
-				Stop();
-			}
+			});
 		}
+
 		[Fact]
 		public void SkillPanelEnchantsTheSkillOfARoomHeroAndThenAsksForTheHeroLevel()
 		{
-			EnterRoom();
-			try
+			InRoom("skillenchant", () =>
 			{
 				Commands.Click("MainSceneMgr/aGoPanels[1]/scriptUIScrollPanel/goPartyListGrid/aScriptUIMainPartyListObjMgr[1]/aScriptUIMainRoomHeroMgrs[4]");
 				Assert.True(Pump(() => P3GlobalDatas.scriptPanelMainHeroMgr != null));
@@ -103,17 +77,13 @@ namespace Game.Tests
 				// The hero's level (1) caps the skill's enchant level.
 				Commands.Call("MainSceneMgr/aGoPanels[11]/scriptUISkillEnchantMgr", "OnClicked_SkillEnchant", new string[0]);
 				Assert.Equal("스킬을 강화하기 위한 영웅레벨이 부족합니다.", Label("SystemMsgMgr/prefSystemMessage(Clone)/labelMessage_Full"));
-			}
-			finally
-			{
-				Stop();
-			}
+			});
 		}
+
 		[Fact]
 		public void UserSkillTakesAPointUntilNoneIsLeftAndTheResetGivesItBackForGold()
 		{
-			EnterRoom();
-			try
+			InRoom("userskill", () =>
 			{
 				Commands.Call("MainSceneMgr", "OnClicked_MenuButton_UserSkill", new string[0]);
 				string icons = "MainSceneMgr/aGoPanels[12]/goUIUserSkillFloor01/aUserSkillIconMgr";
@@ -132,17 +102,13 @@ namespace Game.Tests
 				Assert.True(Pump(() => Label(icons + "[1]/labelUserSkillLevel") == "0/3"));
 				Assert.Equal("1/1", Label("MainSceneMgr/aGoPanels[12]/labelUserSkillPoint"));
 				Assert.Equal(9000, (int)P3GameMgr.Instance.iGold);
-			}
-			finally
-			{
-				Stop();
-			}
+			});
 		}
+
 		[Fact]
 		public void RoomSlotTakesTheHeroChosenInTheHeroListAndBattleReadyKeepsTheLeader()
 		{
-			EnterRoom();
-			try
+			InRoom("slot", () =>
 			{
 				Assert.Equal("리안", RoomHero(4).labelName.text);
 				Commands.Call("MainSceneMgr/aGoPanels[1]", "OnClicked_PartySlot4", new string[0]);
@@ -156,17 +122,13 @@ namespace Game.Tests
 				Assert.True(Pump(() => P3GlobalDatas.scriptPanelBattleReadyMgr != null));
 				Commands.Call("MainSceneMgr/aGoPanels[4]", "OnClicked_RemoveHero1", new string[0]);
 				Assert.StartsWith("1번 파티의 첫번째 슬롯 멤버는", Label("SystemMsgMgr/prefSystemMessage(Clone)/labelMessage_Full"));
-			}
-			finally
-			{
-				Stop();
-			}
+			});
 		}
+
 		[Fact]
 		public void FriendsHeroChosenInTheAssistListJoinsTheBattleReadyParty()
 		{
-			EnterRoom();
-			try
+			InRoom("assist", () =>
 			{
 				Commands.Call("MainSceneMgr", "OnClicked_SubMenuButton_BattleReady", new string[0]);
 				Assert.True(Pump(() => P3GlobalDatas.scriptPanelBattleReadyMgr != null && PanelBorderMgr.Instance.IsInputAble()));
@@ -180,17 +142,13 @@ namespace Game.Tests
 				Assert.True(Pump(() => Label("MainSceneMgr/aGoPanels[4]/buttonAssistRemove") == "제거"));
 				Assert.Equal("Friend", P3GlobalDatas.currAssist.strUserName);
 				Assert.Equal("Icon_Face002", Commands.Find("MainSceneMgr/aGoPanels[4]/scriptAssistHeroCard/spriteFace").GetComponents<UISprite>()[0].spriteName);
-			}
-			finally
-			{
-				Stop();
-			}
+			});
 		}
+
 		[Fact]
 		public void SkillLearnsTheOtherEffectOfAMaterialHeroAfterAskingForTheMaterial()
 		{
-			EnterRoom();
-			try
+			InRoom("skilllearn", () =>
 			{
 				Commands.Click("MainSceneMgr/aGoPanels[1]/scriptUIScrollPanel/goPartyListGrid/aScriptUIMainPartyListObjMgr[1]/aScriptUIMainRoomHeroMgrs[4]");
 				Assert.True(Pump(() => P3GlobalDatas.scriptPanelMainHeroMgr != null));
@@ -213,17 +171,13 @@ namespace Game.Tests
 				Assert.True(Pump(() => panel.scriptUISkillCardMgr.scriptUISkillIconMgr.spriteLearnSkillEffectIcon.spriteName == "Icon_SkillEffectType002"));
 				Assert.Equal(4, Convert.ToInt32(((System.Collections.Generic.Dictionary<string, object>)AccountHero(6)["skill1"])["learn_skill_index"]));
 				Assert.Null(AccountHero(7));
-			}
-			finally
-			{
-				Stop();
-			}
+			});
 		}
+
 		[Fact]
 		public void RoomAndPartyBarChooseTheNextParty()
 		{
-			EnterRoom();
-			try
+			InRoom("nextparty", () =>
 			{
 				Assert.Equal(1, P3GameMgr.Instance.partyListMgr.iCurrentPartyIndex);
 				Commands.Call("MainSceneMgr/aGoPanels[1]", "OnClicked_Next", new string[0]);
@@ -236,11 +190,7 @@ namespace Game.Tests
 				Commands.Call("UIPartyMgr", "OnClicked_Next", new string[0]);
 				Assert.True(Pump(() => P3GameMgr.Instance.partyListMgr.iCurrentPartyIndex == 2));
 				Assert.Equal("UI_PartyIndex02_01", Commands.Find("UIPartyMgr/aGoPartyIndex[2]").GetComponents<UISprite>()[0].spriteName);
-			}
-			finally
-			{
-				Stop();
-			}
+			});
 		}
 	}
 }

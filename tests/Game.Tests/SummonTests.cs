@@ -7,7 +7,7 @@ using static Game.Tests.Frames;
 namespace Game.Tests
 {
 	/// <summary>Summons and items, from the main scene's panels, answered by the server stand-in.</summary>
-	public class SummonTests : IDisposable
+	public class SummonTests
 	{
 		/// <summary>Runs game seconds, as the typed command "wait" does.</summary>
 		static void Wait(float seconds)
@@ -15,35 +15,6 @@ namespace Game.Tests
 			float end = Time.time + seconds;
 			Pump(() => Time.time >= end, 30);
 		}
-
-		/// <summary>A returning player (the saved guest id, so past the tutorial) signs in and reaches the main scene.</summary>
-		public SummonTests()
-		{
-			Engine.Reset();
-			_savedDataPath = Engine.PersistentDataPath;
-			Engine.PersistentDataPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "p3game-tests-" + Guid.NewGuid().ToString("N"));
-			Program.StartServer();
-			GameServerHost.Account.Set("tutorial_flag", (int)eTutorialType._End);
-			P3GameMgr.ResetInstance();
-			P3PrefabMemoryPoolMgr.Instance.Init(); // the list rows' pool, made once a process, anew after the reset
-			PlayerPrefs.SetString(LoginSceneMgr.KEY_GUEST_ID, "guest_summon");
-			Scenes.Install();
-			Engine.LoadScene("SplashScene");
-			Assert.True(Pump(() => Application.loadedLevelName == "MainScene_New" || (PanelBorderMgr.Instance != null && PanelBorderMgr.Instance.goMessage.activeSelf), 30));
-			if (Application.loadedLevelName != "MainScene_New")
-				Commands.Call("PanelBorderMgr", "OnClicked_MessageOk", new string[0]);
-			Assert.True(Pump(() => Application.loadedLevelName == "MainScene_New", 30));
-			Wait(5);
-		}
-
-		public void Dispose()
-		{
-			PatchServer.Stop();
-			GameServerHost.Stop();
-			Engine.PersistentDataPath = _savedDataPath;
-		}
-
-		readonly string _savedDataPath;
 
 		static void Call(string path, string method, params string[] args)
 		{
@@ -53,25 +24,29 @@ namespace Game.Tests
 		[Fact]
 		public void ElementSummonShowsTheNewHeroAddsItToTheHeroesAndSpendsTheCrystals()
 		{
-			const string panel = "MainSceneMgr/aGoPanels[8]";
-			int heroes = P3GameMgr.Instance.dicCharacters.Count;
-			Call("MainSceneMgr", "ProcMenuButton", "HeroSummon");
-			Call(panel, "OnClicked_Element1");
-			Call(panel, "OnClicked_SummonGo");
-			Wait(10);
-			Assert.Equal(heroes + 1, P3GameMgr.Instance.dicCharacters.Count);
-			Assert.Equal(P3GlobalDatas.currSelectedCharacter.tiCharacter.NSL_name(), Label(panel + "/labelName"));
+			FromStart("summon", () =>
+			{
+				const string panel = "MainSceneMgr/aGoPanels[8]";
+				int heroes = P3GameMgr.Instance.dicCharacters.Count;
+				Call("MainSceneMgr", "ProcMenuButton", "HeroSummon");
+				Call(panel, "OnClicked_Element1");
+				Call(panel, "OnClicked_SummonGo");
+				Wait(10);
+				Assert.Equal(heroes + 1, P3GameMgr.Instance.dicCharacters.Count);
+				Assert.Equal(P3GlobalDatas.currSelectedCharacter.tiCharacter.NSL_name(), Label(panel + "/labelName"));
 
-			// The free summon is spent; the next one takes the five fire crystals, the third finds none.
-			Call(panel, "OnClicked_SummonGo");
-			Wait(10);
-			Assert.Equal(heroes + 2, P3GameMgr.Instance.dicCharacters.Count);
-			Assert.Equal("0/5", Label(panel + "/aElementButtons[1]/Label"));
-			Call(panel, "OnClicked_SummonGo");
-			Assert.Equal(heroes + 2, P3GameMgr.Instance.dicCharacters.Count);
-			Assert.Contains("정수가 부족합니다", Label("SystemMsgMgr/prefSystemMessage(Clone)/labelMessage_Full"));
+				// The free summon is spent; the next one takes the five fire crystals, the third finds none.
+				Call(panel, "OnClicked_SummonGo");
+				Wait(10);
+				Assert.Equal(heroes + 2, P3GameMgr.Instance.dicCharacters.Count);
+				Assert.Equal("0/5", Label(panel + "/aElementButtons[1]/Label"));
+				Call(panel, "OnClicked_SummonGo");
+				Assert.Equal(heroes + 2, P3GameMgr.Instance.dicCharacters.Count);
+				Assert.Contains("정수가 부족합니다", Label("SystemMsgMgr/prefSystemMessage(Clone)/labelMessage_Full"));
+			});
 		}
-			const string Bag = "MainSceneMgr/aGoPanels[7]";
+
+		const string Bag = "MainSceneMgr/aGoPanels[7]";
 		const string Message = "SystemMsgMgr/prefSystemMessage(Clone)";
 
 		static void OpenBag()
@@ -83,27 +58,34 @@ namespace Game.Tests
 		[Fact]
 		public void BagListsTheAccountsItemsWithTheirNames()
 		{
-			OpenBag();
-			Assert.Equal(GameServerHost.Account.Items.Count.ToString(), Label(Bag + "/labelCount1"));
-			Assert.Equal("초보자의 반지", Label(Bag + "/aScriptScrollView[2]/item index:3/labelEquipName"));
-			Assert.Equal("x5", Label(Bag + "/aScriptScrollView[2]/item index:1/scriptItemIconMgr/labelItemOpt"));
+			FromStart("bag", () =>
+			{
+				OpenBag();
+				Assert.Equal(GameServerHost.Account.Items.Count.ToString(), Label(Bag + "/labelCount1"));
+				Assert.Equal("초보자의 반지", Label(Bag + "/aScriptScrollView[2]/item index:3/labelEquipName"));
+				Assert.Equal("x5", Label(Bag + "/aScriptScrollView[2]/item index:1/scriptItemIconMgr/labelItemOpt"));
+			});
 		}
 
 		[Fact]
 		public void SellingARingGivesItsPriceAndTakesItFromTheBag()
 		{
-			OpenBag();
-			int gold = P3GameMgr.Instance.iGold;
-			int items = GameServerHost.Account.Items.Count;
-			Call(Bag + "/aScriptScrollView[2]/item index:3", "OnClicked_Button");
-			Assert.Equal("100", Label(Message + "/groupItem/labelPrice"));
-			Commands.Click(Message + "/groupButtons/buttonOK");
-			Wait(2);
-			Assert.Equal(gold + 100, (int)P3GameMgr.Instance.iGold);
-			Assert.Equal((items - 1).ToString(), Label(Bag + "/labelCount1"));
-			Assert.DoesNotContain(GameServerHost.Account.Items, row => (int)row["code"] == 3);
+			FromStart("sell", () =>
+			{
+				OpenBag();
+				int gold = P3GameMgr.Instance.iGold;
+				int items = GameServerHost.Account.Items.Count;
+				Call(Bag + "/aScriptScrollView[2]/item index:3", "OnClicked_Button");
+				Assert.Equal("100", Label(Message + "/groupItem/labelPrice"));
+				Commands.Click(Message + "/groupButtons/buttonOK");
+				Wait(2);
+				Assert.Equal(gold + 100, (int)P3GameMgr.Instance.iGold);
+				Assert.Equal((items - 1).ToString(), Label(Bag + "/labelCount1"));
+				Assert.DoesNotContain(GameServerHost.Account.Items, row => (int)row["code"] == 3);
+			});
 		}
-			const string Equip = "MainSceneMgr/aGoPanels[10]";
+
+		const string Equip = "MainSceneMgr/aGoPanels[10]";
 
 		/// <summary>The first hero's ring slot from its detail: the slot sets the slot type, the sub menu opens the item panel.</summary>
 		static P3Character OpenRingSlot(bool fromBag = true)
@@ -129,70 +111,86 @@ namespace Game.Tests
 			Wait(3);
 		}
 
+		/// <summary>The ring equipped, then the tab of the worn ring's item panel opened.</summary>
+		static P3Character WornRingTab(string tab)
+		{
+			P3Character hero = OpenRingSlot();
+			EquipRing();
+			OpenRingSlot(false);
+			Call(Equip, "OnClicked_CloseMessage"); // the worn item's note the slot showed
+			Call(Equip, tab);
+			Wait(1);
+			return hero;
+		}
+
 		[Fact]
 		public void EquippingARingPutsItOnTheHeroAndTakesItFromTheBag()
 		{
-			P3Character hero = OpenRingSlot();
-			Assert.Equal("초보자의 반지", Label(Equip + "/scriptUIItemEquipMgr/scriptScrollView/item index:1/labelEquipName"));
-			EquipRing();
-			Assert.Equal(3, (int)hero.aEquipSlots[(int)eEquipSlotType.Ring].iIndex);
-			Assert.Null(P3GameMgr.Instance.invenMgr.GetItem(hero.aEquipSlots[(int)eEquipSlotType.Ring].iSN));
-			Assert.DoesNotContain(GameServerHost.Account.Items, row => (int)row["code"] == 3);
+			FromStart("equip", () =>
+			{
+				P3Character hero = OpenRingSlot();
+				Assert.Equal("초보자의 반지", Label(Equip + "/scriptUIItemEquipMgr/scriptScrollView/item index:1/labelEquipName"));
+				EquipRing();
+				Assert.Equal(3, (int)hero.aEquipSlots[(int)eEquipSlotType.Ring].iIndex);
+				Assert.Null(P3GameMgr.Instance.invenMgr.GetItem(hero.aEquipSlots[(int)eEquipSlotType.Ring].iSN));
+				Assert.DoesNotContain(GameServerHost.Account.Items, row => (int)row["code"] == 3);
+			});
 		}
 
 		[Fact]
 		public void UnequippingTheRingPutsItBackInTheBag()
 		{
-			P3Character hero = OpenRingSlot();
-			EquipRing();
-			OpenRingSlot(false); // the equip went back to the hero's detail
-			Assert.Equal("초보자의 반지", Label(Equip + "/scriptCurrentItemListObjMgr/labelEquipName"));
-			long sn = hero.aEquipSlots[(int)eEquipSlotType.Ring].iSN;
-			Call(Equip, "OnClicked_UnEquipOK");
-			Wait(2);
-			Assert.Null(hero.aEquipSlots[(int)eEquipSlotType.Ring]);
-			Assert.NotNull(P3GameMgr.Instance.invenMgr.GetItem(sn));
-			Assert.Contains(GameServerHost.Account.Items, row => (int)row["code"] == 3);
+			FromStart("unequip", () =>
+			{
+				P3Character hero = OpenRingSlot();
+				EquipRing();
+				OpenRingSlot(false); // the equip went back to the hero's detail
+				Assert.Equal("초보자의 반지", Label(Equip + "/scriptCurrentItemListObjMgr/labelEquipName"));
+				long sn = hero.aEquipSlots[(int)eEquipSlotType.Ring].iSN;
+				Call(Equip, "OnClicked_UnEquipOK");
+				Wait(2);
+				Assert.Null(hero.aEquipSlots[(int)eEquipSlotType.Ring]);
+				Assert.NotNull(P3GameMgr.Instance.invenMgr.GetItem(sn));
+				Assert.Contains(GameServerHost.Account.Items, row => (int)row["code"] == 3);
+			});
 		}
-			[Fact]
+
+		[Fact]
 		public void EnchantingTheWornRingWithASwordRaisesItsLevelForItsPrice()
 		{
-			P3Character hero = OpenRingSlot();
-			EquipRing();
-			OpenRingSlot(false);
-			Call(Equip, "OnClicked_CloseMessage"); // the worn item's note the slot showed
-			Call(Equip, "OnClicked_TabButton_ItemEnchant");
-			Wait(1);
-			Commands.Click(Equip + "/scriptUIItemEnchantMgr/scriptScrollView/item index:0");
-			Call(Equip + "/scriptUIItemEnchantMgr", "OnClicked_ItemEnchant");
-			Assert.Equal("100%", Label("SystemMsgMgr/prefSystemMsgItemEnchant(Clone)/labelSuccRate"));
-			int gold = P3GameMgr.Instance.iGold;
-			Commands.Click("SystemMsgMgr/prefSystemMsgItemEnchant(Clone)/goButtonOk");
-			Wait(2);
-			Assert.Equal(1, (int)hero.aEquipSlots[(int)eEquipSlotType.Ring].iEnchantLevel);
-			Assert.Equal(gold - 100, (int)P3GameMgr.Instance.iGold);
-			Assert.Equal("초보자의 반지+1", Label("SystemMsgMgr/prefSystemMsgItemEnchantComplete(Clone)/labelItemName"));
-			Assert.DoesNotContain(GameServerHost.Account.Items, row => (int)row["code"] == 7);
+			FromStart("itemenchant", () =>
+			{
+				P3Character hero = WornRingTab("OnClicked_TabButton_ItemEnchant");
+				Commands.Click(Equip + "/scriptUIItemEnchantMgr/scriptScrollView/item index:0");
+				Call(Equip + "/scriptUIItemEnchantMgr", "OnClicked_ItemEnchant");
+				Assert.Equal("100%", Label("SystemMsgMgr/prefSystemMsgItemEnchant(Clone)/labelSuccRate"));
+				int gold = P3GameMgr.Instance.iGold;
+				Commands.Click("SystemMsgMgr/prefSystemMsgItemEnchant(Clone)/goButtonOk");
+				Wait(2);
+				Assert.Equal(1, (int)hero.aEquipSlots[(int)eEquipSlotType.Ring].iEnchantLevel);
+				Assert.Equal(gold - 100, (int)P3GameMgr.Instance.iGold);
+				Assert.Equal("초보자의 반지+1", Label("SystemMsgMgr/prefSystemMsgItemEnchantComplete(Clone)/labelItemName"));
+				Assert.DoesNotContain(GameServerHost.Account.Items, row => (int)row["code"] == 7);
+			});
 		}
-			[Fact]
+
+		[Fact]
 		public void TransferringTheWornRingMovesItToTheOtherHeroForTheGoldPrice()
 		{
-			P3Character hero = OpenRingSlot();
-			EquipRing();
-			OpenRingSlot(false);
-			Call(Equip, "OnClicked_CloseMessage"); // the worn item's note the slot showed
-			Call(Equip, "OnClicked_TabButton_ItemTransfer");
-			Wait(1);
-			const string row = Equip + "/scriptUIItemTransferMgr/scriptScrollView/item index:0";
-			P3Character target = Commands.Find(row).GetComponent<UIHeroListObjForItemTransferMgr>().GetCharacter();
-			Call(row, "OnClicked_ItemIcon", "Ring");
-			Call(Equip + "/scriptUIItemTransferMgr", "OnClicked_Transfer");
-			Commands.Click(Message + "/groupButtons/buttonOK");
-			Wait(5);
-			Assert.Null(hero.aEquipSlots[(int)eEquipSlotType.Ring]);
-			Assert.Equal(3, (int)target.aEquipSlots[(int)eEquipSlotType.Ring].iIndex);
-			Assert.Equal(0, (int)P3GameMgr.Instance.iGold);
-			Assert.Equal("초보자의 반지 장비 전달 완료!", Label(Message + "/labelTitle"));
+			FromStart("transfer", () =>
+			{
+				P3Character hero = WornRingTab("OnClicked_TabButton_ItemTransfer");
+				const string row = Equip + "/scriptUIItemTransferMgr/scriptScrollView/item index:0";
+				P3Character target = Commands.Find(row).GetComponent<UIHeroListObjForItemTransferMgr>().GetCharacter();
+				Call(row, "OnClicked_ItemIcon", "Ring");
+				Call(Equip + "/scriptUIItemTransferMgr", "OnClicked_Transfer");
+				Commands.Click(Message + "/groupButtons/buttonOK");
+				Wait(5);
+				Assert.Null(hero.aEquipSlots[(int)eEquipSlotType.Ring]);
+				Assert.Equal(3, (int)target.aEquipSlots[(int)eEquipSlotType.Ring].iIndex);
+				Assert.Equal(0, (int)P3GameMgr.Instance.iGold);
+				Assert.Equal("초보자의 반지 장비 전달 완료!", Label(Message + "/labelTitle"));
+			});
 		}
 	}
 }
