@@ -164,7 +164,7 @@ public static class Scenes
 			wanted.wanted_enemy_party.aScriptUIMainRoomHeroMgrs = group.aScriptUIMainRoomHeroMgrs;
 			UnityEngine.Object.Destroy(group);
 		}
-		// The summon panel's parts of each event summon kind, 1 to 3 (0 unused), their textures blank.
+		// The summon panel's parts of each event summon kind, 1 to 3 (0 unused).
 		PanelHeroSummonMgr summon = c as PanelHeroSummonMgr;
 		if (summon != null)
 		{
@@ -179,8 +179,6 @@ public static class Scenes
 			summon.lableRepeatLimit = new UILabel[4];
 			summon.labelResetTime = new UILabel[4];
 			Engine.Wire(summon);
-			foreach (UITexture texture in summon.textureTop.Concat(summon.textureMiddle).Concat(summon.textureBottom).Concat(summon.textureSummonBtn1).Concat(summon.textureSummonBtn2))
-				texture.mainTexture = new Texture2D(2, 2);
 		}
 		// A monster slot's grade stars, 1 to 6 (0 unused).
 		UISingleMonsterMgr monsterSlot = c as UISingleMonsterMgr;
