@@ -172,13 +172,13 @@ namespace Game.Tests
 				Assert.True(Pump(() => P3GlobalDatas.scriptPanelBattleReadyMgr != null && PanelBorderMgr.Instance.IsInputAble()));
 				Assert.Equal("용병s", Label("MainSceneMgr/aGoPanels[4]/buttonAssistRemove"));
 				Commands.Call("MainSceneMgr/aGoPanels[4]", "OnClicked_Assist", new string[0]);
-				string row = "MainSceneMgr/aGoPanels[19]/scriptScrollView/item index:0";
-				Assert.True(Pump(() => Label(row + "/labelUserName") == "Friend"));
+				string row = "MainSceneMgr/aGoPanels[19]/scriptScrollView/item index:1";
+				Assert.True(Pump(() => Label(row + "/labelUserName") == "Aria"));
 				Engine.RunFor(2);
 				Assert.Equal("모리아", Label(row + "/labelHeroName"));
 				Commands.Call(row, "OnClicked_Button", new string[0]);
 				Assert.True(Pump(() => Label("MainSceneMgr/aGoPanels[4]/buttonAssistRemove") == "제거"));
-				Assert.Equal("Friend", P3GlobalDatas.currAssist.strUserName);
+				Assert.Equal("Aria", P3GlobalDatas.currAssist.strUserName);
 				Assert.Equal("Icon_Face002", Commands.Find("MainSceneMgr/aGoPanels[4]/scriptAssistHeroCard/spriteFace").GetComponents<UISprite>()[0].spriteName);
 			}
 			finally
