@@ -75,6 +75,7 @@ namespace Game.Tests
 			P3GlobalDatas.Clear();
 			P3GlobalDatas.bIsCheckAttendance = false;
 			P3GlobalDatas.bIsEventFirst = false;
+			P3GlobalDatas.bIsEventAttendance = false;
 			P3GlobalDatas.currHeroAndBagTabType = PanelMainHeroAndBagMgr.eTabType.Hero;
 			P3GlobalDatas.aCurrSortType = new int[10];
 			// The quests are linked once a play (a static flag only the quest reset clears).
