@@ -46,6 +46,9 @@ namespace GameServer {
 			Set("boss_key", 3);
 			Set("max_floor", 3);
 			Set("lastest_floor", 3);
+			// The scenarios seen: the prologue and epilogue of each floor cleared (1 and 2).
+			Set("scenario_prologue", 2);
+			Set("scenario_epilogue", 2);
 			Set("party_no", 1);
 			// The last RS of the previous PvP season, whose reward is not taken yet.
 			Set("preRS", 1500);

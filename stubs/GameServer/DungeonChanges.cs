@@ -66,6 +66,11 @@ namespace GameServer {
 				res.monster.Add(new MonsterBlock { block_no = block, leader_monster = 1 });
 			foreach (int block in Tiles(s_Map, eMapBit.TREASURE))
 				res.treasure_box.Add(new TreasureBoxReward { block_no = block, box_type = eTreasureBoxType.WOOD, id = BoxId + res.treasure_box.Count });
+			// The floor's prologue plays on its first entry (the account's scenario progress).
+			if ((int)((ReqDungeonFloorInNew)request).tower_type == (int)global::eTowerType.Normal && s_Floor > System.Convert.ToInt32(account.Get("scenario_prologue") ?? 0)) {
+				res.now_prologue = s_Floor;
+				account.Set("scenario_prologue", s_Floor);
+			}
 			// The battle's rolls (critical, evade …) in 1..100, read in turn.
 			System.Random random = new System.Random(res.floor);
 			for (int i = 0; i < 100; i++)
@@ -98,6 +103,11 @@ namespace GameServer {
 			ResDungeonFloorResult res = (ResDungeonFloorResult)response;
 			res.clear_floor = s_Floor;
 			res.is_all_clear_monster = true;
+			// The floor's epilogue plays after its first clear.
+			if (s_Floor > System.Convert.ToInt32(account.Get("scenario_epilogue") ?? 0)) {
+				res.now_epilogue = s_Floor;
+				account.Set("scenario_epilogue", s_Floor);
+			}
 			res.gainGold = RewardGold;
 			account.Add("gold", RewardGold);
 			// The boxes picked up on the floor, by id: each holds the box's gold.

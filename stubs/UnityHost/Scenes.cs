@@ -15,7 +15,7 @@ public static class Scenes
 		{ "SplashScene", new[] { "P3SDKInitMgr", "PanelBorderMgr", "SplashSceneMgr" } },
 		{ "LoginScene", new[] { "SystemMsgMgr", "LoginSceneMgr" } },
 		{ "ScenarioSceneMgr", new[] { "PanelBorderMgr", "ScenarioSceneMgr" } },
-		{ "MainScene_New", new[] { "SystemMsgMgr", "P3AdvEngineMgr", "UIMainTopInfoMgr", "UIMainRoomTopInfoMgr", "UIUserInfoMgr", "UIPartyMgr", "MainSceneEffectMgr", "MainSceneMgr" } },
+		{ "MainScene_New", new[] { "SystemMsgMgr", "UIMainTopInfoMgr", "UIMainRoomTopInfoMgr", "UIUserInfoMgr", "UIPartyMgr", "MainSceneEffectMgr", "MainSceneMgr" } },
 		{ "DungeonTacticsScene", new[] { "SystemMsgMgr", "ActionTextMgr", "StageController", "NewBattleManager/SceneDefine:BattleSceneDefine", "NewBattleManager", "PuzzleUI/PuzzleCamera/PuzzleController" } },
 		{ "WaveScene", Battle },
 		{ "GaintBossScene", Battle.Concat(new[] { "SuperBossBase" }).ToArray() },
@@ -47,6 +47,7 @@ public static class Scenes
 	/// The scripts that a prefab's art holds and that no code asks for (only its buttons call them).
 	static readonly Dictionary<string, Type[]> PrefabScripts = new Dictionary<string, Type[]> {
 		{ "System/prefSystemMsgRecvCastLvUp", new[] { typeof(SystemMsgRecvCastleLvUp) } },
+		{ "System/prefP3AdvEngineMgr", new[] { typeof(P3AdvScenarioRecvMsg) } },
 	};
 
 	static void DressPrefab(string path, GameObject prefab)
@@ -200,6 +201,12 @@ public static class Scenes
 			battle.NowSkillClickedChar = null;
 			battle.PastSkillClickedChar = null;
 		}
+		// The scenario engine (made once from its prefab, kept through the scenes) keeps its booted engine for later plays.
+		P3AdvEngineMgr advEngineMgr = c as P3AdvEngineMgr;
+		if (advEngineMgr != null)
+		{
+			advEngineMgr.destroyAfterPlay = false;
+		}
 		// The dungeon's battle top bar is the puzzle's own (the puzzle logic's goPanel_UI_Battle_Top), none of the battle manager's.
 		if (battle != null && Application.loadedLevelName == "DungeonTacticsScene")
 		{
@@ -281,19 +288,6 @@ public static class Scenes
 			LayOut(manager);
 			go.SetActive(true);
 		}
-		Dress();
 		return true;
-	}
-
-	/// What the scene's object holds beside its manager that no code asks for: the scenario engine's object
-	/// carries the receiver of the scenario's messages and keeps its booted engine for later plays.
-	static void Dress()
-	{
-		P3AdvEngineMgr advEngineMgr = UnityEngine.Object.FindObjectOfType(typeof(P3AdvEngineMgr)) as P3AdvEngineMgr;
-		if (advEngineMgr != null && advEngineMgr.GetComponent<P3AdvScenarioRecvMsg>() == null)
-		{
-			Engine.Wire(advEngineMgr.gameObject.AddComponent<P3AdvScenarioRecvMsg>());
-			advEngineMgr.destroyAfterPlay = false;
-		}
 	}
 }

@@ -167,6 +167,8 @@ namespace Game.Tests
 				Commands.Call(Commands.PathOf(P3GlobalBattleDatas._puzzleController._puzzleview.gameObject), "OnClicked_NextDungeon", new string[0]);
 				Assert.True(Pump(() => Application.loadedLevelName == "MainScene_New", 15));
 				Assert.Equal(gold + DungeonChanges.RewardGold + DungeonChanges.BoxGold, (int)P3GameMgr.Instance.iGold);
+				// The tower opens again, on the next floor.
+				Assert.True(Pump(() => P3GlobalDatas.scriptMainSceneMgr.currentMainSceneMode == eMainMode.Tower, 10));
 			});
 		}
 
