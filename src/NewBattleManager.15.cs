@@ -94,6 +94,9 @@ public partial class NewBattleManager : MonoBehaviour
 		{
 			_bBattleEndSent = true;
 			P3GlobalBattleDatas._puzzlelogic.SendPacketEndBattle(IsEnemyAllDead());
+			// Offline (the puzzle tutorial) no server answers: the battle's own outcome stands.
+			if (!BattleNetWork.Instance.IsConnectOnline())
+				BattleWinProcessForServer(IsEnemyAllDead());
 		}
 	}
 
