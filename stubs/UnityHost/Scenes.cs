@@ -207,6 +207,12 @@ public static class Scenes
 		{
 			advEngineMgr.destroyAfterPlay = false;
 		}
+		// The tower's areas: the area grid in the scroll view that moves it.
+		PanelTower2Mgr tower = c as PanelTower2Mgr;
+		if (tower != null)
+		{
+			tower.scriptGridArea.transform.SetParent(tower.scriptScrollViewArea.transform, false);
+		}
 		// The dungeon's battle top bar is the puzzle's own (the puzzle logic's goPanel_UI_Battle_Top), none of the battle manager's.
 		if (battle != null && Application.loadedLevelName == "DungeonTacticsScene")
 		{
