@@ -11,7 +11,7 @@ public class P3EventFloorClearMission
 
 	public P3TIItem[] aTiItem = new P3TIItem[MAX_MISSION_SLOT + 1];								// index = slot(1~3)
 	public eBattleRewardType[] aRewardType = new eBattleRewardType[MAX_MISSION_SLOT + 1];
-	public int[] aRewardCount = new int[MAX_MISSION_SLOT + 1];
+	public int[] aRewardCount = new int[MAX_MISSION_SLOT + 2];									// slot 4: the floor's last mission icon, never a mission
 	public bool[] aRewardTrue = new bool[MAX_MISSION_SLOT + 1];									// 미션이 있는 슬롯
 
 	public P3TIItem tiItem_Reward = null;														// 전체 클리어 보상

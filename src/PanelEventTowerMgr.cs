@@ -250,8 +250,8 @@ public class PanelEventTowerMgr : MonoBehaviour
 				_currTowerType = eTowerType.EventRandomGiantBoss;
 				// All four event types follow the same pattern. They ask the server for the floor
 				// list only once per received list; the reply (case 215) ends in
-				// ReceivedFloorInfo. Any other event type leaves the panel in the initing state
-				// with nothing shown.
+				// ReceivedFloorInfo. So do the dungeon events below; any other event type leaves
+				// the panel in the initing state with nothing shown.
 				if (!P3GameMgr.Instance.eventDungeonMgr.IsReceviedEventFloorList())
 				{
 					_networkMgr.controller.ReqEventDungeonList(P3GlobalDatas._currNoticeEvent);
@@ -291,6 +291,18 @@ public class PanelEventTowerMgr : MonoBehaviour
 			{
 				P3GlobalDatas.currTowerType = eTowerType.EventNpcPresent;
 				_currTowerType = eTowerType.EventNpcPresent;
+				if (!P3GameMgr.Instance.eventDungeonMgr.IsReceviedEventFloorList())
+				{
+					_networkMgr.controller.ReqEventDungeonList(P3GlobalDatas._currNoticeEvent);
+				}
+				else
+				{
+					InitComplete_Server();
+				}
+			}
+			// A dungeon event's floors are its Dungeon rows, entered as the tower's (UpdateDungeonInfo).
+			else if (P3GlobalDatas.IsEventDungeon())
+			{
 				if (!P3GameMgr.Instance.eventDungeonMgr.IsReceviedEventFloorList())
 				{
 					_networkMgr.controller.ReqEventDungeonList(P3GlobalDatas._currNoticeEvent);

@@ -90,11 +90,16 @@ namespace GameServer {
 			// One more hero in no party (kind 7), whose skills a party member can learn.
 			AddHero(6);
 			Dictionary<string, object> tower = Row("sn", 1L);
-			tower["type"] = (int)dralelor.eEventType.RANDOM_BOSS;
+			tower["type"] = (int)dralelor.eEventType.AC_DUNGEON;
 			tower["title"] = "Event Tower";
 			tower["custom_event_battle_count"] = 5;
 			tower["title_image"] = "";
 			tower["pt_image"] = "";
+			// The floors cleared in the event (as in the tower, the first two), the player's PT in it, and its
+			// merchant's goods (EventDungeonNpcInfo rows: gold, then jewels, for PT).
+			tower["max_floor"] = 2;
+			tower["pt"] = 50;
+			tower["npc"] = new List<Dictionary<string, object>> { Goods(1, dralelor.ePostAddType.Gold, 1000, 10), Goods(2, dralelor.ePostAddType.Jewel, 20, 30) };
 			Events.Add(tower);
 			Dictionary<string, object> shop = Row("sn", 2L);
 			shop["type"] = (int)dralelor.eEventType.NPC_SHOP;
@@ -220,6 +225,17 @@ namespace GameServer {
 			object old = Get(name);
 			Set(name, old is int ? (object)(int)value : value);
 			return value;
+		}
+
+		/// <summary>One of an event merchant's goods: count of the reward type for need_pt PT.</summary>
+		static Dictionary<string, object> Goods(long sn, dralelor.ePostAddType type, int count, int needPt) {
+			Dictionary<string, object> goods = Row("sn", sn);
+			goods["reward_type"] = (int)type;
+			goods["reward_count"] = count;
+			goods["need_pt"] = needPt;
+			goods["npc_image"] = "";
+			goods["message"] = "Welcome to the event shop!";
+			return goods;
 		}
 
 		static Dictionary<string, object> User(long sn, string nick, int level) {

@@ -56,14 +56,18 @@ namespace GameServer {
 			Responder.SetMember(response, "lastest_dp_send_time", user["lastest_dp_send_time"]);
 		}
 
-		/// <summary>A friend's room: the friend's heroes.</summary>
+		/// <summary>A friend's room: the friend's heroes (another player's, as PvP's opponents: the account's own).</summary>
 		public static void Visit(object request, object response, Account account) {
-			Rows(response, "heros", account, FriendHeroes(request, account));
+			Rows(response, "heros", account, FriendHeroes(request, account) ?? account.Heroes);
 		}
 
 		/// <summary>Each party of the friend: its 1 + 4 slots (slot 0 unused) hold the friend's four heroes.</summary>
 		public static void PartyInfo(object request, object response, Account account) {
 			List<Dictionary<string, object>> heroes = FriendHeroes(request, account);
+			if (heroes == null) {
+				Rows(response, "member", account, account.Party((int)Responder.Number(request, 0, "party_no")));
+				return;
+			}
 			List<Dictionary<string, object>> slots = new List<Dictionary<string, object>>();
 			for (int slot = 0; slot <= 4; slot++) {
 				Dictionary<string, object> member = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
@@ -75,22 +79,22 @@ namespace GameServer {
 		}
 
 		public static void HeroInfo(object request, object response, Account account) {
-			Dictionary<string, object> hero = FriendHeroes(request, account).Find(row => Convert.ToInt64(row["sn"]) == Responder.Number(request, 0, "friend_hero_sn"));
+			Dictionary<string, object> hero = (FriendHeroes(request, account) ?? account.Heroes).Find(row => Convert.ToInt64(row["sn"]) == Responder.Number(request, 0, "friend_hero_sn"));
 			if (hero != null)
 				Responder.SetMember(response, "hero", Filler.Build(typeof(dralelor.Hero), account, hero, 1));
 		}
 
 		/// <summary>
-		/// The heroes of the player the request names (friend_sn): four of the kinds after the friend's number
-		/// (friend 501: the 5th to 8th kinds), at the friend's level; made at the first visit, in none of the account's lists.
+		/// The heroes of the friend (or the player asking to be one) the request names (friend_sn): four of the kinds
+		/// after the friend's number (friend 501: the 5th to 8th kinds), at the friend's level; made at the first visit,
+		/// in none of the account's lists. Null for another player.
 		/// </summary>
 		static List<Dictionary<string, object>> FriendHeroes(object request, Account account) {
 			long sn = Responder.Number(request, 0, "friend_sn");
 			Dictionary<string, object> user = account.Friends.Find(row => Convert.ToInt64(row["friend_sn"]) == sn)
-				?? account.FriendRequests.Find(row => Convert.ToInt64(row["friend_sn"]) == sn)
-				?? account.OtherUsers.Find(row => Convert.ToInt64(row["friend_sn"]) == sn);
+				?? account.FriendRequests.Find(row => Convert.ToInt64(row["friend_sn"]) == sn);
 			if (user == null)
-				return new List<Dictionary<string, object>>();
+				return null;
 			if (!user.ContainsKey("room_heroes")) {
 				List<Dictionary<string, object>> heroes = new List<Dictionary<string, object>>();
 				for (int i = 0; i < 4; i++) {
@@ -113,25 +117,75 @@ namespace GameServer {
 			Responder.SetMember(response, "event_notice", Filler.Build(typeof(dralelor.EventNoticeInfo), account, notice, 1));
 		}
 
-		/// <summary>The player's state in the event: its prologue seen, the first floor open.</summary>
+		/// <summary>The player's state in the event: its prologue seen, the floors cleared in it and its PT (the event's values).</summary>
 		public static void EventUserInfo(object request, object response, Account account) {
 			Dictionary<string, object> user = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
 			user["prologue"] = true;
-			user["max_floor"] = 1;
+			Dictionary<string, object> evt = Event(request, account);
+			user["max_floor"] = evt != null && evt.ContainsKey("max_floor") ? evt["max_floor"] : 1;
+			user["pt"] = evt != null && evt.ContainsKey("pt") ? evt["pt"] : 0;
 			WaveChanges.EventGiantBoss(user, account);
 			Responder.SetMember(response, "event_user", Filler.Build(typeof(dralelor.EventUser), account, user, 1));
 		}
 
-		/// <summary>The event tower's floors: two, on the first two dungeon setups.</summary>
+		/// <summary>
+		/// The event tower's floors: the tower's own (the Dungeon rows of the normal tower, DataTable/12.json), each
+		/// with its row's name, DP and limits; and the goods of the event's merchant.
+		/// </summary>
 		public static void EventDungeonList(object request, object response, Account account) {
 			List<Dictionary<string, object>> floors = new List<Dictionary<string, object>>();
-			for (int floorNo = 1; floorNo <= 2; floorNo++) {
+			string file = System.IO.Path.Combine(UnityEngine.Engine.ResourcesPath, "DataTable", (int)eTableType.Dungeon + ".json");
+			foreach (Newtonsoft.Json.Linq.JToken row in Newtonsoft.Json.Linq.JArray.Parse(System.IO.File.ReadAllText(file))) {
+				if ((int)row["tower_type"] != (int)eTowerType.Normal)
+					continue;
 				Dictionary<string, object> floor = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
-				floor["floor"] = floorNo;
-				floor["dungeon_setup_index"] = floorNo;
+				floor["floor"] = (int)row["floor"];
+				floor["dungeon_setup_index"] = (int)row["index"];
+				floor["floor_name"] = (string)row["scenario_name"];
+				floor["need_dp"] = (int)row["dp"];
+				floor["limit_footprint_rate"] = (int)row["limit_footprint_rate"];
+				floor["limit_battle_turn"] = (int)row["limit_battle_turn"];
 				floors.Add(floor);
 			}
 			Rows(response, "dungeon_list", account, floors);
+			Dictionary<string, object> evt = Event(request, account);
+			if (evt != null && evt.ContainsKey("npc"))
+				Rows(response, "npc_list", account, (List<Dictionary<string, object>>)evt["npc"]);
+		}
+
+		/// <summary>
+		/// An event floor cleared: the noticed event's (the first) next floor counts as cleared; its gold, PT and the
+		/// player's experience as a tower floor's (DungeonChanges), and the gold of each box picked up, are added.
+		/// </summary>
+		public static void EventDungeonResult(object request, object response, Account account) {
+			dralelor.ResEventDungeonResult res = (dralelor.ResEventDungeonResult)response;
+			Dictionary<string, object> evt = account.Events[0];
+			res.event_sn = Convert.ToInt64(evt["sn"]);
+			res.clear_floor = Convert.ToInt32(evt.ContainsKey("max_floor") ? evt["max_floor"] : 0) + 1;
+			evt["max_floor"] = res.clear_floor;
+			res.is_all_clear_monster = true;
+			res.gainGold = DungeonChanges.RewardGold;
+			account.Add("gold", DungeonChanges.RewardGold);
+			foreach (int id in ((dralelor.ReqEventDungeonResult)request).treasure_box) {
+				dralelor.TreasureBoxReward box = new dralelor.TreasureBoxReward { id = id, box_type = dralelor.eTreasureBoxType.WOOD };
+				box.reward.Add(new dralelor.Reward { type = dralelor.eRewardType.Gold, count = DungeonChanges.BoxGold });
+				res.treasureBoxReward.Add(box);
+				account.Add("gold", DungeonChanges.BoxGold);
+			}
+			res.gain_pt = EventPT;
+			res.current_pt = Convert.ToInt32(evt.ContainsKey("pt") ? evt["pt"] : 0) + EventPT;
+			evt["pt"] = res.current_pt;
+			res.gainUserExp = DungeonChanges.RewardUserExp;
+			res.currentUserExp = (int)account.Add("exp", DungeonChanges.RewardUserExp);
+			res.current_enchant_stone.AddRange(new int[Constants.STONE_MAX + 1]);
+		}
+
+		/// <summary>The PT an event floor cleared brings.</summary>
+		public const int EventPT = 10;
+
+		/// <summary>The account's event the request names (event_sn).</summary>
+		static Dictionary<string, object> Event(object request, Account account) {
+			return account.Events.Find(row => Convert.ToInt64(row["sn"]) == Responder.Number(request, 0, "event_sn"));
 		}
 
 		/// <summary>New letters and friend requests waiting.</summary>

@@ -66,6 +66,7 @@ namespace GameServer {
 			{ "NEW_EVENT_COUNT", FriendChanges.NewEventCount },
 			{ "EVENT_USER_INFO", FriendChanges.EventUserInfo },
 			{ "EVENT_DUNGEON_LIST", FriendChanges.EventDungeonList },
+			{ "EVENT_DUNGEON_RESULT", FriendChanges.EventDungeonResult },
 			{ "CHEAT", FriendChanges.Cheat },
 			{ "USER_SKILL_ADD", SkillChanges.UserSkillAdd },
 			{ "USER_SKILL_RESET", SkillChanges.UserSkillReset },

@@ -14,6 +14,52 @@ namespace Game.Tests
 			Pump(() => false, 1);
 		}
 
+		/// <summary>The event's panels, as the main scene's array holds them.</summary>
+		const string EventTower = "MainSceneMgr/aGoPanels[33]";
+		const string EventShop = "MainSceneMgr/aGoPanels[35]";
+
+		[Fact]
+		public void AnEventTowersFloorIsFoughtToItsResultWithTheEventsPT()
+		{
+			FromStart("event-tower", () =>
+			{
+				Call("MainSceneMgr", "OnClicked_GoEvent");
+				Assert.True(Pump(() => Label(EventTower + "/FloorObj003_003/labelFloorIndex") == "3", 10));
+				Call(EventTower + "/FloorObj003_003", "OnClicked_Enter");
+				Assert.True(Pump(() => P3GlobalDatas.scriptMainSceneMgr.currentMainSceneMode == eMainMode.BattleReady, 5));
+				Pump(() => PanelBorderMgr.Instance.IsInputAble(), 5);
+				Call("MainSceneMgr/aGoPanels[" + (int)eMainMode.BattleReady + "]", "OnClicked_BattleGo");
+				Assert.True(Pump(() => Application.loadedLevelName == "DungeonTacticsScene", 10));
+				// The floor's board loaded and its entry shown (EnterDungeonAniEnd).
+				Assert.True(Pump(() => P3GlobalBattleDatas._puzzlelogic != null && P3GlobalBattleDatas._puzzlelogic.puzzle_auto_mgr.IsFloorInReady, 25));
+				BlockInterface monster = P3GlobalBattleDatas._puzzlelogic.GetBlock(DungeonChanges.MonsterBlocks[0]);
+				Commands.Click(Commands.PathOf(monster.gameObject));
+				// The key monster beaten, the party walks to the floor's result: the event's PT it brought.
+				string result = "PuzzleUI/PuzzleCamera/PuzzleController/_puzzlelogic/reward_item_mgr/go_UIReward/";
+				Assert.True(Pump(() => Label(result + "BattleRewardBox_001/prefBattleRewardListObj(Clone)/lablePT") == "PT 10", 60));
+				Assert.Equal("3", Label(result + "labelFloorTitle"));
+			});
+		}
+
+		[Fact]
+		public void TheEventShopListsTheMerchantsGoodsAndAPurchaseIsAsked()
+		{
+			FromStart("event-shop", () =>
+			{
+				Call("MainSceneMgr", "OnClicked_GoEvent");
+				Assert.True(Pump(() => P3GameMgr.Instance.eventDungeonMgr.IsReceviedEventFloorList(), 10));
+				Commands.Call("MainSceneMgr", "ProcMenuButton", new[] { eMainMode.EventNpcShop.ToString() });
+				Pump(() => false, 2);
+				Assert.Equal("50", Label(EventShop + "/labelShopTitlePP"));
+				Assert.Equal("골드\n+1,000", Label(EventShop + "/goGrid/ShopListObj000_1/labelName"));
+				Assert.Equal("30", Label(EventShop + "/goGrid/ShopListObj001_2/labelButtonPVPPoint"));
+				Call(EventShop + "/goGrid/ShopListObj000_1", "OnClicked_Button");
+				Assert.Equal("이벤트 포인트 10", Label(EventShop + "/scriptShopMessageMgr/labelPrice"));
+				Commands.Click(EventShop + "/scriptShopMessageMgr/btnModeBuy_Ok");
+				Assert.True(Pump(() => Label(EventShop + "/scriptShopMessageMgr/labelTitle") == "구입중...", 5));
+			});
+		}
+
 		[Fact]
 		public void TheCastleAttackFightsTheDefendersSecondGuardLineToItsResult()
 		{
