@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using dralelor;
+using Newtonsoft.Json.Linq;
 
 namespace GameServer {
 	public static class PvPChanges {
@@ -84,10 +85,29 @@ namespace GameServer {
 				res.log.AddRange(log);
 		}
 
-		/// <summary>The previous season's reward (account value preRS, its last RS): a letter of 100 jewels; the season's RS is then settled (0).</summary>
+		/// <summary>
+		/// The previous season's reward (account value preRS, its last RS): a letter of each gold or jewel row of the
+		/// drop group (ItemDrop) of the highest PVPLeague row whose least RS it reaches; the season's RS is then settled (0).
+		/// </summary>
 		public static void PvPSeasonReward(object request, object response, Account account) {
-			account.AddPost(ePostAddType.Jewel, 0, 100)["message"] = "PvP season reward";
+			long rs = Convert.ToInt64(account.Get("preRS") ?? 0);
+			JToken league = null;
+			foreach (JToken row in Table(eTableType.PVPLeague))
+				if (rs >= (int)row["min_rs"] && (league == null || (int)row["min_rs"] > (int)league["min_rs"]))
+					league = row;
+			foreach (JToken drop in Table(eTableType.ItemDrop)) {
+				if (league == null || (int)drop["drop_group_index"] != (int)league["reward_index"])
+					continue;
+				int type = (int)drop["type"];
+				if (type == (int)eDropType.Gold || type == (int)eDropType.Jewel)
+					account.AddPost(type == (int)eDropType.Gold ? ePostAddType.Gold : ePostAddType.Jewel, 0, (int)drop["drop_count_max"])["message"] = "PvP season reward";
+			}
 			account.Set("preRS", 0);
+		}
+
+		static JArray Table(eTableType table) {
+			string file = System.IO.Path.Combine(UnityEngine.Engine.ResourcesPath, "DataTable", (int)table + ".json");
+			return JArray.Parse(System.IO.File.ReadAllText(file));
 		}
 
 		/// <summary>A won match gives 20 RS, 10 PvP points and 1 DP; a lost one takes 10 RS; the league follows the RS; the match goes first into the record's log.</summary>
