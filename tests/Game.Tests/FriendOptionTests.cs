@@ -205,9 +205,9 @@ namespace Game.Tests
 				Assert.Equal("Aria", Label("UIMainRoomTopInfoMgr/labelUserNickName"));
 				Assert.Equal("Lv 12", Label("UIMainRoomTopInfoMgr/labelUserLevel"));
 				Assert.Equal(3, P3GlobalDatas.currSelectedFriend.partyListMgr.iPartyCount);
-				Assert.Equal("모리아", Label("MainSceneMgr/aGoPanels[1]/scriptUIScrollPanel/goPartyListGrid/aScriptUIMainPartyListObjMgr[1]/aScriptUIMainRoomHeroMgrs[2]/labelName"));
+				Assert.Equal("리안", Label("MainSceneMgr/aGoPanels[1]/scriptUIScrollPanel/goPartyListGrid/aScriptUIMainPartyListObjMgr[1]/aScriptUIMainRoomHeroMgrs[2]/labelName"));
 				Run("click MainSceneMgr/aGoPanels[1]/scriptUIScrollPanel/goPartyListGrid/aScriptUIMainPartyListObjMgr[1]/aScriptUIMainRoomHeroMgrs[2]");
-				Assert.Equal("모리아", Label("SystemMsgMgr/prefSystemMsgHeroInfo(Clone)/scriptHeroInfoMgr/labelHeroName"));
+				Assert.Equal("리안", Label("SystemMsgMgr/prefSystemMsgHeroInfo(Clone)/scriptHeroInfoMgr/labelHeroName"));
 			});
 		}
 
