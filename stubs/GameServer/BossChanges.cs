@@ -49,11 +49,11 @@ namespace GameServer {
 			((ResGiantBossInfo)response).info = info;
 		}
 
-		/// <summary>One wanted monster found: DungeonSuperBoss row 1 (its boss, monster 903, at level 1 and full HP), one clear left.</summary>
+		/// <summary>One wanted monster found: DungeonSuperBoss row 1 (its boss, monster 4, at level 1 and full HP), one clear left.</summary>
 		public static void BossList(object request, object response, Account account) {
 			BossFloor boss = new BossFloor();
 			boss.boss_table_index = 1;
-			boss.boss_code = 903;
+			boss.boss_code = 4;
 			boss.boss_level = 1;
 			boss.boss_hp = boss.boss_max_hp = 5000;
 			boss.clear_count = 1;

@@ -9,11 +9,11 @@ namespace GameServer {
 		public const int BossHp = 300;
 		public const int BossAttack = 8;
 
-		/// <summary>The wanted monster entered: its boss (monster 903, level 1) alone, and the battle's rolls.</summary>
+		/// <summary>The wanted monster entered: its boss (monster 4, level 1) alone, and the battle's rolls.</summary>
 		public static void SuperBossIn(object request, object response, Account account) {
 			ResSuperBossIn res = (ResSuperBossIn)response;
 			dralelor.Stat stat = new dralelor.Stat { hp = BossHp, max_hp = BossHp, attack = BossAttack, defence = 2, attack_speed = 100 };
-			res.monster.Add(new dralelor.Monster { code = 903, level = 1, grade = 1, stat_index = 1, propensity_index = 1, is_leader = true, formation = ePartyFormation.eFormationFront, stat = stat });
+			res.monster.Add(new dralelor.Monster { code = 4, level = 1, grade = 1, stat_index = 1, propensity_index = 1, is_leader = true, formation = ePartyFormation.eFormationFront, stat = stat });
 			Rolls(res.critical_table);
 		}
 

@@ -44,7 +44,7 @@ namespace GameServer {
 			Responder.SetMember(response, "current_enchant_stone", new List<int>(new int[7]));
 		}
 
-		/// <summary>Each of the giant boss's three parts (monster 901, table_seq 6 to 8) holds this much HP when full.</summary>
+		/// <summary>Each of the giant boss's three parts (monster 2, table_seq 6 to 8) holds this much HP when full.</summary>
 		public const int GiantPartHp = 100;
 
 		/// <summary>The giant boss parts' HP left (account value "giant_hp", or "event_giant_hp" for the event's).</summary>
@@ -55,12 +55,12 @@ namespace GameServer {
 			return (List<int>)account.Get(name);
 		}
 
-		/// <summary>Entering the giant boss: its first phase (1), two of its minions (monster 902), and the battle's rolls.</summary>
+		/// <summary>Entering the giant boss: its first phase (1), two of its minions (monster 3), and the battle's rolls.</summary>
 		public static void GiantBossIn(object request, object response, Account account) {
 			Responder.SetMember(response, "phase", 1);
 			List<dralelor.Monster> monsters = Member<List<dralelor.Monster>>(response, "monster");
 			for (int i = 0; i < 2; i++)
-				monsters.Add(Part(i + 1, 902, 1, MonsterHp));
+				monsters.Add(Part(i + 1, 3, 1, MonsterHp));
 			System.Random random = new System.Random(2);
 			for (int i = 0; i < 100; i++)
 				Member<List<int>>(response, "critical_table").Add(random.Next(1, 101));
@@ -74,7 +74,7 @@ namespace GameServer {
 			Responder.SetMember(request, "phase", Responder.Number(request, 0, "phase") + 1);
 			List<int> hp = GiantHp(account, Event(request));
 			for (int i = 0; i < 3; i++)
-				Member<List<dralelor.Monster>>(response, "monster").Add(Part(i + 1, 901, 6 + i, hp[i]));
+				Member<List<dralelor.Monster>>(response, "monster").Add(Part(i + 1, 2, 6 + i, hp[i]));
 		}
 
 		/// <summary>A phase's end: the boss parts' HP the client reports after a boss phase (even) is kept; the next try waits an hour.</summary>
@@ -121,7 +121,7 @@ namespace GameServer {
 		}
 
 		static dralelor.Monster Part(int sn, int code, int seq, int hp) {
-			dralelor.Stat stat = new dralelor.Stat { hp = hp, max_hp = code == 901 ? GiantPartHp : hp, attack = 8, defence = 2, attack_speed = 100 };
+			dralelor.Stat stat = new dralelor.Stat { hp = hp, max_hp = code == 2 ? GiantPartHp : hp, attack = 8, defence = 2, attack_speed = 100 };
 			return new dralelor.Monster { sn = sn, code = code, table_seq = seq, level = 1, grade = 1, stat_index = 1, propensity_index = 1, formation = dralelor.ePartyFormation.FRONT, stat = stat };
 		}
 	}

@@ -73,10 +73,10 @@ namespace Game.Tests
 				Commands.Call("MainSceneMgr/aGoPanels[29]", "OnClicked_Ok", new string[0]);
 				BattleGo("GaintBossScene");
 				Assert.True(Pump(() => Label("NewBattleManager/m_uiGiantBossHp/m_EnemyName") == "Lv 1 거대 골렘", 5));
-				// The minions' phase, then the boss's: its three parts (monster 901) and their HP bar.
+				// The minions' phase, then the boss's: its three parts (monster 2) and their HP bar.
 				Assert.True(Pump(() => P3GameMgr.Instance.gaintBossMgr.IsGiantBossChild() && NewBattleManager.Instance.IsBattle, 20));
 				Assert.True(Pump(() => P3GameMgr.Instance.gaintBossMgr.IsGiantBoss() && NewBattleManager.Instance.IsBattle, 40));
-				Assert.Equal(3, NewBattleManager.Instance.m_EnemyList.FindAll(e => ((P3Monster)e._P3Base).index == 901).Count);
+				Assert.Equal(3, NewBattleManager.Instance.m_EnemyList.FindAll(e => ((P3Monster)e._P3Base).index == 2).Count);
 				Assert.True(Pump(() => Label("SuperBossBase/ui_super_boss_result/labelBossHP") == "HP 0", 60));
 				Assert.Equal(0f, NewBattleManager.Instance.m_uiGiantBossHp.m_EnemySlider.value);
 				Commands.Call("NewBattleManager", "CloseGiantBossMessageBox_GoMainScene", new string[0]);
