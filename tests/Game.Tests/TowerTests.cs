@@ -30,7 +30,7 @@ namespace Game.Tests
 		[Fact]
 		public void TheTutorialsFloorLoadsAndItsFirstStepWalksToTheMarkedTile()
 		{
-			FromStart("tutorial", () => {
+			FromTutorialStep("tutorial", 0, () => {
 				Assert.True(Pump(() => PanelTutorialMgr.currTutorialType == eTutorialType.InputUserNickName, 10));
 				Commands.Type("MainSceneMgr/scriptUIInputUserNicknameMgr/inputUserNickname", "Hero1");
 				Commands.Click("SystemMsgMgr/prefSystemMessage(Clone)/groupButtons/buttonOK");
@@ -42,9 +42,6 @@ namespace Game.Tests
 				PuzzleLogic logic = P3GlobalBattleDatas._puzzlelogic;
 				Assert.Equal(36, logic.naviPos);
 				Touch(() => logic.naviPos == 37);
-			}, account => {
-				account.Set("tutorial_flag", 0);
-				PanelTutorialMgr.Clear();
 			});
 		}
 
