@@ -8,10 +8,9 @@ namespace Game.Tests
 {
 	public class BattleTests
 	{
-		/// <summary>The floor's board is ready and a touch on a monster's tile starts its battle.</summary>
+		/// <summary>A touch on a monster's tile starts its battle.</summary>
 		static void StartBattle(int tile)
 		{
-			Assert.True(Pump(() => P3GlobalBattleDatas._puzzleController != null && !P3GlobalBattleDatas._puzzleController.clicklock, 15));
 			Commands.Click(Commands.PathOf(P3GlobalBattleDatas._puzzlelogic.GetBlock(tile).gameObject));
 			Assert.True(Pump(() => NewBattleManager.Instance.IsBattle, 10));
 		}
@@ -60,7 +59,6 @@ namespace Game.Tests
 		{
 			FromStart("auto", () => {
 				EnterFloor(3);
-				Assert.True(Pump(() => P3GlobalBattleDatas._puzzleController != null && !P3GlobalBattleDatas._puzzleController.clicklock, 15));
 				Commands.Call(Top, "ClickAutoButton", new string[0]);
 				Assert.True(SystemSettingMgr.bAutoSkill);
 				Assert.Equal("skill", P3GlobalBattleDatas._puzzlelogic.goPanel_UI_Battle_Top.GetComponent<PanelUIBattleTopMgr>().buttonAuto.spriteName);
@@ -80,7 +78,6 @@ namespace Game.Tests
 		{
 			FromStart("battle", () => {
 				EnterFloor(3);
-				Assert.True(Pump(() => P3GlobalBattleDatas._puzzleController != null && !P3GlobalBattleDatas._puzzleController.clicklock, 15));
 				PuzzleLogic logic = P3GlobalBattleDatas._puzzlelogic;
 				Assert.Equal(13, logic.naviPos);
 				Assert.Equal(30, (int)logic.TotalMoveCounter);

@@ -41,7 +41,6 @@ namespace Game.Tests
 		{
 			FromStart("tile", () => {
 				EnterFloor(3);
-				Assert.True(Pump(() => P3GlobalBattleDatas._puzzleController != null && !P3GlobalBattleDatas._puzzleController.clicklock, 15));
 				PuzzleLogic logic = P3GlobalBattleDatas._puzzlelogic;
 				BlockInterface next = logic.GetBlock(logic.naviPos + 1);
 				Assert.True(next.IsTile());
@@ -58,7 +57,6 @@ namespace Game.Tests
 		{
 			FromStart("box", () => {
 				EnterFloor(3);
-				Assert.True(Pump(() => P3GlobalBattleDatas._puzzleController != null && !P3GlobalBattleDatas._puzzleController.clicklock, 15));
 				PuzzleLogic logic = P3GlobalBattleDatas._puzzlelogic;
 				BlockInterface box = logic.GetBlock(DungeonChanges.BoxBlock);
 				Assert.Equal((int)BlockState.CHEST, box.itemlayer);
@@ -76,7 +74,6 @@ namespace Game.Tests
 		{
 			FromStart("lost", () => {
 				EnterFloor(3);
-				Assert.True(Pump(() => P3GlobalBattleDatas._puzzleController != null && !P3GlobalBattleDatas._puzzleController.clicklock, 15));
 				PuzzleLogic logic = P3GlobalBattleDatas._puzzlelogic;
 
 				// The server stand-in's strong monster: the party falls and the defeat is shown.
@@ -106,7 +103,6 @@ namespace Game.Tests
 		{
 			FromStart("result", () => {
 				EnterFloor(3);
-				Assert.True(Pump(() => P3GlobalBattleDatas._puzzleController != null && !P3GlobalBattleDatas._puzzleController.clicklock, 15));
 				PuzzleLogic logic = P3GlobalBattleDatas._puzzlelogic;
 				int gold = P3GameMgr.Instance.iGold;
 				int members = Array.FindAll(P3GameMgr.Instance.partyListMgr.currentPartyMgr.aMembers, m => m != null).Length;
@@ -136,7 +132,6 @@ namespace Game.Tests
 		{
 			FromStart("giveup", () => {
 				EnterFloor(3);
-				Assert.True(Pump(() => P3GlobalBattleDatas._puzzleController != null && !P3GlobalBattleDatas._puzzleController.clicklock, 15));
 
 				// The player gives up (DungeonBattleGiveUp): the server's gold stands, then the floor is left (DungeonFloorOut).
 				P3GameMgr.Instance.iGold = 0;

@@ -140,7 +140,7 @@ namespace Game.Tests
 			Assert.True(Pump(() => P3GlobalDatas.scriptMainSceneMgr.currentMainSceneMode == eMainMode.Room && PanelBorderMgr.Instance.IsInputAble(), 10));
 		}
 
-		/// <summary>The tower's floor chosen and its battle ready's start: the dungeon scene loads.</summary>
+		/// <summary>The tower's floor chosen and its battle ready's start: the dungeon scene loads and its board takes touches.</summary>
 		public static void EnterFloor(int floor)
 		{
 			Commands.Call("MainSceneMgr", "OnClicked_MenuButton_Tower", new string[0]);
@@ -151,6 +151,7 @@ namespace Game.Tests
 			Pump(() => PanelBorderMgr.Instance.IsInputAble(), 5);
 			Commands.Call("MainSceneMgr/aGoPanels[" + (int)eMainMode.BattleReady + "]", "OnClicked_BattleGo", new string[0]);
 			Assert.True(Pump(() => Application.loadedLevelName == "DungeonTacticsScene", 10));
+			Assert.True(Pump(() => P3GlobalBattleDatas._puzzleController != null && !P3GlobalBattleDatas._puzzleController.clicklock, 15));
 		}
 	}
 }

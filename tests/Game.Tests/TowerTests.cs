@@ -15,7 +15,6 @@ namespace Game.Tests
 		{
 			FromStart("floor1", () => {
 				EnterFloor(1);
-				Assert.True(Pump(() => P3GlobalBattleDatas._puzzleController != null && !P3GlobalBattleDatas._puzzleController.clicklock, 15));
 				PuzzleLogic logic = P3GlobalBattleDatas._puzzlelogic;
 				// Floor 1 lays map 2 (the tutorial's floor), whose leader, the key monster, stands on block 28.
 				Assert.Equal(2, P3GlobalBattleDatas.iMapFormIndex);

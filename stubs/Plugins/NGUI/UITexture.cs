@@ -2,9 +2,9 @@
 using UnityEngine;
 
 public class UITexture : UIBasicSprite {
-	Texture mTexture;
-	Material mMat;
-	Shader mShader;
+	[SerializeField] Texture mTexture;
+	[SerializeField] Material mMat;
+	[SerializeField] Shader mShader;
 
 	public override Texture mainTexture {
 		get { return mTexture != null ? mTexture : (mMat != null ? mMat.mainTexture : null); }
