@@ -10,7 +10,7 @@ namespace GameServer {
 		/// (its eMapBit), laid as the client lays them: the map's last row holds blocks 0 to 11.
 		/// </summary>
 		public static int Map(int floor) {
-			foreach (Newtonsoft.Json.Linq.JToken row in Table(eTableType.Dungeon))
+			foreach (Newtonsoft.Json.Linq.JToken row in ShopChanges.Table(eTableType.Dungeon))
 				if ((int)row["tower_type"] == 1 && (int)row["floor"] == floor)
 					return (int)row["map1"];
 			return 1;
@@ -19,7 +19,7 @@ namespace GameServer {
 		/// <summary>The blocks of the map's tiles of one kind.</summary>
 		public static List<int> Tiles(int map, eMapBit bit) {
 			List<int> blocks = new List<int>();
-			Newtonsoft.Json.Linq.JArray rows = Table(eTableType.MapTile);
+			Newtonsoft.Json.Linq.JArray rows = ShopChanges.Table(eTableType.MapTile);
 			for (int i = 0; i < 6; i++) {
 				Newtonsoft.Json.Linq.JToken row = rows[(map - 1) * 6 + 5 - i];
 				for (int x = 0; x < 12; x++)
@@ -27,10 +27,6 @@ namespace GameServer {
 						blocks.Add(i * 12 + x);
 			}
 			return blocks;
-		}
-
-		static Newtonsoft.Json.Linq.JArray Table(eTableType type) {
-			return Newtonsoft.Json.Linq.JArray.Parse(System.IO.File.ReadAllText(System.IO.Path.Combine(UnityEngine.Engine.ResourcesPath, "DataTable", (int)type + ".json")));
 		}
 
 		/// <summary>Map 1's monster tiles (floors 2 to 4): its leader first, then its battle tile.</summary>

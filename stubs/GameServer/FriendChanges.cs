@@ -134,8 +134,7 @@ namespace GameServer {
 		/// </summary>
 		public static void EventDungeonList(object request, object response, Account account) {
 			List<Dictionary<string, object>> floors = new List<Dictionary<string, object>>();
-			string file = System.IO.Path.Combine(UnityEngine.Engine.ResourcesPath, "DataTable", (int)eTableType.Dungeon + ".json");
-			foreach (Newtonsoft.Json.Linq.JToken row in Newtonsoft.Json.Linq.JArray.Parse(System.IO.File.ReadAllText(file))) {
+			foreach (Newtonsoft.Json.Linq.JToken row in ShopChanges.Table(eTableType.Dungeon)) {
 				if ((int)row["tower_type"] != (int)eTowerType.Normal)
 					continue;
 				Dictionary<string, object> floor = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);

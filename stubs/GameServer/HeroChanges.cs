@@ -213,11 +213,8 @@ namespace GameServer {
 		/// <summary>The first row of a game table (DataTable/N.json under the engine's Resources, read once) that matches; null without one.</summary>
 		static JToken Row(eTableType table, Func<JToken, bool> match) {
 			JArray rows;
-			if (!s_Tables.TryGetValue(table, out rows)) {
-				string file = System.IO.Path.Combine(UnityEngine.Engine.ResourcesPath, "DataTable", (int)table + ".json");
-				rows = System.IO.File.Exists(file) ? JArray.Parse(System.IO.File.ReadAllText(file)) : new JArray();
-				s_Tables[table] = rows;
-			}
+			if (!s_Tables.TryGetValue(table, out rows))
+				s_Tables[table] = rows = ShopChanges.Table(table);
 			foreach (JToken row in rows)
 				if (match(row))
 					return row;

@@ -92,10 +92,10 @@ namespace GameServer {
 		public static void PvPSeasonReward(object request, object response, Account account) {
 			long rs = Convert.ToInt64(account.Get("preRS") ?? 0);
 			JToken league = null;
-			foreach (JToken row in Table(eTableType.PVPLeague))
+			foreach (JToken row in ShopChanges.Table(eTableType.PVPLeague))
 				if (rs >= (int)row["min_rs"] && (league == null || (int)row["min_rs"] > (int)league["min_rs"]))
 					league = row;
-			foreach (JToken drop in Table(eTableType.ItemDrop)) {
+			foreach (JToken drop in ShopChanges.Table(eTableType.ItemDrop)) {
 				if (league == null || (int)drop["drop_group_index"] != (int)league["reward_index"])
 					continue;
 				int type = (int)drop["type"];
@@ -103,11 +103,6 @@ namespace GameServer {
 					account.AddPost(type == (int)eDropType.Gold ? ePostAddType.Gold : ePostAddType.Jewel, 0, (int)drop["drop_count_max"])["message"] = "PvP season reward";
 			}
 			account.Set("preRS", 0);
-		}
-
-		static JArray Table(eTableType table) {
-			string file = System.IO.Path.Combine(UnityEngine.Engine.ResourcesPath, "DataTable", (int)table + ".json");
-			return JArray.Parse(System.IO.File.ReadAllText(file));
 		}
 
 		/// <summary>A won match gives 20 RS, 10 PvP points and 1 DP; a lost one takes 10 RS; the league follows the RS; the match goes first into the record's log.</summary>

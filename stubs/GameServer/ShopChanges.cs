@@ -7,7 +7,7 @@ using Newtonsoft.Json.Linq;
 namespace GameServer {
 	public static class ShopChanges {
 		/// <summary>The rows of the game's data table (DataTable/n.json under the engine's Resources).</summary>
-		static JArray Table(eTableType table) {
+		internal static JArray Table(eTableType table) {
 			string file = System.IO.Path.Combine(UnityEngine.Engine.ResourcesPath, "DataTable", (int)table + ".json");
 			return System.IO.File.Exists(file) ? JArray.Parse(System.IO.File.ReadAllText(file)) : new JArray();
 		}
