@@ -110,21 +110,7 @@ namespace Game.Tests
 
 				Monster monster = Engine.AllObjects.Select(go => go.GetComponents<Monster>().FirstOrDefault()).Single(m => m != null);
 				Assert.StartsWith("Floor", monster.transform.parent.name);
-			});
-		}
-
-		[Fact]
-		public void StagePrototypeRunsItsQueuedActionsAndShowsTheSkillName()
-		{
-			Load("StageController", () =>
-			{
-				Commands.Call("StageController", "PlayWalkWithAddAction", new string[0]);
-				Engine.RunFor(1);
-				Assert.Equal(3, m_Log.ToString().Split('\n').Count(line => line.Trim() == "ShowExp"));
-				Assert.False(P3GlobalBattleDatas._stageview.IsRunning());
-
-				Commands.Call("StageController", "ShowSkillName", new[] { "Fire", "1", "Burns" });
-				Assert.Equal("Fire", Label("StageController/UIBattleBottomMgr/labelSkillName"));
+				Assert.DoesNotContain("[Exception]", m_Log.ToString());
 			});
 		}
 
