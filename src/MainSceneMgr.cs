@@ -364,6 +364,8 @@ public class MainSceneMgr : MonoBehaviour
 			P3GlobalEventMgr.Instance.CheckUserLevelUp(null, null);
 
 			P3GlobalDatas.UpdateAllUserInfo();
+			if ( P3GlobalDatas.bUseServer )
+				_networkMgr.controller.ReqAchieveList();
 			P3GlobalEventMgr.Instance.CheckAllAchievementComplete();
 			P3GlobalDatas.UpdateRewardCount();
 

@@ -735,6 +735,31 @@ public class P3GlobalEventMgr : MonoBehaviour
 			}
 			break;
 
+		case RES_GAME_PROTOCOL.RES_ACHIEVE_LIST:
+			{
+				ResAchieveList res = P3ProtoBufSerializer.Deserialize<ResAchieveList>(stream);
+				Debug.Log("RES_ACHIEVE_LIST result =[" + res.result + "]");
+				if (res.result == ResAchieveList.ResultCode.SUCCESS)
+				{
+					foreach (AchieveSimple achieveSimple in res.achieve)
+						P3GameMgr.Instance.achievementMgr.NProc_SetAchievementSimple(achieveSimple);
+					P3GlobalDatas.UpdateRewardCount();
+				}
+			}
+			break;
+
+		case RES_GAME_PROTOCOL.RES_ACHIEVE_COMPLETE:
+			{
+				ResAchieveComplete res = P3ProtoBufSerializer.Deserialize<ResAchieveComplete>(stream);
+				Debug.Log("RES_ACHIEVE_COMPLETE result =[" + res.result + "]");
+				if (res.result == ResAchieveComplete.ResultCode.SUCCESS && res.achieve != null)
+				{
+					P3GameMgr.Instance.achievementMgr.NProc_SetAchievementSimple(res.achieve, true);
+					P3GlobalDatas.UpdateRewardCount();
+				}
+			}
+			break;
+
 		case RES_GAME_PROTOCOL.RES_ACHIEVE_REWARD:
 			{
 				ResAchieveReward res = P3ProtoBufSerializer.Deserialize<ResAchieveReward>(stream);
