@@ -17,6 +17,8 @@ namespace GameServer {
 		public readonly List<Dictionary<string, object>> Posts = new List<Dictionary<string, object>>();
 		/// <summary>The quests reported complete and not yet rewarded: sn (of the quest group), seq.</summary>
 		public readonly List<Dictionary<string, object>> Completed = new List<Dictionary<string, object>>();
+		/// <summary>The achievement groups: sn, group_index, current_count, complete_bit and reward_bit (a bit a row, group_seq - 1).</summary>
+		public readonly List<Dictionary<string, object>> Achieves = new List<Dictionary<string, object>>();
 		/// <summary>Each party's slots by party number: slot 0 unused, then one row (sn, ePartyFormation) a member.</summary>
 		public readonly Dictionary<int, List<Dictionary<string, object>>> Parties = new Dictionary<int, List<Dictionary<string, object>>>();
 		/// <summary>Other players as friend rows (friend_sn, nick, level …): the friends, the requests to this account, and the others to find.</summary>
