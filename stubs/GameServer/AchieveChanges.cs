@@ -1,8 +1,6 @@
 // Stand-in of the game's server: the achievements (the account's groups, counted from its records, completed and rewarded); no rule of the real server is rebuilt.
 using System;
-using System.Collections;
 using System.Collections.Generic;
-using System.Reflection;
 using dralelor;
 using Newtonsoft.Json.Linq;
 
@@ -73,26 +71,20 @@ namespace GameServer {
 			group["reward_bit"] = (int)group["reward_bit"] | Bit(row);
 		}
 
-		/// <summary>Each member of the response that holds groups (AchieveSimple, or a list of them) gets the ones given.</summary>
-		static void SetGroups(object response, Account account, List<Dictionary<string, object>> groups) {
-			foreach (MemberInfo member in Filler.Members(response.GetType())) {
-				if (Filler.ListElement(Filler.MemberType(member)) == typeof(AchieveSimple)) {
-					foreach (Dictionary<string, object> group in groups)
-						((IList)Filler.GetValue(response, member)).Add(Filler.Build(typeof(AchieveSimple), account, group, 1));
-				}
-				else if (Filler.MemberType(member) == typeof(AchieveSimple) && groups.Count > 0)
-					Filler.SetValue(response, member, Filler.Build(typeof(AchieveSimple), account, groups[0], 1));
-			}
+		static AchieveSimple Simple(Account account, Dictionary<string, object> group) {
+			return (AchieveSimple)Filler.Build(typeof(AchieveSimple), account, group, 1);
 		}
 
 		public static void List(object request, object response, Account account) {
-			SetGroups(response, account, Groups(account));
+			foreach (Dictionary<string, object> group in Groups(account))
+				((ResAchieveList)response).achieve.Add(Simple(account, group));
 		}
 
 		/// <summary>The group of the achievement reported complete, as counted.</summary>
 		public static void Complete(object request, object response, Account account) {
 			Dictionary<string, object> group = Group(account, ((ReqAchieveComplete)request).achieve_sn);
-			SetGroups(response, account, group != null ? new List<Dictionary<string, object>> { group } : new List<Dictionary<string, object>>());
+			if (group != null)
+				((ResAchieveComplete)response).achieve = Simple(account, group);
 		}
 
 		/// <summary>The achievement's reward; FAIL when it is not complete or already taken.</summary>

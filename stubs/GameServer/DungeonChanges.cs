@@ -90,12 +90,12 @@ namespace GameServer {
 		}
 
 		/// <summary>
-		/// The floor cleared: the highest floor counts as cleared (the responder's change), the
+		/// The floor cleared: the floor fought counts as cleared (the responder's change), the
 		/// rewards are added to the account and the result lists the account's totals and each
 		/// party member's experience.
 		/// </summary>
 		public static void FloorResult(object request, object response, Account account) {
-			Responder.ClearFloor(request, response, account);
+			Responder.ClearFloor(s_Floor, account);
 			ResDungeonFloorResult res = (ResDungeonFloorResult)response;
 			res.clear_floor = s_Floor;
 			res.is_all_clear_monster = true;

@@ -278,11 +278,14 @@ namespace GameServer {
 			return Filler.TryGetMember(request, "is_free", out free) && free is bool && (bool)free;
 		}
 
-		/// <summary>The highest floor counts as cleared and the next one opens.</summary>
-		internal static void ClearFloor(object request, object response, Account account) {
+		/// <summary>The floor fought counts as cleared; the highest one's clear opens the next.</summary>
+		internal static void ClearFloor(int floorCode, Account account) {
 			Dictionary<string, object> top = account.Floors[account.Floors.Count - 1];
-			top["is_clear"] = true;
-			top["is_all_clear_monster"] = true;
+			Dictionary<string, object> fought = account.Floors.Find(floor => Convert.ToInt32(floor["floor_code"]) == floorCode);
+			fought["is_clear"] = true;
+			fought["is_all_clear_monster"] = true;
+			if (fought != top)
+				return;
 			int floor = (int)account.Add("max_floor", 1);
 			account.Set("clear_floor", floor - 1);
 			account.Set("next_floor", floor);
