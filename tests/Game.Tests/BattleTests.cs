@@ -12,7 +12,7 @@ namespace Game.Tests
 		static void StartBattle(int tile)
 		{
 			Commands.Click(Commands.PathOf(P3GlobalBattleDatas._puzzlelogic.GetBlock(tile).gameObject));
-			Assert.True(Pump(() => NewBattleManager.Instance.IsBattle, 10));
+			Assert.True(Pump(() => NewBattleManager.Instance.IsBattle, 40));
 		}
 
 		const string Bottom = "NewBattleManager/uiBattleBottomMgr/aScriptUIBattleHeroMgr";

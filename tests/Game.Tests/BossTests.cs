@@ -91,6 +91,8 @@ namespace Game.Tests
 				Commands.Call("NewBattleManager", "CloseGiantBossMessageBox_GoMainScene", new string[0]);
 				Assert.True(Pump(() => Application.loadedLevelName == "MainScene_New", 15));
 				Pump(() => false, 3);
+				// The next try's hour runs on the device's clock; its first second shows rounded up to 2 hours.
+				System.Threading.Thread.Sleep(1000);
 				Commands.Call("MainSceneMgr", "ProcMenuButton", new[] { "GiantBoss" });
 				Pump(() => false, 3);
 				Assert.Equal("0/300", Label("MainSceneMgr/aGoPanels[29]/labelHP"));

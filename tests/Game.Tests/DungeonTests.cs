@@ -46,7 +46,7 @@ namespace Game.Tests
 				Assert.True(next.IsTile());
 
 				Commands.Click(Commands.PathOf(next.gameObject));
-				Assert.True(Pump(() => logic.naviPos == next.blockindex && !P3GlobalBattleDatas._puzzleController._puzzleview.IsRunning(), 10));
+				Assert.True(Pump(() => logic.naviPos == next.blockindex && !P3GlobalBattleDatas._puzzleController._puzzleview.IsRunning(), 30));
 				Assert.True(next.IsOpenTile());
 				Assert.Equal("29", logic.goPanel_UI_Battle_Bottom.GetComponent<PanelUIBattleBottomMgr>().moveCounterLabel.text);
 			});
@@ -63,7 +63,7 @@ namespace Game.Tests
 
 				// The hero steps onto the box: it is taken (its id kept for the result request) and a step is spent.
 				Commands.Click(Commands.PathOf(box.gameObject));
-				Assert.True(Pump(() => logic.gain_item_mgr.listBox.Count == 1 && !P3GlobalBattleDatas._puzzleController._puzzleview.IsRunning(), 10));
+				Assert.True(Pump(() => logic.gain_item_mgr.listBox.Count == 1 && !P3GlobalBattleDatas._puzzleController._puzzleview.IsRunning(), 30));
 				Assert.Equal(new object[] { DungeonChanges.BoxId }, logic.gain_item_mgr.GetChestList().ToArray());
 				Assert.Equal("29", logic.goPanel_UI_Battle_Bottom.GetComponent<PanelUIBattleBottomMgr>().moveCounterLabel.text);
 			});
@@ -109,7 +109,7 @@ namespace Game.Tests
 
 				// The box is taken on the way; the key monster falls, the party walks through its door and the floor's result is shown.
 				Commands.Click(Commands.PathOf(logic.GetBlock(DungeonChanges.BoxBlock).gameObject));
-				Assert.True(Pump(() => logic.gain_item_mgr.listBox.Count == 1 && !P3GlobalBattleDatas._puzzleController._puzzleview.IsRunning(), 10));
+				Assert.True(Pump(() => logic.gain_item_mgr.listBox.Count == 1 && !P3GlobalBattleDatas._puzzleController._puzzleview.IsRunning(), 30));
 				Assert.Equal(DungeonChanges.MonsterBlocks[0], logic.DoorPos);
 				Commands.Click(Commands.PathOf(logic.GetBlock(logic.DoorPos).gameObject));
 				UIBattleRewardMgr reward = logic.reward_item_mgr.go_UIReward.GetComponent<UIBattleRewardMgr>();

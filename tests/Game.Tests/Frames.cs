@@ -1,7 +1,5 @@
 using System;
-using System.Diagnostics;
 using System.Reflection;
-using System.Threading;
 using GameServer;
 using UnityEngine;
 using Xunit;
@@ -10,18 +8,11 @@ namespace Game.Tests
 {
 	static class Frames
 	{
-		/// <summary>Runs frames until the condition holds, giving the loopback servers real time; false when the seconds run out first.</summary>
+		/// <summary>Runs frames until the condition holds; false when the game's seconds (as Engine.RunUntil counts them) run out
+		/// first. A frame's requests are answered in the next frame: the Photon and WWW stand-ins wait there for the loopback servers.</summary>
 		public static bool Pump(Func<bool> condition, double seconds = 30)
 		{
-			Stopwatch watch = Stopwatch.StartNew();
-			while (!condition())
-			{
-				if (watch.Elapsed.TotalSeconds > seconds)
-					return false;
-				Engine.Frame();
-				Thread.Sleep(1);
-			}
-			return true;
+			return Engine.RunUntil(condition, (float)seconds);
 		}
 
 		/// <summary>The text of the label at the path, null when no active object stands there.</summary>
@@ -91,7 +82,7 @@ namespace Game.Tests
 		public static void EnterMainScene()
 		{
 			Engine.LoadScene("SplashScene");
-			Assert.True(Pump(() => Application.loadedLevelName == "MainScene_New" || (PanelBorderMgr.Instance != null && PanelBorderMgr.Instance.goMessage.activeSelf), 10));
+			Assert.True(Pump(() => Application.loadedLevelName == "MainScene_New" || (PanelBorderMgr.Instance != null && PanelBorderMgr.Instance.goMessage.activeSelf), 20));
 			if (Application.loadedLevelName != "MainScene_New")
 				Commands.Call("PanelBorderMgr", "OnClicked_MessageOk", new string[0]);
 			Assert.True(Pump(() => Application.loadedLevelName == "MainScene_New", 30));

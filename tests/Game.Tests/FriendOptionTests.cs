@@ -14,7 +14,7 @@ namespace Game.Tests
 		const string AddReqList = Friend + "/scriptPanelFriendTabFriendAddMgr/scriptUIFriendAddlListMgr_FriendAddReq/scriptScrollView/item index:";
 		const string SearchList = Friend + "/scriptPanelFriendTabFriendAddMgr/scriptUIFriendAddlListMgr_FriendSearch/scriptScrollView/item index:";
 
-		/// <summary>Frames for about the given real time, so that sent requests are answered.</summary>
+		/// <summary>Frames for the given seconds of the game's time, so that sent requests are answered.</summary>
 		static void Wait(double seconds)
 		{
 			Pump(() => false, seconds);

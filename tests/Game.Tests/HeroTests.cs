@@ -13,7 +13,7 @@ namespace Game.Tests
 		const string List = "MainSceneMgr/aGoPanels[7]/aScriptScrollView[1]/";
 		const string Detail = "MainSceneMgr/aGoPanels[5]";
 
-		/// <summary>Frames for a while in real time, for the panels' moves and the loopback answers.</summary>
+		/// <summary>Frames for a while of the game's time, for the panels' moves and the loopback answers.</summary>
 		static void Wait(double seconds)
 		{
 			Pump(() => false, seconds);
@@ -119,7 +119,7 @@ namespace Game.Tests
 				Commands.Call(Detail + "/scriptHeroEnchantMgr", "OnClicked_Ok", new string[0]);
 				Commands.Click("SystemMsgMgr/prefSystemMessage(Clone)/groupButtons/buttonOK");
 				Assert.True(Pump(() => hero.iEnchantLevel == 1));
-				Wait(3);
+				Wait(5);
 
 				Assert.Equal("영웅 강화가 완료되었습니다.", Label("SystemMsgMgr/prefSystemMessage(Clone)/labelMessage_Full"));
 				Assert.Equal("[b]+1[-]", Label(Detail + "/scriptHeroInfoMgr/labelHeroEnchantLevel"));
@@ -268,7 +268,7 @@ namespace Game.Tests
 				Commands.Call(Detail + "/scriptHeroAwakenMgr", "OnClicked_GoHeroAwaken", new string[0]);
 				Commands.Click("SystemMsgMgr/prefSystemMessage(Clone)/groupButtons/buttonOK");
 				Assert.True(Pump(() => hero30.iAwakenLevel == 1));
-				Wait(3);
+				Wait(5);
 
 				Assert.Equal("영웅 각성 완료", Label("SystemMsgMgr/prefSystemMessage(Clone)/labelTitle"));
 				Assert.EndsWith("최대 레벨 : Lv 35", Label("SystemMsgMgr/prefSystemMessage(Clone)/labelMessage_Full"));

@@ -10,7 +10,7 @@ namespace Game.Tests
 	/// <summary>The shop, letter box, quest and attendance jobs, from the start through the main scene's panels.</summary>
 	public class ShopQuestTests
 	{
-		/// <summary>Frames for the given real seconds, so the loopback answers and the panels' tweens arrive.</summary>
+		/// <summary>Frames for the given seconds of the game's time, so the loopback answers and the panels' tweens arrive.</summary>
 		static void Wait(double seconds)
 		{
 			Pump(() => false, seconds);
