@@ -15,10 +15,8 @@ namespace Game.Tests
 		{
 			FromStart("chapter", () => {
 				EnterFloor(4);
-				PuzzleLogic logic = P3GlobalBattleDatas._puzzlelogic;
-				Commands.Click(Commands.PathOf(logic.GetBlock(logic.DoorPos).gameObject));
-				UIBattleRewardMgr reward = logic.reward_item_mgr.go_UIReward.GetComponent<UIBattleRewardMgr>();
-				Assert.True(Pump(() => reward.goPartyHerosOnlyRoot.activeInHierarchy && reward.labelAddUserExp.text == "XP +" + DungeonChanges.RewardUserExp && logic.currentfloor == 5, 60));
+				BeatKeyMonster();
+				Assert.True(Pump(() => P3GlobalBattleDatas._puzzlelogic.currentfloor == 5, 10));
 				Commands.Call(Commands.PathOf(P3GlobalBattleDatas._puzzleController._puzzleview.gameObject), "OnClicked_GetReward", new string[0]);
 				Assert.True(Pump(() => Application.loadedLevelName == "MainScene_New", 15));
 

@@ -111,9 +111,7 @@ namespace Game.Tests
 				Commands.Click(Commands.PathOf(logic.GetBlock(DungeonChanges.BoxBlock).gameObject));
 				Assert.True(Pump(() => logic.gain_item_mgr.listBox.Count == 1 && !P3GlobalBattleDatas._puzzleController._puzzleview.IsRunning(), 30));
 				Assert.Equal(DungeonChanges.MonsterBlocks[0], logic.DoorPos);
-				Commands.Click(Commands.PathOf(logic.GetBlock(logic.DoorPos).gameObject));
-				UIBattleRewardMgr reward = logic.reward_item_mgr.go_UIReward.GetComponent<UIBattleRewardMgr>();
-				Assert.True(Pump(() => reward.goPartyHerosOnlyRoot.activeInHierarchy && reward.labelAddUserExp.text == "XP +" + DungeonChanges.RewardUserExp, 60));
+				UIBattleRewardMgr reward = BeatKeyMonster();
 				Assert.Equal("XP +" + DungeonChanges.RewardHeroExp * members, reward.label_total_exp.text);
 				Assert.Equal(3, (int)P3GameMgr.Instance.aClearedMaxFloor[(int)eTowerType.Normal]);
 

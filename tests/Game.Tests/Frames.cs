@@ -144,5 +144,15 @@ namespace Game.Tests
 			Assert.True(Pump(() => Application.loadedLevelName == "DungeonTacticsScene", 10));
 			Assert.True(Pump(() => P3GlobalBattleDatas._puzzleController != null && !P3GlobalBattleDatas._puzzleController.clicklock, 15));
 		}
+
+		/// <summary>The floor's key monster touched: the party beats it and walks through its door to the floor's result.</summary>
+		public static UIBattleRewardMgr BeatKeyMonster()
+		{
+			PuzzleLogic logic = P3GlobalBattleDatas._puzzlelogic;
+			Commands.Click(Commands.PathOf(logic.GetBlock(logic.DoorPos).gameObject));
+			UIBattleRewardMgr reward = logic.reward_item_mgr.go_UIReward.GetComponent<UIBattleRewardMgr>();
+			Assert.True(Pump(() => reward.goPartyHerosOnlyRoot.activeInHierarchy && reward.labelAddUserExp.text == "XP +" + DungeonChanges.RewardUserExp, 60));
+			return reward;
+		}
 	}
 }

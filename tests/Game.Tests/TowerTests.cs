@@ -19,9 +19,7 @@ namespace Game.Tests
 				// Floor 1 lays map 2 (the tutorial's floor), whose leader, the key monster, stands on block 28.
 				Assert.Equal(2, P3GlobalBattleDatas.iMapFormIndex);
 				Assert.Equal(28, logic.DoorPos);
-				Commands.Click(Commands.PathOf(logic.GetBlock(logic.DoorPos).gameObject));
-				UIBattleRewardMgr reward = logic.reward_item_mgr.go_UIReward.GetComponent<UIBattleRewardMgr>();
-				Assert.True(Pump(() => reward.goPartyHerosOnlyRoot.activeInHierarchy && reward.labelAddUserExp.text == "XP +" + DungeonChanges.RewardUserExp, 60));
+				BeatKeyMonster();
 				Assert.Equal("1", Label(Reward + "/labelFloorTitle"));
 			});
 		}
