@@ -2459,7 +2459,7 @@ public class AnimTriggerMgr
                     // Plays only when the row's element equals the caster's element or the row has
                     // none. Without a battle object, the owner element resolved above is used
                     // instead.
-                    if ((int)target.ElementType == (int)soundInfo._element || soundInfo._element == eElement._None)
+                    if ((eElement)Util.Decrypt(target.ElementType) == soundInfo._element || soundInfo._element == eElement._None)
                     {
                         P3SoundPlayer.Instance.PlaySound(soundInfo._soundType, null);
                     }
