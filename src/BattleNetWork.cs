@@ -1736,7 +1736,7 @@ public class BattleNetWork : MonoBehaviour
 				P3GlobalDatas.cServerRandomMgr.SetStartCursor(ServerRandomMgr.eCursorType.double_attack, resPvPStart.double_start_pos);
 				P3GlobalDatas.cServerRandomMgr.SetStartCursor(ServerRandomMgr.eCursorType.added_skill, resPvPStart.skill_learn_start_pos);
 				NewBattleManager.Instance.PvpScreenEffectStart();
-				P3GameMgr.Instance.UpdateBP((int)P3GameMgr.Instance.iBP - resPvPStart.current_bp);
+				P3GameMgr.Instance.UpdateBP(resPvPStart.current_bp);
 			}
 			else
 			{
