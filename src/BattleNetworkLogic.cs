@@ -147,7 +147,7 @@ public class BattleNetworkLogic : MonoBehaviour {
 				}
 				else
 				{
-					resppacket.map_id = _tiDungeon.map1;
+					resppacket.map_id = MapFormIndex;
 					resppacket.map_direction = dralelor.eMapDirection.W;
 				}
 			}
@@ -187,12 +187,15 @@ public class BattleNetworkLogic : MonoBehaviour {
 				resppacket.party_level = 1;
 				resppacket.material = _material;
 
-				// Party slots are 1-based while _hero_simple is 0-based. This direct i-1 indexing
-				// assumes Awake added an entry for every slot.
+				// Party slots are 1-based while _hero_simple is packed, so each slot with no HP
+				// (-1) raises the offset.
+				int size = 1;
 				for(int i=1; i<=DefineMonster.MON_MAX_PARTY; i++) {
 					float hp = NewBattleManager.Instance.GetMemberHP(i);
 					if(hp != -1)
-						_hero_simple[i-1].hp  = (int)hp;
+						_hero_simple[i-size].hp  = (int)hp;
+					else
+						size++;
 				}
 				resppacket.hero_simple = _hero_simple;
 				resppacket.critical_table = _random_table;
@@ -266,7 +269,7 @@ public class BattleNetworkLogic : MonoBehaviour {
 				sub_monster_1.stat = new dralelor.Stat();
 				sub_monster_1.code = sub_monsters;
 				sub_monster_1.level = P3GlobalBattleDatas._puzzlelogic.RandMobLevel;
-				sub_monster_1.sn = 1;
+				sub_monster_1.sn = sn;
 				resppacket.monster.Add(sub_monster_1);
 				sn++;
 			}
@@ -749,7 +752,7 @@ public class BattleNetworkLogic : MonoBehaviour {
 		now_element_count = 0;
 		SetElementRate(dungeon);
 		MapFormIndex = GetMapIndex(dungeon);
-		int index = (GetMapIndex(dungeon) - 1) * 6 + 1;
+		int index = (MapFormIndex - 1) * 6 + 1;
 		int end = index + 6;
 		
 		if(P3GlobalBattleDatas.bMapDesignTest)
@@ -777,15 +780,14 @@ public class BattleNetworkLogic : MonoBehaviour {
 	void SetRandomBox()
 	{
 		int lastIndex = chest_box.Count - 1;
-		// The loop exchanges only local variables and leaves chest_box in its original order. The
-		// boxes kept below are therefore the first treasure_box_count in scan order.
+		// The loop shuffles chest_box in place, so the boxes kept below are a random
+		// treasure_box_count of those scanned.
 		for(int i=lastIndex; i>0; i--) {
 			int k = Util.GetRandom(0, i);
 			dralelor.TreasureBoxReward tempSource = chest_box[i];
 			dralelor.TreasureBoxReward selected = chest_box[k];
-			dralelor.TreasureBoxReward tmp = tempSource;
-			tempSource = selected;
-			selected = tmp;
+			chest_box[i] = selected;
+			chest_box[k] = tempSource;
 		}
 		
 		for(int i=0; i<chest_box.Count; ++i) {
