@@ -42,11 +42,11 @@ public class CharGenerator : MonoBehaviour
                     {
                         instance = k_obj.AddComponent<CharGenerator>();
                     }
-                    if (instance.LoadTable() == true)
+                    if (instance != null && (instance._CharHairData.Count > 0 || instance.LoadTable() == true))
                     {
                         Debug.Log("Success Load CharGenerator Table");
                     }
-                    else
+                    else if (instance != null)
                     {
                         Debug.LogError("Failed Load CharGenerator Table");
                     }
@@ -1582,7 +1582,7 @@ public class CharGenerator : MonoBehaviour
             kCharCostume.HideAccessory();
             TextureAtlas kAtlas = null;
             // Cos1 is the plain body rather than clothing. It takes the branch that restores those
-            // textures without the Beast bone check.
+            // textures.
             if (Costume != eCostume.Cos1 )
             {
                 kCharCostume.HideCostume();
@@ -1610,6 +1610,7 @@ public class CharGenerator : MonoBehaviour
             {
                 // CostumeType.Cos1 은 옷이 아니라. 원래 몸이다.
                 kCharCostume.HideCostume();
+                HideCheckWomenBeast(kCharCostume, Costume);
                 kAtlas = GetCharAtlas(kCharCostume.GetCharTypeString(), eCostumeType.Costume.ToString(), kCharCostume.GetCostumeAtlasName());
                 if (kAtlas != null)
                 {
