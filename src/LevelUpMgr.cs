@@ -175,7 +175,7 @@ public class LevelUpMgr : MonoBehaviour {
 	
 	private void UpdateExpInfo(int iCurrExp, int iMaxExp)
 	{		
-		// This check ignores the awaken level bonus, unlike the animation checks.
+		// iMaxLevel already includes the awaken level bonus (P3Character.UpdateStat), the cap ProcLevelUp keeps.
 		if((int)_baseCharacter.iLevel < (int)_baseCharacter.iMaxLevel)
 		{
 			labelResultExp.text	= string.Format("{0}/{1}", iCurrExp, iMaxExp);			
@@ -208,9 +208,8 @@ public class LevelUpMgr : MonoBehaviour {
 		_iCurrExpIncrease = iExpIncrease;		
 		_iCurrExp += iExpGap;
 		
-		// Only one level-up is handled per callback. Any extra experience rolls over on later
-		// updates.
-		if(_tiCurrLevel != null && _iCurrExp >= _tiCurrLevel.aLevelUpExpByGrade[(int) _baseCharacter.tiCharacter.grade])
+		// Every level-up reached by the experience added so far is handled in this callback.
+		while(_tiCurrLevel != null && _iCurrExp >= _tiCurrLevel.aLevelUpExpByGrade[(int) _baseCharacter.tiCharacter.grade])
 		{
 			_iCurrExp -= _tiCurrLevel.aLevelUpExpByGrade[(int) _baseCharacter.tiCharacter.grade];
 			++_iCurrLevel;
