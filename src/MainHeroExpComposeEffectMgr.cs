@@ -389,6 +389,13 @@ public class MainHeroExpComposeEffectMgr : MonoBehaviour {
     {
         // Stops any running count-up so late updates cannot overwrite the final values.
         iTween.Stop(gameObject);
+        StopCoroutine("Co_OnMaterialAni_Linear");
+        while (_queueEffectMove.Count > 0)
+        {
+            GameObject goEffectMove = _queueEffectMove.Dequeue();
+            if (goEffectMove != null)
+                Destroy(goEffectMove);
+        }
 
         // The values come from the character, not from the count, so display matches even if the
         // count was skipped or rounded.
