@@ -183,7 +183,7 @@ public class MainSceneHeroSummonMgr : MonoBehaviour
 				if (goEtcTypeRoot.activeSelf == false)
 					goEtcTypeRoot.SetActive(true);
 				spriteElementCrystal.spriteName =
-					P3String.GetElementCrystalIconFileName((eElement)((int)_summonedCharacter.tiCharacter.element_type));
+					P3String.GetElementCrystalIconFileName((eElement)Util.Decrypt(_summonedCharacter.tiCharacter.element_type));
 				labelHeroExplain.text = string.Format(Util.NSL("과거 영웅들의 기억이 담긴 영혼.\n성장에 사용하면 경험치를 [c][FF0000]{0}배[-][/c]로 준다."), _summonedCharacter.tiCharacter.exp_multiple);
 				break;
 			case eHeroType.Joker:
@@ -192,7 +192,7 @@ public class MainSceneHeroSummonMgr : MonoBehaviour
 				if (goEtcTypeRoot.activeSelf == false)
 					goEtcTypeRoot.SetActive(true);
 				spriteElementCrystal.spriteName =
-					P3String.GetElementCrystalIconFileName((eElement)((int)_summonedCharacter.tiCharacter.element_type));
+					P3String.GetElementCrystalIconFileName((eElement)Util.Decrypt(_summonedCharacter.tiCharacter.element_type));
 				labelHeroExplain.text = string.Format(Util.NSL("다른 영웅을 흉내내서 진화에 사용할 수 있다.\n대상 : {0}{1}속성, {2}등급 이하 영웅[-]"),
 					Util.GetElementColorBBCode((eElement)Util.Decrypt(_summonedCharacter.tiCharacter.element_type)), P3String.GetElementNameString((eElement)Util.Decrypt(_summonedCharacter.tiCharacter.element_type)), _summonedCharacter.tiCharacter.grade);
 				break;
