@@ -1576,7 +1576,7 @@ public class MainSceneMgr : MonoBehaviour
 
 		_stackMainModes.Clear();
 
-		if ( currentMainSceneMode == nextMainMode )
+		if ( currentMainSceneMode == nextMainMode && nextMainMode != eMainMode.Room )
 		{
 			nextMainMode = eMainMode.Room;
 			nextMainSceneMode = nextMainMode;
