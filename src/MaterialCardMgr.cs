@@ -80,11 +80,14 @@ public class MaterialCardMgr : MonoBehaviour
 
 		scriptItemIconMgr.Init( eEquipSlotType._None, _iItemIndex, null, null );
 
-		// The flag is only set here and cleared after a search, so once the count is enough it
-		// stays whichever way it last was.
+		// The flag is set here from the counts and cleared after a search.
 		if( _iItemCount < _iItemNeedCount )
 		{
 			_bSearchButtonEnable = true;
+		}
+		else
+		{
+			_bSearchButtonEnable = false;
 		}
 
 			// The gray icon and the second count label mark a shortfall.
