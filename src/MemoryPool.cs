@@ -467,11 +467,12 @@ public class MemoryPool : MonoBehaviour
 		else 
 		{
 			go = Util.AddPrefabsObjectEffect( strPrefabName, tf , vecBattleScale);
-			// The error is only logged. The next line still reads go.transform, so a missing
-			// prefab throws there.
+			// The error is logged and null is returned, so nothing is pooled for a missing
+			// prefab.
 			if ( !go )
 			{
 				Debug.LogError("Prefab not found : " + strPrefabName + "[" + tf.gameObject.name + "]" );
+				return null;
 			}
 			List<ObjectItem> items = new List<ObjectItem>();
 			items.Add( new ObjectItem(go, go.transform.localPosition, go.transform.localScale , go.transform.localRotation) );
