@@ -2013,8 +2013,11 @@ public class NewBattleAction : MonoBehaviour
                             P3GameMgr.Instance.currSuperBoss.iHP = (int)defender.hp;
                         }
                     }
-                    // info.Attacker is used here without the null check used above.
-                    info.Attacker.NoDamageHit = 0f;
+                    // info.Attacker is checked here the same way as above.
+                    if (info.Attacker != false)
+                    {
+                        info.Attacker.NoDamageHit = 0f;
+                    }
                     Invoke("actionComplete", 0.1f);
                     break;
                 }
