@@ -422,6 +422,11 @@ public class NewBattleBase : MonoBehaviour
                                     new SimpleActionDelayInfo(actionDamageInfo.Action, 0.55f));
                             }
                         }
+                        else
+                        {
+                            // The value is already part of the running total held by the last item.
+                            actionDamageInfo.Damage.fDamage = 0f;
+                        }
                     }
                 }
                 else
