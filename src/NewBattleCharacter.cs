@@ -836,11 +836,20 @@ public class NewBattleCharacter : NewBattleBase
 					// counting down below zero until it is reserved or clicked.
 					if(AutoSkillData[1].IsReservedState() || AutoSkillData[1].IsClickedState())
 					{
-                        // A dead unit drops its pending auto skill data instead of firing. In this
-                        // slot-1 path the auto manager state is left as it is.
+                        // A dead unit drops its pending auto skill data instead of firing. The
+                        // side's auto manager goes back to Main.
                         if(IsDeadState() == true)
                         {
                             ResetAutoSkillData();
+                            
+                            if(UserType == eUserType.Player)
+                            {
+                                NewBattleManager.Instance.PlayerAutoMgr.ChangeState(eNewAutoSkillState.Main);
+                            }
+                            else
+                            {
+                                NewBattleManager.Instance.EnemyAutoMgr.ChangeState(eNewAutoSkillState.Main);
+                            }
                         }
                         else
                         {
