@@ -461,8 +461,12 @@ public partial class NewBattleManager : MonoBehaviour {
 
                     // With only DEF_DOWN, the attack rises by its rate. Example: attack 1000 with
                     // rate 20 gives 1200. With only DEF_UP, the attack falls by its rate: 1000
-                    // with rate 20 gives 800. The unused side stays 0.
-                    baseAttack = Mathf.Abs(defDownAttack - defUpAttack);
+                    // with rate 20 gives 800. The unused side stays 0. With both, the two changes
+                    // are combined on the same attack.
+                    if (Defender.IshaveBuff(eSkillEffectType.DEF_DOWN) && Defender.IshaveBuff(eSkillEffectType.DEF_UP))
+                        baseAttack = defDownAttack + defUpAttack - (float)(int)Attacker.Stat_Attack;
+                    else
+                        baseAttack = Mathf.Abs(defDownAttack - defUpAttack);
                 }
                 else
                 {
