@@ -298,7 +298,10 @@ public partial class NewBattleManager : MonoBehaviour
 		}
 
 		// 지형 및 인스턴스 속성 보정
-		AssistObject.ElementStatRate += (map_instance_buff + map_foot_debuff);
+		updateTotalRateForCreate(AssistObject, 1);
+		AssistObject.ElementStatRate += map_instance_buff;
+		if (AssistObject.ElementStatRate < 0)
+			AssistObject.ElementStatRate = 0.0f;
 
 
         // Slot 1 holds the leader, so a swap into it must also move the leader role in the puzzle
