@@ -334,8 +334,11 @@ public partial class NewBattleManager : MonoBehaviour {
 				break;
 			}
 		}
-		// idx starts at 2 because slot 1 belongs to the leader. These slots are not cleared
-		// beforehand, so leftover entries above the new count are still added to the lists.
+		// idx starts at 2 because slot 1 belongs to the leader. These slots are cleared
+		// beforehand, so no entry from an earlier wave is added to the lists.
+		for (int i = 2; i <= 4; i++) {
+			m_arryEnemys[i] = null;
+		}
 		int idx = 2;
 		// 리더가 아닌놈들부터 만들어본다!
 		for (int i = 0; i < res.monster.Count; i++) {
@@ -427,6 +430,10 @@ public partial class NewBattleManager : MonoBehaviour {
 			    // 위로 캐릭터의 중심위치 변화..?
 				break;
 			}
+		}
+		for (int i = 2; i <= 4; i++)
+		{
+			m_arryEnemys[i] = null;
 		}
 		int idx = 2;
 		// 리더가 아닌 놈들로 작업 시작
@@ -624,13 +631,12 @@ public partial class NewBattleManager : MonoBehaviour {
         }
         GameObject goCube = CreateMonsterPrefabs(goMonster, monsterindex);
 
-        goCube.transform.localScale = Vector3.one;
-        // This fallback never runs when goCube is null, because the line above has already
-        // dereferenced goCube.
+        // This fallback runs when no prefab object was returned for the monster code.
         if (goCube == null)
         {
             goCube = CreateMonsterPrefabs(goMonsterRoot, 0);
         }
+        goCube.transform.localScale = Vector3.one;
         goMonsterRoot.name = goCube.name.Replace("(Clone)", string.Empty);
 
         goCube.transform.localRotation = Quaternion.Euler(0f, 180f, 0f);
