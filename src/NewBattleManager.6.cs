@@ -300,6 +300,9 @@ public partial class NewBattleManager : MonoBehaviour {
             }
         }
 
+        if(P3GlobalBattleDatas._superbossbase.bIsSuperBossLock || IsInvoking("GoToSuperBossScene"))
+            return;
+
         P3GameMgr.Instance.currSuperBoss.iTotalDamage = 0;
         
         // Offline there is no server to charge the cost, so it is deducted here.
