@@ -436,7 +436,7 @@ public partial class NewBattleManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Puts every party member back on the live list. Anyone whose HP went below zero is set to 1
+    /// Puts every party member back on the live list. Anyone whose HP went to zero or below is set to 1
     /// HP, and the gauge is set to 2% instead of a full restore.
     /// </summary>
     public void PlayerAwakeAll()
@@ -450,7 +450,7 @@ public partial class NewBattleManager : MonoBehaviour
             m_CharsList[i].LiveScaleChange();
             ++CharLiveCount;
             
-            if( (float)m_CharsList[i].hp < 0.0f)
+            if( (float)m_CharsList[i].hp <= 0.0f)
             {
                 m_CharsList[i].hp = 1.0f;
                 m_CharsList[i].SetShadowActive(true);
@@ -755,8 +755,8 @@ public partial class NewBattleManager : MonoBehaviour
             m_CharsList[i].BattleAction.enabled = false;
             Destroy(m_CharsList[i].BattleAction.gameObject);
 
-            // The null check does not cover the resource-name check below. A member with no
-            // P3Character data throws there.
+            // The null check also guards the resource-name check below, so a member with no
+            // P3Character data skips it.
             P3Character charInfo = (P3Character)m_CharsList[i]._P3Base;
             if(charInfo != null)
             {
@@ -773,7 +773,7 @@ public partial class NewBattleManager : MonoBehaviour
 
             // This character's Doll bone scale is reset so the next scene does not show it at
             // battle size.
-            if(charInfo.tiCharacter.resource_name.Equals("M_DollMaster"))
+            if(charInfo != null && charInfo.tiCharacter.resource_name.Equals("M_DollMaster"))
             {
                 Transform tr = battleChar._Bone.GetBoneTransform("Doll");
                 tr.localScale = Vector3.one;
@@ -988,7 +988,7 @@ public partial class NewBattleManager : MonoBehaviour
             battleChar.SetColor(true);
             battleChar.ReturnShadowObj();
 
-            if(charInfo.tiCharacter.resource_name.Equals("M_DollMaster"))
+            if(charInfo != null && charInfo.tiCharacter.resource_name.Equals("M_DollMaster"))
             {
                 Transform tr = battleChar._Bone.GetBoneTransform("Doll");
                 tr.localScale = Vector3.one;
