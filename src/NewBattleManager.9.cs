@@ -1209,7 +1209,7 @@ public partial class NewBattleManager : MonoBehaviour
 
 		if (P3GlobalDatas.currAssist != null)
 		{
-			// Assist may only be called while the board is idle and the battle is not running, and
+			// Assist may only be called while the battle is running (the board is not idle), and
 			// only once until on_help is reset.
 			if(IsClickAbleState() == false)
 			{
@@ -1452,12 +1452,13 @@ public partial class NewBattleManager : MonoBehaviour
 	//AP와 SPEED특성 정렬
 	public static int SortMyCurrentPoint(NewBattleBase a, NewBattleBase b)
 	{
-        // Sorts descending by MyCurrentPoint; a higher Stat_AttackSpeed also returns -1 before
-        // points are compared for equality, so a unit with fewer points but more speed can still
-        // sort first. Among equal points, players come before enemies and same-side pairs return
-        // 0.
+        // Sorts descending by MyCurrentPoint; among equal points a higher Stat_AttackSpeed sorts
+        // first. Among equal points and speed, players come before enemies and same-side pairs
+        // return 0.
         if (a.MyCurrentPoint > b.MyCurrentPoint) return -1;
+        if (a.MyCurrentPoint < b.MyCurrentPoint) return 1;
         if (a.Stat_AttackSpeed > b.Stat_AttackSpeed) return -1;
+        if (a.Stat_AttackSpeed < b.Stat_AttackSpeed) return 1;
 		
 		if (a.MyCurrentPoint == b.MyCurrentPoint)
 		{
