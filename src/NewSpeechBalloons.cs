@@ -379,7 +379,7 @@ public class NewSpeechBalloons : MonoBehaviour {
     * ****************************************************************/
 	private void SetIcon(_icon icon) {
 		if( icon != null ) {
-			Debug.Log(sprite.sprite.ToString());
+			Debug.Log(sprite.sprite);
 			// Icon sprites load from a Resources path given by sprite_name; scale and position are
 			// applied to the icon's parent.
 			sprite.sprite = Resources.Load( icon.sprite_name, typeof( Sprite ) )as Sprite ;
