@@ -390,7 +390,15 @@ public class P3AchievementMgr
 		if( _isRunLoadLate == true ) { return; }	// 한번만 실행해줌
 
 		if (dicAchievement.Count == 0 || listAchievementGroup.Count == 0) {
+			Dictionary<int, P3Achievement> dicRestored = new Dictionary<int, P3Achievement>(dicAchievement);
 			Reset();
+			foreach (P3Achievement restored in dicRestored.Values) {
+				P3Achievement achievement;
+				if (dicAchievement.TryGetValue(restored.iAchievementID, out achievement)) {
+					achievement.iCurrentCount = restored.iCurrentCount;
+					achievement.state = restored.state;
+				}
+			}
 		}
 		else {
 		}
