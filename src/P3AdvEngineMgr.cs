@@ -432,6 +432,7 @@ public class P3AdvEngineMgr : MonoBehaviour
 		IsPlaying = false;
 
 		PanelBorderMgr.Instance.BlockInput(false);
+		P3MusicPlayer.Instance.Mute(false);
 		
 		
 		Debug.Log("Scenario End : " + _playScenario);
