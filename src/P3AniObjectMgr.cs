@@ -341,6 +341,10 @@ public class P3AniObjectMgr : MonoBehaviour
 			if (bForce)
 			{
 				ClearUnUsedAniObjectsExceptPartyMember();
+				if (aniObjectType == eAniObjectType.Player)
+					_listObjects = _listPlayerObjects;
+				else
+					_listObjects = _listMonsterObjects;
 			}
 			else
 			{
@@ -577,6 +581,8 @@ public class P3AniObjectMgr : MonoBehaviour
 				if (string.IsNullOrEmpty(www.error) == false)
 				{
 					Debug.Log("@@@ LoadAniObject. www.error : " + www.error);
+					if (item.targetObject != null && item.targetFunc != null)
+						item.targetObject.SendMessage(item.targetFunc, SendMessageOptions.DontRequireReceiver);
 				}
 				else
 				{
