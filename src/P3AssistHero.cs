@@ -180,9 +180,9 @@ public class P3AssistHero
 	{
 		DateTime dtNow = Util.GetDateTimeNowByServer();
 
-		// A week hero always sorts first, whatever b is.
-		if (a.bWeekHero)
-			return -1;
+		// A week hero sorts before any hero that is not a week hero.
+		if (a.bWeekHero != b.bWeekHero)
+			return a.bWeekHero ? -1 : 1;
 
 		// Heroes still on cooldown go after usable ones, earliest ready first; equal states fall
 		// back to comparing characters.
