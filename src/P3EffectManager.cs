@@ -525,7 +525,7 @@ public class P3EffectManager : MonoBehaviour
 						    }
                         }
 					}
-					else {
+					else if (info._transform != null) {
 						// Without a NewBattleBase the target is treated as a bare SmoothMoves rig
 						// whose parent holds goBody and goRoot children.
 						BoneAnimation ba = info._transform.GetComponent<BoneAnimation>();
@@ -694,6 +694,7 @@ public class P3EffectManager : MonoBehaviour
                 if (effectobject != null)
                 {
                     IsHeroEnemy = info._IsHeroEnemy;
+                    GameObject rootobject = effectobject;
                     ParticleScaling[] psArray = effectobject.GetComponentsInChildren<ParticleScaling>();
 
                     // Only objects with ParticleScaling children are mirrored; others are forced
@@ -725,8 +726,8 @@ public class P3EffectManager : MonoBehaviour
                                     IsHeroEnemy = true;
                                 }
 
-                                // From here the variable points at the child, so the list below
-                                // records the last scaled child, not the spawned root.
+                                // From here the variable points at the child; the list below
+                                // records the spawned root.
                                 effectobject = psArray[indexP].gameObject;
 
                                 bool bIsHeroEnemyFlag = false;
@@ -768,7 +769,7 @@ public class P3EffectManager : MonoBehaviour
 
                     }
 
-                    _effectlist.Add(effectobject);
+                    _effectlist.Add(rootobject);
                 }
                 else
                 {
