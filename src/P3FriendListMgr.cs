@@ -186,9 +186,8 @@ public class P3FriendListMgr
 
     public void NProc_RecvRecommendFriendSearchList( dralelor.ResFindFriend res )
     {
-        // Sets the searched flag rather than bRecvRecommendFriendList, so a recommendation reply
-        // also marks the search list as received.
-        bRecvSearchedFriendList = true;
+        // Marks the recommendation list as received.
+        bRecvRecommendFriendList = true;
         dicRecommendFriends.Clear();
         for (int i = 0; i < res.simple.Count; i++)
         {
