@@ -72,8 +72,7 @@ public class P3GooglePlayServiceMgr : SA_Singleton<P3GooglePlayServiceMgr>
 			Destroy(gameObject);
 			return;
 		}
-		// Runs on Android too, so the object lives only until its first Start.
-		Destroy(gameObject);
+		// On Android the object stays alive and keeps its subscriptions.
 	}
 	
 	protected override void OnDestroy()
@@ -161,11 +160,14 @@ public class P3GooglePlayServiceMgr : SA_Singleton<P3GooglePlayServiceMgr>
 	}
 
 	/// <summary>
-	/// This only reveals the achievement and never unlocks it.
+	/// Unlocks the achievement when connected.
 	/// </summary>
 	public void UnlockAchievementByID( string achievementID )
 	{
-		RevealAchievementById( achievementID );
+		if( CanUseGPS() == false )
+			return;
+
+		GooglePlayManager.Instance.UnlockAchievementById( achievementID );
 	}
 
 	public void RevealAchievementById( string achievementID )
@@ -174,9 +176,9 @@ public class P3GooglePlayServiceMgr : SA_Singleton<P3GooglePlayServiceMgr>
 			return;
 
 		GPAchievement achievement = GooglePlayManager.Instance.GetAchievement(achievementID);
-		// The reveal call is made only for achievements already in the revealed state; unknown IDs
+		// The reveal call is made only for achievements still in the hidden state; unknown IDs
 		// are skipped.
-		if( achievement != null && achievement.State == GPAchievementState.STATE_REVEALED )
+		if( achievement != null && achievement.State == GPAchievementState.STATE_HIDDEN )
 		{
 			Debug.Log("P3GPS.RevealAchievementById. Id : " + achievementID + ", status: " + achievement.State );
 			GooglePlayManager.Instance.RevealAchievementById(achievementID);
