@@ -874,7 +874,7 @@ public class P3QuestGroupMgr
 			Debug.LogError("@@@ P3QuestGroupMgr.Insert. listQuestOnGroup.Count != iGroupSeq. QuestTableIndex : " + quest.tiQuest.index);
 		}
 		
-		this.listQuestOnGroup.Insert(iGroupSeq, quest);
+		this.listQuestOnGroup.Insert(Math.Min(iGroupSeq, this.listQuestOnGroup.Count), quest);
 		quest.questGroupMgr = this;
 	}
 
