@@ -731,12 +731,13 @@ public class P3Skill : ISerializable
 	}
 
 	/// <summary>
-	/// Copies only the index. The lazily cached learned-skill row is not reset, so a previously
-	/// looked-up tiSkill_Learn may still be returned.
+	/// Copies only the index. The lazily cached learned-skill row is cleared, so tiSkill_Learn
+	/// is looked up again for the new index.
 	/// </summary>
 	public void AddSkillLearn_ClientOnly( P3Skill materialSkill )
 	{
 		this.iLearnSkillIndex = materialSkill.iIndex;
+		_tiSkill_Learn = null;
 	}
 
 	public bool IsPassSkillEnchantLevelForLearn( P3TISkill tiTempMaterialSkill )
