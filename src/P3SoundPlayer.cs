@@ -327,9 +327,19 @@ public class P3SoundPlayer : MonoBehaviour
 
         sounds[cur].audio.clip = null;
 
-        // Clips are cached per enum slot and loaded once. The Custom slot keeps the first voice
-        // clip loaded, so a later call with another directSoundName reuses that cached clip unless
-        // Clear() has emptied the cache first.
+        // Clips are cached per enum slot and loaded once. The Custom slot is emptied and reloaded
+        // when a different directSoundName is requested.
+        if (directSoundName != null)
+        {
+            soundType = eP3SoundType.Custom;
+
+            if (aAudioClips[(int)soundType] != null && aAudioClips[(int)soundType].name != directSoundName)
+            {
+                Resources.UnloadAsset(aAudioClips[(int)soundType]);
+                aAudioClips[(int)soundType] = null;
+            }
+        }
+
         if (aAudioClips[(int)soundType] == null)
         {
             // Returns before loading while the BGM bundle is missing, treating bundles as not
