@@ -70,8 +70,8 @@ public class P3SuperBoss
             _tiDungeonSuperBoss = (P3TIDungeonSuperBoss)P3TableMgr.Instance.GetData(eTableType.DungeonSuperBoss, iDungeonSuperBossIndex);
         }
 
-        // This looks up the monster index held before the call; the row's mob1_index is only
-        // copied in a few lines below.
+        // This looks up the monster index held before the call; the row's mob1_index is copied
+        // a few lines below, where this cached row is cleared.
         if (iMonsterIndex > 0)
         {
             _tiMonster = (P3TIMonster)P3TableMgr.Instance.GetData(eTableType.Monster, iMonsterIndex);
@@ -82,6 +82,7 @@ public class P3SuperBoss
         iMaxHP = GetMaxHp(_tiDungeonSuperBoss.mob1_index, _tiDungeonSuperBoss.max_level);
         iHP = iMaxHP;
         iMonsterIndex = _tiDungeonSuperBoss.mob1_index;
+        _tiMonster = null;
         iLevel = _tiDungeonSuperBoss.max_level;
         state = eSuperBossState.Battle;
         iClearableCount = 1;
@@ -93,7 +94,7 @@ public class P3SuperBoss
     /// </summary>
     public string GetRewardString()
     {
-        int iGroupCount = _tiDungeonSuperBoss.reward1_dropgroup;
+        int iGroupCount = tiDungeonSuperBoss.reward1_dropgroup;
         int itemDropCount = P3TableMgr.Instance.GetCount(eTableType.ItemDrop);
         int count = 0;
         string strShow = string.Empty;
@@ -216,7 +217,7 @@ public class P3SuperBoss
             case eSuperBossState.Win:
                 iMonsterIndex++;
                 _tiMonster = (P3TIMonster)P3TableMgr.Instance.GetData(eTableType.Monster, iMonsterIndex);
-                iMaxHP = 1000;
+                iMaxHP = GetMaxHp(iMonsterIndex, iLevel);
                 iHP = iMaxHP;
                 break;
             default:
