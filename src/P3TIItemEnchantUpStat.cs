@@ -1,10 +1,11 @@
+using System;
 using System.Runtime.Serialization;
 using CodeStage.AntiCheat.ObscuredTypes;
 
 /// <summary>
-/// Has no [Serializable] attribute, and GetObjectData writes nothing, so a save then load round
-/// trip would lose up_stat_rate.
+/// Serializable table row; GetObjectData writes the same fields the deserialization constructor reads.
 /// </summary>
+[Serializable]
 public class P3TIItemEnchantUpStat : P3TIBase
 {
 	public ObscuredInt up_stat_rate;
@@ -24,10 +25,13 @@ public class P3TIItemEnchantUpStat : P3TIBase
 	}
 
 	/// <summary>
-	/// Not marked override, unlike the other tables.
+	/// Marked override, like the other tables.
 	/// </summary>
-	public void GetObjectData (SerializationInfo info, StreamingContext context)
+	public override void GetObjectData (SerializationInfo info, StreamingContext context)
 	{
+		info.AddValue("index", (int)index);
+		info.AddValue("version", (int)version);
+		info.AddValue("up_stat_rate", (int)up_stat_rate);
 	}
 	
 }
