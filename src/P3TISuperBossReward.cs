@@ -4,6 +4,7 @@ using System.Runtime.Serialization;
 /// <summary>
 /// Class P3TISuperBossReward
 /// </summary>
+[System.Serializable]
 public class P3TISuperBossReward : P3TIBase
 {
 	/// <summary>
