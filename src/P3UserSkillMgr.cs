@@ -88,6 +88,10 @@ public class P3UserSkillMgr
         {
             listUserSkillLevel.AddRange( Enumerable.Repeat( 0, cnt + 1 - listUserSkillLevel.Count ) );
         }
+        for (int i = 1; i < listUserSkillLevel.Count; i++)
+        {
+            listUserSkillLevel[i] = 0;
+        }
 
         CreateDicTIUserSkillByUserSkillID();
 
@@ -95,8 +99,8 @@ public class P3UserSkillMgr
         // Set List<int> listUserSkillLevel
         foreach (dralelor.UserSkillInfo info in res.info)
         {
-            // Entries with no code or a zero level are skipped, so those slots keep whatever level
-            // they already held.
+            // Entries with no code or a zero level are skipped, so those slots stay at level
+            // zero.
             if (info.code == 0 || info.count == 0)
                 continue;
 
