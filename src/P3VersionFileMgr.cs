@@ -10,7 +10,7 @@ public class P3VersionFileMgr
 	/// <summary>
 	/// The first get creates the shared object, and the setter lets callers replace it.
 	/// </summary>
-	public P3VersionFileMgr Instance
+	public static P3VersionFileMgr Instance
 	{
 		get{ 
 			if(null == instance){
