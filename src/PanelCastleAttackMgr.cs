@@ -240,6 +240,8 @@ public class PanelCastleAttackMgr : MonoBehaviour
 				// Gold builds up in proportion to the time since start_time. For example, 1000
 				// remaining gold with 300 s passed and a processing time of 600 s gives 500.
 				real_gold = server_pillage_gold*passed_time/dropgroup_processing_time;
+				if(real_gold > server_pillage_gold)
+					real_gold = server_pillage_gold;
 			}
 			// rate is a percentage, so 500 gold at rate 20 shows "0 ~ 100". The cast to int
 			// truncates any fraction.
@@ -460,9 +462,8 @@ public class PanelCastleAttackMgr : MonoBehaviour
 			
 		if(isEnemy == false)
 		{
-			// Unlike the hero lookup above, the formation flag is read at the display index with
-			// no offset of 5.
-			bool form = _partyListMgr.aPartyMgrs[iPartyNumber].Formation[iPartySlotIndex];
+			// Like the hero lookup above, the formation flag is read with an offset of 5.
+			bool form = _partyListMgr.aPartyMgrs[iPartyNumber+5].Formation[iPartySlotIndex];
 			
 			partyMgr.aLabelFormation[iPartySlotIndex].text = (form == true) ? Util.NSL("방어s", "") : Util.NSL("공격s", "");
 			partyMgr.aSpriteFormation[iPartySlotIndex].spriteName = (form == true) ? "BG_Formation02" : "BG_Formation01";
@@ -534,8 +535,8 @@ public class PanelCastleAttackMgr : MonoBehaviour
 		float rear_damage_up ;
 		float front_damage_dec;
 		
-		cnt_formation_front =  GetFormationCount(_partyListMgr.aPartyMgrs[partyNumber], true);
-		cnt_formation_rear = GetFormationCount(_partyListMgr.aPartyMgrs[partyNumber], false);
+		cnt_formation_front =  GetFormationCount(_partyListMgr.aPartyMgrs[partyNumber+5], true);
+		cnt_formation_rear = GetFormationCount(_partyListMgr.aPartyMgrs[partyNumber+5], false);
 		
 		// This uses the same multipliers as the enemy version. With no members in a row, the
 		// factor stays at 1.
@@ -546,15 +547,15 @@ public class PanelCastleAttackMgr : MonoBehaviour
 		int iSumHP=0, iSumATTACK=0, iSumDEFENSE=0;
 		for( int i= 1; i<= 4; i++ )
 		{
-			if(_partyListMgr.aPartyMgrs[partyNumber] == null)
+			if(_partyListMgr.aPartyMgrs[partyNumber+5] == null)
 				continue;
 				
-			if( _partyListMgr.aPartyMgrs[partyNumber].aMembers[i] == null)
+			if( _partyListMgr.aPartyMgrs[partyNumber+5].aMembers[i] == null)
 				continue;
 
-			iSumHP += _partyListMgr.aPartyMgrs[partyNumber].aMembers[i].GetCurrentTotalCombatStat(eCombatStatType.HP);
-			iSumATTACK += (int)((_partyListMgr.aPartyMgrs[partyNumber].aMembers[i].GetCurrentTotalCombatStat(eCombatStatType.Attack))*rear_damage_up);
-			iSumDEFENSE += (int)((_partyListMgr.aPartyMgrs[partyNumber].aMembers[i].GetCurrentTotalCombatStat(eCombatStatType.Defense))*front_damage_dec);
+			iSumHP += _partyListMgr.aPartyMgrs[partyNumber+5].aMembers[i].GetCurrentTotalCombatStat(eCombatStatType.HP);
+			iSumATTACK += (int)((_partyListMgr.aPartyMgrs[partyNumber+5].aMembers[i].GetCurrentTotalCombatStat(eCombatStatType.Attack))*rear_damage_up);
+			iSumDEFENSE += (int)((_partyListMgr.aPartyMgrs[partyNumber+5].aMembers[i].GetCurrentTotalCombatStat(eCombatStatType.Defense))*front_damage_dec);
 		}
 
 		aScriptCastleParty[partyNumber].UpdatePartyStatInfo(iSumHP, iSumATTACK, iSumDEFENSE);
@@ -598,14 +599,14 @@ public class PanelCastleAttackMgr : MonoBehaviour
 
 		for(i = 1; i<=4 ; i++)
 		{
-			// Placeholder slots keep the slot number as SN so GetFormationCount still sees them as
-			// occupied, while the null member hides the card.
+			// Placeholder slots get SN 0 so GetFormationCount skips them, while the null member
+			// hides the card.
 			if(i >= simpleSize)
 			{
 				// 파티 빈 객체 추가 
 				_enemyPartyListMgr.aPartyMgrs[1].iSeq = 1;
 				_enemyPartyListMgr.aPartyMgrs[1].iPartyIndex = 1;
-				_enemyPartyListMgr.aPartyMgrs[1].aMemberSNs[i] = i;
+				_enemyPartyListMgr.aPartyMgrs[1].aMemberSNs[i] = 0;
 				_enemyPartyListMgr.aPartyMgrs[1].aMembers[i] = null;
 			}
 			else
