@@ -1142,6 +1142,8 @@ public class PanelCastleReadyMgr : MonoBehaviour
         _SMMgr.CloseMessage();
 
         P3Character heroChar = P3GlobalDatas.currSelectedCharacter;
+        if (_partyListMgr.aPartyMgrs[_currentPartyIndex] == null)
+            _partyListMgr.aPartyMgrs[_currentPartyIndex] = new P3PartyMgr();
         _partyListMgr.aPartyMgrs[_currentPartyIndex].UpdateMember(_iCurrPartySlotIndex, heroChar);
 
 		if(_partyListMgr.aPartyMgrs[_currentPartyIndex].aMembers[_iCurrPartySlotIndex] != null)
