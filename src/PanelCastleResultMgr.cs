@@ -136,6 +136,7 @@ public class PanelCastleResultMgr : MonoBehaviour
 	void OnClicked_PVPMatchingCancel()
 	{
 		_SMMgr.CloseMessage();
+		_bIsLock = false;
 		return;
 	} // end OnClicked_PVPMatchingCancel()
 	
