@@ -460,7 +460,7 @@ public class PanelCheatMgr : MonoBehaviour
 		
 		#region 무한의 탑 초기화
 		for(int i = 0; i < 16; ++i) {
-			P3GameMgr.Instance.aClearedMaxFloor[(int)P3GlobalDatas.currTowerType] = 1;
+			P3GameMgr.Instance.aClearedMaxFloor[i] = 1;
 		}
 		#endregion
 		
