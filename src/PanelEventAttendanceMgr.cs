@@ -260,10 +260,11 @@ public class PanelEventAttendanceMgr : MonoBehaviour
 	void CallbackAddItemContent(UIListItem listItem, int iIndex)
 	{
 		GameObject go = listItem.goTarget;
-		// Pooled items are rescaled and get a drag handler on each bind, so dragging a cell
+		// Pooled items are rescaled on each bind and get a drag handler once, so dragging a cell
 		// scrolls the list.
 		go.transform.localScale = new Vector3(0.95f, 0.95f, 1.0f);
-		go.AddComponent<UIDragScrollView>();
+		if (go.GetComponent<UIDragScrollView>() == null)
+			go.AddComponent<UIDragScrollView>();
 
         UIEventItemListObjMgr scriptListItem = go.GetComponent<UIEventItemListObjMgr>();
         scriptListItem.Init(5, mage_list[iIndex], iIndex, gameObject, "InitTextBox2");
@@ -584,15 +585,14 @@ public class PanelEventAttendanceMgr : MonoBehaviour
 		GameObject todayObj = null;
 		GameObject nextdayObj = null;
 
-		// This path indexes the pooled object list by position instead of looking items up by
-		// name.
-		if (next_day-2 >= 0 && next_day-2 < items.Count)
+		// This path looks items up by name among the pooled objects.
+		if (next_day-2 >= 0 && next_day-2 < mage_list.Count)
 		{
-			todayObj = items[next_day-2].goTarget;
+			todayObj = GetListObjbyName(next_day-2);
 		}
-		if (next_day-1 >= 0 && next_day-1 < items.Count)
+		if (next_day-1 >= 0 && next_day-1 < mage_list.Count)
 		{
-			nextdayObj = items[next_day-1].goTarget;
+			nextdayObj = GetListObjbyName(next_day-1);
 		}
 		
 		bool is_scroll = false;
@@ -607,7 +607,7 @@ public class PanelEventAttendanceMgr : MonoBehaviour
 		
 		TextBoxAlpha(1);	
 
-		if (next_day-1 >= 0 && next_day-1 < items.Count)
+		if (next_day-1 >= 0 && next_day-1 < mage_list.Count)
 		{
 			InitTextBox2(next_day);
 		}
