@@ -62,6 +62,8 @@ public class PanelEventMgr : MonoBehaviour {
 			if(_EventList.event_list.Count > 0)
 			{
 				goEventInfo.SetActive(true);
+				goButtonNext.SetActive(_EventList.event_list.Count > 1);
+				goButtonPrev.SetActive(_EventList.event_list.Count > 1);
 				// The grid must reposition before CenterOn so the first banner's position is final
 				// when it is centred.
 				scriptGridEvent.Reposition();
