@@ -22,8 +22,12 @@ public class PanelEventUseMgr : MonoBehaviour
 				if (i < res.event_list.Count)
 				{
 					// A new clone is made for every listed event each time Init runs, and it
-					// replaces the reference in the slot. Only the banner of the currently noticed
-					// event stays active.
+					// replaces the slot's old clone, which is destroyed. Only the banner of the
+					// currently noticed event stays active.
+					if (_aGoEventObj[i] != null)
+					{
+						Destroy(_aGoEventObj[i]);
+					}
 					GameObject gameObject = Util.AddPrefabsObject(goEventObj001, goEventObj001.transform.parent);
 					gameObject.name = $"Event{i:D03}";
 					_aGoEventObj[i] = gameObject;
