@@ -109,7 +109,9 @@ public class PanelFriendTabKakaoFriendInviteMgr : MonoBehaviour {
 					// objects in order by name.
 					goKakaoRewardIconObj.name = string.Format("prefKakaoInviteRewardIcon_{0:D03}", iIndex);
 					
-					listKakaoInviteRewardIcon.Add(goKakaoRewardIconObj.GetComponent<UIKakaoInviteRewardIconMgr>());
+					UIKakaoInviteRewardIconMgr scriptNewIcon = goKakaoRewardIconObj.GetComponent<UIKakaoInviteRewardIconMgr>();
+					if (listKakaoInviteRewardIcon.Count <= iIndex) listKakaoInviteRewardIcon.Add(scriptNewIcon);
+					else listKakaoInviteRewardIcon[iIndex] = scriptNewIcon;
 					
 					bCreatedNewRewardIconObj = true;
 				}
