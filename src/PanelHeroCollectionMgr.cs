@@ -85,7 +85,13 @@ public class PanelHeroCollectionMgr : MonoBehaviour
 
 	void OnClicked_FilterElementAll()
 	{
-		ProcFilterElement(eElement._None);
+		SetAllTrue_FilterElements();
+
+		ClearAllListContents();
+
+		UpdateFilterButtons();
+
+		UpdateListContents();
 	}
 
 	void OnClicked_FilterElement1()
@@ -120,8 +126,6 @@ public class PanelHeroCollectionMgr : MonoBehaviour
 
 	/// <summary>
 	/// Selecting a filter is exclusive: every flag is cleared and only the chosen one set.
-	/// Selecting _None sets index 0, which hides every hero, since hero element types index these
-	/// flags.
 	/// </summary>
 	void ProcFilterElement(eElement element)
 	{
