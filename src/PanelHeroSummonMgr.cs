@@ -1246,6 +1246,14 @@ public class PanelHeroSummonMgr : MonoBehaviour
         aniFade.callWhenFinished = targetFunc;
     }
 
+    private void RestoreAfterSummonFail()
+    {
+        goPanelWhiteCurtain.SetActive(false);
+        goEventSummobBG.SetActive(false);
+        UpdateElementButtons();
+        PanelBorderMgr.Instance.BlockInput(false);
+    }
+
     /// <summary>
     /// Tutorials force a free summon and skip the server, running the local summon path below
     /// instead.
@@ -2393,6 +2401,7 @@ public class PanelHeroSummonMgr : MonoBehaviour
 
                     }
 
+                    RestoreAfterSummonFail();
                     P3GlobalEventMgr.Instance.ShowNetworkErrorMessage(Util.NSL("영웅 소환 실패", string.Empty), strErrorMessage, false);
                 }
                 break;
@@ -2536,6 +2545,11 @@ public class PanelHeroSummonMgr : MonoBehaviour
 					_iSummonedCharacterIndex = 0;
 					SummonComplete(_listSummonedCharacter[_iSummonedCharacterIndex]);
 				}
+				else
+				{
+					RestoreAfterSummonFail();
+					P3GlobalEventMgr.Instance.ShowNetworkErrorMessage(Util.NSL("이벤트 소환 실패", string.Empty), Util.NSL("알려지지 않은 문제가 발생했습니다.", string.Empty), false);
+				}
 				break;
 
             case eP3Command.RES_EVENT_SUMMON_FOR_STEP_UP://[235]
@@ -2628,6 +2642,11 @@ public class PanelHeroSummonMgr : MonoBehaviour
                     SummonComplete(_listSummonedCharacter[_iSummonedCharacterIndex]);
                     // The banner for the next step is reloaded after the heroes are shown.
                     StartCoroutine("UpdateStep_SummonStepUp");
+                }
+                else
+                {
+                    RestoreAfterSummonFail();
+                    P3GlobalEventMgr.Instance.ShowNetworkErrorMessage(Util.NSL("이벤트 소환 실패", string.Empty), Util.NSL("알려지지 않은 문제가 발생했습니다.", string.Empty), false);
                 }
                 break;
 
