@@ -1058,7 +1058,6 @@ public class PanelLetterBoxMgr : MonoBehaviour {
 				P3GameMgr.Instance.aMaterials[i]= (ObscuredInt)res.currentMaterial[i];
 
 				// event 처리
-				P3GlobalEventMgr.Instance.TryUpdateQuestProgress(eQuestReqType.ItemCount, Util.GetItemIndexByElementType((eElement)i), P3GameMgr.Instance.aElements[i]);
 				P3GlobalEventMgr.Instance.TryUpdateQuestProgress(eQuestReqType.ItemCount, Util.GetItemIndexByMaterialType((eMaterialType)i), P3GameMgr.Instance.aMaterials[i]);
 			}
 		}
