@@ -50,6 +50,8 @@ public class PanelMainBGMgr : MonoBehaviour {
 
 		for(int i = 0; i < aTransLayers.Length; i++)
 		{
+			if(i == 1)
+				continue;
 			// Each layer scales the layer-1 offset by its own rate, so a rate of 0.5 moves half as
 			// far.
 			aTransLayers[i].localPosition = new Vector3(fMove1 * aLayerMoveRate[i], 0f, 0f);
