@@ -326,6 +326,22 @@ public class PanelMainRoomMgr : MonoBehaviour
 			if( _iCurrPartyCount > iNewPartyCount)
 			{
 				Debug.Log( "@@@ ChangePartyCount. decrease party count!" );
+
+				for( int i=iNewPartyCount+1; i<aScriptUIMainPartyListObjMgr.Length; i++ )
+				{
+					if( aScriptUIMainPartyListObjMgr[i] != null && aScriptUIMainPartyListObjMgr[i].gameObject.activeSelf )
+					{
+						aScriptUIMainPartyListObjMgr[i].gameObject.SetActive(false);
+					}
+				}
+
+				for( int i=iNewPartyCount+1; i<aGoPartyIndex.Length; i++ )
+				{
+					if( aGoPartyIndex[i] != null && aGoPartyIndex[i].activeSelf )
+					{
+						aGoPartyIndex[i].SetActive(false);
+					}
+				}
 			}
 
 			// The dots are centered around x = 0 and spaced 50 apart. For three dots, start =
@@ -351,6 +367,11 @@ public class PanelMainRoomMgr : MonoBehaviour
 					aGoPartyIndex[i].name = string.Format("Party{0:D03}", i);
 				}
 
+				if( i > 0 && !aGoPartyIndex[i].activeSelf )
+				{
+					aGoPartyIndex[i].SetActive(true);
+				}
+
 				aGoPartyIndex[i].transform.localPosition = new Vector3(iStartPartyIndex, aGoPartyIndex[i].transform.localPosition.y, aGoPartyIndex[i].transform.localPosition.z);
 				iStartPartyIndex += iDeltaPartyIndex;
 			}
@@ -374,6 +395,11 @@ public class PanelMainRoomMgr : MonoBehaviour
 						// only when party 1 is first cloned, not on later count changes.
 						goPrimaryHero.GetComponent<UIWidget>().SetAnchor( aScriptUIMainPartyListObjMgr[1].aScriptUIMainRoomHeroMgrs[1].spriteElement.transform );
 					}
+				}
+
+				if( i > 0 && !aScriptUIMainPartyListObjMgr[i].gameObject.activeSelf )
+				{
+					aScriptUIMainPartyListObjMgr[i].gameObject.SetActive(true);
 				}
 			}
 
