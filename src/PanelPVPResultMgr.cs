@@ -61,7 +61,7 @@ public class PanelPVPResultMgr : MonoBehaviour
 
 	/// <summary>
 	/// Set when matchmaking is requested. While set, further matching clicks and the go-to-main
-	/// button are ignored. Init and Init_PVPFirst clear it.
+	/// button are ignored. Init, Init_PVPFirst and the matching cancel clear it.
 	/// </summary>
 	private bool								_bIsLock = false;
 
@@ -172,6 +172,7 @@ public class PanelPVPResultMgr : MonoBehaviour
 	void OnClicked_PVPMatchingCancel()
 	{
 		_SMMgr.CloseMessage();
+		_bIsLock = false;
 	}
 
 	void OnClicked_ShopBP()
