@@ -67,21 +67,21 @@ public class PanelScenarioViewerMgr : MonoBehaviour {
 
 	#region Button Call Method
 	void OnClicked_PrevArea() {
-		if ( scriptScrollViewFloor != null ) {
-			scriptScrollViewFloor.DisableSpring();
-			// Both buttons move the floor scroll view along Y by 0.8 of the area grid's cell
+		if ( scriptScrollViewArea != null ) {
+			scriptScrollViewArea.DisableSpring();
+			// Both buttons move the area scroll view along X by 0.8 of the area grid's cell
 			// width; with a cell width of 500 that is a 400-unit step.
-			scriptScrollViewFloor.MoveRelative( new Vector3( 0f, scriptGridArea.cellWidth * 0.8f, 0f ) );
-			scriptScrollViewFloor.onDragFinished();
+			scriptScrollViewArea.MoveRelative( new Vector3( scriptGridArea.cellWidth * 0.8f, 0f, 0f ) );
+			scriptScrollViewArea.onDragFinished();
 		}
 	}
 
 
 	void OnClicked_NextArea() {
-		if ( scriptScrollViewFloor != null ) {
-			scriptScrollViewFloor.DisableSpring();
-			scriptScrollViewFloor.MoveRelative( new Vector3( 0f, scriptGridArea.cellWidth * -0.8f, 0f ) );
-			scriptScrollViewFloor.onDragFinished();
+		if ( scriptScrollViewArea != null ) {
+			scriptScrollViewArea.DisableSpring();
+			scriptScrollViewArea.MoveRelative( new Vector3( scriptGridArea.cellWidth * -0.8f, 0f, 0f ) );
+			scriptScrollViewArea.onDragFinished();
 		}
 	}
 
