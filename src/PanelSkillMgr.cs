@@ -328,12 +328,23 @@ public class PanelSkillMgr : MonoBehaviour
 			// Reset to _None before replaying the tab click; otherwise ProcTabButton would see the
 			// same tab and return without re-running Init for the newly selected skill.
 			_currTabType = eTabType._None;
-			// Only the Enchant and Learn tabs are replayed here. Any other previous tab leaves
-			// _currTabType at _None with the menu root unchanged.
+			// The previous tab is replayed for the new skill. If re-enchant is not available for
+			// it, the panel returns to the no-tab state.
 			switch (prevTabType)
 			{
 			case eTabType.SkillEnchant:
 				OnClicked_TabButton_1();
+				break;
+			case eTabType.SkillReEnchant:
+				if ((int)_skill.iEnchantLevel > 0)
+				{
+					OnClicked_TabButton_2();
+				}
+				else
+				{
+					UpdateTabButtons(bInit:true);
+					if (goSkillMenuRoot.activeSelf) goSkillMenuRoot.SetActive(false);
+				}
 				break;
 			case eTabType.SkillLearn:
 				OnClicked_TabButton_3();
