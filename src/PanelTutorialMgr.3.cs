@@ -343,15 +343,16 @@ public partial class PanelTutorialMgr : MonoBehaviour {
 			// If no hero qualified, a wide box over the party row is shown instead and the hero
 			// object is not looked up.
 			ShowSelectBox(0, 300, 600, 160, gameObject, "Tutorial_ChangePartyMember__Click_Hero");
+			_scriptTempUIMainRoomHeroMgr = null;
 		}
 	}
 
 	void Tutorial_ChangePartyMember__Click_Hero()
 	{
 		scriptUITutorialTextBoxMgr.Close();
-		// This step clicks the hero object found above, so it depends on
-		// _scriptTempUIMainRoomHeroMgr having been set.
-		_scriptTempUIMainRoomHeroMgr.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+		// This step clicks the hero object found above, when one was found.
+		if (_scriptTempUIMainRoomHeroMgr != null)
+			_scriptTempUIMainRoomHeroMgr.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 		
 		Invoke("Tutorial_ChangePartyMember__Show_UnsummonButton", 0.5f);
 	}
