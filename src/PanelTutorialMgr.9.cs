@@ -661,16 +661,16 @@ public partial class PanelTutorialMgr : MonoBehaviour
                                 // 6. 선정 조건 (등급 낮은 것 우선, 레벨 낮은 것 우선)
                                 if (selectCharacter != null)
                                 {
-                                    if (selectCharacter.tiCharacter.grade > slotMember.tiCharacter.grade)
+                                    if (selectCharacter.tiCharacter.grade < slotMember.tiCharacter.grade)
                                     {
                                         // A candidate of higher grade than the current pick is
-                                        // skipped, and a lower-level one is required to replace
-                                        // it, so the lowest grade and then the lowest level wins;
+                                        // skipped, and at the same grade a higher-level one is
+                                        // skipped, so the lowest grade and then the lowest level wins;
                                         // on a tie of both, the later slot replaces the earlier
                                         // one.
                                         continue;
                                     }
-                                    if (selectCharacter.iLevel > slotMember.iLevel)
+                                    if (selectCharacter.tiCharacter.grade == slotMember.tiCharacter.grade && selectCharacter.iLevel < slotMember.iLevel)
                                     {
                                         continue;
                                     }
