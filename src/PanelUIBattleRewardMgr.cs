@@ -80,8 +80,8 @@ public class PanelUIBattleRewardMgr : MonoBehaviour
 		{
 			Object.Destroy(componentsInChildren[num].gameObject);
 		}
-		// goRewardObj_Gold is not reset here, so a later Gold reward still goes to the destroyed
-		// gold cell.
+		// goRewardObj_Gold is reset here, so a later Gold reward creates a new gold cell.
+		goRewardObj_Gold = null;
 		listRewardItems.Clear();
 	}
 
