@@ -56,6 +56,8 @@ public class PatchSceneMgr : MonoBehaviour
             if (!string.IsNullOrEmpty(www.error))
             {
                 Debug.Log("@@@ DownloadVersionFile. www.error:" + www.error);
+                labelTitle.text = "Patch info file downloading failed.";
+                yield break;
             }
             else
             {
@@ -114,6 +116,9 @@ public class PatchSceneMgr : MonoBehaviour
                 Debug.Log(www.error);
                 www.Dispose();
                 www = null;
+                labelTitle.text = "Patch failed.";
+                labelStatus.text = string.Format("{0}/{1} - Failed : {2}", _iFileCount, _iFileCountMax, fi.name);
+                yield break;
             }
             else
             {
