@@ -1208,8 +1208,9 @@ public class PhotonChat : MonoBehaviour
 			// update text
 			this.scrollPos.y = float.MaxValue;
 			
-			int sender_index = senders.Length - 1;
-			int message_index = messages.Length - 1;
+			for (int message_index = 0; message_index < messages.Length; message_index++)
+			{
+			int sender_index = message_index;
 			if (senders[message_index].IndexOf("[SYSTEM") == 0)
 			{
 				AddServerMessage(senders[sender_index], messages[message_index].ToString());
@@ -1240,6 +1241,7 @@ public class PhotonChat : MonoBehaviour
 						AddChatMessage(senders[sender_index], messages[sender_index].ToString());
 					}
 				}
+			}
 			}
 		}
 	}
