@@ -178,10 +178,15 @@ public class PuzzleAutoMgr : MonoBehaviour {
 					// レイドの時は直接ブロックチェックに行く
 					now_state = _PuzzleAutoState.BOX_OR_MATERIAL_CHECK;
 				}
-				else
+				else if(true == FunctionForHP_CHECK())
 				{
 					AutoLog("Auto(HP_CHECK): true");
 					now_state = _PuzzleAutoState.FIND_NORMAL_MONSTER;
+				}
+				else
+				{
+					AutoLog("Auto(HP_CHECK): false");
+					now_state = _PuzzleAutoState.FIND_BIG_ELEMENT;
 				}
 			}
 			break;
