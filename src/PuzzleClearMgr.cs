@@ -22,6 +22,7 @@ public class PuzzleClearMgr : MonoBehaviour {
 
 	private int[] total_count = new int[(int)ClearType.eClearTypeMax];
 	private int[] now_count = new int[(int)ClearType.eClearTypeMax];
+	private Color[] default_color = new Color[(int)ClearType.eClearTypeMax];
 
 	// Use this for initialization
 	void Awake () {
@@ -35,6 +36,7 @@ public class PuzzleClearMgr : MonoBehaviour {
 		{
 			// Each category object must have a child named Count with a UILabel, or Awake throws.
 			label_count[type] = clear_type_obj[type].transform.FindChild("Count").GetComponent<UILabel>();
+			default_color[type] = label_count[type].color;
 		}
 	}
 	
@@ -51,11 +53,15 @@ public class PuzzleClearMgr : MonoBehaviour {
 			{
 				label_count[((int)clear_type)].text = text;
 
-				// Green is set but never reset, so a label stays green after Reset; when both
-				// values are 0, the first update that writes new text turns it green.
+				// Green is set when the goal is reached and the original color is restored
+				// otherwise; when both values are 0, the first update that writes new text turns it green.
 				if(count == max_count)
 				{
 					label_count[((int)clear_type)].color = Color.green;
+				}
+				else
+				{
+					label_count[((int)clear_type)].color = default_color[((int)clear_type)];
 				}
 			}
 		}
