@@ -3066,12 +3066,12 @@ public class PuzzleLogic : MonoBehaviour
         }
     }
     /// <summary>
-    /// The teleport candidate list is built only the first time. It covers open tiles that are not
-    /// blocked, badland or monster tiles, and it stays cached after that.
+    /// The teleport candidate list is rebuilt on each call. It covers open tiles that are not
+    /// blocked, badland or monster tiles.
     /// </summary>
     public int GetRandomTeleportPos()
     {
-        if (MoveablePos.Count <= 0)
+        MoveablePos.Clear();
         {
             for (int i = 0; i < 72; ++i)
             {
