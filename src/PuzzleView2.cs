@@ -557,7 +557,8 @@ public class PuzzleView2 : MonoBehaviour
                                 "onupdate", "SetMeshColor",
                                 "oncomplete", "actionComplete", "oncompletetarget", gameObject));
                         }
-                        actionComplete();
+                        else
+                            actionComplete();
                         break;
                     case PuzzleViewItemState2.MoveCameraToTarget:
                         if(item.ActionObject != null)
