@@ -386,6 +386,11 @@ public class RoomCharacterMgr : MonoBehaviour {
                     break;
                 }
 
+                // Not every figure has every idle clip; idle_01 is used when the picked one is missing.
+                if (_ba.animation.GetClip(strAnimationName) == null) {
+                    strAnimationName = "idle_01";
+                    iAniLoopCount = 1;
+                }
             
                 _prevIdleAnimationIndex = iRandAnimationIndex;
             }
