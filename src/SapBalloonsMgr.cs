@@ -136,7 +136,7 @@ public class SapBalloonsMgr : MonoBehaviour
 	private void SetIcon(_icon icon){
 		if (icon != null)
 		{
-			Debug.Log(sprite.sprite.ToString());
+			Debug.Log(sprite.sprite);
 			// Loads the icon sprite by path from Resources.
 			sprite.sprite = (Sprite)Resources.Load(icon.sprite_name, typeof(Sprite));
 			
