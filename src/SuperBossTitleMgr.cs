@@ -17,6 +17,8 @@ public class SuperBossTitleMgr : MonoBehaviour
         if(is_show == true)
         {
             gameObject.SetActive(true);
+            if (titleani == null)
+                titleani = GetComponent<BoneAnimation>();
             // StopAll restarts the clip from the beginning even if it is already playing.
             titleani.Play("New Clip", UnityEngine.PlayMode.StopAll);
         }
