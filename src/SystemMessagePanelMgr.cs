@@ -103,6 +103,11 @@ public class SystemMessagePanelMgr : MonoBehaviour
 		{
 			scriptSystemNextSummonMgr.gameObject.SetActive( false );
 		}
+
+		if ( scriptSystemImageMgr != null )
+		{
+			scriptSystemImageMgr.gameObject.SetActive( false );
+		}
 	}
 
 	public void InitForNextSummon( string[] strList, string message, int index, GameObject targetObject, string targetFunc )
@@ -625,12 +630,15 @@ public class SystemMessagePanelMgr : MonoBehaviour
 			// The caller's method is sent only after the panel is deactivated and input is
 			// unblocked. DontRequireReceiver makes a method name with no receiver a silent no-op
 			// instead of an error.
-			_targetObject.SendMessage( _targetFuncOk, SendMessageOptions.DontRequireReceiver );
+			GameObject targetObject = _targetObject;
+			string targetFuncOk = _targetFuncOk;
 
-			// The callback fires at most once per show, because the target is cleared right after
+			// The callback fires at most once per show, because the target is cleared right before
 			// sending.
 			_targetObject	= null;
 			_targetFuncOk	= null;
+
+			targetObject.SendMessage( targetFuncOk, SendMessageOptions.DontRequireReceiver );
 		}
 	}
 	
@@ -649,10 +657,13 @@ public class SystemMessagePanelMgr : MonoBehaviour
 		{
 			// Same order as the OK path: hide the panel, unblock input, then notify the caller's
 			// cancel method.
-			_targetObject.SendMessage( _targetFuncCancel, SendMessageOptions.DontRequireReceiver );
+			GameObject targetObject = _targetObject;
+			string targetFuncCancel = _targetFuncCancel;
 
 			_targetObject		= null;
 			_targetFuncCancel	= null;
+
+			targetObject.SendMessage( targetFuncCancel, SendMessageOptions.DontRequireReceiver );
 		}
 	}
 }
