@@ -473,7 +473,7 @@ public class SystemMsgMgr : MonoBehaviour {
 		if( P3GlobalDatas.scriptMainSceneMgr )
 			P3GlobalDatas.scriptMainSceneMgr.SendMessage("OnClicked_SubMenuButton_Shop",   SendMessageOptions.DontRequireReceiver);
 		else if( P3GlobalDatas.scriptPanelPVPResultMgr )
-			P3GlobalDatas.scriptPanelCastleReadyMgr.SendMessage("OnClicked_ShopCPP",   SendMessageOptions.DontRequireReceiver);
+			P3GlobalDatas.scriptPanelPVPResultMgr.SendMessage("OnClicked_ShopCPP",   SendMessageOptions.DontRequireReceiver);
 	}
 	public void GoToShopForBP()
 	{
@@ -658,7 +658,10 @@ public class SystemMsgMgr : MonoBehaviour {
 					break;
 
 				case eMsgType.msgFloorMissionRewardOkCancel:
-					this.ShowFloorMissionRewardMessage(msgItem.floorClearMission, msgItem.targetObject, msgItem.targetFuncOk, msgItem.targetFuncCancel);
+					if (msgItem.eventFloorMission != null)
+						this.ShowEventFloorMissionRewardMessage(msgItem.eventFloorMission, msgItem.targetObject, msgItem.targetFuncOk, msgItem.targetFuncCancel);
+					else
+						this.ShowFloorMissionRewardMessage(msgItem.floorClearMission, msgItem.targetObject, msgItem.targetFuncOk, msgItem.targetFuncCancel);
 					break;
 
 				case eMsgType.msgHeroMaxLevelRewardClose:
@@ -706,6 +709,7 @@ public class SystemMsgMgr : MonoBehaviour {
 					this.ShowCastleRewardMessage(msgItem.castleReward, msgItem.targetObject, msgItem.targetFuncClose);
 					break;
 				case eMsgType.msgDevilCastleLevelUpOkCancel:
+					this.ShowCastleLevelMessage(msgItem.targetObject, msgItem.targetFuncOk, msgItem.targetFuncCancel);
 					break;
 				case eMsgType.msgSimpleImage:
 					this.ShowSimpleImage(msgItem.strMessage);
@@ -1392,8 +1396,7 @@ public class SystemMsgMgr : MonoBehaviour {
 
 	/// <summary>
 	/// Queues under msgFloorMissionRewardOkCancel but stores the mission in eventFloorMission.
-	/// CloseMessage replays that type through ShowFloorMissionRewardMessage, which reads
-	/// floorClearMission.
+	/// CloseMessage replays that type through this method when eventFloorMission is set.
 	/// </summary>
 	public void ShowEventFloorMissionRewardMessage(P3EventFloorClearMission floorClearMission, GameObject targetObject, string targetFuncOk, string targetFuncCancel)
 	{
