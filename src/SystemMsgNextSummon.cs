@@ -73,8 +73,8 @@ public class SystemMsgNextSummon : MonoBehaviour {
         this.result = chanceList[index];
 
         // Scroll offset in pixels, one row per cfSize; e.g. with four choices and index 2: (20 +
-        // 20 % 4 - 1 + 2) * 150 = 21 * 150 = 3150.
-        targetPos = ((minScrollRow + (minScrollRow % chanceList.Length)) - 1 + index) * cfSize;
+        // 0 - 1 + 2) * 150 = 21 * 150 = 3150.
+        targetPos = ((minScrollRow + ((chanceList.Length - (minScrollRow % chanceList.Length)) % chanceList.Length)) - 1 + index) * cfSize;
 
         for (int i = 0; i < goSlotItems.Length; i++)
         {
