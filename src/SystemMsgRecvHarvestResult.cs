@@ -64,6 +64,7 @@ public class SystemMsgRecvHarvestResult : MonoBehaviour
 			bbr.iBoxType   = 3; // 성공보상 박스
 			bbr.battleRewardType = eBattleRewardType.Gold;
 			bbr.bOpened = true;
+			bbr.iCount = res.gain_gold;
 			
 			_gainItems.listBox.Add(bbr);
 		}
@@ -218,7 +219,7 @@ public class SystemMsgRecvHarvestResult : MonoBehaviour
 		{
 			if (P3GameMgr.Instance.aElements[i] != (int)res.currentElement[i])
 			{
-				P3GlobalEventMgr.Instance.TryUpdateQuestProgress (eQuestReqType.ItemCount, Util.GetItemIndexByElementType ((eElement)i), P3GameMgr.Instance.aElements[i]);
+				P3GlobalEventMgr.Instance.TryUpdateQuestProgress (eQuestReqType.ItemCount, Util.GetItemIndexByElementType ((eElement)i), res.currentElement[i]-P3GameMgr.Instance.aElements[i]);
 			
 				goReward = scriptRewardMgr.AddRewardItem (eBattleRewardType.Element, i, res.currentElement[i]-P3GameMgr.Instance.aElements[i]);
 				goReward.transform.parent.GetComponent<UIBattleRewardListObjMgr> ().UpdateContents ();
