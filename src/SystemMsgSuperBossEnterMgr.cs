@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections;
 using SmoothMoves;
 
 public class SystemMsgSuperBossEnterMgr : MonoBehaviour
@@ -37,8 +38,7 @@ public class SystemMsgSuperBossEnterMgr : MonoBehaviour
         ui = transform.FindChild("UI").gameObject;
 
 
-        // Test runs on every Awake and builds boss index 1, overwriting the global current boss.
-        Test();
+        // Test is not run from Awake; callers set the boss through InitWindow.
     }
 
     void Test()
@@ -90,7 +90,17 @@ public class SystemMsgSuperBossEnterMgr : MonoBehaviour
     {
         float aniTime = titleani["New Clip"].length;
         // The 0.2 second margin lets the title finish before ShowUI scales the panel in.
-        Invoke("ShowUI", aniTime + 0.2f);
+        StartCoroutine(ShowUIAfterRealtime(aniTime + 0.2f));
+    }
+
+    private IEnumerator ShowUIAfterRealtime(float delay)
+    {
+        float end = Time.realtimeSinceStartup + delay;
+        while (Time.realtimeSinceStartup < end)
+        {
+            yield return null;
+        }
+        ShowUI();
     }
 
     void Reset()
