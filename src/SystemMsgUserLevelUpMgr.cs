@@ -72,7 +72,8 @@ public class SystemMsgUserLevelUpMgr : MonoBehaviour
 	{
 		// Sound, particles and the sprite pop start 0.3 s after Start, from zero scale set in
 		// UpdateContent.
-		yield return new WaitForSeconds(0.3f);
+		float fEndTime = Time.realtimeSinceStartup + 0.3f;
+		while (Time.realtimeSinceStartup < fEndTime) yield return null;
 		P3SoundPlayer.Instance.PlaySound(eP3SoundType.UserLevelUpForJapan, null);
 		psLevelUp.Play();
 		iTween.ScaleTo(spriteLevelUp.gameObject, iTween.Hash("scale", Vector3.one, "time", 0.25f, "ignoretimescale", true, "easetype", iTween.EaseType.easeOutBack));
