@@ -282,12 +282,12 @@ public class TriggerFunctionList {
             {
                 int cur_index = nCallerChar.NowTurnAttackCount;
                 nCallerChar_Damaged = nCallerChar.GetTarget(cur_index);
-                nCallerChar_Damaged.SetTarget(nCallerChar); // set hit attack character   
+                if (null != nCallerChar_Damaged) nCallerChar_Damaged.SetTarget(nCallerChar); // set hit attack character   
             }
             else
             {
                 nCallerChar_Damaged = nCallerChar.GetSkillTarget();
-                nCallerChar_Damaged.SetSkillTarget(nCallerChar); // set hit attack character   
+                if (null != nCallerChar_Damaged) nCallerChar_Damaged.SetSkillTarget(nCallerChar); // set hit attack character   
             }
             
             if (null == nCallerChar_Damaged) { return; }
@@ -387,12 +387,12 @@ public class TriggerFunctionList {
             {
                 int cur_index = nCallerChar.NowTurnAttackCount;
                 nCallerChar_Damaged = nCallerChar.GetTarget(cur_index);
-                nCallerChar_Damaged.SetTarget(nCallerChar); // set hit attack character   
+                if (null != nCallerChar_Damaged) nCallerChar_Damaged.SetTarget(nCallerChar); // set hit attack character   
             }
             else
             {
                 nCallerChar_Damaged = nCallerChar.GetSkillTarget();
-                nCallerChar_Damaged.SetSkillTarget(nCallerChar); // set hit attack character   
+                if (null != nCallerChar_Damaged) nCallerChar_Damaged.SetSkillTarget(nCallerChar); // set hit attack character   
             }
             
             if (null == nCallerChar_Damaged) { return; }
