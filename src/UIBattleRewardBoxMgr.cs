@@ -340,7 +340,7 @@ public class UIBattleRewardBoxMgr : MonoBehaviour
 
             // The list object is initialized even for unopened boxes so its content is ready; it
             // is hidden again further down when the box is still closed.
-            scriptBattleListObj.Init(_boxReward.battleRewardType, _boxReward.iSubType, _boxReward.iCount, true, false, false);
+            scriptBattleListObj.Init(_boxReward.battleRewardType, GetElementSubType(_boxReward), _boxReward.iCount, true, false, false);
 
             // A reward already opened is shown revealed at once and is never openable by click,
             // because _bBoxOpened is set.
@@ -440,12 +440,9 @@ public class UIBattleRewardBoxMgr : MonoBehaviour
                 break;
 
             case eBattleRewardType.Element:
-                // In wave scenes this rewrites the stored reward's sub type from an item index to
-                // an element type, so it changes what later reads of _boxReward see, not just this
-                // string. Calling it twice on one reward would convert an already converted value.
-                if (P3GlobalDatas.BattleSceneType == BattleSceneDefine.cSceneType.eWave )
-                    _boxReward.iSubType = (int)Util.GetElementTypeByItemIndex(_boxReward.iSubType);
-                result = string.Format("{0}{1}x{2}", P3String.GetElementNameString((eElement)box.iSubType), Util.NSL("의 정수", string.Empty), box.iCount);
+                // In wave scenes the stored sub type is an item index; it is read as an element
+                // type here without changing the stored reward.
+                result = string.Format("{0}{1}x{2}", P3String.GetElementNameString((eElement)GetElementSubType(box)), Util.NSL("의 정수", string.Empty), box.iCount);
                 break;
 
 			default:
@@ -454,6 +451,14 @@ public class UIBattleRewardBoxMgr : MonoBehaviour
 
 		return result;
 	}
+
+
+    private int GetElementSubType( P3BattleBoxReward box )
+    {
+        if (box.battleRewardType == eBattleRewardType.Element && P3GlobalDatas.BattleSceneType == BattleSceneDefine.cSceneType.eWave)
+            return (int)Util.GetElementTypeByItemIndex(box.iSubType);
+        return box.iSubType;
+    }
 
 
     /// <summary>
@@ -532,10 +537,10 @@ public class UIBattleRewardBoxMgr : MonoBehaviour
 				    break;
 
                 case eBattleRewardType.Element:
-                    string name = string.Format("{0}{1}", P3String.GetElementNameString( (eElement)_boxReward.iSubType ), Util.NSL("의 정수", string.Empty) );
+                    string name = string.Format("{0}{1}", P3String.GetElementNameString( (eElement)GetElementSubType(_boxReward) ), Util.NSL("의 정수", string.Empty) );
                     string desc = string.Empty;
                     P3Item elementStoneItem = new P3Item();
-                    int itemIndex = Util.GetItemIndexByElementType((eElement)_boxReward.iSubType);
+                    int itemIndex = Util.GetItemIndexByElementType((eElement)GetElementSubType(_boxReward));
 
                     if (elementStoneItem != null)
                     {
