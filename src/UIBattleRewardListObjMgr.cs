@@ -440,6 +440,8 @@ public class UIBattleRewardListObjMgr : MonoBehaviour {
 			
 			string buff = Util.GetMaterialTypeBySpriteName((eMaterialType)battleRewardSubType);
 			spriteMaterial.spriteName = buff;
+			stringDefalutName = buff;
+			stringRealName = string.Format("{0} {1}", P3String.GetMaterialName((eMaterialType)battleRewardSubType), battleRewardCount);
 
 			// A single material or crystal shows no number; only counts above 1 are written.
 			if (battleRewardCount > 1)
