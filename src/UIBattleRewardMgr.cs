@@ -2011,7 +2011,7 @@ public class UIBattleRewardMgr : MonoBehaviour
             {
                 // Before the last box the hint text changes to the "touch to receive" wording. It
                 // keeps whatever text it had otherwise.
-                if (aScriptBattleRewardBoxMgr[_iRewardCursor + 1] == null)
+                if (_iRewardCursor + 1 >= aScriptBattleRewardBoxMgr.Length || aScriptBattleRewardBoxMgr[_iRewardCursor + 1] == null)
                 {
                     label_next_message.text = Util.NSL("터치하여 보상 받기", string.Empty);
                 }
