@@ -421,6 +421,7 @@ public class UIBattleSimulationResultMgr : MonoBehaviour {
 			sliderUserExp.value = 0;
 			sliderUserExp.alpha = 0f;
 			labelUserExp.text = "MAX";
+			OnUpdateUserExpComplete();
 		}
 	}
 
