@@ -928,7 +928,7 @@ public class UIBattleSuperBossResultMgr : MonoBehaviour
 		if (!IsGiantMode)
 		{
 			int num = (int)P3GameMgr.Instance.iCP;
-			labelCPMAX.text = ((!_gainItems.is_cp_max_limit) ? string.Empty : string.Format("[c][ff0000]({0})[-][/c]", Util.NSL("에테르 조각을 더이상 획득할 수 없습니다.")));
+			labelCPMAX.text = ((_gainItems == null || !_gainItems.is_cp_max_limit) ? string.Empty : string.Format("[c][ff0000]({0})[-][/c]", Util.NSL("에테르 조각을 더이상 획득할 수 없습니다.")));
 			AddCPAni(num);
 		}
 		goButtonClose.SetActive(false);
@@ -1116,7 +1116,7 @@ public class UIBattleSuperBossResultMgr : MonoBehaviour
 		// Slot 0 of the box arrays holds the template objects and is never used for a reward, so
 		// the cursor starts at 1. A null slot here means every reward has been shown, and the
 		// method only plays the final list animation.
-		UIBattleRewardBoxMgr scriptBattleBoxRewardMgr = aScriptBattleRewardBoxMgr[_iRewardCursor];
+		UIBattleRewardBoxMgr scriptBattleBoxRewardMgr = (_iRewardCursor < aScriptBattleRewardBoxMgr.Length) ? aScriptBattleRewardBoxMgr[_iRewardCursor] : null;
 		if (label_next_message != null)
 		{
 			label_next_message.enabled = false;
@@ -1188,12 +1188,12 @@ public class UIBattleSuperBossResultMgr : MonoBehaviour
 		}
 		// This is remembered so that the next ItemListAni can shrink this box's list entry into
 		// the tween root before it shows the next one.
-		backupRewardBoxMgr = aScriptBattleRewardBoxMgr[_iRewardCursor];
+		backupRewardBoxMgr = scriptBattleBoxRewardMgr;
 		_iRewardStep = 4;
 		_bReservedClick = false;
 		// The button appears only when the next slot past the cursor is already empty. In every
 		// other case the skip timer is armed, so Update advances the sequence automatically.
-		if (_iRewardCursor < _iMaxRewardCount && aScriptBattleRewardBoxMgr[_iRewardCursor] == null)
+		if (scriptBattleBoxRewardMgr == null)
 		{
 			Time.timeScale = 1f;
 			goButtonReward.SetActive(true);
@@ -1201,8 +1201,8 @@ public class UIBattleSuperBossResultMgr : MonoBehaviour
 		else if (label_next_message != null)
 		{
 			// This reads one slot past the cursor. If the cursor is the last index of the
-			// 11-element array, the read goes out of range and throws.
-			if (aScriptBattleRewardBoxMgr[_iRewardCursor + 1] == null)
+			// 11-element array, there is no next slot and it counts as empty.
+			if (_iRewardCursor + 1 >= aScriptBattleRewardBoxMgr.Length || aScriptBattleRewardBoxMgr[_iRewardCursor + 1] == null)
 			{
 				label_next_message.text = Util.NSL("터치하여 보상 받기");
 			}
