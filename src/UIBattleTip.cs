@@ -419,11 +419,11 @@ public class UIBattleTip : MonoBehaviour
                 P3Character character = (P3Character)character_base._P3Base;
                 if (character.iAwakenLevel >= character.iMaxAwakenLevel)
                 {
-                    break;
+                    continue;
                 }
                 if (character.iLevel < character.iMaxLevel)
                 {
-                    break;
+                    continue;
                 }
 
                 // A usable material is another owned character that is not this hero, not
@@ -437,7 +437,7 @@ public class UIBattleTip : MonoBehaviour
                         continue;
 
 
-                    if (P3GameMgr.Instance.partyListMgr.IsPartyMemeber(character.iSN) == true)
+                    if (P3GameMgr.Instance.partyListMgr.IsPartyMemeber(bag_character.iSN) == true)
                         continue;
 
                     if (character.iJobIndex != bag_character.iJobIndex)
