@@ -140,9 +140,9 @@ public class UIFriendListObjMgr : cUIScrollListBase
 				goPVPInfoRoot.SetActive( true );
 
 			spritePVPLeagueIcon.spriteName	= P3String.GetPVPLeagueIcon( _friend.currPVPLeague, true );
-			// The grade label always uses the Bronze league name with the friend's grade, while
-			// the icon uses the friend's actual league.
-			labelPVPLeagueGrade.text		= P3String.GetPVPLeagueName( ePvPLeague.Bronze, _friend.iCurrPVPGrade );
+			// The grade label uses the friend's league name with the friend's grade, matching
+			// the icon.
+			labelPVPLeagueGrade.text		= P3String.GetPVPLeagueName( _friend.currPVPLeague, _friend.iCurrPVPGrade );
 			labelPVPScore.text				= _friend.iCurrPVPScore.ToString();
 		}
 		
