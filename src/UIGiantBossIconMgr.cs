@@ -47,6 +47,9 @@ public class UIGiantBossIconMgr : MonoBehaviour
 		UpdateRetryLeftTime();
 
 		_bUpdateRetryLeftTime = true;
+
+		StopCoroutine( "CoProcTime" );
+		StartCoroutine( "CoProcTime" );
 	}
 
 
