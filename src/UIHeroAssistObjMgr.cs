@@ -30,6 +30,7 @@ public class UIHeroAssistObjMgr : MonoBehaviour
 	
 	private P3AssistHero _assist;
 	private P3Character	_character;
+	private P3Character	_aniCharacter;
 
 
 
@@ -58,7 +59,7 @@ public class UIHeroAssistObjMgr : MonoBehaviour
 	{
 		if( baHero != null && P3AniObjectMgr.Exists && AnimationManager.Exists )
 		{
-			P3AniObjectMgr.Instance.SetAniObject( _character, baHero.gameObject );
+			P3AniObjectMgr.Instance.SetAniObject( _aniCharacter, baHero.gameObject );
 			baHero = null;
 		}
 
@@ -95,6 +96,7 @@ public class UIHeroAssistObjMgr : MonoBehaviour
 			goLoadingSprite.SetActive( false );
 
 		GameObject go = Util.AddCharacterObject( _character, goHeroPosition.transform, true, null, true );
+		_aniCharacter = _character;
 		baHero = go.GetComponent< BoneAnimation >();
 
 		yield return new WaitForEndOfFrame();
@@ -115,6 +117,7 @@ public class UIHeroAssistObjMgr : MonoBehaviour
 		if( _character == null )
 			return;
 		
+		StopAllCoroutines();
 		AniObjectToMgr();
 		StartCoroutine( LoadHeroAniObj() );
 
