@@ -95,6 +95,12 @@ public class UIHeroAwakenMgr : MonoBehaviour {
 		// whenever the infinite list scrolls.
 		goItem.GetComponent<UIHeroCard01Mgr>().Init(character, false, gameObject, "OnClicked_Selected", true, _materialCharacter == character ? true : false, true, true);
 		goItem.GetComponent<UIHeroCard01Mgr>().EnableLongPress(P3GlobalDatas.scriptMainSceneMgr.gameObject, "OnHeroIconLongPress");
+		if(_materialCharacter == character) {
+			_scriptMaterialHeroCardMgr = goItem.GetComponent<UIHeroCard01Mgr>();
+		}
+		else if(_scriptMaterialHeroCardMgr != null && _scriptMaterialHeroCardMgr.gameObject == goItem) {
+			_scriptMaterialHeroCardMgr = null;
+		}
 		
 		goItem.transform.localScale = new Vector3(0.85f, 0.85f, 1f); 
 	}
@@ -103,6 +109,9 @@ public class UIHeroAwakenMgr : MonoBehaviour {
 		// Undoes what CallbackAddHeroContent added, because the card returns to a shared prefab
 		// pool used by other screens.
 		GameObject.DestroyImmediate(goHeroCard.GetComponent<UIDragScrollView>());
+		if(_scriptMaterialHeroCardMgr != null && _scriptMaterialHeroCardMgr.gameObject == goHeroCard) {
+			_scriptMaterialHeroCardMgr = null;
+		}
 		goHeroCard.transform.localScale = Vector3.one;
 	}
 
@@ -241,6 +250,7 @@ public class UIHeroAwakenMgr : MonoBehaviour {
 		_character = P3GlobalDatas.currSelectedCharacter;
 		
 		_materialCharacter = null;
+		_scriptMaterialHeroCardMgr = null;
 		
 		scriptSortButtonListMgr.Init(eSortObjType.HeroEvolution, gameObject, "OnClicked_SortButton");
 		
@@ -303,11 +313,17 @@ public class UIHeroAwakenMgr : MonoBehaviour {
 	/// </summary>
 	public void HeroAwakenComplete () {
 		GameObject goCurLevelRoot = _scriptPanelMainHeroMgr.scriptHeroInfoMgr.spriteHeroMaxLevel.gameObject;
-		GameObject goMaterialHeroCard = _scriptMaterialHeroCardMgr.gameObject;
-		
-		if(!scriptScrollView.panel.IsVisible(_scriptMaterialHeroCardMgr.transform.position)) {
+		if(_scriptMaterialHeroCardMgr == null || !scriptScrollView.panel.IsVisible(_scriptMaterialHeroCardMgr.transform.position)) {
 			scriptScrollView.verticalScrollBar.value = _fSelectScrollValue;
 		}
+		
+		// The material's card is rebuilt by the scroll above only when it lies at that position.
+		if(_scriptMaterialHeroCardMgr == null) {
+			HeroAwaken_AniComplete();
+			return;
+		}
+		
+		GameObject goMaterialHeroCard = _scriptMaterialHeroCardMgr.gameObject;
 		
 		// 임시 각성 카운트 (각성 후 카운트로 만듬)
 		UpdateHeroMaxLevel(_character.iMaxLevel - _character.tiCharacterAwaken.awaken_increase_level, false);
