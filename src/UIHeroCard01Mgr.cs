@@ -434,6 +434,9 @@ public class UIHeroCard01Mgr : cUIScrollListBase
 		{
 			_targetObject = targetObject;
 			_targetFunc = targetFunc;
+			_isCheckBoxMode = false;
+			_bChecked = false;
+			_bOnLongPressEvent = false;
 			return;
 		}
 
