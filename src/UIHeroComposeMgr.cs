@@ -46,6 +46,10 @@ public class UIHeroComposeMgr : MonoBehaviour {
 	/// </summary>
 	void OnClick() {
 		// 애니메이션 중 터치 시작
+		TweenPosition scriptTweenPosition = goMaterialHeroCardRoot.GetComponent<TweenPosition>();
+		if(scriptTweenPosition != null) {
+			scriptTweenPosition.enabled = false;
+		}
 		OnCompleteExpIncrease();
 	}
 	
