@@ -541,6 +541,7 @@ public class UIHeroExpComposeMgr : MonoBehaviour
 				num = 0;
 			}
 		}
+		this._iResultExp += num;
 		this._iResultAddHP = this._baseCharacter.GetStatIncreaseValueWhenLevelUp(eCombatStatType.HP, this._tiResultLevel.level);
 		this._iResultAddATT = this._baseCharacter.GetStatIncreaseValueWhenLevelUp(eCombatStatType.Attack, this._tiResultLevel.level);
 		this._iResultAddDEF = this._baseCharacter.GetStatIncreaseValueWhenLevelUp(eCombatStatType.Defense, this._tiResultLevel.level);
