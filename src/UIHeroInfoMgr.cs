@@ -249,6 +249,7 @@ public class UIHeroInfoMgr : MonoBehaviour
 	/// </summary>
 	public void Init(P3Character character, bool isSimpleMode = false)
 	{
+		StopCoroutine("HeroAniLoad");
 		if (_goHero != null && _character != character)
 			AniObjectToMgr();
 
