@@ -120,11 +120,11 @@ public class UIHeroListObjForItemTransferMgr : cUIScrollListBase
             var item = this._character != null ? this._character.aEquipSlots[i] : null;
             // Locked slots, or heroes whose hero_type is not 1, get an empty icon with a lock and
             // no click target, so they cannot be chosen.
-            if (this._character.tiCharacter.hero_type != 1 || this._character.aEquipSlotLock[i])
+            if (this._character == null || this._character.tiCharacter.hero_type != 1 || this._character.aEquipSlotLock[i])
             {
                 this.aScriptItemIconMgr[count].Init(equipSlotType, null, null, null);
                 // The lock shows whether the slot can still be extended.
-                this.aScriptItemIconMgr[count].ShowItemIconLock(this._character.CanExtendEquipSlot((eEquipSlotType)i));
+                this.aScriptItemIconMgr[count].ShowItemIconLock(this._character != null && this._character.CanExtendEquipSlot((eEquipSlotType)i));
             }
             else
             {
