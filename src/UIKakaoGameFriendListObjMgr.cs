@@ -103,7 +103,7 @@ public class UIKakaoGameFriendListObjMgr : cUIScrollListBase
                 goPVPInfoRoot.SetActive(true);
 
             spritePVPLeagueIcon.spriteName = P3String.GetPVPLeagueIcon(_friend.currPVPLeague, true);
-            labelPVPLeagueGrade.text = P3String.GetPVPLeagueName(dralelor.ePvPLeague.D, _friend.iCurrPVPGrade);
+            labelPVPLeagueGrade.text = P3String.GetPVPLeagueName(_friend.currPVPLeague, _friend.iCurrPVPGrade);
             labelPVPScore.text = _friend.iCurrPVPScore.ToString();
         }        
 
