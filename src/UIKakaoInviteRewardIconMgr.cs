@@ -81,7 +81,9 @@ public class UIKakaoInviteRewardIconMgr : MonoBehaviour
             if (elementType != eElement.None)
             {
                 Init(eBattleRewardType.Element, (int)elementType, tiKakaoInviteReward.reward_item_count, true);
-                // These returns leave the method before the name label and UpdateCheck below run.
+                // These branches set the name label and run UpdateCheck themselves before returning.
+                labelName.text = tiKakaoInviteReward.NSL_description();
+                UpdateCheck();
                 return;
             }
 
@@ -89,6 +91,8 @@ public class UIKakaoInviteRewardIconMgr : MonoBehaviour
             if (matType != eMaterialType.None)
             {
                 Init(eBattleRewardType.Material, (int)matType, tiKakaoInviteReward.reward_item_count, true);
+                labelName.text = tiKakaoInviteReward.NSL_description();
+                UpdateCheck();
                 return;
             }
 
