@@ -96,8 +96,8 @@ public class UIMonsterIconMgr : UnityEngine.MonoBehaviour {
 		
 		// 속성
 		spriteElement.enabled = true;
-		// Uses the raw element_type, unlike the background colour, which decrypts it first.
-		spriteElement.spriteName = string.Format("Icon_Element{0:D03}", _tiMonster.element_type);
+		// Uses the decrypted element_type, like the background colour.
+		spriteElement.spriteName = string.Format("Icon_Element{0:D03}", Util.Decrypt(_tiMonster.element_type));
 		
 		// 등급
 		spriteGrade.enabled = true;
