@@ -365,7 +365,7 @@ public class UIScrollViewInfinite : UIScrollView
 		// 가로 스크롤
 		else
 		{
-			bool bTorightScroll = delta.x > mPrevPosition.x ? true : false;
+			bool bTorightScroll = delta.x < mPrevPosition.x ? true : false;
 			
 			int cRow = maxRow;				// 한 열 당 몇개?
 			
@@ -374,6 +374,11 @@ public class UIScrollViewInfinite : UIScrollView
 				// Horizontal head index: whole columns scrolled past times the items per column.
 				int leftIndex = (int)(delta.x / cellWidth) * cRow;		// 첫 행의 List index
 				leftIndex = Mathf.Clamp(leftIndex, 0, iDataListCount - cRow);
+
+				if (leftIndex < 0)
+				{
+					leftIndex = 0;
+				}
 				
 				if (Head != null && Head.iDataListIndex != leftIndex && leftIndex <= iDataListCount - mList.Count)
 				{
