@@ -357,6 +357,8 @@ public class UIShopItemListObjMgr : MonoBehaviour {
 
 		goButtonDPChargeType.SetActive(true);
 		goIconRoot.SetActive(true);
+		goHeroIconRoot.SetActive(false);
+		goItemIconRoot.SetActive(false);
 		goButton.SetActive(true);
 
 
@@ -377,6 +379,8 @@ public class UIShopItemListObjMgr : MonoBehaviour {
 	/// forced off. The ribbon is never shown in this mode.
 	/// </summary>
 	public void UpdateEventShopContents() {
+		spriteBG.spriteName = "BG_ShopCard01";
+		labelName.color = Color.white;
 		
 		goRibbon.SetActive(false);
 		
