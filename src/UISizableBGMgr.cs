@@ -180,7 +180,7 @@ public class UISizableBGMgr : MonoBehaviour {
 			spriteCR.transform.localPosition= new Vector3( fRight ,0f, 0f);
 			spriteCR.SetDimensions( (int)fPartWidth , 
 					(int)(_iSizeY - (fPartHeight*2f)+iOffset) );
-			spriteCR.transform.localRotation= new Quaternion(0,0f,0f,0f);
+			spriteCR.transform.localRotation= Quaternion.identity;
 		}
 
 
@@ -206,15 +206,15 @@ public class UISizableBGMgr : MonoBehaviour {
 			spriteBR.flip = UIBasicSprite.Flip.Both;
 		} else {
 			spriteBL.transform.localPosition= new Vector3( fLeft ,0f, 0f);
-			spriteBL.transform.localRotation= new Quaternion(0,0f,0f,0f);
+			spriteBL.transform.localRotation= Quaternion.identity;
 
 			spriteBM.transform.localPosition= Vector3.zero;
 			spriteBM.SetDimensions( (int)(_iSizeX - (fPartWidth *2f)+ iOffset), 
 									(int)fPartHeight);
-			spriteBM.transform.localRotation = new Quaternion(0,0f,0f,0f);
+			spriteBM.transform.localRotation = Quaternion.identity;
 
 			spriteBR.transform.localPosition= new Vector3( fRight ,0f, 0);
-			spriteBR.transform.localRotation= new Quaternion(0,0f,0f,0f);
+			spriteBR.transform.localRotation= Quaternion.identity;
 		}
 
 	}
