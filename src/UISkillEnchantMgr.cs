@@ -282,6 +282,13 @@ public class UISkillEnchantMgr : MonoBehaviour
 			return;
 		}
 
+		if(_tiSkillEnchantForNext == null)
+		{
+			_SMMgr.ShowMessage(Util.NSL("스킬 강화 오류!", string.Empty),
+			                   Util.NSL("더 이상 강화할 수 없는 스킬입니다.", string.Empty), _SMMgr.gameObject, "CloseMessage");
+			return;
+		}
+
 		if((int)P3GameMgr.Instance.iSP < _tiSkillEnchantForNext.sp_cost)
 		{
 			_SMMgr.ShowMessage(Util.NSL("스킬 강화 오류!", string.Empty),
