@@ -448,10 +448,10 @@ public class UISkillLearnMgr : MonoBehaviour
 				}
 			}
 			
-			// The row is index / columnLimit. For example, index 7 with 3 columns is row 2 of 10 /
-			// 3 = 3, giving 0.67.
+			// The row is index / columnLimit. For example, index 7 with 3 columns is row 2 of (10 -
+			// 1) / 3 = 3, giving 0.67.
 			int targetScrollIndex = targetIndex / scriptScrollView.columnLimit;
-			int ScrollMax = _listHeros.Count / scriptScrollView.columnLimit;
+			int ScrollMax = (_listHeros.Count - 1) / scriptScrollView.columnLimit;
 			scriptScrollView.verticalScrollBar.value = (float)targetScrollIndex / (float)ScrollMax;
 			
 			// 캐릭터 다시 찾음.
