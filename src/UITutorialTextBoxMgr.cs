@@ -149,6 +149,7 @@ public class UITutorialTextBoxMgr : MonoBehaviour
             }
             
             labelName.text = Util.NSL("도우미 민트");
+        }
             
             // A clip sets the typing time from its length and mutes the typing sound.
             if (strClipName != null)
@@ -171,7 +172,6 @@ public class UITutorialTextBoxMgr : MonoBehaviour
                 // The callback fires once; FinishDialogue clears the target afterwards.
                 typewriterEffect.SetText(strMessage, this.gameObject, "FinishDialogue", 10.0f);
             }
-        }
     }
 
     void SetSound(string strMessage, string strClipName)
@@ -196,6 +196,7 @@ public class UITutorialTextBoxMgr : MonoBehaviour
             this.gameObject.SetActive(false);
         }
 
+        _targetObject = null;
         P3SoundPlayer.Instance.StopTutorialSound();
     }
     
