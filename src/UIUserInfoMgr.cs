@@ -52,6 +52,12 @@ public class UIUserInfoMgr : MonoBehaviour
 			P3GlobalDatas.scriptUIUserInfoMgr = this;
 	}
 	
+	void OnEnable()
+	{
+		if(P3GlobalDatas.scriptUIUserInfoMgr != this)
+			P3GlobalDatas.scriptUIUserInfoMgr = this;
+	}
+	
 	void OnDisable()
 	{
 		if(P3GlobalDatas.scriptUIUserInfoMgr == this)
