@@ -89,6 +89,7 @@ public class UIWantedMonListObjMgr : MonoBehaviour
 		if(SystemMsgMgr.Instance.ShowWarnningMessage_PartyEmpty())
 			return;
 		
+		P3GlobalDatas.bUseJewelForSuperBossGo = false;
 		SystemMsgMgr.Instance.ShowWantedMonMessage(this._superBoss, this.gameObject, "AttackWantedMobOk", "OnClicked_CloseMessage");
 	}
 	
