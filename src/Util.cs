@@ -176,7 +176,7 @@ public static class Util
 
 		// The state is recorded first, because the object is forced active for the rebind and then
 		// restored at the end.
-		bool isActive = newObject.activeInHierarchy;
+		bool isActive = newObject.activeSelf;
 		if (newObject.activeInHierarchy == false)
 		{
 			newObject.SetActive(true);
@@ -372,7 +372,7 @@ public static class Util
 			if (bUseAniObjectMgr)
 			{
 				newCharacterObject = P3AniObjectMgr.Instance.GetAniObject(character);
-				bUseAniObjectMgrTemp = true;
+				bUseAniObjectMgrTemp = newCharacterObject != null;
 			}
 
 			if (newCharacterObject != null)
