@@ -22,8 +22,9 @@ public class WantedTitleMgr : MonoBehaviour {
 	
 	//오브젝트가 등장
 	public void PlaySuperBossEnter(bool is_show){	
-		// Only mutes when sound is off; it never unmutes, so turning sound back on leaves this
-		// source silent.
+		// Mutes when sound is off and unmutes when sound is on, so the source follows the
+		// current sound setting.
+		audio.mute = false;
 		if(P3SoundPlayer.Instance.IsOn() == false)
 		{
 			audio.mute = true;
