@@ -69,6 +69,9 @@ public class zzTransparencyCapture
 	/// </summary>
 	private static Color getColor(Color pColorWhenBlack, Color pColorWhenWhite){
 		float alpha = getAlpha(pColorWhenBlack.r, pColorWhenWhite.r);
+		if (alpha <= 0f) {
+			return (Color.clear);
+		}
 		return (new Color(pColorWhenBlack.r/alpha, pColorWhenBlack.g/alpha, pColorWhenBlack.b/alpha, alpha)); 
 	}
 	
