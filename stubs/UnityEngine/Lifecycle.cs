@@ -288,6 +288,11 @@ namespace UnityEngine {
 			foreach (InvokeCall i in s_Invokes) if (i.m_Owner == (object)mb && (name == null || i.m_MethodName == name)) i.m_Cancelled = true;
 		}
 
+		internal static bool IsInvoking(MonoBehaviour mb, string name) {
+			foreach (InvokeCall i in s_Invokes) if (!i.m_Cancelled && i.m_Owner == (object)mb && i.m_MethodName == name) return true;
+			return false;
+		}
+
 		internal static void RunInvokes() {
 			foreach (InvokeCall i in s_Invokes.ToArray()) {
 				if (i.m_Cancelled) continue;

@@ -11,6 +11,7 @@ namespace UnityEngine {
 		public void Invoke(string methodName, float time) { Lifecycle.AddInvoke(this, methodName, time, -1f); }
 		public void CancelInvoke() { Lifecycle.CancelInvoke(this, null); }
 		public void CancelInvoke(string methodName) { Lifecycle.CancelInvoke(this, methodName); }
+		public bool IsInvoking(string methodName) { return Lifecycle.IsInvoking(this, methodName); }
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return Lifecycle.StartCoroutine(this, routine, null); }
 		public Coroutine StartCoroutine(string methodName) { return Lifecycle.StartCoroutine(this, methodName, null, false); }
