@@ -723,9 +723,8 @@ public class BattleNetworkLogic : MonoBehaviour {
 		SetElementRate(dungeon);
 		MapFormIndex = GetMapIndex(dungeon);
 		// Each map takes 6 consecutive MapTile rows starting at 1. Example: map 3 uses rows
-		// 13..18. GetMapIndex is called a second time here, so on the local path it can roll a
-		// different map than the one stored in MapFormIndex.
-		int index = (GetMapIndex(dungeon) - 1) * 6 + 1;
+		// 13..18.
+		int index = (MapFormIndex - 1) * 6 + 1;
 		int end = index + 6;
 		int count = 0;
 		P3TIMapTile mapTile = (P3TIMapTile)P3TableMgr.Instance.GetData(eTableType.MapTile, index);
