@@ -96,6 +96,19 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheBattlePointsAfterThePvPStartAreTheServersCurrentOnes()
+		{
+			Run("pvpbp", eMainMode.PVP, account => { }, () =>
+			{
+				PutHeroIntoPvPParty();
+				Commands.Call("MainSceneMgr/aGoPanels[24]", "OnClicked_PVPMatchingStart", new string[0]);
+				// The start's answer (RES_PVP_START) starts the fight; the match spent one of the five BP.
+				Assert.True(Pump(() => Application.loadedLevelName == "PvPScene" && NewBattleManager.Instance != null && NewBattleManager.Instance.IsBattle, 20));
+				Assert.Equal(4, (int)P3GameMgr.Instance.iBP);
+			});
+		}
+
+		[Fact]
 		public void AWinThatReachesTheNextLeaguesRatingShowsThePromotion()
 		{
 			Run("pvpup", eMainMode.PVP, account => account.Set("rs", 990), () =>
