@@ -19,14 +19,14 @@ namespace Game.Tests
 		}
 
 		/// <summary>From the start (Frames.FromStart), the castle opened.</summary>
-		static void Run(string folder, Action job)
+		static void Run(string folder, Action job, Action<Account> before = null)
 		{
 			FromStart(folder, () =>
 			{
 				Commands.Call("MainSceneMgr", "ProcMenuButton", new[] { eMainMode.Castle.ToString() });
 				Assert.True(Pump(() => Label(Castle + "/CastlePartyObj001/labelTotalHp") != null, 10));
 				job();
-			});
+			}, before);
 		}
 
 		[Fact]
@@ -65,6 +65,21 @@ namespace Game.Tests
 				Call("PanelCastleResultMgr", "OnClicked_GoMain");
 				Assert.True(Pump(() => Label(Castle + "/labelLeagueScore") == "10", 30));
 			});
+		}
+
+		[Fact]
+		public void AnOpponentOfThreeHeroesCountsOnlyTheirRows()
+		{
+			Run("castle-three", () =>
+			{
+				Call(Castle, "OnClickAttackReady");
+				Assert.True(Pump(() => P3GlobalDatas.scriptMainSceneMgr.currentMainSceneMode == eMainMode.CastleAttack, 5));
+				Call(Attack, "OnClicked_Search");
+				Assert.True(Pump(() => Label(Attack + "/labelEnemyNick") == "Dorin", 5));
+				// The opponent's guard line holds three heroes, all in the rear: the empty fourth slot adds no rear bonus to their attack.
+				Assert.Equal("150", Label(Attack + "/aScriptCastlePartyForEnemy[1]/labelTotalHp"));
+				Assert.Equal("15", Label(Attack + "/aScriptCastlePartyForEnemy[1]/labelTotalAtt"));
+			}, account => account.Party(1)[4]["sn"] = 0L);
 		}
 
 		[Fact]
