@@ -876,7 +876,7 @@ public class PanelCastleReadyMgr : MonoBehaviour
 	
 	public void OnClicked_AddRemove(int iPartyNumber, int iPartySlotIndex)
 	{
-        P3Character member = _partyListMgr.aPartyMgrs[iPartyNumber].aMembers[iPartySlotIndex];
+        P3Character member = (_partyListMgr.aPartyMgrs[iPartyNumber] == null) ? null : _partyListMgr.aPartyMgrs[iPartyNumber].aMembers[iPartySlotIndex];
         if (member != null)
         {
             Proc_ClickRemoveHero(iPartyNumber, iPartySlotIndex);
