@@ -251,6 +251,22 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void CollectionAllFilterListsTheHeroesOfEveryElement()
+		{
+			Run(() =>
+			{
+				Commands.Call("MainSceneMgr", "ProcMenuButton", new[] { "HeroCollection" });
+				Wait(2);
+				Commands.Call("MainSceneMgr/aGoPanels[9]", "OnClicked_FilterElementAll", new string[0]);
+				Wait(1);
+				string list = "MainSceneMgr/aGoPanels[9]/scriptScrollView/";
+				// The first element alone lists three heroes; all elements list more.
+				Assert.NotNull(Label(list + "item index:3/labelLevel"));
+				Assert.Equal(Color.white, Commands.Find("MainSceneMgr/aGoPanels[9]").GetComponents<PanelHeroCollectionMgr>()[0].aSpriteButtonFilterElements[0].color);
+			});
+		}
+
+		[Fact]
 		public void AwakenWithoutMaterialSaysSoAndWithOneRaisesTheMaxLevel()
 		{
 			Run(() =>
