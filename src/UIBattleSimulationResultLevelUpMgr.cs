@@ -82,12 +82,13 @@ public class UIBattleSimulationResultLevelUpMgr : MonoBehaviour
 		_iCurrExpIncrease = iExpIncrease;
 
 		int iLevelUpExp = _tiCurrLevel.aLevelUpExpByGrade[(int)_baseCharacter.tiCharacter.grade];
-		if (_iCurrExp >= iLevelUpExp)
+		while (_iCurrExp >= iLevelUpExp)
 		{
 			_iCurrExp -= iLevelUpExp;
 			++_iCurrLevel;
 			_tiCurrLevel = (P3TILevel)P3TableMgr.Instance.GetData(eTableType.Level, _iCurrLevel);
 			level_up_mark.SetActive(true);
+			iLevelUpExp = _tiCurrLevel.aLevelUpExpByGrade[(int)_baseCharacter.tiCharacter.grade];
 		}
 
 		UpdateExpInfo();
