@@ -2794,6 +2794,7 @@ public class PanelHeroSummonMgr : MonoBehaviour
                             break;
 
                     }
+                    RestoreAfterSummonFail();
                     P3GlobalEventMgr.Instance.ShowNetworkErrorMessage(Util.NSL("이벤트 소환 실패", string.Empty), strErrorMessage, false);
                 }
                 break;
