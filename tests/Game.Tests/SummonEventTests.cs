@@ -38,6 +38,21 @@ namespace Game.Tests
 			}, account => account.Set("cash", 40));
 		}
 
+		/// <summary>An event of one button: its repeat summon, refused by the server, says so and leaves the panel usable, the white curtain gone.</summary>
+		[Fact]
+		public void RefusedEventSummonSaysSoAndTakesTheWhiteCurtainAway()
+		{
+			FromStart("eventsummonrefused", () =>
+			{
+				Call("MainSceneMgr", "ProcMenuButton", "HeroSummon");
+				Call(Summon, "OnClicked_EventSummonTab");
+				Call(Summon, "OnClicked_EventRepeatSummon");
+				Assert.True(Pump(() => Label(Message + "/labelTitle") == "이벤트 소환 실패", 20));
+				Assert.False(Commands.Find(Summon).GetComponent<PanelHeroSummonMgr>().goPanelWhiteCurtain.activeSelf);
+				Assert.True(PanelBorderMgr.Instance.IsInputAble());
+			}, account => ((System.Collections.Generic.List<int[]>)account.EventSummon["steps"]).RemoveRange(1, 2));
+		}
+
 		/// <summary>The summon list's tabs: every hero in use for jewels, those of grades 1 to 3 for an element.</summary>
 		[Fact]
 		public void SummonListTabsListTheHeroesEachSummonGives()
