@@ -36,6 +36,7 @@ public class P3CastlePartyListMgr
 			else
 			{
 				aPartyMgrs[i] = new P3PartyMgr();
+				aPartyMgrs[i].iPartyIndex = i;
 				if (i == 0)
 					aPartyMgrs[i].strName = Util.NSL("PVP파티");
 				else
