@@ -39,6 +39,22 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void FriendRowNamesTheLeagueOfTheFriendsPvPScore()
+		{
+			FromStart("friendleague", () =>
+			{
+				Run("call MainSceneMgr ProcMenuButton Friend");
+				Assert.Equal("2000", Label(FriendList + "0/labelPVPScore"));
+				Assert.Equal("골드 Ⅰ", Label(FriendList + "0/labelPVPLeagueGrade"));
+			}, account =>
+			{
+				account.Friends[0]["pvp_league"] = (int)dralelor.ePvPLeague.GOLD;
+				account.Friends[0]["pvp_league_grade"] = 1;
+				account.Friends[0]["pvp_rs"] = 2000;
+			});
+		}
+
+		[Fact]
 		public void SendingStaminaToAFriendCountsTheDaysGifts()
 		{
 			FromStart("senddp", () =>
