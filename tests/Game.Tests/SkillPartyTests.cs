@@ -81,6 +81,28 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void SkillAtTheLastEnchantLevelOfTheTableCannotBeEnchantedFurther()
+		{
+			FromStart("skillenchantlast", () =>
+			{
+				Assert.True(Pump(() => RoomHero(4) != null && RoomHero(4).labelName.text != "" && P3GlobalDatas.scriptMainSceneMgr.bStartComplete && PanelBorderMgr.Instance.IsInputAble()));
+				Commands.Click("MainSceneMgr/aGoPanels[1]/scriptUIScrollPanel/goPartyListGrid/aScriptUIMainPartyListObjMgr[1]/aScriptUIMainRoomHeroMgrs[4]");
+				Assert.True(Pump(() => P3GlobalDatas.scriptPanelMainHeroMgr != null));
+				Commands.Click("MainSceneMgr/aGoPanels[5]/aUISkillIconMgr[1]");
+				Assert.True(Pump(() => P3GlobalDatas.scriptPanelSkillMgr != null));
+				Commands.Call("MainSceneMgr/aGoPanels[11]", "OnClicked_TabButton_1", new string[0]);
+				Commands.Call("MainSceneMgr/aGoPanels[11]/scriptUISkillEnchantMgr", "OnClicked_SkillEnchant", new string[0]);
+				Assert.Equal("더 이상 강화할 수 없는 스킬입니다.", Label("SystemMsgMgr/prefSystemMessage(Clone)/labelMessage_Full"));
+			}, account =>
+			{
+				// The hero (level 5) is above its skill's last enchant level in the table (3).
+				System.Collections.Generic.Dictionary<string, object> hero = account.Heroes.Find(row => Convert.ToInt32(row["job_index"]) == 6);
+				hero["job_level"] = 5;
+				((System.Collections.Generic.Dictionary<string, object>)hero["skill1"])["enchant_level"] = 3;
+			});
+		}
+
+		[Fact]
 		public void UserSkillTakesAPointUntilNoneIsLeftAndTheResetGivesItBackForGold()
 		{
 			InRoom("userskill", () =>
