@@ -49,6 +49,21 @@ public class GooglePlayManager : SA_Singleton<GooglePlayManager> {
 		ActionAchievementUpdated(new GP_AchievementResult(GooglePlayResult.STATUS_OK, achievement.State.ToString(), achievementId));
 	}
 
+	// The achievement becomes unlocked; one the game names for the first time is added unlocked.
+	public void UnlockAchievementById(string achievementId) {
+		if (!IsConnected) {
+			ActionAchievementUpdated(new GP_AchievementResult(GooglePlayResult.STATUS_CLIENT_RECONNECT_REQUIRED, "not signed in", achievementId));
+			return;
+		}
+		GPAchievement achievement = GetAchievement(achievementId);
+		if (achievement == null) {
+			achievement = new GPAchievement(achievementId, achievementId);
+			_achievements.Add(achievement);
+		}
+		achievement.State = GPAchievementState.STATE_UNLOCKED;
+		ActionAchievementUpdated(new GP_AchievementResult(GooglePlayResult.STATUS_OK, achievement.State.ToString(), achievementId));
+	}
+
 	public void ShowAchievementsUI() {
 		Debug.Log("GooglePlayManager: achievements UI (" + _achievements.Count + " achievements)");
 	}
