@@ -52,6 +52,10 @@ public class PanelEventMgr : MonoBehaviour {
 			{
 				// Each banner is a copy of the template, placed under the template's own parent.
 				// Zero-padded names sort in order: i = 7 gives "Event007".
+				if(_aGoEventObj[i] != null)
+				{
+					Destroy(_aGoEventObj[i]);
+				}
 				GameObject goNewObj = Util.AddPrefabsObject(goEventObj001, goEventObj001.transform.parent);
 				goNewObj.name = string.Format("Event{0:D03}", i);
 				_aGoEventObj[i] = goNewObj;
