@@ -269,7 +269,7 @@ public class P3AchievementGroupMgr
 		// This inserts rather than sets, so entries must arrive in ascending group_seq order with
 		// no gaps. Otherwise later entries are shifted away from their seq, which is only logged
 		// above.
-		listAchievementOnGroup.Insert( iGroupSeq, achievement );
+		listAchievementOnGroup.Insert( Math.Min( iGroupSeq, listAchievementOnGroup.Count ), achievement );
 	}
 
 	/// <summary>
