@@ -58,7 +58,8 @@ public class SystemMsgUserLevelUpMgr : MonoBehaviour
 		// to index 0.
 		while (enabled)
 		{
-			yield return new WaitForSeconds(0.1f);
+			float fEndTime = Time.realtimeSinceStartup + 0.1f;
+			while (Time.realtimeSinceStartup < fEndTime) yield return null;
 			iColorListIndexForBG++;
 			if (iColorListIndexForBG >= aColorListForBG.Length)
 			{
