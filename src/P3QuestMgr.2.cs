@@ -293,7 +293,21 @@ public class P3QuestMgr
 		if(_isRunLoadLate) return;
 
 		if(this.dicQuest.Count == 0 || listQuestGroup.Count == 0)
+		{
+			Dictionary<int, P3Quest> dicRestored = new Dictionary<int, P3Quest>(this.dicQuest);
 			this.Reset();
+			foreach (P3Quest restored in dicRestored.Values)
+			{
+				P3Quest quest;
+				if (this.dicQuest.TryGetValue(restored.iQuestID, out quest))
+				{
+					quest.state = restored.state;
+					quest.iProgressMonsterCount = restored.iProgressMonsterCount;
+					quest.aProgressItemCount = restored.aProgressItemCount;
+					quest.iProgressReqFuncCount = restored.iProgressReqFuncCount;
+				}
+			}
+		}
 		
 		dicOpenedQuestByQuestID.Clear();
 		Dictionary<int,P3Quest>.ValueCollection values = dicQuest.Values;
