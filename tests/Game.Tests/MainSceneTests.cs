@@ -35,5 +35,18 @@ namespace Game.Tests
 				Assert.Equal("Hero7", GameServerHost.Account.Get("nick"));
 			});
 		}
+
+		[Fact]
+		public void TheRoomButtonInTheRoomKeepsTheRoomShown()
+		{
+			// A returning player in the Room touches the Room button again.
+			FromStart("room-again", () =>
+			{
+				Commands.Call("MainSceneMgr", "OnClicked_MenuButton_Room", new string[0]);
+				Pump(() => false, 1);
+				Assert.Equal(eMainMode.Room, P3GlobalDatas.scriptMainSceneMgr.currentMainSceneMode);
+				Assert.Equal("Guest", Label("UIMainRoomTopInfoMgr/labelUserNickName"));
+			});
+		}
 	}
 }
