@@ -228,6 +228,25 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AFriendsRoomShowsOnlyTheFriendsPartiesAndTheOwnComeBackAfter()
+		{
+			const string Party5 = "MainSceneMgr/aGoPanels[1]/scriptUIScrollPanel/goPartyListGrid/aScriptUIMainPartyListObjMgr[5]/labelPartyName";
+			FromStart("visit-parties", () =>
+			{
+				Assert.Equal("MyParty", Label(Party5));
+				Run("call MainSceneMgr ProcMenuButton Friend");
+				Run("call " + FriendList + "0 OnClicked_VisitFriendRoom");
+				Wait(1);
+				// The friend has three parties: the player's fifth is not shown among them.
+				Assert.Equal(3, P3GlobalDatas.currSelectedFriend.partyListMgr.iPartyCount);
+				Assert.Null(Label(Party5));
+				Run("call MainSceneMgr/aGoPanels[18] OnClicked_Exit");
+				Wait(1);
+				Assert.Equal("MyParty", Label(Party5));
+			});
+		}
+
+		[Fact]
 		public void HelpShowsTheJewelsOfTheAccount()
 		{
 			FromStart("help", () =>
