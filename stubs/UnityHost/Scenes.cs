@@ -288,6 +288,12 @@ public static class Scenes
 		{
 			tower.scriptGridArea.transform.SetParent(tower.scriptScrollViewArea.transform, false);
 		}
+		// The scenario viewer's areas: the same, its area grid in the scroll view that moves it.
+		PanelScenarioViewerMgr viewer = c as PanelScenarioViewerMgr;
+		if (viewer != null)
+		{
+			viewer.scriptGridArea.transform.SetParent(viewer.scriptScrollViewArea.transform, false);
+		}
 		// The dungeon's battle top bar is the puzzle's own (the puzzle logic's goPanel_UI_Battle_Top), none of the battle manager's.
 		if (battle != null && Application.loadedLevelName == "DungeonTacticsScene")
 		{
