@@ -189,6 +189,25 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ScenarioViewerAreaButtonsMoveTheAreaListNotTheFloorList()
+		{
+			FromStart("viewerarea", () =>
+			{
+				Commands.Call("MainSceneMgr", "OnClicked_MenuButton_ScenarioViewer", new string[0]);
+				Engine.RunFor(1f);
+				PanelScenarioViewerMgr viewer = Commands.Find("MainSceneMgr/aGoPanels[38]").GetComponent<PanelScenarioViewerMgr>();
+				Vector3 area = viewer.scriptScrollViewArea.transform.localPosition;
+				Vector3 floor = viewer.scriptScrollViewFloor.transform.localPosition;
+
+				Commands.Call("MainSceneMgr/aGoPanels[38]", "OnClicked_NextArea", new string[0]);
+				Assert.Equal(area.x - viewer.scriptGridArea.cellWidth * 0.8f, viewer.scriptScrollViewArea.transform.localPosition.x);
+				Commands.Call("MainSceneMgr/aGoPanels[38]", "OnClicked_PrevArea", new string[0]);
+				Assert.Equal(area, viewer.scriptScrollViewArea.transform.localPosition);
+				Assert.Equal(floor, viewer.scriptScrollViewFloor.transform.localPosition);
+			});
+		}
+
+		[Fact]
 		public void ScenarioSceneLoadsTheGameTablesFromTheBundles()
 		{
 			InHost("scenarioscene", () =>
