@@ -208,6 +208,25 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void HeroEnchantGuideOffersTheLowestGradeHeroOfTheParty()
+		{
+			FromStart("enchantguide", () =>
+			{
+				// Party 1: grades 1, 1, 2 and 1, all at level 1; stones and gold for any enchant.
+				P3TutorialMgr.iNaviCountFor_BattleCount = 4;
+				for (int grade = 0; grade < P3GameMgr.Instance.aHeroEnchantStones.Length; grade++)
+					P3GameMgr.Instance.aHeroEnchantStones[grade] = 99;
+				P3GameMgr.Instance.iGold = 1000000;
+				P3PartyMgr party = P3GameMgr.Instance.partyListMgr.currentPartyMgr;
+				Assert.Equal(2, (int)party.aMembers[3].tiCharacter.grade);
+
+				Assert.True(PanelTutorialMgr.CheckAndShowTutorialBool(eTutorialBoolType.HeroEnchant));
+				string text = PanelTutorialMgr.Instance.scriptUITutorialButtonBoxMgr.labelText.text;
+				Assert.StartsWith(P3String.GetCharacterFullName(party.aMembers[4]), text);
+			});
+		}
+
+		[Fact]
 		public void ScenarioSceneLoadsTheGameTablesFromTheBundles()
 		{
 			InHost("scenarioscene", () =>
