@@ -1,939 +1,701 @@
 using UnityEngine;
-using System.Collections;
 using System.Collections.Generic;
-using System.Linq;
 using System;
 using Newtonsoft.Json;
+using dralelor;
 
-[Serializable]
-public class P3Quest
+/// <summary>
+/// Holds every quest built from the Quest table keyed by quest ID, plus derived lookups that are
+/// rebuilt rather than saved; daily and weekly sets are static and so shared by all instances.
+/// </summary>
+[System.Serializable]
+public class P3QuestMgr
 {
-	#region save variables
+	// 저장안함.
+	[System.NonSerialized][JsonIgnore]
+	public int iTotalQuestRewardCount;
 	
-	public int iTableIndex; // Table Index
-	public int iQuestID;
-	public eQuestState state; // 퀘스트 수행 상태 (Open, Complete, RewardComplete)
-	public int iProgressMonsterCount; // 퀘스트 보상 조건 진도 (Summon Monster)
-	public int[] aProgressItemCount;  // 퀘스트 보상 조건 진도 (Item Count)
-	public int iProgressReqFuncCount; // 퀘스트 보상 조건 진도 (Req Func)
-	
-	#endregion
+	public Dictionary<int, P3Quest> dicQuest = new Dictionary<int, P3Quest>();
 
-	#region no save variables	
-	
-	[System.NonSerialized,JsonIgnore]
-	public P3TIQuest	tiQuest;	
-	
-	[System.NonSerialized,JsonIgnore]
-	public P3QuestGroupMgr questGroupMgr;
-	
-	#endregion
-	
-	public P3Quest()
-	{
-		aProgressItemCount = new int[7];
-	}
+	[System.NonSerialized][JsonIgnore]
+	public Dictionary<int, P3Quest> dicOpenedQuestByQuestID = new Dictionary<int, P3Quest>();
+
+	// 저장안함.
+	[System.NonSerialized][JsonIgnore]
+	public int[] aQuestRewardCount = new int[(int)eQuestType.Max];
+
+	[System.NonSerialized][JsonIgnore]
+	public List<P3QuestGroupMgr> listQuestGroup = new List<P3QuestGroupMgr>();
+
+	[System.NonSerialized][JsonIgnore]
+	public Dictionary<long, P3QuestGroupMgr> dicQuestGroupBySN = new Dictionary<long, P3QuestGroupMgr>();
+
+	static bool		_isRunLoadLate = false;
+
+	static Dictionary<int, P3Quest> _dicDailyQuest = new Dictionary<int, P3Quest>();
+	static Dictionary<int, P3Quest> _dicWeeklyQuest = new Dictionary<int, P3Quest>();
 	
 	public void Reset()
 	{
-		this.state = eQuestState.Open;
-		this.iProgressMonsterCount = 0;
-		// The loop starts after eMaterialType._None, so slot 0 is never cleared here. ChangeState
-		// to Open clears it too.
-		for (int i = (int)eMaterialType._None+1; i < this.aProgressItemCount.Length; ++i)
-		{
-			this.aProgressItemCount[i] = 0;
-		}
-		this.iProgressReqFuncCount = 0;				
-	}
+		if (dicQuest.Count > 0)
+			dicQuest.Clear();
 
-	public void LoadLate(P3QuestGroupMgr questGroupMgr)
-	{
-		this.questGroupMgr = questGroupMgr;
-	}
-	
-	/// <summary>
-	/// This allows only the chain _None→Open→Complete→RewardComplete, one step at a time. Any other
-	/// transition returns false and leaves the state unchanged.
-	/// </summary>
-	public bool ChangeState(eQuestState nextState)
-	{		
-		switch (nextState)
+		listQuestGroup.Clear();
+
+		_dicDailyQuest.Clear();
+		_dicWeeklyQuest.Clear();
+		_isRunLoadLate	= false;
+
+		for (int i = 1, iCount = P3TableMgr.Instance.GetCount(eTableType.Quest); i <= iCount; i++)
 		{
-		case eQuestState.Open:
+			P3TIQuest tiQuest  = (P3TIQuest)P3TableMgr.Instance.GetData(eTableType.Quest, i);
+			P3Quest addQuest = new P3Quest()
 			{
-				if (this.state != eQuestState._None)
-					return false;
+				iTableIndex = tiQuest.index,
+				iQuestID = tiQuest.id,
+				state = (tiQuest.questType == eQuestType.Day || tiQuest.questType == eQuestType.Week) ? eQuestState.Open : eQuestState.Lock,
+				tiQuest = tiQuest,
+			};
 
-				this.state = eQuestState.Open;				
-				this.iProgressMonsterCount = 0;
-				for (int i = (int)eMaterialType._None; i < this.aProgressItemCount.Length; ++i)
+			// Grows the group list up to group_index; slot 0 stays null so a group's list index
+			// equals its table group_index, e.g. group_index 3 yields [null, g1, g2, g3].
+			while (listQuestGroup.Count <= tiQuest.group_index)
+			{
+				if (listQuestGroup.Count == 0)
 				{
-					this.aProgressItemCount[i] = 0;
+					listQuestGroup.Add(null); // group index 는 1 부터
 				}
-				this.iProgressReqFuncCount = 0;	
-			}
-			break;
-
-		case eQuestState.Complete:
-			{
-				if (this.state != eQuestState.Open)
-					return false;
-				
-				this.state = eQuestState.Complete;
-				
-				// A quest with no reward goes straight to RewardComplete, so it is never left
-				// waiting to be claimed.
-				if (this.tiQuest.IsHaveReward() == false)
-					this.state = eQuestState.RewardComplete;
-			}
-			break;
-
-		case eQuestState.RewardComplete:
-			{
-				if (this.state != eQuestState.Complete)
-					return false;
-				
-				this.state = eQuestState.RewardComplete;
-			}
-			break;
-
-		default:
-			return false;
-		}
-		
-		return true;
-	}
-	
-	/// <summary>
-	/// Each active requirement appends its own segment, and fProgressValue ends holding the ratio
-	/// of the last one appended. A completed segment is wrapped in [0000FF]…[-] colour tags.
-	/// </summary>
-	public string GetReqConditionString(ref float fProgressValue)
-	{	
-		System.Text.StringBuilder sb = new System.Text.StringBuilder();
-		
-		if (this.tiQuest.req_pt_number > 0)
-		{
-			bool isComplete = IsReqComplete(eQuestReqType.NormalTowerClear);
-			
-			if(isComplete)
-				sb.Append("[0000FF]");
-			
-			sb.AppendFormat("{0} ", this.GetProgressString(eQuestReqType.NormalTowerClear, ref fProgressValue));
-			sb.AppendFormat(this.tiQuest.NSL_name());
-			
-			if(isComplete)
-				sb.Append("[-]");
-		}
-
-		if (this.tiQuest.req_monster > 0)
-		{
-			bool isComplete = IsReqComplete(eQuestReqType.KillMonster);
-			
-			if(isComplete)
-				sb.Append("[0000FF]");
-			
-			sb.AppendFormat("{0} ", this.GetProgressString(eQuestReqType.KillMonster, ref fProgressValue));
-			sb.AppendFormat(this.tiQuest.NSL_name());
-			
-			if(isComplete)
-				sb.Append("[-]");
-		}
-		
-		// Item requirement slots run 1..6, and slot 0 is unused in aReqItemTypes, aReqItemCounts
-		// and aProgressItemCount, which holds 7 entries.
-		for (int i = 1; i <= 6; ++i)
-		{
-			if (this.tiQuest.aReqItemTypes[i] > 0)
-		    {
-				bool isComplete = IsReqComplete(eQuestReqType.ItemCount, i);
-				
-				if(isComplete)
-					sb.Append("[0000FF]");
-				
-				sb.AppendFormat("{0} ", this.GetProgressString(eQuestReqType.ItemCount, ref fProgressValue, i));
-				sb.AppendFormat(this.tiQuest.NSL_name());
-								
-				if(isComplete)
-					sb.Append("[-]");
-			}
-		}
-		
-		if (this.tiQuest.req_func > 0)
-		{
-			eQuestReqType eReqType = (eQuestReqType)(this.tiQuest.req_func);
-
-			bool isComplete = IsReqComplete(eReqType);
-				
-			if(isComplete)
-				sb.Append("[0000FF]");
-			
-			sb.AppendFormat("{0} ", this.GetProgressString(eReqType, ref fProgressValue));
-			sb.AppendFormat(this.tiQuest.NSL_name());	
-			
-			if(isComplete)
-				sb.Append("[-]");
-		}
-		
-		return sb.ToString();
-	}
-	
-	string GetProgressString(eQuestReqType questReqType, ref float fProgressValue, int iReqItemArrayIndex = 0)  
-	{
-		bool isSucceed = true;
-		int curValue = 0;
-		int reqValue = 0;
-		
-		switch (questReqType)
-		{
-		case eQuestReqType.KillMonster:
-			{
-				curValue = this.iProgressMonsterCount;
-				reqValue = this.tiQuest.req_monster_count;				
-			}
-			break;
-			
-		case eQuestReqType.ItemCount:
-			{
-				int reqItemType = this.tiQuest.aReqItemTypes[iReqItemArrayIndex];
-				int reqItemCount = this.tiQuest.aReqItemCounts[iReqItemArrayIndex];
-				
-				if (this.IsCheckItemCountOnInven())
-				{
-					if (P3GameMgr.Instance.invenMgr.isElementItem(reqItemType))
-					{
-						eElement eEle = Util.GetElementTypeByItemIndex(reqItemType);
-						
-						curValue = (int) P3GameMgr.Instance.aElements[(int)eEle];
-						reqValue = reqItemCount;
-					}
-					else if (P3GameMgr.Instance.invenMgr.isMaterialItem(reqItemType))
-					{
-						eMaterialType eMetarial = Util.GetMaterialTypeByItemIndex(reqItemType);
-						
-						curValue = (int) P3GameMgr.Instance.aMaterials[(int)eMetarial];
-						reqValue = reqItemCount;
-					}
-					else
-					{
-						int remainItemCount = P3GameMgr.Instance.invenMgr.GetStackableItemTotalCount(reqItemType);
-					
-						curValue = remainItemCount;
-						reqValue = reqItemCount;					
-					}
-				} 
 				else
 				{
-					curValue = this.aProgressItemCount[iReqItemArrayIndex];
-					reqValue = reqItemCount;
+					P3QuestGroupMgr questGroupMgr = new P3QuestGroupMgr();
+					// Groups built here get a negative SN of minus their index (group 2 gets -2),
+					// which keys dicQuestGroupBySN in LoadLate.
+					questGroupMgr.iSN = listQuestGroup.Count * -1;
+					questGroupMgr.iGroupIndex = listQuestGroup.Count;
+					listQuestGroup.Add(questGroupMgr);
 				}
 			}
-			break;
-			
-		case eQuestReqType.NormalTowerClear:
+
+			// Insert places the quest at group_seq within the group, so the table's order of rows
+			// with the same group affects final positions.
+			listQuestGroup[tiQuest.group_index].Insert(tiQuest.group_seq, addQuest);
+			// Add throws on a duplicate quest ID in the table, leaving the rebuild half done.
+			dicQuest.Add(addQuest.iQuestID, addQuest);
+
+			// Hidden quests (hide == 1) stay in dicQuest but never count toward daily or weekly
+			// totals.
+			if(tiQuest.type == (int)eQuestType.Day && tiQuest.hide != 1)
 			{
-				// Only index 1 of aClearedMaxFloor is used for normal tower progress.
-				curValue = (int) P3GameMgr.Instance.aClearedMaxFloor[1];
-				reqValue = this.tiQuest.req_pt_number;				
+				_dicDailyQuest.Add(addQuest.iQuestID, addQuest);
 			}
-			break;			
+			else if(tiQuest.type == (int)eQuestType.Week && tiQuest.hide != 1)
+			{
+				_dicWeeklyQuest.Add(addQuest.iQuestID, addQuest);
+			}
+		}
+	}
+
+	public static P3Quest GetDailyQuestComplete()
+	{
+		// All daily and weekly queries return null or 0 until LoadLate has run, since Reset clears
+		// the static sets and the flag together.
+		if(_isRunLoadLate == false)
+			return null;
 		
-		case eQuestReqType.GetTresureBox:
-		case eQuestReqType.AddFriend:
-		case eQuestReqType.SendDPToFriend: 
-		case eQuestReqType.Login: 
-		case eQuestReqType.BattleWin: 
-		case eQuestReqType.Battle: 
-		case eQuestReqType.HeroLevelMax: 
-		case eQuestReqType.CollectNewHero: 
-		case eQuestReqType.SuperMonster:
-		case eQuestReqType.PVP:
-			{
-				curValue = this.iProgressReqFuncCount;
-				reqValue = this.tiQuest.req_func_value1;
-			}
-			break;
-
-		case eQuestReqType.GetItem: 
-			{
-				curValue = this.iProgressReqFuncCount;
-				reqValue = this.tiQuest.req_func_value2;
-			}
-			break;
-			
-		case eQuestReqType.HeroSummon:
-		case eQuestReqType.HeroLevelUp: 
-		case eQuestReqType.HeroEnchant: 
-			{
-				curValue = this.iProgressReqFuncCount;
-				reqValue = this.tiQuest.req_func_value3;
-			}
-			break;
-			
-		case eQuestReqType.UseSkillSlot1: 
-		case eQuestReqType.UseSkillSlot2: 
-		case eQuestReqType.HeroEvolution:
-			{
-				curValue = this.iProgressReqFuncCount;
-				reqValue = 1;
-			}
-			break;
-
-		case eQuestReqType.AllDailyQuestComplete:
-			{
-				curValue = P3QuestMgr.GetCompleteDailyQuestCount(true);
-				reqValue = P3QuestMgr.GetTotalDailyQuestCount(true);
-			}
-			break;
-
-		case eQuestReqType.AllWeeklyQuestComplete:
-			{
-				curValue = P3QuestMgr.GetCompleteWeeklyQuestCount(true);
-				reqValue = P3QuestMgr.GetTotalWeeklyQuestCount(true);
-			}
-			break;
-			
-		default:
-			isSucceed = false;
-			break;
-		}	
+		P3Quest resultQuest	= null;
 		
-		if (isSucceed)
+		foreach(KeyValuePair<int, P3Quest> kv in _dicDailyQuest)
 		{
-			// The displayed count is clamped to the requirement. For example, 12 kills against 10
-			// shows "(10/10)" and a progress of 1.0.
-			if (curValue > reqValue)
-				curValue = reqValue;
+			P3Quest quest = kv.Value;
+			if(quest == null) continue;
 			
-			// A requirement of 0 gives 0 progress, which avoids dividing by zero.
-			if(reqValue > 0)
-				fProgressValue = (float)curValue / (float)reqValue;
-			else
-				fProgressValue = 0f;
-			
-			
-			return string.Format("({0}/{1})", curValue, reqValue);
+			// Only the daily-complete quest whose req_func_value3 matches the current week index
+			// qualifies; other weeks' entries are skipped.
+			if(quest.tiQuest.req_func == (int)eQuestReqType.DailyComplete && quest.tiQuest.req_func_value3 == P3GameMgr.Instance.floorClearMissionMgr.iCurrentWeekIndex)
+			{
+				resultQuest = quest;
+				break;
+			}
 		}
 		
-		// For an unhandled type fProgressValue is left as the caller passed it.
-		return "(?/?)";
+		return resultQuest;
 	}
 	
-	/// <summary>
-	/// This returns the dungeon index that advances the first unfinished requirement, or 0 if there
-	/// is none or the quest is not Open. For material goals the item index is written to the ref
-	/// argument, and it is left untouched otherwise.
-	/// </summary>
-	public int GetFloorIndexForProgress(ref int iMaterialIndexForQuestProgress) 
+	public static int GetTotalDailyQuestCount(bool bExceptDailyCompleteQuest = true)
 	{
-		if (this.state != eQuestState.Open)
+		if(_isRunLoadLate == false)
 			return 0;
 		
-		// 일반 던전 퀘스트: 특정 일반 던전을 클리어해라.
-		if (this.tiQuest.req_pt_number > 0)
+		int totalCount	= 0;
+		
+		foreach(KeyValuePair<int, P3Quest> kv in _dicDailyQuest)
 		{
-			if (!IsReqComplete(eQuestReqType.NormalTowerClear))
-				return this.tiQuest.req_pt_number;
-		}
+			P3Quest quest = kv.Value;
+			if(quest == null) continue;
+			
+			// With the default true, the daily-complete quest itself is excluded, so the count
+			// covers only the quests it depends on.
+			if(false == bExceptDailyCompleteQuest || quest.tiQuest.req_func != (int)eQuestReqType.DailyComplete )
+				totalCount += 1;
 
-		// 몬스터 사냥 퀘스트: 특정 몬스터가 있는 층 (1개만 가정!!)
-		if (this.tiQuest.req_monster > 0)
-		{
-			if (!IsReqComplete(eQuestReqType.KillMonster))
-			{
-				int iTargetMonsterIndex = this.tiQuest.req_monster;		
-				
-				P3TIDungeon questTarget;
-				
-				// Dungeon rows are scanned from 1 to GetCount, and missing rows are skipped. The
-				// first dungeon that holds the monster wins.
-				int iMaxCount = P3TableMgr.Instance.GetCount(eTableType.Dungeon); 
-				for(int i=1; i <= iMaxCount; i++ )
-				{
-					questTarget = (P3TIDungeon)P3TableMgr.Instance.GetData(eTableType.Dungeon, i);
-					if(questTarget == null)
-						continue;
-					
-					if(questTarget.mob1_index == iTargetMonsterIndex 
-						|| questTarget.mob2_index == iTargetMonsterIndex
-						|| questTarget.mob3_index == iTargetMonsterIndex
-						|| questTarget.mob4_index == iTargetMonsterIndex
-						|| questTarget.mob5_index == iTargetMonsterIndex)
-					{
-						return questTarget.index;
-					}					
-				}
-			}
 		}
 		
-		// 어떤 던전에서 어떤 재료를 몇개 필요로 한다!
-		for (int i=1; i <= 6; ++i)
-		{
-			if (this.tiQuest.aReqItemTypes[i] > 0 && !IsReqComplete(eQuestReqType.ItemCount, i))
-			{
-				int iTargetItemIndex = this.tiQuest.aReqItemTypes[i];
-				int iTargetItemCount = this.tiQuest.aReqItemCounts[i];
-				
-				// Only material items are looked up here. Element or other items yield no dungeon.
-				eMaterialType eTargetMaterialType = Util.GetMaterialTypeByItemIndex(iTargetItemIndex);
-				if (eTargetMaterialType != eMaterialType._None)
-				{
-					P3TIDungeon questTarget;
-					
-					int iMaxCount = P3TableMgr.Instance.GetCount(eTableType.Dungeon); 
-					for(int iTableIndex=1; iTableIndex <= iMaxCount; iTableIndex++ )
-					{
-						questTarget = (P3TIDungeon)P3TableMgr.Instance.GetData(eTableType.Dungeon, iTableIndex);
-						if(questTarget == null)
-							continue;
-						
-						if(questTarget.material1_type == iTargetItemIndex || questTarget.material2_type == iTargetItemIndex)
-						{
-							iMaterialIndexForQuestProgress = iTargetItemIndex;
-							return questTarget.index;
-						}
-					}
-				}
-			}
-		}
-		
-		
-		return 0;
+		return totalCount;
 	}
 	
-	public bool IsQuestComplete()
+	public static int GetCompleteDailyQuestCount(bool bExceptDailyCompleteQuest = true)
 	{
-		if (this.tiQuest == null)
-			return false;
+		if(_isRunLoadLate == false)
+			return 0;
 		
-		// 일반 던전 퀘스트: 특정 일반 던전을 클리어해라.
-		if (this.tiQuest.req_pt_number > 0)
+		int completeCount	= 0;
+		
+		foreach(KeyValuePair<int, P3Quest> kv in _dicDailyQuest)
 		{
-			if (!IsReqComplete(eQuestReqType.NormalTowerClear))
-				return false;
+			P3Quest quest = kv.Value;
+			if(quest == null) continue;
+			
+			// RewardComplete counts as complete too, so claiming a reward never lowers the tally.
+			if(quest.state == eQuestState.Complete || quest.state == eQuestState.RewardComplete)
+			{
+				if(false == bExceptDailyCompleteQuest || quest.tiQuest.req_func != (int)eQuestReqType.DailyComplete )
+				{
+					completeCount += 1;
+				}
+			}
 		}
 		
-		// 몬스터 사냥 퀘스트: 특정 몬스터가 있는 층 (1개만 가정!!)
-		if (this.tiQuest.req_monster > 0)
+		return completeCount;
+	}
+	public static P3Quest GetWeeklyQuestComplete()
+	{
+		if(_isRunLoadLate == false)
+			return null;
+		
+		P3Quest resultQuest	= null;
+		
+		foreach(KeyValuePair<int, P3Quest> kv in _dicWeeklyQuest)
 		{
-			if (!IsReqComplete(eQuestReqType.KillMonster))
-				return false;
+			P3Quest quest = kv.Value;
+			if(quest == null) continue;
+			
+			if(quest.tiQuest.req_func == (int)eQuestReqType.WeeklyComplete)
+			{
+				resultQuest = quest;
+				break;
+			}
 		}
 		
-		// 어떤 던전에서 어떤 재료를 몇개 필요로 한다!
-		for (int i=1; i <= 6; ++i)
+		return resultQuest;
+	}
+	public static int GetTotalWeeklyQuestCount(bool bExceptWeeklyCompleteQuest = true)
+	{
+		if(_isRunLoadLate == false)
+			return 0;
+		
+		int totalCount	= 0;
+		
+		foreach(KeyValuePair<int, P3Quest> kv in _dicWeeklyQuest)
 		{
-			bool isComplete = IsReqComplete(eQuestReqType.ItemCount, i);
-
-			if (this.tiQuest.aReqItemTypes[i] > 0 && !isComplete)
-				return false;
+			P3Quest quest = kv.Value;
+			if(quest == null) continue;
+			
+			if(false == bExceptWeeklyCompleteQuest || quest.tiQuest.req_func != (int)eQuestReqType.WeeklyComplete )
+				totalCount += 1;
 		}
-
-		// This is evaluated even when req_func is 0, but it only matters when req_func > 0.
-		bool isFuncComplete = IsReqComplete( (eQuestReqType) this.tiQuest.req_func);
-
-		if (this.tiQuest.req_func > 0 && !isFuncComplete)
-			return false;			
-
-		return true;
+		
+		return totalCount;
+	}
+	
+	public static int GetCompleteWeeklyQuestCount(bool bExceptWeeklyCompleteQuest = true)
+	{
+		if(_isRunLoadLate == false)
+			return 0;
+		
+		int completeCount	= 0;
+		
+		foreach(KeyValuePair<int, P3Quest> kv in _dicWeeklyQuest)
+		{
+			P3Quest quest = kv.Value;
+			if(quest == null) continue;
+			
+			if(false == bExceptWeeklyCompleteQuest || quest.tiQuest.req_func != (int)eQuestReqType.WeeklyComplete )
+			{
+				if(quest.state == eQuestState.Complete || quest.state == eQuestState.RewardComplete)
+				{
+					completeCount += 1;
+				}
+			}
+		}
+		
+		return completeCount;
 	}
 	
 	/// <summary>
-	/// The quest state takes priority over the counters. _None is never complete, and Complete or
-	/// RewardComplete always count as complete, whatever the progress.
+	/// Index 0 of aQuestRewardCount is never reset here; only quests in Complete state with hide ==
+	/// 0 count as pending rewards.
 	/// </summary>
-	private bool IsReqComplete(eQuestReqType questReqType, int iItemArrayIndex = 0)
-	{		
-		switch (this.state)
+	public void UpdateRewardCount()
+	{
+		iTotalQuestRewardCount = 0;
+		for (int i = 1; i < (int)eQuestType.Max; i++)
 		{
-		case eQuestState._None:
-			return false;
-			
-		case eQuestState.Complete:
-		case eQuestState.RewardComplete:
-			return true;		
-			
-		case eQuestState.Open:
-		default:
-			;
-			break;
+			aQuestRewardCount[i] = 0;
 		}
-		
 
-		switch(questReqType)
+		Dictionary<int, P3Quest>.ValueCollection values = dicQuest.Values;
+		foreach (P3Quest quest in values)
 		{
-		case eQuestReqType.KillMonster:			
-			return (this.iProgressMonsterCount >= this.tiQuest.req_monster_count);
-			
-		case eQuestReqType.ItemCount:
+			if (quest == null)
 			{
-				int reqItemType = this.tiQuest.aReqItemTypes[iItemArrayIndex];
-				int reqItemCount = this.tiQuest.aReqItemCounts[iItemArrayIndex];
-				
-				if (this.IsCheckItemCountOnInven())
-				{	
-					if (P3GameMgr.Instance.invenMgr.isElementItem(reqItemType))
-					{
-						eElement eEle = Util.GetElementTypeByItemIndex(reqItemType);
-						return P3GameMgr.Instance.aElements[(int)eEle] >= reqItemCount;
-					}
-					else if (P3GameMgr.Instance.invenMgr.isMaterialItem(reqItemType))
-					{				
-						eMaterialType eMetarial = Util.GetMaterialTypeByItemIndex(reqItemType);
-						return P3GameMgr.Instance.aMaterials[(int)eMetarial] >= reqItemCount;						
-					}
-					else  
-					{					
-						int remainItemCount = P3GameMgr.Instance.invenMgr.GetStackableItemTotalCount(reqItemType);
-						return remainItemCount >= reqItemCount;
-					}
-				}
-				else
-				{
-					return (this.aProgressItemCount[iItemArrayIndex] >= reqItemCount); 
-				}
+				// A null entry stops the whole count, leaving totals covering only the quests seen
+				// before it.
+				return;
 			}
-			
-		case eQuestReqType.NormalTowerClear:
-			return (P3GameMgr.Instance.aClearedMaxFloor[1] >= this.tiQuest.req_pt_number);
-			
-		case eQuestReqType.GetTresureBox:
-		case eQuestReqType.AddFriend:
-		case eQuestReqType.SendDPToFriend: 
-		case eQuestReqType.Login: 
-		case eQuestReqType.BattleWin: 
-		case eQuestReqType.Battle: 
-		case eQuestReqType.HeroLevelMax: 
-		case eQuestReqType.CollectNewHero: 
-		case eQuestReqType.SuperMonster:
-		case eQuestReqType.PVP:
-			return (this.iProgressReqFuncCount >= this.tiQuest.req_func_value1);
 
-		case eQuestReqType.GetItem: 
-			return (this.iProgressReqFuncCount >= this.tiQuest.req_func_value2);
-			
-		case eQuestReqType.HeroSummon:
-		case eQuestReqType.HeroLevelUp: 
-		case eQuestReqType.HeroEnchant: 
-			return (this.iProgressReqFuncCount >= this.tiQuest.req_func_value3);
-			
-		case eQuestReqType.UseSkillSlot1: 
-		case eQuestReqType.UseSkillSlot2: 
-		case eQuestReqType.HeroEvolution:
-			return (this.iProgressReqFuncCount >= 1);
-			
-		case eQuestReqType.AllDailyQuestComplete:
-			return P3QuestMgr.GetCompleteDailyQuestCount(true) >= P3QuestMgr.GetTotalDailyQuestCount(true);
-			
-		case eQuestReqType.AllWeeklyQuestComplete:
-			return P3QuestMgr.GetCompleteWeeklyQuestCount(true) >= P3QuestMgr.GetTotalWeeklyQuestCount(true);
-			
-		// Chapter-clear types are never reported as complete from the counters while the quest is
-		// Open.
-		case eQuestReqType.ClearChapter:
-		case eQuestReqType.ClearChapterAllMission:
-		case eQuestReqType.ClearElementChapter:
-		case eQuestReqType.ClearElementChapterAllMission:
-		case eQuestReqType.ClearWeekChapter:
-		case eQuestReqType.ClearWeekChapterAllMission:
-		case eQuestReqType.ClearEliteChapter:
-		case eQuestReqType.ClearEliteChapterAllMission:
-			return false;
-			
-		default:
-			;
-			break;
+			if (quest.state == eQuestState.Complete && quest.tiQuest.hide == 0)
+			{
+				aQuestRewardCount[(int)quest.tiQuest.questType]++;
+				iTotalQuestRewardCount++;
+			}
 		}
-		
-		// Request types not listed above count as complete, so an unknown req_func does not block
-		// IsQuestComplete.
-		return true;
 	}
 	
-	/// <summary>
-	/// With no table data this answers true, and it falls through to the inventory checks. Day and
-	/// Week quests use their own saved counters instead of current holdings.
-	/// </summary>
-	bool IsCheckItemCountOnInven()
+	// quest simple 로 부터 설정.
+	public void NProc_SetQuestSimple(QuestSimple qs, bool bShowCompleteNoty = false)
 	{
-		if (this.tiQuest == null)
+		if( listQuestGroup.Count <= qs.group_index )
+		{
+			Debug.Log("@@@ NProc_SetQuestSimple. listQuestGroup not found. " + qs.group_index);
+			return;
+		}
+
+		P3QuestGroupMgr questGroup = listQuestGroup[qs.group_index];
+		questGroup.NProc_SetQuestSimple(qs, bShowCompleteNoty);
+	}
+
+	public void NProc_SetRewardCompletedQuest(int iRewardCompletedQuestID)
+	{
+		P3Quest quest = null;
+		if (dicQuest.TryGetValue(iRewardCompletedQuestID, out quest) == false)
+		{
+			Debug.Log("@@@ NProc_SetRewardCompletedQuest. quest not found. " + iRewardCompletedQuestID);
+			return;
+		}
+
+		quest.state = eQuestState.RewardComplete;
+	}
+
+	public void LoadLate()
+	{
+		// Runs once per session until Reset clears the static flag; a later instance calling it
+		// does nothing.
+		if(_isRunLoadLate) return;
+
+		if(this.dicQuest.Count == 0 || listQuestGroup.Count == 0)
+		{
+			Dictionary<int, P3Quest> dicRestored = new Dictionary<int, P3Quest>(this.dicQuest);
+			this.Reset();
+			foreach (P3Quest restored in dicRestored.Values)
+			{
+				P3Quest quest;
+				if (this.dicQuest.TryGetValue(restored.iQuestID, out quest))
+				{
+					quest.state = restored.state;
+					quest.iProgressMonsterCount = restored.iProgressMonsterCount;
+					quest.aProgressItemCount = restored.aProgressItemCount;
+					quest.iProgressReqFuncCount = restored.iProgressReqFuncCount;
+				}
+			}
+		}
+		
+		dicOpenedQuestByQuestID.Clear();
+		Dictionary<int,P3Quest>.ValueCollection values = dicQuest.Values;
+		foreach (P3Quest quest in values)
+		{
+			// Quests with table index 0 are skipped and so never enter the open-quest lookup.
+			if (quest.iTableIndex == 0) // 0 이면 초기화 해줘서 여기서 체크.
+				continue;
+
+			if (null == quest.tiQuest)
+			{
+				quest.tiQuest = (P3TIQuest)P3TableMgr.Instance.GetData(eTableType.Quest, quest.iTableIndex);
+			}
+
+			if (quest.state == eQuestState.Open && !dicOpenedQuestByQuestID.ContainsKey(quest.iQuestID))
+			{
+				dicOpenedQuestByQuestID.Add(quest.iQuestID, quest);
+			}
+		}
+
+
+		dicQuestGroupBySN.Clear();
+		foreach (P3QuestGroupMgr questGroup in listQuestGroup)
+		{
+			if (questGroup == null)
+				continue;
+
+			// Add throws if two groups share an SN.
+			dicQuestGroupBySN.Add(questGroup.iSN, questGroup);
+		}
+
+		_isRunLoadLate = true;
+	}
+
+	public P3Quest GetQuestByQuestID(int iQuestID)
+	{
+		P3Quest quest = null;
+		dicQuest.TryGetValue(iQuestID, out quest);
+		return quest;
+	}
+	
+	public P3Quest GetQuestByGroupInfo(long iGroupSN, int iGroupSeq)
+	{
+		if (!dicQuestGroupBySN.ContainsKey(iGroupSN))
+			return null;
+
+
+		// iGroupSeq is not range-checked, so an out-of-range seq throws instead of returning null.
+		return dicQuestGroupBySN[iGroupSN].listQuestOnGroup[iGroupSeq];
+	}
+
+	public bool IsCompletedQuest(int iQuestID)
+	{
+		P3Quest quest = GetQuestByQuestID(iQuestID);
+
+		if (quest != null && quest.state == eQuestState.Complete)
 			return true;
 
-		if (this.tiQuest.questType == eQuestType.Day ||
-			this.tiQuest.questType == eQuestType.Week)
-		{
+		return false;
+	}		
+
+	public bool TryQuestOpenByQuestID(int iQuestID, ref P3Quest quest)
+	{
+		P3Quest getQuest = GetQuestByQuestID(iQuestID);
+		if (getQuest == null)
 			return false;
-		}
+
+		// Only a Locked quest can be opened; the found quest is returned through ref only on
+		// success.
+		if ((int)getQuest.state != (int)eQuestState.Lock)
+			return false;
+
+		quest = getQuest;
+		
 		return true;
 	}
-	
-	public bool TryUpdateQuestProgress(eQuestReqType questReqType, int iValue1, int iValue2 )
+
+	public bool TryScenarioQuestOpenByQuestIDAndUserLevel(int iScenarioQuestID, int iUserLevel, ref P3Quest quest)
 	{
-		if(this.state != eQuestState.Open)
+		P3Quest getQuest = GetQuestByQuestID(iScenarioQuestID);
+		if (getQuest == null || (int)getQuest.state != (int)eQuestState.Lock || (int)getQuest.tiQuest.questType != (int)eQuestType.Scenario)
+		{
+			return false;			
+		}
+
+		if (iUserLevel < getQuest.tiQuest.requere_lv)
 			return false;
-		
-		bool isProgress = false;
 
-		switch(questReqType)
-		{	
-			case eQuestReqType.KillMonster:
-				if (this.tiQuest.req_monster_count > 0)
-				{
-					// zone_index 0 means any zone. Otherwise the kill counts only in the matching
-					// tower area.
-					if (this.tiQuest.zone_index == 0 ||
-					    this.tiQuest.zone_index == P3GlobalDatas.currTowerAreaType)
-					{
-						if (iValue1 == tiQuest.req_monster)
-						{
-							this.iProgressMonsterCount += iValue2;
-							isProgress = true;
-						}
-					}
-				}
-				break;
-				
-			case eQuestReqType.ItemCount:
-				{
-					for (int i=1; i <= 6; ++i)
-					{
-						if (tiQuest.aReqItemTypes[i] > 0 && iValue1 == tiQuest.aReqItemTypes[i])
-						{
-							// Inventory-based quests only report progress here. Their count is
-							// read live from the inventory when checked, so nothing is stored.
-							if(this.IsCheckItemCountOnInven())
-								isProgress = true;
-							else
-							{
-								// NOTE: server 에서 결과만 받지만, client 에서 미리 계산만 해두기 때문에!!						
-								if (P3GlobalDatas.bUseServer) 
-								{
-									continue;
-								}	
-								
-								this.aProgressItemCount[i] += iValue2;								
-								isProgress = true;
-							}
-						}
-					}
-				}					
-				break;
-				
-			case eQuestReqType.NormalTowerClear:
-				if (this.tiQuest.req_pt_number > 0)
-				{				
-					isProgress = true;				
-				}
-				break;
-			
-			case eQuestReqType.AddFriend:
-				if (this.tiQuest.req_func == 8) // ADDFRIEND				
-				{
-					this.iProgressReqFuncCount  += 1;
-			        isProgress = true;
-				}
-				break;
-				
-			case eQuestReqType.SendDPToFriend:
-				if (this.tiQuest.req_func == 9) // SEND
-				{
-					this.iProgressReqFuncCount  += 1;
-					isProgress = true;
-				}
-				break;
-			
-			case eQuestReqType.HeroSummon: 
-				if (this.tiQuest.req_func == 1)// EC_QUEST_HERO_SUMMON 
-				{
-					
-					// A value of 0 in either field is a wildcard. If value1 is 7, a summon
-					// reported with iValue1 0 also matches.
-					if(	
-						(	this.tiQuest.req_func_value1 == 0 ||
-							(	this.tiQuest.req_func_value1 != 0 &&
-								(	this.tiQuest.req_func_value1 == iValue1 || ( this.tiQuest.req_func_value1 == 7 && iValue1 == 0)/*7성하고 일반 형질 */	) 
-							)
-						) &&
-						(	this.tiQuest.req_func_value2 == 0 ||
-							(	this.tiQuest.req_func_value2 != 0 &&
-								this.tiQuest.req_func_value2 == iValue2
-							)
-						)
-					)
-					{
-						this.iProgressReqFuncCount  += 1;
-						isProgress = true;
-					}
-				}
-				break;
-				
-			case eQuestReqType.UseSkillSlot1: 
-					if (this.tiQuest.req_func == 2)
-					{
-						this.iProgressReqFuncCount  += 1;
-						isProgress = true;
-					}
-					break;
-				
-			case eQuestReqType.UseSkillSlot2: 
-					if (this.tiQuest.req_func == 3)
-					{
-						this.iProgressReqFuncCount  += 1;
-						isProgress = true;
-					}
-					break;
-				
-			case eQuestReqType.GetTresureBox: 
-					if (this.tiQuest.req_func == 4)
-					{	
-						this.iProgressReqFuncCount  += 1;
-						isProgress = true;
-					}
-					break;
-				
-			case eQuestReqType.GetItem: 
-					if (this.tiQuest.req_func == 5)
-					{
-						if (this.tiQuest.req_func_value1 == 0 ||
-							this.tiQuest.req_func_value1 != 0 && this.tiQuest.req_func_value1 == iValue1)
-						{					
-							this.iProgressReqFuncCount++;
-							isProgress = true;
-						}
-					}
-					break;
-				
-			case eQuestReqType.HeroLevelUp: 
-					if (this.tiQuest.req_func == 6)
-					{
-						// Either both filters are 0 and any event counts, or both must match
-						// exactly. A single 0 filter is not treated as a wildcard here.
-						if (	
-							(this.tiQuest.req_func_value1 == 0 &&
-							 this.tiQuest.req_func_value2 == 0) ||
-							(this.tiQuest.req_func_value1 == iValue1 &&
-							 this.tiQuest.req_func_value2 == iValue2)
-						)
-						{							
-							this.iProgressReqFuncCount++;
-							isProgress = true;
-						}
-							
-					}
-					break;
-				
-			case eQuestReqType.HeroEnchant: 
-					if (this.tiQuest.req_func == 7)
-					{
-						if (	
-							(this.tiQuest.req_func_value1 == 0 &&
-							this.tiQuest.req_func_value2 == 0) ||
-							(this.tiQuest.req_func_value1 == iValue1 &&
-							this.tiQuest.req_func_value2 == iValue2)
-						)
-						{							
-							this.iProgressReqFuncCount  += 1;
-							isProgress = true;
-						}	
-					}
-					break;
-				case eQuestReqType.HeroEvolution: 
-					if (this.tiQuest.req_func == 10)
-					{
-						this.iProgressReqFuncCount  += 1;
-						isProgress = true;
-					}
-						break;				
-			// SuperMonster and PVP report progress without raising the counter, so their count has
-			// to arrive from elsewhere, such as the server sync.
-			case eQuestReqType.SuperMonster: 
-				if (this.tiQuest.req_func == 16)
-				{
-					isProgress = true;
-				}
-				break;
-			case eQuestReqType.PVP: 
-				if (this.tiQuest.req_func == 17)
-				{
-					isProgress = true;
-				}
-				break;
-					
-			case eQuestReqType.Login: 
-				if (this.tiQuest.req_func == 11)
-				{	
-					++this.iProgressReqFuncCount;
-				    isProgress = true;
-				}
-				break;
-				
-			case eQuestReqType.BattleWin:
-				if (this.tiQuest.req_func == 12)
-				{
-					++this.iProgressReqFuncCount;
-					isProgress = true;
-				}
-				break;
-				
-			case eQuestReqType.Battle: 
-				if (this.tiQuest.req_func == 13)
-				{
-					++this.iProgressReqFuncCount;
-					isProgress = true;
-				}
-				break;
-				
-			case eQuestReqType.HeroLevelMax: 
-				if (this.tiQuest.req_func == 14)
-				{
-					++this.iProgressReqFuncCount;
-					isProgress = true;
-				}
-				break;
-				
-			case eQuestReqType.CollectNewHero: 
-				if (this.tiQuest.req_func == 15)
-				{
-					++this.iProgressReqFuncCount;
-					isProgress = true;
-				}
-				break;
-				
-			default:
-				break;
-		}
+		quest = getQuest;
 		
-		return isProgress;
+		return true;
 	}
-	
-	/// <summary>
-	/// Complete quests sort first, then by ascending state. Within a state Scenario comes before
-	/// Prolog, then the lower questType comes first, then the higher iTableIndex, since the
-	/// arguments are swapped on purpose.
-	/// </summary>
-	static public int Compare(P3Quest a, P3Quest b)
+
+	// 현재 유저 레벨로 시나리오 퀘스트를 얻어옴
+	public bool TryScenarioQuestOpenByUserLevel(int iUserLevel, ref P3Quest quest)
 	{
-		if (a.state == eQuestState.Complete && b.state != eQuestState.Complete)
-			return -1;
-		else if (a.state != eQuestState.Complete && b.state == eQuestState.Complete)
-			return 1;
-		
-		if (a.state < b.state)
-			return -1;
-		else if (a.state > b.state)
-			return 1;
-		
-		if (a.tiQuest.questType == eQuestType.Prolog &&
-			b.tiQuest.questType == eQuestType.Scenario)
-			return 1;
-		else if (a.tiQuest.questType == eQuestType.Scenario &&
-			b.tiQuest.questType == eQuestType.Prolog)
-			return -1;
-		
-		if (a.tiQuest.questType < b.tiQuest.questType)
-			return -1;
-		else if (a.tiQuest.questType > b.tiQuest.questType)
-			return 1;
-
-		return Comparer.Default.Compare(b.iTableIndex, a.iTableIndex);
-	}
-}
-
-
-[Serializable]
-public class P3QuestGroupMgr
-{
-	#region save variables
-	
-	public long iSN;
-	public int iGroupIndex; // group 1, group 2, group ...
-	
-	#endregion
-
-	#region no save variables	
-	
-	[System.NonSerialized,JsonIgnore]
-	public List<P3Quest> listQuestOnGroup = new List<P3Quest>();
-	
-	#endregion
-	
-	public void Insert(int iGroupSeq, P3Quest quest)
-	{
-		// Slot 0 is filled with null so the group can be indexed from 1. Readers that walk the
-		// list must start at 1 or skip the null.
-		if (this.listQuestOnGroup.Count == 0)
+		Dictionary<int,P3Quest>.ValueCollection values = dicQuest.Values;
+		foreach (P3Quest questValue in values)
 		{
-			this.listQuestOnGroup.Add(null);
-		}
-
-		// Count must equal iGroupSeq for the quest to be appended. A gap or a repeated sequence
-		// only logs an error, and the insert still happens and shifts later entries.
-		if (this.listQuestOnGroup.Count != iGroupSeq)
-		{
-			Debug.LogError("@@@ P3QuestGroupMgr.Insert. listQuestOnGroup.Count != iGroupSeq. QuestTableIndex : " + quest.tiQuest.index);
-		}
-		
-		this.listQuestOnGroup.Insert(Math.Min(iGroupSeq, this.listQuestOnGroup.Count), quest);
-		quest.questGroupMgr = this;
-	}
-
-	public void ResetAllQuest()
-	{		
-		foreach (P3Quest quest in this.listQuestOnGroup)
-		{
-			// clear 가능한 group 에 quest 가 없는 경우가 있음
-			if (quest == null)
+			if ((int)questValue.state != (int)eQuestState.Lock || (int)questValue.tiQuest.questType != (int)eQuestType.Scenario)
+			{				
 				continue;
-			
+			}
+
+			// requere_lv of 0 or less never opens here, and the first match in dictionary order
+			// wins.
+			if (questValue.tiQuest.requere_lv > 0 && questValue.tiQuest.requere_lv <= iUserLevel)
+			{
+
+				quest = questValue;
+				return true;
+			}
+		}			
+
+		return false;
+	}
+
+	/// <summary>
+	/// Changes the state of the quest.
+	/// </summary>
+	/// <param name="iQuestID">I quest identifier.</param>
+	/// <param name="nextState">Next state.</param>
+	public bool ChangeQuestState(int iQuestID, eQuestState nextState)
+	{
+		return ChangeQuestState(GetQuestByQuestID(iQuestID), nextState);
+	}
+
+	public bool ChangeQuestState(P3Quest quest, eQuestState nextState)
+	{
+		if (quest == null)
+			return false;
+
+		// The open-quest lookup changes only when ChangeState succeeds, yet the method returns
+		// true for any non-null quest.
+		if (quest.ChangeState(nextState))
+		{
+			if ((int)nextState == (int)eQuestState.Open)
+				dicOpenedQuestByQuestID.Add(quest.iQuestID, quest);
+			else if ((int)nextState == (int)eQuestState.Complete)
+				dicOpenedQuestByQuestID.Remove(quest.iQuestID);
+
+		}
+
+		return true;
+	}
+
+	public bool GetQuestReward(int iQuestID)
+	{
+		return GetQuestReward(GetQuestByQuestID(iQuestID));
+	}
+	
+	// 완료 퀘스트의 보상을 받는다 (소모품 or 대체품을 수령한다)
+	public bool GetQuestReward(P3Quest quest)
+	{
+		if (quest == null)
+			return false;
+
+		// Only Complete quests pay out, so a second claim after RewardComplete returns false with
+		// no double reward.
+		if (quest.state != eQuestState.Complete)
+			return false;
+
+		if (quest.tiQuest.reward_gold > 0)
+		{
+			P3GameMgr.Instance.iGold += quest.tiQuest.reward_gold;
+
+			P3GlobalDatas.UpdateGold();
+		}
+
+		if (quest.tiQuest.reward_jewel > 0)
+		{
+			P3GameMgr.Instance.iJewel += quest.tiQuest.reward_jewel;
+
+			P3GlobalDatas.UpdateJewel();
+		}
+
+		if (quest.tiQuest.reward_dp > 0)
+		{
+			P3GameMgr.Instance.UpdateDP(P3GameMgr.Instance.iDP + quest.tiQuest.reward_dp);
+		}
+
+		if (quest.tiQuest.reward_user_exp > 0)
+		{
+			P3GameMgr.Instance.account.AddUserExp(quest.tiQuest.reward_user_exp);
+			P3GlobalEventMgr.Instance.CheckUserLevelUp(null, null);
+		}
+
+		// 퀘스트로 영웅을 보상으로 주는 경우는 궁극의 타워 Tier1 퀘스트(닥터 랭스 영입 미션) 외에는 없다
+		if (quest.tiQuest.reward_hero_id > 0)
+		{						
+			// Each hero is sent as a separate letter, reward_hero_count letters in total.
+			for (int i=0 ; i < quest.tiQuest.reward_hero_count; ++i)
+			{
+				P3Letter letter = new P3Letter();								
+				letter.SetInfoForHeroByGM(quest.tiQuest.reward_hero_id);
+
+				P3GameMgr.Instance.letterBoxMgr.AddLetter(letter);
+			}
+
+			P3GlobalDatas.UpdateLetter();
+		}
+
+		if (quest.tiQuest.reward_item_index > 0)
+		{
+			P3TIItem tiItem = (P3TIItem)P3TableMgr.Instance.GetData(eTableType.Item, quest.tiQuest.reward_item_index);
+
+			// item_type is stored encrypted and must be decrypted before the switch.
+			eItemType itemType = (eItemType)Util.Decrypt(tiItem.item_type);
+			switch (itemType)
+			{
+				case eItemType.Element:
+					{
+						eElement elementType = Util.GetElementTypeByItemIndex(tiItem.index);
+						// Max signals no mapping, in which case the reward is skipped silently.
+						if (elementType != eElement.Max)
+							P3GameMgr.Instance.aElements[(int)elementType] += quest.tiQuest.reward_item_count;
+					}
+					break;
+
+				case eItemType.Material:
+					{
+						eMaterialType materialType = Util.GetMaterialTypeByItemIndex(tiItem.index);
+						if (materialType != eMaterialType.Max)
+							P3GameMgr.Instance.aMaterials[(int)materialType] += quest.tiQuest.reward_item_count;
+					}
+					break;
+
+				default:
+					{
+						P3Item item = new P3Item();
+						item.Set(quest.tiQuest.reward_item_index, 0, quest.tiQuest.reward_item_count);
+						P3GameMgr.Instance.invenMgr.AddItem(item);
+					}
+					break;
+			}
+		}
+
+		// State changes only after all rewards are granted; the open-quest lookup is not updated
+		// here.
+		quest.ChangeState(eQuestState.RewardComplete);
+		return true;
+	}
+
+	/// <summary>
+	/// Tries the update quest progress.<br/>
+	/// 진행도에 해당하는 퀘스트를 찾아서 값을 업데이트 한다<br/>
+	/// </summary>
+	/// <param name="questReqType">Quest requirement type.</param>
+	/// <param name="iValue1">I value1.</param>
+	/// <param name="iValue2">I value2.</param>
+	/// <returns></returns>
+	public bool TryUpdateQuestProgress(eQuestReqType questReqType, int iValue1, int iValue2, ref List<P3Quest> listUpdatedQuest)
+	{
+		// Only quests in the open lookup are checked, so quests opened without ChangeQuestState
+		// never progress.
+		foreach (P3Quest quest in dicOpenedQuestByQuestID.Values)
+		{
+			if (quest.TryUpdateQuestProgress(questReqType, iValue1, iValue2))
+			{
+				// Results are appended, so the caller's list may already hold entries and the
+				// return reflects them too.
+				listUpdatedQuest.Add(quest);
+			}
+		}
+
+		if (listUpdatedQuest.Count > 0)
+			return true;
+
+		return false;
+	}
+
+	public void NProc_ResetQuest(int iQusetID)
+	{
+		P3Quest quest = null;
+		if (dicQuest.TryGetValue(iQusetID, out quest))
+		{
 			quest.Reset();
 		}
+		else
+		{
+			Debug.Log("@@@ NProc_ResetQuest. " + iQusetID);
+		}
 	}
 
-	public void NProc_SetQuestSimple(dralelor.QuestSimple qs, bool bShowCompleteNoty = false)
-	{		
-		this.iSN = qs.sn;
-
-		// The loop starts at 1 to skip the null placeholder in slot 0.
-		for (int i = 1; i < this.listQuestOnGroup.Count; ++i)
-		{			
-			P3Quest quest = this.listQuestOnGroup[i];
-			
-			eQuestState prevState = quest.state;
-			
-			// Every quest in the group is given the same progress counters from the one
-			// QuestSimple, so the server values are per group, not per quest.
-			quest.iProgressMonsterCount = qs.req_monster_count;
-			quest.iProgressReqFuncCount = qs.req_progress_count;
-			quest.aProgressItemCount[1] = qs.req_item_count1;
-			quest.aProgressItemCount[2] = qs.req_item_count2;
-			quest.aProgressItemCount[3] = qs.req_item_count3;
-			quest.aProgressItemCount[4] = qs.req_item_count4;
-			quest.aProgressItemCount[5] = qs.req_item_count5;
-			quest.aProgressItemCount[6] = qs.req_item_count6;
-			
-			// Bit i-1 of the server masks belongs to group slot i, so slot 1 reads bit 0. The
-			// reward bit is checked first, so a quest flagged in both masks ends as
-			// RewardComplete.
-			if ((qs.reward_bit & (1L << i-1)) > 0)
-			{
-				quest.state = eQuestState.RewardComplete;
-			}
-			else if ((qs.complete_bit & (1L << i-1)) > 0)
-			{
-				quest.state = eQuestState.Complete;
-		
-				// 완료 noty 를 표시했는데, 완료 퀘스트 shortpacket 이 또 오면 완료 팝업이 추가로 함께 표시된다.
-				// if 조건으로 정보를 받았을 때, prevState 가 완료 전 상태일 때만 noty 했다고 마킹할 수 도 있지만, 최초 로그인시 noty 를 하지 않는다. (최초 로그인은 별도로.)
-				if (bShowCompleteNoty && prevState != eQuestState.Complete)
-				{
-					SystemMsgMgr.Instance.ShowNotiQuest(quest);
-				}
-			}
-			else
-			{
-				quest.state = eQuestState.Open;
-			}
+	public void NProc_ResetQuestByGroupIndex(int iQuestGroupIndex)
+	{
+		// Index 0 is the null placeholder slot, so valid group indexes start at 1.
+		if (iQuestGroupIndex <= 0 || iQuestGroupIndex >= listQuestGroup.Count)
+		{
+			Debug.Log("@@@ NProc_ResetQuestByGroupIndex. " + iQuestGroupIndex);
+			return;
 		}
+
+
+		P3QuestGroupMgr questGroup = listQuestGroup[iQuestGroupIndex];
+		questGroup.ResetAllQuest();
+	}
+
+	public P3Quest GetQuestForClearChapter(eTowerType towerType, int iChapterFirstFloorIndex, int iChapterLastFloorIndex, int iWeekIndex)
+	{
+		P3Quest quest = null;
+
+		int iQuestID = 0;
+		for (int i = 1, iCount = P3TableMgr.Instance.GetCount(eTableType.Quest); i <= iCount; i++)
+		{
+			P3TIQuest tiQuest  = (P3TIQuest)P3TableMgr.Instance.GetData(eTableType.Quest, i);
+
+			switch(towerType)
+			{
+			case eTowerType.Elite:
+				if(tiQuest.req_func != (int)eQuestReqType.EliteChapterClearFirstComplete)
+					continue;
+				break;
+			case eTowerType.Week:
+				if(tiQuest.req_func != (int)eQuestReqType.WeekChapterClearFirstComplete)
+					continue;
+				break;
+			case eTowerType.Element:
+				if(tiQuest.req_func != (int)eQuestReqType.ElementChapterClearFirstComplete)
+					continue;
+				break;
+			// Other tower types apply no req_func filter, so any quest matching the floor and week
+			// values can be returned.
+			default:
+				break;
+			}
+
+			if (tiQuest.req_func_value1 != iChapterFirstFloorIndex || 
+				tiQuest.req_func_value2 != iChapterLastFloorIndex)
+			{
+				continue;
+			}
+
+			if (tiQuest.req_func_value3 != iWeekIndex)
+				continue;
+			
+			iQuestID = tiQuest.id;
+			break;
+		}
+
+		// If nothing matches, iQuestID stays 0 and the lookup returns null unless a quest uses ID
+		// 0.
+		dicQuest.TryGetValue(iQuestID, out quest);
+		return quest;
+	}
+	
+	public P3Quest GetQuestForClearChapterAllMission(eTowerType towerType, int iChapterIndex, int iWeekIndex)
+	{
+		P3Quest quest = null;
+
+		int iQuestID = 0;
+		for (int i = 1, iCount = P3TableMgr.Instance.GetCount(eTableType.Quest); i <= iCount; i++)
+		{
+			P3TIQuest tiQuest  = (P3TIQuest)P3TableMgr.Instance.GetData(eTableType.Quest, i);
+			
+			switch(towerType)
+			{
+			case eTowerType.Elite:
+				if(tiQuest.req_func != (int)eQuestReqType.EliteChapterClearAllMissionComplete)
+					continue;
+				break;
+			case eTowerType.Week:
+				if(tiQuest.req_func != (int)eQuestReqType.WeekChapterClearAllMissionComplete)
+					continue;
+				break;
+			case eTowerType.Element:
+				if(tiQuest.req_func != (int)eQuestReqType.ElementChapterClearAllMissionComplete)
+					continue;
+				break;
+			default:
+				break;
+			}
+			
+			// All-mission quests store the chapter index in both value1 and value2.
+			if (tiQuest.req_func_value1 != iChapterIndex || 
+			    tiQuest.req_func_value2 != iChapterIndex)
+			{
+				continue;
+			}
+			
+			if (tiQuest.req_func_value3 != iWeekIndex)
+				continue;
+			
+			iQuestID = tiQuest.id;
+			break;
+		}
+		
+		dicQuest.TryGetValue(iQuestID, out quest);
+		return quest;
 	}
 }
