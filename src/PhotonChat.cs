@@ -1210,38 +1210,37 @@ public class PhotonChat : MonoBehaviour
 			
 			for (int message_index = 0; message_index < messages.Length; message_index++)
 			{
-			int sender_index = message_index;
-			if (senders[message_index].IndexOf("[SYSTEM") == 0)
-			{
-				AddServerMessage(senders[sender_index], messages[message_index].ToString());
-			}
-			else if (senders[message_index].IndexOf("[00FFFFFF]<GM") == 0)
-			{
-				if (messages[sender_index].ToString().IndexOf("[Who]") == 0)
+				if (senders[message_index].IndexOf("[SYSTEM") == 0)
 				{
-					chatClient.SendPrivateMessage(senders[message_index], "[Here]-" + selectedChannelName);
+					AddServerMessage(senders[message_index], messages[message_index].ToString());
 				}
-				else
+				else if (senders[message_index].IndexOf("[00FFFFFF]<GM") == 0)
 				{
-					AddGMMessage(senders[sender_index], messages[message_index].ToString());
-				}
-			}
-			else if (senders[sender_index] != UserName)
-			{
-				if(messages[sender_index].ToString().IndexOf("[Join]") == 0)
-				{
-				}
-				else if(messages[sender_index].ToString().IndexOf("[Out]") == 0)
-				{
-				}
-				else
-				{
-					if(SystemSettingMgr.bChatOpt_eChatMessage == true)
+					if (messages[message_index].ToString().IndexOf("[Who]") == 0)
 					{
-						AddChatMessage(senders[sender_index], messages[sender_index].ToString());
+						chatClient.SendPrivateMessage(senders[message_index], "[Here]-" + selectedChannelName);
+					}
+					else
+					{
+						AddGMMessage(senders[message_index], messages[message_index].ToString());
 					}
 				}
-			}
+				else if (senders[message_index] != UserName)
+				{
+					if(messages[message_index].ToString().IndexOf("[Join]") == 0)
+					{
+					}
+					else if(messages[message_index].ToString().IndexOf("[Out]") == 0)
+					{
+					}
+					else
+					{
+						if(SystemSettingMgr.bChatOpt_eChatMessage == true)
+						{
+							AddChatMessage(senders[message_index], messages[message_index].ToString());
+						}
+					}
+				}
 			}
 		}
 	}
