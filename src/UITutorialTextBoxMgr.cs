@@ -150,28 +150,28 @@ public class UITutorialTextBoxMgr : MonoBehaviour
             
             labelName.text = Util.NSL("도우미 민트");
         }
-            
-            // A clip sets the typing time from its length and mutes the typing sound.
-            if (strClipName != null)
-            {
-                SetSound(strMessage, strClipName);   
-            }
-            else
-            {
-                typewriterEffect.typeSoundOn = true; //민트 말하는 소리
-                typewriterEffect.SetTime(string.Empty, 0f); //민트 목소리 재생될 수 잇도록 남은 시간을 0으로 잡아줌.
+        
+        // A clip sets the typing time from its length and mutes the typing sound.
+        if (strClipName != null)
+        {
+            SetSound(strMessage, strClipName);   
+        }
+        else
+        {
+            typewriterEffect.typeSoundOn = true; //민트 말하는 소리
+            typewriterEffect.SetTime(string.Empty, 0f); //민트 목소리 재생될 수 잇도록 남은 시간을 0으로 잡아줌.
 
-            }
-            
-            if (_targetObject == null)
-            {
-                typewriterEffect.SetText(strMessage, 10.0f);
-            }
-            else
-            {
-                // The callback fires once; FinishDialogue clears the target afterwards.
-                typewriterEffect.SetText(strMessage, this.gameObject, "FinishDialogue", 10.0f);
-            }
+        }
+        
+        if (_targetObject == null)
+        {
+            typewriterEffect.SetText(strMessage, 10.0f);
+        }
+        else
+        {
+            // The callback fires once; FinishDialogue clears the target afterwards.
+            typewriterEffect.SetText(strMessage, this.gameObject, "FinishDialogue", 10.0f);
+        }
     }
 
     void SetSound(string strMessage, string strClipName)
