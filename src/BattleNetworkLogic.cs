@@ -189,13 +189,13 @@ public class BattleNetworkLogic : MonoBehaviour {
 
 				// Party slots are 1-based while _hero_simple is packed, so each slot with no HP
 				// (-1) raises the offset.
-				int size = 1;
+				int offset = 1;
 				for(int i=1; i<=DefineMonster.MON_MAX_PARTY; i++) {
 					float hp = NewBattleManager.Instance.GetMemberHP(i);
 					if(hp != -1)
-						_hero_simple[i-size].hp  = (int)hp;
+						_hero_simple[i-offset].hp  = (int)hp;
 					else
-						size++;
+						offset++;
 				}
 				resppacket.hero_simple = _hero_simple;
 				resppacket.critical_table = _random_table;
@@ -223,13 +223,13 @@ public class BattleNetworkLogic : MonoBehaviour {
 			// Awake skipped empty party slots, so _hero_simple is packed. Each slot with no HP
 			// (-1) raises the offset, so later members land on the right packed entry. Example:
 			// slots 1 and 3 present, 2 empty, gives slot 3 -> index 3-2 = 1.
-			int size = 1;
+			int offset = 1;
 			for(int i=1; i<=DefineMonster.MON_MAX_PARTY; i++) {
 				float hp = NewBattleManager.Instance.GetMemberHP(i);
 				if(hp != -1)
-					_hero_simple[i-size].hp  = (int)hp;
+					_hero_simple[i-offset].hp  = (int)hp;
 				else
-					size++;
+					offset++;
 			}
 			resppacket.hero_simple = _hero_simple;
 			resppacket.critical_table = floor_in_new.critical_table;
