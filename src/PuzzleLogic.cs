@@ -3072,14 +3072,12 @@ public class PuzzleLogic : MonoBehaviour
     public int GetRandomTeleportPos()
     {
         MoveablePos.Clear();
+        for (int i = 0; i < 72; ++i)
         {
-            for (int i = 0; i < 72; ++i)
-            {
-                if (arr_Block[i] != null && arr_Block[i].tilelayer == 0 &&
-                   arr_Block[i].itemlayer != 10 && arr_Block[i].itemlayer != 11 && arr_Block[i].locklayer != 3 && //empty인 timber, badLand블락은 텔포무시
-                   !arr_Block[i].IsMonster())   //몬스터블락도 텔포무시
-                    MoveablePos.Add(i);
-            }
+            if (arr_Block[i] != null && arr_Block[i].tilelayer == 0 &&
+               arr_Block[i].itemlayer != 10 && arr_Block[i].itemlayer != 11 && arr_Block[i].locklayer != 3 && //empty인 timber, badLand블락은 텔포무시
+               !arr_Block[i].IsMonster())   //몬스터블락도 텔포무시
+                MoveablePos.Add(i);
         }
 
         // Assumes the random range includes both ends, so the index stays within 0 to Count-1. An
