@@ -268,7 +268,7 @@ public class P3AchievementGroupMgr
 
 		// This inserts rather than sets, so entries must arrive in ascending group_seq order with
 		// no gaps. Otherwise later entries are shifted away from their seq, which is only logged
-		// above.
+		// above; past a gap the entry is appended.
 		listAchievementOnGroup.Insert( Math.Min( iGroupSeq, listAchievementOnGroup.Count ), achievement );
 	}
 

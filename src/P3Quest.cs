@@ -868,7 +868,8 @@ public class P3QuestGroupMgr
 		}
 
 		// Count must equal iGroupSeq for the quest to be appended. A gap or a repeated sequence
-		// only logs an error, and the insert still happens and shifts later entries.
+		// only logs an error, and the insert still happens (appended past a gap) and shifts later
+		// entries.
 		if (this.listQuestOnGroup.Count != iGroupSeq)
 		{
 			Debug.LogError("@@@ P3QuestGroupMgr.Insert. listQuestOnGroup.Count != iGroupSeq. QuestTableIndex : " + quest.tiQuest.index);
