@@ -665,7 +665,7 @@ public class BlockInterface : MonoBehaviour {
 			{
 				int itemIndex = TileInfo.index;
 
-				boneani_door.gameObject.SetActive(true);
+				BoxItem.gameObject.SetActive(true);
 
 				eMaterialType mtType = Util.GetMaterialTypeByItemIndex( itemIndex );
 				// The sprite name is the material sprite name plus "a". For example, a material
