@@ -99,7 +99,7 @@ public class PlayersManager : MonoBehaviour
     }
 
     /// <summary>
-    /// index 0 leaves the order unchanged; the old leader's collider stays enabled after a swap.
+    /// index 0 leaves the order unchanged; the old leader's collider is disabled after a swap.
     /// </summary>
     public void SwapPlayer(int index)
     {
@@ -112,6 +112,7 @@ public class PlayersManager : MonoBehaviour
             iTween.MoveTo(PartyPlayers[i], iTween.Hash("position", new Vector3(i*Define.UnitSpace*PartyPlayersDir, Define.UnitY, i*0.1f), "time", 0.5f, "islocal", true));
         }
 
+        PartyPlayers[index].GetComponent<BoxCollider>().enabled = false;
         setLeaderCollider();
     }
 

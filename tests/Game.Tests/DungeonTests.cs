@@ -37,6 +37,22 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ASwappedInLeaderIsThePartysOnlyMemberWhoseColliderIsOn()
+		{
+			InHost("swapleader", () => {
+				new Commands().Run("load GameMain");
+				Pump(() => false, 1);
+				Transform players = Commands.Find("GameMain/PlayersRoot").transform;
+				GameObject third = players.GetChild(2).gameObject;
+
+				// A party button puts the third member in the lead: the old leader's collider goes off.
+				Commands.Call("GameMain/PlayersRoot", "SwapPlayer", new[] { "2" });
+				BoxCollider[] on = Array.FindAll(players.GetComponentsInChildren<BoxCollider>(), c => c.enabled);
+				Assert.Equal(new[] { third }, Array.ConvertAll(on, c => c.gameObject));
+			});
+		}
+
+		[Fact]
 		public void ATouchOnAClosedTileNextToTheHeroOpensItWalksThereAndSpendsAStep()
 		{
 			FromStart("tile", () => {
