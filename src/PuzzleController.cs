@@ -582,20 +582,20 @@ public class PuzzleController : MonoBehaviour
 				{
 					// 실제 경험치 부여.
 					P3PartyMgr party = P3GameMgr.Instance.partyListMgr.currentPartyMgr;
-					// Party slots 1 to 4 are read; slot 0 is skipped. Once the friend slot is
-					// reached, _slot_exp is set to 0 and stays 0 for every member after it.
+					// Party slots 1 to 4 are read; slot 0 is skipped. The member in the friend
+					// slot gets 0; every other member gets _slot_exp.
 					for(int index = 1 ; index <= 4 ; index++)
 					{
 						if(party.aMembers[index] != null)
 						{
-							
+							int _member_exp = _slot_exp;
 							if(NewBattleManager.Instance.friend_slot == index)
 							{
-								_slot_exp = 0;
+								_member_exp = 0;
 							}
 							
-							_puzzlelogic.AddExp(party.aMemberSNs[index], _slot_exp);
-							_exp += _slot_exp;
+							_puzzlelogic.AddExp(party.aMemberSNs[index], _member_exp);
+							_exp += _member_exp;
 						}
 						
 						
