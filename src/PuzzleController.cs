@@ -1621,13 +1621,13 @@ public class PuzzleController : MonoBehaviour
 		// The start particle is placed 30 units above the hero and in front of the board, and it
 		// plays before the hero is moved to the target tile.
 		_puzzlelogic.navi_tile.GetComponent<NaviManager>().TeleportStart.GetComponent<ParticleSystem>().Play();
+		param.LastNaviPos = _puzzlelogic.naviPos;
 		_puzzlelogic.naviPos = pos;
 		P3GlobalBattleDatas._puzzlelogic.CameraWalk(pos);		
 		
 		yield return new WaitForSeconds(0.2f);
 		_puzzlelogic.navi_tile.transform.localPosition = _cBlock.transform.localPosition;
 		
-		param.LastNaviPos = _puzzlelogic.naviPos;
 		_puzzlelogic.naviPos = pos;
 		// Moving the hero frees the old tile. The new tile is then clicked so that its contents
 		// are collected.
