@@ -50,6 +50,7 @@ public class UIBattleHeroMainMgr : MonoBehaviour
 		_battleCharacter = battleCharacter;
 		if(_battleCharacter == null)
 		{
+			_character = null;
 			spriteBG.spriteName = "BG_Hero00";
 			spriteBG.color = Color.gray;
 			
