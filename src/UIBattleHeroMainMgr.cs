@@ -171,14 +171,15 @@ public class UIBattleHeroMainMgr : MonoBehaviour
 		
 		if(iCount <= 0)
 		{
-			// Count 0 or less dims all five slots without updating _iCurrElementCount, so the next
-			// gain animates from the previous count.
+			// Count 0 or less dims all five slots and resets _iCurrElementCount, so the next gain
+			// fills and animates its slots from the first.
 			for(int i = 1; i <= 5; i++)
 			{
 				aSpriteElementSlots[i].spriteName = P3String.GetElementIconFileName((eElement)_iCurrElementType);
 				// The alpha value is 150/255.
 				aSpriteElementSlots[i].alpha = 0.5882353f;
 			}
+			_iCurrElementCount = 0;
 		}
 		else
 		{
