@@ -775,11 +775,11 @@ public class PanelMainHeroAndBagMgr : MonoBehaviour
 						character.iEnchantLevel = 5;
 						
 						character.UpdateStat();
+						PanelTutorialMgr.Instance.tempCharacterForHeroEvolution2 = character;
 						
 						if (_listHeros.Count > 0)
 						{
 							_listHeros.Insert(0, character);
-							PanelTutorialMgr.Instance.tempCharacterForHeroEvolution2 = character;
 						}
 						else
 							_listHeros.Add(character);

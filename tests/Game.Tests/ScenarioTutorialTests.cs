@@ -227,6 +227,34 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void EtherEvolutionStepOpensTheNewHeroFirstInTheList()
+		{
+			FromStart("heroevo2", () =>
+			{
+				// The heroes listed by level, lowest first: the new level 1 hero of kind 67 heads the list.
+				P3GlobalDatas.aCurrSortType[(int)P3GlobalDatas.eSortPage.Party] = (int)eHeroSortType.Level;
+				P3GlobalDatas.bDescSort = false;
+				try
+				{
+					Assert.True(PanelTutorialMgr.CheckAndShowTutorial(eTutorialType.HeroEvolution2));
+					TouchUntil(() => P3GlobalDatas.scriptMainSceneMgr.currentMainSceneMode == eMainMode.HeroDetail);
+					Assert.Equal(67, P3GlobalDatas.currSelectedCharacter.tiCharacter.index);
+				}
+				finally
+				{
+					P3GlobalDatas.bDescSort = true;
+				}
+			}, account =>
+			{
+				// The first evolution done, its new hero (kind 67) at level 1; the other heroes grown past it.
+				account.Set("tutorial_flag", (int)eTutorialType.HeroEvolution1);
+				foreach (System.Collections.Generic.Dictionary<string, object> hero in account.Heroes)
+					hero["job_level"] = Math.Max(2, Convert.ToInt32(hero["job_level"]));
+				account.AddHero(66);
+			});
+		}
+
+		[Fact]
 		public void ScenarioSceneLoadsTheGameTablesFromTheBundles()
 		{
 			InHost("scenarioscene", () =>
