@@ -19,7 +19,7 @@ public class PanelEventMgr : MonoBehaviour {
 	public GameObject	goButtonPrev;
 	
 	/// <summary>
-	/// Only four slots, so Init expects at most four events in the list.
+	/// Four slots to start with; Init grows them to a longer event list.
 	/// </summary>
 	GameObject[] 		_aGoEventObj = new GameObject[4] {null, null, null, null};
 	
@@ -48,6 +48,8 @@ public class PanelEventMgr : MonoBehaviour {
 		
 		if(_EventList != null && _EventList.event_list != null)
 		{
+			if(_aGoEventObj.Length < _EventList.event_list.Count)
+				System.Array.Resize(ref _aGoEventObj, _EventList.event_list.Count);
 			for(int i=0; i < _EventList.event_list.Count; i++)
 			{
 				// Each banner is a copy of the template, placed under the template's own parent.

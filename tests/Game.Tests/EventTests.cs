@@ -61,6 +61,29 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void FiveRunningEventsEachGetABannerAndTheFirstIsCentred()
+		{
+			FromStart("event-banners", () =>
+			{
+				const string Banners = "MainSceneMgr/scriptUIEventMgr/scriptScrollView/scriptGridEvent/";
+				Assert.Equal("Event 5", Label(Banners + "Event004/labelTitle"));
+				Assert.Equal("Event Tower", Label("MainSceneMgr/scriptUIEventMgr/lableEventName"));
+			}, account =>
+			{
+				for (long sn = 3; sn <= 5; sn++)
+				{
+					System.Collections.Generic.Dictionary<string, object> shop = new System.Collections.Generic.Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
+					shop["sn"] = sn;
+					shop["type"] = (int)dralelor.eEventType.NPC_SHOP;
+					shop["title"] = "Event " + sn;
+					shop["title_image"] = "";
+					shop["pt_image"] = "";
+					account.Events.Add(shop);
+				}
+			});
+		}
+
+		[Fact]
 		public void TheCastleAttackFightsTheDefendersSecondGuardLineToItsResult()
 		{
 			FromStart("event-castle", () =>
