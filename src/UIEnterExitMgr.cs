@@ -236,10 +236,7 @@ public class UIEnterExitMgr : MonoBehaviour
         }
         else if (listMoveObjects.Count == 0)
         {
-            // Not first and nothing to move: completes at once, and the caller's callback is
-            // cleared first, so it is not sent.
-            _enterTargetObject = null;
-            _enterTargetFunc = null;
+            // Not first and nothing to move: completes at once, and the caller's callback is sent.
             OnEnterComplete();
         }
 
