@@ -1389,9 +1389,6 @@ public class PanelTower2Mgr : MonoBehaviour
 		_bUpdateFloorScrollInCoroution = false;
 		_bRunPanelMoveEnter = false;
 		_bWaitUntilPanelMoveEnterComplete = false;
-		_bWaitUntilClearFloorMsg = false;
-		_bWaitUntilClearChapterMsg = false;
-		_bWaitUntilFloorOpenView = false;
 
 		StopCoroutine("CoProcess");
 		StartCoroutine("CoProcess");
