@@ -37,7 +37,7 @@ public class SystemMsgRetrySuperBossMgr : MonoBehaviour {
 			spriteBossGrade.spriteName = P3String.GetJobGradeIconFileName(_superBoss.tiDungeonSuperBoss.mob1_grade);
 			labelBossLevel.text = P3String.GetLevelString((int)_superBoss.iLevel);
 			
-			sliderBossHP.value = (float)((int)_superBoss.iHP) / ((int)_superBoss.iLevel);
+			sliderBossHP.value = (float)((int)_superBoss.iHP) / ((int)_superBoss.iMaxHP);
 			Util.UpdateHPColor(sliderBossHP.foregroundWidget.GetComponent<UISprite>(), sliderBossHP.value);
 		}
 		// Shows the player's current DP. The cost text comes from the fixed retry constant, not
