@@ -2531,9 +2531,9 @@ public static class Util
 	//--------------------------------------------------------------
 	public static long MathPow_Long(int a, int b)
 	{
-		// b == 0 returns 0 here rather than 1. Negative b skips the loop and returns 1. The long
-		// can overflow silently for large results.
-		if (a == 0 || b == 0)
+		// b == 0 returns 1, even for a == 0. Negative b skips the loop and returns 1 (0 for a == 0).
+		// The long can overflow silently for large results.
+		if (a == 0 && b != 0)
 		{
 			return 0;
 		}
